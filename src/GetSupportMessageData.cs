@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GetSupportMessageData
+{
+    public string userId;
+    public string game;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GetTransactionData 
+{
+    public string userId;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class OTPVerification
+{
+    public string mobile;
+    public string otp;
+}

@@ -1,0 +1,9 @@
+namespace TMPro
+{
+    /// <summary>
+    /// Empty type in the TMPro namespace with no members.
+    /// </summary>
+    public class FastAction
+    {
+    }
+}

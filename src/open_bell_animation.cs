@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members.
+/// </summary>
+internal class open_bell_animation
+{
+}
