@@ -1,0 +1,94 @@
+// The start: plays the Unity player's part. It launches the stand-in server if needed, loads scene 0
+// (the objects it holds come from stubs/server/prefabs.json), runs the frame pump in real time and
+// does the player's part from standard input, one command a line:
+//   tap <object>              tap the Button on the active object with that name or path
+//   type <object> <text>      type into its InputField (then ends the edit)
+//   call <Type.Method> [args] call a method of the live component of that type (a handler a button is wired to)
+//   load <scene>              SceneManager.LoadScene
+//   wait <seconds>            let the game run
+//   screen                    print the active objects with their texts
+//   quit                      (also at the end of the input)
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+
+static class Program
+{
+    static readonly BlockingCollection<string> commands = new BlockingCollection<string>();
+
+    static void Main()
+    {
+        Server.EnsureRunning();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) commands.Add(line);
+            commands.Add("quit");
+        }) { IsBackground = true }.Start();
+
+        SceneManager.LoadScene(0);
+        float waitUntil = 0;
+        while (true)
+        {
+            Player.Frame();
+            Thread.Sleep(16);
+            if (Time.unscaledTime < waitUntil || !commands.TryTake(out var line)) continue;
+            var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) continue;
+            try
+            {
+                switch (parts[0])
+                {
+                    case "quit": Server.Stop(); return;
+                    case "wait": waitUntil = Time.unscaledTime + float.Parse(parts[1]); break;
+                    case "load": SceneManager.LoadScene(int.Parse(parts[1])); break;
+                    case "screen": Screen(); break;
+                    case "tap": Find(parts[1]).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current)); break;
+                    case "type":
+                        var field = Find(parts[1]).GetComponent<InputField>();
+                        field.text = parts.Length > 2 ? parts[2] : "";
+                        field.onEndEdit.Invoke(field.text);
+                        break;
+                    case "call": Call(parts[1], parts.Skip(2).FirstOrDefault()); break;
+                    default: Console.WriteLine("unknown command: " + parts[0]); break;
+                }
+            }
+            catch (Exception e) { Console.WriteLine($"{line}: {e.GetBaseException().Message}"); }
+        }
+    }
+
+    static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+
+    static void Call(string target, string args)
+    {
+        int dot = target.LastIndexOf('.');
+        var type = Scenery.FindType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+        var component = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + type.Name);
+        var values = args == null ? new string[0] : args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == values.Length);
+        var converted = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, values[i]) : Convert.ChangeType(values[i], p.ParameterType)).ToArray();
+        method.Invoke(component, converted);
+    }
+
+    static void Screen()
+    {
+        foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null)) Print(go.transform, 0);
+    }
+
+    static void Print(Transform t, int depth)
+    {
+        var go = t.gameObject;
+        if (!go.activeInHierarchy) return;
+        string text = go.GetComponent<Text>()?.text ?? go.GetComponent<InputField>()?.text ?? go.GetComponent<TMPro.TMP_Text>()?.text;
+        Console.WriteLine(new string(' ', depth * 2) + go.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
+        foreach (Transform child in t) Print(child, depth + 1);
+    }
+}

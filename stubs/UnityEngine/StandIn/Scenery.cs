@@ -1,0 +1,210 @@
+// What Unity gets from scenes and prefabs, in the stand-in engine: blank placeholders for the
+// serialized fields the inspector would have wired, prefabs and scenes built from component data
+// (stubs/server/prefabs.json: component type names per prefab and per scene, nothing about layout),
+// and Instantiate's copy of a hierarchy. Not Unity's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine.StandIn
+{
+    public static class Scenery
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly Assembly engine = typeof(Object).Assembly;
+        static JObject data;
+
+        /// <summary>The component data of prefabs, bundles and scenes.</summary>
+        public static JObject Data => data ??= JObject.Parse(File.ReadAllText(Path.Combine(Player.RootFolder, "stubs", "server", "prefabs.json")));
+
+        /// <summary>A blank object standing for scene content: Find makes missing children, GetComponent missing components.</summary>
+        public static GameObject Placeholder(string name, bool asset = false, Transform parent = null)
+        {
+            var go = asset ? new GameObject(name, true) : new GameObject(name);
+            go.isPlaceholder = true;
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        /// <summary>A type by full name in the loaded assemblies; the project's own assembly is "Games".</summary>
+        public static Type FindType(string name)
+        {
+            try { Assembly.Load("Games"); } catch (IOException) { }
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                if (asm.GetType(name) is Type t) return t;
+            return null;
+        }
+
+        /// <summary>A prefab asset (not in the scene) carrying the named components.</summary>
+        public static GameObject Prefab(string name, IEnumerable<string> componentTypes)
+        {
+            var go = Placeholder(name, true);
+            foreach (var typeName in componentTypes)
+            {
+                var t = FindType(typeName);
+                if (t == null) Debug.LogWarning($"prefab {name}: component type {typeName} is not in the build");
+                else go.AddComponent(t);
+            }
+            return go;
+        }
+
+        /// <summary>Unloads the scene (all but DontDestroyOnLoad objects) and builds the scene's objects from data.</summary>
+        internal static void BuildScene(int index)
+        {
+            foreach (var go in Player.SceneObjects().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToList())
+                Player.DestroyNow(go);
+            SceneManager.activeIndex = index;
+            if (Data["scenes"]?[index.ToString()] is JArray types)
+                foreach (var typeName in types.Select(t => (string)t))
+                {
+                    var t = FindType(typeName);
+                    if (t == null) Debug.LogWarning($"scene {index}: component type {typeName} is not in the build");
+                    else Placeholder(t.Name).AddComponent(t);
+                }
+            SceneManager.RaiseLoaded(index);
+        }
+
+        static bool Serialized(FieldInfo f)
+            => !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized
+               && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+               && !f.IsDefined(typeof(HideInInspector), true);
+
+        /// <summary>Gives each null serialized field of a project component what a scene would hold.</summary>
+        internal static void FillSerializedFields(Component c, int depth)
+        {
+            for (var t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType)
+                foreach (var f in t.GetFields(Fields).Where(Serialized))
+                    if (f.GetValue(c) == null) f.SetValue(c, Blank(f.FieldType, f.Name, c, depth));
+        }
+
+        static object Blank(Type type, string name, Component owner, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type == typeof(GameObject)) return depth < 3 ? Placeholder(name, owner.gameObject.isAsset, owner.transform) : null;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || depth >= 3) return null;
+                bool project = type.Assembly != engine;
+                if (project)
+                {
+                    if (depth >= 1) return null;
+                    var existing = Player.LiveComponents(type, true).FirstOrDefault();
+                    if (existing != null && !owner.gameObject.isAsset) return existing;
+                }
+                var go = Placeholder(name, owner.gameObject.isAsset, owner.transform);
+                if (project) go.activeSelfFlag = false;
+                var comp = go.AddComponent(type);
+                if (project) FillSerializedFields(comp, depth + 1);
+                return comp;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
+                var asset = (Object)Activator.CreateInstance(type);
+                asset.name = name;
+                return asset;
+            }
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly
+                && type.GetConstructor(Type.EmptyTypes) != null && depth < 3)
+            {
+                var value = Activator.CreateInstance(type);
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(Serialized))
+                    if (f.GetValue(value) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
+                        f.SetValue(value, Blank(f.FieldType, f.Name, owner, depth + 1));
+                return value;
+            }
+            return null;
+        }
+    }
+
+    /// <summary>Instantiate: copies a hierarchy, its components and their serialized fields; references inside it point to the copy.</summary>
+    internal static class Cloner
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        {
+            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            var srcGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcGo == null) return CloneAsset(original);
+            var map = new Dictionary<Object, Object>();
+            var root = CopyTree(srcGo, parent, map);
+            root.name = srcGo.name + "(Clone)";
+            if (position.HasValue) root.transform.position = position.Value;
+            if (rotation.HasValue) root.transform.rotation = rotation.Value;
+            foreach (var pair in map.ToList())
+                if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
+            Lifecycle.ActivateTree(root);
+            return map[original];
+        }
+
+        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            go.activeSelfFlag = src.activeSelfFlag;
+            go.isPlaceholder = src.isPlaceholder;
+            if (parent != null) go.transform.SetParent(parent, false);
+            var rt = (RectTransform)go.transform; var srt = (RectTransform)src.transform;
+            rt.localPosition = srt.localPosition; rt.localRotation = srt.localRotation; rt.localScale = srt.localScale;
+            rt.sizeDelta = srt.sizeDelta; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax; rt.pivot = srt.pivot;
+            map[src] = go; map[src.transform] = go.transform;
+            foreach (var c in src.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.gameObjectRef = go;
+                go.components.Add(copy);
+                if (c is Behaviour b) ((Behaviour)copy).enabledFlag = b.enabledFlag;
+                map[c] = copy;
+            }
+            foreach (Transform child in src.transform) CopyTree(child.gameObject, go.transform, map);
+            return go;
+        }
+
+        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        {
+            for (var t = src.GetType(); t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(Fields))
+                {
+                    if (f.IsStatic || f.IsLiteral || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType)) continue;
+                    bool engineType = t.Assembly == typeof(Object).Assembly;
+                    if (!engineType && !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.IsNotSerialized) continue;
+                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                }
+        }
+
+        static object Remap(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object o) return map.TryGetValue(o, out var m) ? m : o;
+            if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+            {
+                var copy = (Array)a.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (var item in list) copy.Add(Remap(item, map));
+                return copy;
+            }
+            return value;
+        }
+
+        static Object CloneAsset(Object original)
+        {
+            var copy = (Object)Activator.CreateInstance(original.GetType(), true);
+            for (var t = original.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+                foreach (var f in t.GetFields(Fields)) if (!f.IsStatic && !f.IsLiteral) f.SetValue(copy, f.GetValue(original));
+            copy.name = original.name + "(Clone)";
+            return copy;
+        }
+    }
+}
