@@ -157,6 +157,7 @@ namespace UnityEngine.StandIn
             objects.Clear(); toDestroy.Clear(); timers.Clear(); invokes.Clear(); Exceptions.Clear();
             while (mainThread.TryDequeue(out _)) { }
             Coroutines.Clear();
+            DG.Tweening.DOTween.KillAll();
             pendingScene = null;
             PlayerPrefs.DeleteAll();
             SceneManager.activeIndex = 0;
