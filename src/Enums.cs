@@ -110,3 +110,175 @@ public enum Teenpatti_Games
     Joker,
     ED4919
 }
+
+public enum UIScreenLayers
+{
+    LAYER_1 = 0,
+    LAYER_2 = 1,
+    LAYER_3 = 2,
+    LAYER_4 = 3,
+    LAYER_5 = 4,
+    LAYER_6 = 5,
+    LAYER_7 = 6
+}
+
+/// <summary>
+/// The lobby's screens; the value indexes MainMenuController.screens.
+/// </summary>
+public enum ScreenType
+{
+    MAIN_MENU,
+    GAMES,
+    PLAYER_PROFILE,
+    TOP_MENU,
+    BOTTOM_MENU,
+    PRIVATE_ROOM,
+    SETTINGS,
+    PAYMENT,
+    CARD_SELECTION,
+    SUPPORT,
+    MESSAGE,
+    LOADING,
+    SPLASH,
+    REGISTRATION,
+    TABLE_SELECTION,
+    TUTORIAL,
+    ROOM_SELECTION,
+    HOW_TO_PLAY,
+    FETCHING_DATA,
+    FORTUNE_WHEEL,
+    IDENTITY_SCREEN,
+    AMBIENCE,
+    COUPON_SCREEN,
+    LEADERBOARD,
+    TOURNAMENT,
+    NULL
+}
+
+/// <summary>
+/// What a lobby button does; MainMenuController.HandleUiEvents acts on it.
+/// </summary>
+public enum MainMenuButtonEvent
+{
+    HOME,
+    GAME,
+    TURNAMENT,
+    SETTINGS,
+    PLAY_NOW,
+    Teenpatti,
+    roullet12,
+    roullet36,
+    Spin2win,
+    Andar_bahar,
+    sevenupdown,
+    Dragon_Vs_Tiger,
+    DreamCatcher,
+    Aviator,
+    Fruit_Cutter,
+    Car_roulette,
+    Ludo,
+    Teenpatti_ak47,
+    PointRummy,
+    PoolRummy,
+    DealRummy,
+    Teenpatti_muflish,
+    Teenpatti_joker,
+    PLAYER_PROFILE,
+    UPDATE_APP,
+    QUIT_GAME,
+    HELP,
+    PRIVATE_TABLE,
+    CREATE_ROOM,
+    JOIN_ROOM,
+    ADD_CASH,
+    ROOMS,
+    SELECT_TABLE,
+    CARD_BUTTON,
+    SUPPORT_BUTTON,
+    Withdrawl,
+    Transaction,
+    KYC,
+    SCRATCH_CARD_POINTS,
+    SHARE,
+    FORTUNE_WHEEL,
+    IDENTITY,
+    AMBIENCE,
+    COUPON,
+    LEADERBOARD,
+    TOURNAMENT,
+    FACEBOOK,
+    NULL
+}
+
+public enum ScreenState
+{
+    REGISTRATION_SCREEN_1 = 0,
+    LOGIN_SCREEN = 1,
+    REGISTRATION_SCREEN_2 = 2
+}
+
+/// <summary>
+/// The value indexes GlobalGameManager.gameScensPrefabs.
+/// </summary>
+public enum GameScenes
+{
+    MainMenu = 0,
+    GamePlay = 1
+}
+
+public enum GameMode
+{
+    ONLINE,
+    FUN_MODE,
+    PLAY_WITH_FRIENDS,
+    OFFLINE
+}
+
+public enum LoginType
+{
+    MOBILE,
+    NORMAL,
+    TYPE_WEBSITE
+}
+
+public enum profile_screens_enums
+{
+    profile,
+    support,
+    withdraw,
+    transaction,
+    kyc
+}
+
+/// <summary>
+/// One wallet a slot of PlayerPersonalDetails.gamePoints; [0] is what the player can play with.
+/// </summary>
+public enum GamePoints
+{
+    Balance,
+    Deposit,
+    Bonus,
+    MainWallet,
+    Referral,
+    Winnings
+}
+
+/// <summary>
+/// One switch a slot of SettingsData.settings; [0] is the music.
+/// </summary>
+public enum SettingsType
+{
+    Music,
+    Sound,
+    Vibration
+}
+
+public enum GameType
+{
+    POINT,
+    BEST_OF,
+    POOL,
+    DEAL,
+    POINT_RUMMY,
+    PickPoker
+}

@@ -4,16 +4,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum UIScreenLayers
-{
-    LAYER_1 = 0,
-    LAYER_2 = 1,
-    LAYER_3 = 2,
-    LAYER_4 = 3,
-    LAYER_5 = 4,
-    LAYER_6 = 5
-}
-
 public class InGameUiManager : MonoBehaviour
 {
     public static InGameUiManager instance;

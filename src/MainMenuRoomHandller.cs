@@ -8,7 +8,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using tp;
-using tp.BetCoin;
 using Newtonsoft.Json;
 
 
