@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using Random = UnityEngine.Random;
 using Newtonsoft.Json;
-using static UnityEngine.GridLayoutGroup;
+using static UnityEngine.UI.GridLayoutGroup;
 
 
 public class Player : MonoBehaviour

@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 
 namespace BestHTTP.JSON
 {
-    public static class Json
+    public static partial class Json
     {
         /// <summary>The decoded value, or null if the text is not JSON (BestHTTP does not throw).</summary>
         public static object Decode(string json)

@@ -19,7 +19,7 @@ namespace BestHTTP.SocketIO
 
     public enum SocketIOErrors { Unknown = 0, Internal = 5, User = 6, Custom = 7 }
 
-    public sealed class Error
+    public sealed partial class Error
     {
         internal Error(SocketIOErrors code, string message) { Code = code; Message = message; }
         public SocketIOErrors Code { get; }
@@ -28,14 +28,14 @@ namespace BestHTTP.SocketIO
     }
 
     /// <summary>The received packet; its text is the event's JSON array, as sent.</summary>
-    public sealed class Packet
+    public sealed partial class Packet
     {
         readonly string payload;
         internal Packet(string payload) { this.payload = payload; }
         public override string ToString() => payload;
     }
 
-    public sealed class SocketOptions
+    public sealed partial class SocketOptions
     {
         public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(20);
         public bool Reconnection { get; set; } = true;
@@ -43,7 +43,7 @@ namespace BestHTTP.SocketIO
         public bool AutoConnect { get; set; } = true;
     }
 
-    public sealed class SocketManager
+    public sealed partial class SocketManager
     {
         readonly Uri address;
         readonly SocketOptions options;
@@ -143,7 +143,7 @@ namespace BestHTTP.SocketIO
         }
     }
 
-    public sealed class Socket
+    public sealed partial class Socket
     {
         readonly SocketManager manager;
         readonly Dictionary<string, List<SocketIOCallback>> handlers = new Dictionary<string, List<SocketIOCallback>>();
@@ -206,5 +206,5 @@ namespace BestHTTP.SocketIO.JsonEncoders
 namespace BestHTTP.WebSocket
 {
     /// <summary>src/ imports the namespace only; no member is used.</summary>
-    public sealed class WebSocket { WebSocket() { } }
+    public sealed partial class WebSocket { WebSocket() { } }
 }

@@ -15,7 +15,7 @@ namespace DG.Tweening
     public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
     /// <summary>A timed change. Time runs from its creation: first the delay, then its loops.</summary>
-    public abstract class Tween
+    public abstract partial class Tween
     {
         internal object target;
         internal float duration, delay, elapsed;
@@ -87,7 +87,7 @@ namespace DG.Tweening
     }
 
     /// <summary>One value moving from where it is at its start to an end value.</summary>
-    public class Tweener : Tween
+    public partial class Tweener : Tween
     {
         readonly Action startup;
         readonly Action<float> apply;
@@ -112,7 +112,7 @@ namespace DG.Tweening
     }
 
     /// <summary>Tweens and callbacks placed on one timeline. Loops restart it (a Yoyo loop restarts too).</summary>
-    public sealed class Sequence : Tween
+    public sealed partial class Sequence : Tween
     {
         sealed class Item { public float at; public Tween tween; public TweenCallback callback; public bool fired; }
         readonly List<Item> items = new List<Item>();
@@ -158,7 +158,7 @@ namespace DG.Tweening
     }
 
     /// <summary>The manager: keeps the running tweens and moves them once a frame, after Update.</summary>
-    public static class DOTween
+    public static partial class DOTween
     {
         static readonly List<Tween> running = new List<Tween>();
         static bool hooked;
@@ -197,7 +197,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class TweenSettingsExtensions
+    public static partial class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.ease = ease; t.overshoot = overshoot; return t; }
@@ -211,7 +211,7 @@ namespace DG.Tweening
         public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
     }
 
-    public static class TweenExtensions
+    public static partial class TweenExtensions
     {
         /// <summary>Stops the tween; with complete it first jumps to its end (OnComplete runs).</summary>
         public static void Kill(this Tween t, bool complete = false) => t.DoKill(complete);

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public static class ShortcutExtensions
+    public static partial class ShortcutExtensions
     {
         static Tweener V3(object target, System.Func<Vector3> get, System.Action<Vector3> set, Vector3 end, float duration, bool snapping = false)
             => Tweener.Make(target, get, v => set(snapping ? Snap(v) : v), end, duration, Vector3.LerpUnclamped);
@@ -86,7 +86,7 @@ namespace DG.Tweening
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
     }
 
-    public static class DOTweenModuleUI
+    public static partial class DOTweenModuleUI
     {
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
             => Tweener.Make(target, () => target.fillAmount, v => target.fillAmount = v, Mathf.Clamp01(endValue), duration, Mathf.LerpUnclamped);

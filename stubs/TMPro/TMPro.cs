@@ -10,7 +10,7 @@ namespace TMPro
     public enum TextContainerAnchors { TopLeft = 0, Top = 1, TopRight = 2, Left = 3, Middle = 4, Right = 5, BottomLeft = 6, Bottom = 7, BottomRight = 8, Custom = 9 }
     public enum FontFeatureLookupFlags { None = 0x0, IgnoreLigatures = 0x004, IgnoreSpacingAdjustments = 0x100 }
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract partial class TMP_Text : MaskableGraphic
     {
         string value = "";
         public virtual string text { get => value; set => this.value = value ?? ""; }
@@ -18,8 +18,8 @@ namespace TMPro
         public void SetText(string sourceText) => text = sourceText;
     }
 
-    public class TMP_TextElement { }
-    public class TMP_TextElement_Legacy { }
-    public class TMP_SubMesh : MonoBehaviour { }
-    public class TMP_SubMeshUI : MaskableGraphic { }
+    public partial class TMP_TextElement { }
+    public partial class TMP_TextElement_Legacy { }
+    public partial class TMP_SubMesh : MonoBehaviour { }
+    public partial class TMP_SubMeshUI : MaskableGraphic { }
 }

@@ -5,12 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public abstract class UIBehaviour : MonoBehaviour
+    public abstract partial class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 
-    public class EventSystem : UIBehaviour
+    public partial class EventSystem : UIBehaviour
     {
         static EventSystem current_;
         public static EventSystem current { get => current_ ??= new GameObject("EventSystem").AddComponent<EventSystem>(); set => current_ = value; }
@@ -23,18 +23,18 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
     }
 
-    public struct RaycastResult
+    public partial struct RaycastResult
     {
         public GameObject gameObject { get; set; }
     }
 
-    public class BaseEventData
+    public partial class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
         public GameObject selectedObject { get; set; }
     }
 
-    public class PointerEventData : BaseEventData
+    public partial class PointerEventData : BaseEventData
     {
         public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }

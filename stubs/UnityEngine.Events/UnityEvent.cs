@@ -9,12 +9,12 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public abstract class UnityEventBase
+    public abstract partial class UnityEventBase
     {
         public int GetPersistentEventCount() => 0;
     }
 
-    public class UnityEvent : UnityEventBase
+    public partial class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
@@ -23,7 +23,7 @@ namespace UnityEngine.Events
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 
-    public class UnityEvent<T0> : UnityEventBase
+    public partial class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
@@ -32,7 +32,7 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
     }
 
-    public class UnityEvent<T0, T1> : UnityEventBase
+    public partial class UnityEvent<T0, T1> : UnityEventBase
     {
         readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> call) => listeners.Add(call);

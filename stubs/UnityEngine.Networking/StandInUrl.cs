@@ -12,7 +12,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine.Networking
 {
-    public static class StandInUrl
+    public static partial class StandInUrl
     {
         /// <summary>
         /// Scheme and host become GAME_SERVER's (default http://127.0.0.1); an explicit port is kept, a URL

@@ -7,7 +7,7 @@ using System.Text;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public partial class UnityWebRequest : IDisposable
     {
         readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
         Transfer transfer;
@@ -69,7 +69,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public sealed class UnityWebRequestAsyncOperation : AsyncOperation
+    public sealed partial class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal UnityWebRequestAsyncOperation(UnityWebRequest request)
         {
@@ -81,7 +81,7 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; }
     }
 
-    public class DownloadHandler
+    public partial class DownloadHandler
     {
         byte[] bytes;
         internal virtual void Receive(byte[] data) => bytes = data;
@@ -89,9 +89,9 @@ namespace UnityEngine.Networking
         public string text => bytes == null ? "" : new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF');
     }
 
-    public sealed class DownloadHandlerBuffer : DownloadHandler { }
+    public sealed partial class DownloadHandlerBuffer : DownloadHandler { }
 
-    public sealed class DownloadHandlerTexture : DownloadHandler
+    public sealed partial class DownloadHandlerTexture : DownloadHandler
     {
         Texture2D decoded;
 
@@ -118,18 +118,18 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UploadHandler
+    public partial class UploadHandler
     {
         internal byte[] data;
         public string contentType { get; set; }
     }
 
-    public sealed class UploadHandlerRaw : UploadHandler
+    public sealed partial class UploadHandlerRaw : UploadHandler
     {
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public static class UnityWebRequestTexture
+    public static partial class UnityWebRequestTexture
     {
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerTexture(), null);
     }

@@ -15,7 +15,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public partial class WWW : CustomYieldInstruction, IDisposable
     {
         readonly UnityWebRequest request;
         AssetBundle bundle;
@@ -73,7 +73,7 @@ namespace UnityEngine
         public void Dispose() => request.Dispose();
     }
 
-    public sealed class WWWForm
+    public sealed partial class WWWForm
     {
         readonly List<(string name, byte[] value, string fileName, string type)> parts = new List<(string, byte[], string, string)>();
         readonly string boundary = new string(Enumerable.Range(0, 40).Select(_ => "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz"[System.Random.Shared.Next(62)]).ToArray());
@@ -121,7 +121,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AssetBundle : Object
+    public sealed partial class AssetBundle : Object
     {
         readonly Dictionary<string, string[]> assets = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);

@@ -8,7 +8,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public struct Scene
+    public partial struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name => buildIndex.ToString();
@@ -16,7 +16,7 @@ namespace UnityEngine.SceneManagement
         public bool IsValid() => true;
     }
 
-    public static class SceneManager
+    public static partial class SceneManager
     {
         internal static int activeIndex;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;

@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    public abstract partial class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
         public virtual Material material { get; set; }
@@ -23,12 +23,12 @@ namespace UnityEngine.UI
         public virtual void SetNativeSize() { }
     }
 
-    public abstract class MaskableGraphic : Graphic
+    public abstract partial class MaskableGraphic : Graphic
     {
         public bool maskable { get; set; } = true;
     }
 
-    public class Image : MaskableGraphic
+    public partial class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
@@ -47,7 +47,7 @@ namespace UnityEngine.UI
         float fill = 1f;
     }
 
-    public class RawImage : MaskableGraphic
+    public partial class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
         public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
@@ -57,7 +57,7 @@ namespace UnityEngine.UI
     public enum HorizontalWrapMode { Wrap, Overflow }
     public enum VerticalWrapMode { Truncate, Overflow }
 
-    public class Text : MaskableGraphic
+    public partial class Text : MaskableGraphic
     {
         string value = "";
         public virtual string text { get => value; set => this.value = value ?? ""; }
@@ -76,7 +76,7 @@ namespace UnityEngine.UI
 
     public enum Transition { None, ColorTint, SpriteSwap, Animation }
 
-    public class Selectable : UIBehaviour
+    public partial class Selectable : UIBehaviour
     {
         bool isInteractable = true;
         public bool interactable { get => isInteractable; set => isInteractable = value; }
@@ -87,9 +87,9 @@ namespace UnityEngine.UI
         public bool IsInteractable() => isInteractable;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public partial class Button : Selectable, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent { }
+        public partial class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         /// <summary>The tap: the tapped object becomes the selected one, then the listeners run.</summary>
@@ -101,9 +101,9 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public partial class Toggle : Selectable, IPointerClickHandler
     {
-        public class ToggleEvent : UnityEvent<bool> { }
+        public partial class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         public Graphic graphic { get; set; }
         ToggleGroup toggleGroup;
@@ -130,7 +130,7 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
     }
 
-    public class ToggleGroup : UIBehaviour
+    public partial class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
@@ -141,15 +141,15 @@ namespace UnityEngine.UI
         public void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
     }
 
-    public class InputField : Selectable
+    public partial class InputField : Selectable
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         public enum InputType { Standard, AutoCorrect, Password }
         public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
         public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
-        public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
-        public class EndEditEvent : UnityEvent<string> { }
+        public partial class OnChangeEvent : UnityEvent<string> { }
+        public partial class SubmitEvent : UnityEvent<string> { }
+        public partial class EndEditEvent : UnityEvent<string> { }
 
         string value = "";
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
@@ -188,10 +188,10 @@ namespace UnityEngine.UI
         public void ForceLabelUpdate() { }
     }
 
-    public class Slider : Selectable
+    public partial class Slider : Selectable
     {
         public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-        public class SliderEvent : UnityEvent<float> { }
+        public partial class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
@@ -218,17 +218,17 @@ namespace UnityEngine.UI
         public void SetValueWithoutNotify(float input) => current = Mathf.Clamp(input, minValue, maxValue);
     }
 
-    public class Scrollbar : Selectable
+    public partial class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float> { }
+        public partial class ScrollEvent : UnityEvent<float> { }
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
         public float value { get; set; }
         public float size { get; set; } = 1f;
     }
 
-    public class ScrollRect : UIBehaviour
+    public partial class ScrollRect : UIBehaviour
     {
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public partial class ScrollRectEvent : UnityEvent<Vector2> { }
         public enum MovementType { Unrestricted, Elastic, Clamped }
         RectTransform contentRect;
         public RectTransform content { get => contentRect ??= (RectTransform)(transform.Find("Viewport/Content") ?? transform); set => contentRect = value; }
@@ -246,9 +246,9 @@ namespace UnityEngine.UI
         public void StopMovement() => velocity = Vector2.zero;
     }
 
-    public class Dropdown : Selectable
+    public partial class Dropdown : Selectable
     {
-        public class OptionData
+        public partial class OptionData
         {
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
@@ -258,7 +258,7 @@ namespace UnityEngine.UI
             public Sprite image { get; set; }
         }
 
-        public class DropdownEvent : UnityEvent<int> { }
+        public partial class DropdownEvent : UnityEvent<int> { }
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
         public Text captionText { get; set; }
@@ -287,13 +287,13 @@ namespace UnityEngine.UI
         public void Hide() { }
     }
 
-    public abstract class LayoutGroup : UIBehaviour
+    public abstract partial class LayoutGroup : UIBehaviour
     {
         public RectOffset padding { get; set; } = new RectOffset();
         public TextAnchor childAlignment { get; set; }
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    public abstract partial class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing { get; set; }
         public bool childForceExpandWidth { get; set; } = true;
@@ -302,10 +302,10 @@ namespace UnityEngine.UI
         public bool childControlHeight { get; set; }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public partial class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public partial class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
-    public class GridLayoutGroup : LayoutGroup
+    public partial class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
@@ -314,7 +314,7 @@ namespace UnityEngine.UI
         public int constraintCount { get; set; } = 2;
     }
 
-    public class ContentSizeFitter : UIBehaviour
+    public partial class ContentSizeFitter : UIBehaviour
     {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
         public FitMode horizontalFit { get; set; }
@@ -323,7 +323,7 @@ namespace UnityEngine.UI
         public void SetLayoutHorizontal() { }
     }
 
-    public class LayoutElement : UIBehaviour
+    public partial class LayoutElement : UIBehaviour
     {
         public bool ignoreLayout { get; set; }
         public float minWidth { get; set; } = -1;
@@ -332,25 +332,25 @@ namespace UnityEngine.UI
         public float preferredHeight { get; set; } = -1;
     }
 
-    public class AspectRatioFitter : UIBehaviour
+    public partial class AspectRatioFitter : UIBehaviour
     {
         public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
         public AspectMode aspectMode { get; set; }
         public float aspectRatio { get; set; } = 1f;
     }
 
-    public static class LayoutRebuilder
+    public static partial class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
         public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 
-    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class RectMask2D : UIBehaviour { }
-    public class Shadow : UIBehaviour { public Color effectColor { get; set; } = Color.black; public Vector2 effectDistance { get; set; } }
-    public class Outline : Shadow { }
+    public partial class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
+    public partial class RectMask2D : UIBehaviour { }
+    public partial class Shadow : UIBehaviour { public Color effectColor { get; set; } = Color.black; public Vector2 effectDistance { get; set; } }
+    public partial class Outline : Shadow { }
 
-    public class CanvasScaler : UIBehaviour
+    public partial class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         public ScaleMode uiScaleMode { get; set; }
@@ -358,7 +358,7 @@ namespace UnityEngine.UI
         public float matchWidthOrHeight { get; set; }
     }
 
-    public class GraphicRaycaster : UIBehaviour { }
+    public partial class GraphicRaycaster : UIBehaviour { }
 }
 
 namespace UnityEngine
@@ -367,7 +367,7 @@ namespace UnityEngine
     public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-    public class RectOffset
+    public partial class RectOffset
     {
         public RectOffset() { }
         public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
@@ -377,7 +377,7 @@ namespace UnityEngine
         public int bottom { get; set; }
     }
 
-    public sealed class Canvas : Behaviour
+    public sealed partial class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
@@ -387,7 +387,7 @@ namespace UnityEngine
         public static void ForceUpdateCanvases() { }
     }
 
-    public sealed class CanvasGroup : Behaviour
+    public sealed partial class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;

@@ -10,12 +10,12 @@ namespace UnityEngine
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public enum SpriteMeshType { FullRect, Tight }
 
-    public class ScriptableObject : Object
+    public partial class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => Activator.CreateInstance<T>();
     }
 
-    public class Texture : Object
+    public partial class Texture : Object
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
@@ -23,7 +23,7 @@ namespace UnityEngine
         public TextureWrapMode wrapMode { get; set; }
     }
 
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
         internal byte[] encoded;
@@ -82,7 +82,7 @@ namespace UnityEngine
         public byte[] EncodeToJPG(int quality) => EncodeToPNG();
     }
 
-    public sealed class Sprite : Object
+    public sealed partial class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
@@ -102,7 +102,7 @@ namespace UnityEngine
             => Create(texture, rect, pivot, pixelsPerUnit);
     }
 
-    public struct Bounds
+    public partial struct Bounds
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
@@ -111,7 +111,7 @@ namespace UnityEngine
         public Vector3 max => center + extents;
     }
 
-    public sealed class AudioClip : Object
+    public sealed partial class AudioClip : Object
     {
         public float length { get; set; }
         public int samples { get; set; }
@@ -119,12 +119,12 @@ namespace UnityEngine
         public int frequency { get; set; } = 44100;
     }
 
-    public class Shader : Object
+    public partial class Shader : Object
     {
         public static Shader Find(string name) => new Shader { name = name };
     }
 
-    public class Material : Object
+    public partial class Material : Object
     {
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
@@ -137,9 +137,9 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { mainTexture = value; }
     }
 
-    public class Font : Object { }
+    public partial class Font : Object { }
 
-    public class TextAsset : Object
+    public partial class TextAsset : Object
     {
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
@@ -148,7 +148,7 @@ namespace UnityEngine
     }
 
     /// <summary>Makes blank PNG files (the stand-in's missing art).</summary>
-    public static class BlankPng
+    public static partial class BlankPng
     {
         public static byte[] Make(int width, int height)
         {

@@ -11,7 +11,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public static class Time
+    public static partial class Time
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
@@ -35,7 +35,7 @@ namespace UnityEngine
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
-    public static class Debug
+    public static partial class Debug
     {
         public static bool isDebugBuild => true;
         public static event Action<string, LogType> Logged;
@@ -67,7 +67,7 @@ namespace UnityEngine
     }
 
     /// <summary>Kept in memory for the run; DeleteAll clears them.</summary>
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public static void SetInt(string key, int value) => values[key] = value;
@@ -89,7 +89,7 @@ namespace UnityEngine
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { English = 10, Unknown = 43 }
 
-    public static class Application
+    public static partial class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isEditor => false;
@@ -127,15 +127,15 @@ namespace UnityEngine
 
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
 
-    public static class SleepTimeout
+    public static partial class SleepTimeout
     {
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
-    public struct Resolution { public int width, height, refreshRate; }
+    public partial struct Resolution { public int width, height, refreshRate; }
 
-    public static class Screen
+    public static partial class Screen
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
@@ -154,7 +154,7 @@ namespace UnityEngine
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
-    public static class SystemInfo
+    public static partial class SystemInfo
     {
         public static string deviceUniqueIdentifier => "standin-device-0001";
         public static string deviceModel => "StandIn Phone";
@@ -167,7 +167,7 @@ namespace UnityEngine
         public static string graphicsDeviceName => "StandIn";
     }
 
-    public static class Random
+    public static partial class Random
     {
         static System.Random rng = new System.Random();
         public static void InitState(int seed) => rng = new System.Random(seed);
@@ -180,7 +180,7 @@ namespace UnityEngine
     }
 
     /// <summary>No art is shipped: Load gives a blank asset of the asked type, or a prefab from the component data.</summary>
-    public static class Resources
+    public static partial class Resources
     {
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(GameObject));
@@ -199,7 +199,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
-    public static class JsonUtility
+    public static partial class JsonUtility
     {
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new UnityFields() };
 
@@ -228,25 +228,25 @@ namespace UnityEngine
         public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } public RequireComponent(Type a, Type b) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteAlways : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Method)] public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-    [AttributeUsage(AttributeTargets.Method)] public class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public partial class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public partial class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field)] public partial class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field)] public partial class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public partial class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    [AttributeUsage(AttributeTargets.Field)] public partial class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public partial class RequireComponent : Attribute { public RequireComponent(Type type) { } public RequireComponent(Type a, Type b) { } }
+    [AttributeUsage(AttributeTargets.Class)] public partial class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public partial class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public partial class ExecuteAlways : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public partial class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    [AttributeUsage(AttributeTargets.Method)] public partial class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    [AttributeUsage(AttributeTargets.Method)] public partial class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 }
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public partial class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }

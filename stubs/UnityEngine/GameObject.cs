@@ -8,7 +8,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public sealed class GameObject : Object
+    public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
@@ -162,7 +162,7 @@ namespace UnityEngine
 
     public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
-    public class Component : Object
+    public partial class Component : Object
     {
         internal GameObject gameObjectRef;
         public GameObject gameObject => gameObjectRef;
@@ -184,7 +184,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         internal bool enabledFlag = true;
 

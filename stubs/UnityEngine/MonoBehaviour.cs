@@ -7,7 +7,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         internal bool awakened, started, enableCalled;
 
@@ -48,9 +48,9 @@ namespace UnityEngine
         public bool IsInvoking(string methodName) => Player.IsInvoking(this, methodName);
     }
 
-    public class YieldInstruction { }
+    public partial class YieldInstruction { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed partial class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
@@ -62,16 +62,16 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed partial class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed partial class WaitForEndOfFrame : YieldInstruction { }
+    public sealed partial class WaitForFixedUpdate : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract partial class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current => null;
@@ -79,21 +79,21 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    public sealed partial class WaitForSecondsRealtime : CustomYieldInstruction
     {
         readonly float until;
         public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
         public override bool keepWaiting => Time.realtimeSinceStartup < until;
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
+    public sealed partial class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
+    public sealed partial class WaitWhile : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
@@ -101,7 +101,7 @@ namespace UnityEngine
     }
 
     /// <summary>A long operation (web request, scene load); a coroutine that yields it waits for isDone.</summary>
-    public class AsyncOperation : YieldInstruction
+    public partial class AsyncOperation : YieldInstruction
     {
         internal Func<bool> doneCheck = () => true;
         internal Func<float> progressCheck;

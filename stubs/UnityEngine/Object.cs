@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
 
-    public class Object
+    public partial class Object
     {
         static int nextId;
         readonly int id = ++nextId;

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public partial class Transform : Component, IEnumerable
     {
         internal Transform parentRef;
         internal readonly List<Transform> children = new List<Transform>();
@@ -110,7 +110,7 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
     }
 
-    public class RectTransform : Transform
+    public partial class RectTransform : Transform
     {
         public enum Axis { Horizontal, Vertical }
         public enum Edge { Left, Right, Top, Bottom }

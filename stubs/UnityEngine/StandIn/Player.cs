@@ -12,7 +12,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine.StandIn
 {
-    public static class Player
+    public static partial class Player
     {
         /// <summary>0: time advances by real time; above 0: each frame advances by this many seconds.</summary>
         public static float FixedDelta;

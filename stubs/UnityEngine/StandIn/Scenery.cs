@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine.StandIn
 {
-    public static class Scenery
+    public static partial class Scenery
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Assembly engine = typeof(Object).Assembly;

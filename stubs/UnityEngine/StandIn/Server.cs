@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace UnityEngine.StandIn
 {
-    public static class Server
+    public static partial class Server
     {
         static Process process;
 
