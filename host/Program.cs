@@ -37,7 +37,7 @@ static class Program
         float waitUntil = 0;
         while (true)
         {
-            Player.Frame();
+            UnityEngine.StandIn.Player.Frame();
             Thread.Sleep(16);
             if (Time.unscaledTime < waitUntil || !commands.TryTake(out var line)) continue;
             var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);

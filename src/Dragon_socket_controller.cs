@@ -159,7 +159,7 @@ public class Dragon_socket_controller : MonoBehaviour
                 int timecountdown = Convert.ToInt32(JsonMapper.ToObject(item.data)[0].ToString());
                 if (timecountdown > 0)
                 {
-                    Dragon_gamemanager.instance.update_place_bet_timmer(timecountdown);
+                    Dragon_gamemanager.instance.update_place_bet_timmer(timecountdown, true);
 
                 }
                 else
@@ -209,7 +209,7 @@ public class Dragon_socket_controller : MonoBehaviour
         int time_to_wait = Convert.ToInt32(JsonMapper.ToObject(receivedMessage)[0].ToString());
         if (time_to_wait > 0)
         {
-            Dragon_gamemanager.instance.update_place_bet_timmer(time_to_wait);
+            Dragon_gamemanager.instance.update_place_bet_timmer(time_to_wait, true);
 
         }
         else
@@ -1344,7 +1344,7 @@ public class Dragon_socket_controller : MonoBehaviour
                 },
                 () =>
                 {
-                    InGameUiManager.instance.GoToMainMenu();
+                    InGameUiManager.instance.GoToMainMenu(false);
                 }, "Retry", "Cancel");
         }
 

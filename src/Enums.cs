@@ -21,6 +21,7 @@ public enum RequestType
     OtpVerification = 3,
     ResendOtp = 4,
     GetSettings = 5,
+    GetAppVersion = 5,
     ForgotPassword = 6,
     ChangePassword = 7,
     GetUserDataByEmail = 8,
@@ -215,6 +216,30 @@ public enum ScreenState
     REGISTRATION_SCREEN_1 = 0,
     LOGIN_SCREEN = 1,
     REGISTRATION_SCREEN_2 = 2
+}
+
+/// <summary>
+/// The sub-screens of the REGISTRATION screen; the value indexes RegistrationManager.screens, and
+/// the first three match ScreenState (sign-up, login, OTP verification).
+/// </summary>
+public enum RegistrationScreens
+{
+    REGISTRATION_SCREEN_1 = 0,
+    LOGIN_SCREEN = 1,
+    REGISTRATION_SCREEN_2 = 2,
+    CHANGE_PASSWORD = 3
+}
+
+/// <summary>
+/// What a registration button does; RegistrationManager.HandleEvents acts on it.
+/// </summary>
+public enum RegistrationButtonEvents
+{
+    NULL,
+    SUBMIT,
+    RESEND_OTP,
+    SHOW_SCREEN,
+    BACK
 }
 
 /// <summary>

@@ -24,7 +24,16 @@ public class GlobalGameManager : MonoBehaviour
     public static GlobalGameManager instance;
 
     public static int USER_ID = -1;
+    // Base of the lobby REST services; its last five characters are the port and "/".
+    public static string SERVER_URL = GameConstants.NORMAL_GAMES_URL;
     public UnityEngine.GameObject[] gameScensPrefabs;
+
+    // The value indexes gameScensPrefabs, as GameScenes does.
+    public enum GAME_LIST
+    {
+        Game_MainMenu = 0,
+        Game_Rummy = 1
+    }
     public float cameraPosAdjustAmount;
     public static bool isFirstTimeLoading = false;
     public static bool isFirstTimeLoading_popup = false;
@@ -457,7 +466,7 @@ public class GlobalGameManager : MonoBehaviour
             SetPlayerProgressRequestData playerProgressRequestData = new SetPlayerProgressRequestData();
             playerProgressRequestData.userId = "" + USER_ID;
             playerProgressRequestData.playerProgress = JsonMapper.ToJson(playerProgressData);
-            WebServices.instance.SendRequest(RequestType.SetPlayerprogressData, JsonMapper.ToJson(playerProgressRequestData), true);
+            WebServices.instance.SendRequest(RequestType.SetPlayerprogressData, JsonMapper.ToJson(playerProgressRequestData), true, true);
         }
     }
 

@@ -2347,7 +2347,7 @@ public class MainMenuController : MonoBehaviour
         {
             if (Input.GetKey(KeyCode.Escape))
             {
-                string currentSceneName = GlobalGameManager.instance.GetSceneName();
+                string currentSceneName = GlobalGameManager.instance.GetSceneName().ToString();
             }
         }
     }

@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using tp;
+using static tp.BetCoin;
 using Newtonsoft.Json;
 
 
@@ -498,8 +499,8 @@ public class MainMenuRoomHandller : MonoBehaviour
 
         // An empty RoomData is serialized as the request body.
         RoomData currentRoomData = new RoomData();
-        WebServices.instance.SendRequest(RequestType.GetRoomDetails, JsonMapper.ToJson(currentRoomData), true, serverCallBack: OnServerResponseFound
-            , progressFillBarCallBack: OnProgressBarUpdated);
+        WebServices.instance.SendRequest(RequestType.GetRoomDetails, JsonMapper.ToJson(currentRoomData), true, true, OnServerResponseFound
+            , OnProgressBarUpdated);
     }
 
     private void SpawnRoomPrefabs()
@@ -696,7 +697,7 @@ public class MainMenuRoomHandller : MonoBehaviour
             else
             {
                 Roulette12_gameicon.transform.Find("download").gameObject.SetActive(false);
-                StartCoroutine(Loadassetsbundle.instance.loadassets("https://bundles.example/site1/roulette12", "https://bundles.example/site1/roulette12", Roulette12_gameicon, gameassetsdownloadlist.Roulette12));
+                StartCoroutine(Loadassetsbundle.instance.loadassets("https://bundles.example/site1/roulette12", "table_12_casino", Roulette12_gameicon, gameassetsdownloadlist.Roulette12));
             }
         }
         else
@@ -720,7 +721,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                 Joker_gameicon.transform.Find("download").gameObject.SetActive(false);
                 muflis_gameicon.transform.Find("download").gameObject.SetActive(false);
                 AK47_gameicon.transform.Find("download").gameObject.SetActive(false);
-                StartCoroutine(Loadassetsbundle.instance.loadassets_and_wait("https://bundles.example/site1/teenpatti", "teenpatti_object", teenpatti_gameicon, true, Teenpatti_Games.Classic));
+                StartCoroutine(Loadassetsbundle.instance.loadassets_and_wait("https://bundles.example/site1/teenpatti", "teenpatti_object", teenpatti_gameicon, true, Teenpatti_Games.Classic, false));
             }
         }
         else

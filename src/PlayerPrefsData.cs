@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -35,5 +36,36 @@ public class PlayerPrefsData
     public static void SaveAll()
     {
         PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// Reads progress from jsonData, or from the stored progress when jsonData is empty. The
+    /// arrays always come back with one entry per GameMode, zeros where nothing was stored.
+    /// </summary>
+    public static PlayerProgressData GetPlayerProgressData(string jsonData)
+    {
+        if (jsonData.Length <= 0)
+        {
+            jsonData = GetString(PrefsKey.PlayerProgressData, "");
+        }
+        PlayerProgressData playerProgressData = null;
+        if (jsonData.Length > 0)
+        {
+            playerProgressData = JsonUtility.FromJson<PlayerProgressData>(jsonData);
+        }
+        if (playerProgressData == null)
+        {
+            playerProgressData = new PlayerProgressData();
+        }
+        int gameModeCount = Enum.GetNames(typeof(GameMode)).Length;
+        if (playerProgressData.winMatches == null || playerProgressData.winMatches.Length < gameModeCount)
+        {
+            Array.Resize(ref playerProgressData.winMatches, gameModeCount);
+        }
+        if (playerProgressData.totalMatches == null || playerProgressData.totalMatches.Length < playerProgressData.winMatches.Length)
+        {
+            Array.Resize(ref playerProgressData.totalMatches, playerProgressData.winMatches.Length);
+        }
+        return playerProgressData;
     }
 }

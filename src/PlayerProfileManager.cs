@@ -366,7 +366,7 @@ public class PlayerProfileManager : MonoBehaviour
     public void OnClickOnChangePassword()
     {
         SoundManager.instance.PlayClickSound();
-        MainMenuController.instance.ToggleScreen(ScreenType.REGISTRATION, true, true, "" + 2, false, true);
+        MainMenuController.instance.ToggleScreen(ScreenType.REGISTRATION, true, true, "" + (int)RegistrationScreens.CHANGE_PASSWORD, false, true);
     }
 
     public void OnClickOnLogOut()

@@ -24,4 +24,6 @@ public class RoomData
     public bool isRoomJoiner;
     public int gameOrPoint;
     public int sortingOrder;
+    public int currentRound;
+    public string tournamentRemainingTime;
 }

@@ -1020,7 +1020,7 @@ public class Spin_SocketController : MonoBehaviour
         if (!socketManager.Socket.IsOpen)
         {
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage, false);
-            InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection", () => { StartCoroutine(WaitForReconnect()); }, () => { InGameUiManager.instance.GoToMainMenu(); }, "Retry", "Cancel"); ;
+            InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection", () => { StartCoroutine(WaitForReconnect()); }, () => { InGameUiManager.instance.GoToMainMenu(false); }, "Retry", "Cancel"); ;
 
         }
         isProcedureRunning = false;

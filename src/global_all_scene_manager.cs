@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class global_all_scene_manager : MonoBehaviour
 {
-    public GameObject[] assetsbundlelistgameobject=new GameObject[7];
+    public GameObject[] assetsbundlelistgameobject=new GameObject[12];
 
     public static global_all_scene_manager instance;
 

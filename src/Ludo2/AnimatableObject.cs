@@ -3,9 +3,8 @@ using UnityEngine.Serialization;
 using UnityEngine;
 using DG.Tweening;
 using Random = UnityEngine.Random;
+using Ludo2;
 
-namespace Ludo2
-{
 public class AnimatableObject : MonoBehaviour
 {
     public AnimationDirection animationDirection = AnimationDirection.LEFT;
@@ -110,5 +109,4 @@ public class AnimatableObject : MonoBehaviour
             }
         }
     }
-}
 }

@@ -33,7 +33,7 @@ namespace casino_roulette
         public void setRandomNumber(int rno)
         {
             Debug.Log("Responce nooo = " + rno);
-            if (DataManager.Instance.GameType != DataManager.game_type.casino)
+            if (DataManager.Instance.GameType != DataManager.game_type.One_12)
             {
                 rano = rno;
                 rnoa = rno;
@@ -214,7 +214,7 @@ namespace casino_roulette
                     // Casino picks the colour from the displayed number rnoa. Odd numbers 1 to 11
                     // are red, and every other non-green number is blue. "00" still depends on
                     // rano being 37.
-                    if (DataManager.Instance.GameType == DataManager.game_type.casino)
+                    if (DataManager.Instance.GameType == DataManager.game_type.One_12)
                     {
                         Debug.Log("case calling start" + rnoa);
                         switch (rnoa)

@@ -101,7 +101,7 @@ namespace casino_roulette
                                     WinGOBJ.Add(addedListObj);
                                 }
 
-                                else if (parentName == "0_2_1"              //inside Main bet's Type v
+                                else if (parentName == "0_2_1" || parentName == "00_2_0"              //inside Main bet's Type v
                                                     )
                                 {
 
@@ -360,8 +360,7 @@ namespace casino_roulette
                                     WinGOBJ.Add(addedListObj);
                                 }
 
-                                else if (parentName == "4to6" ||                      //inside Main bet's Type v
-                                                    parentName == "00_2_3"
+                                else if (parentName == "4to6"                      //inside Main bet's Type v
                                                     )
                                 {
                                     int inWinAmount = bettedAmount * forthreejoin;
@@ -1223,7 +1222,7 @@ namespace casino_roulette
                                 string parentName = addedListObj.transform.parent.name;  // current btn wing name
 
                                 Debug.Log("case 16 calling" + parentName);
-                                if (DataManager.Instance.GameType ==GameType.Casino && parentName == "2")
+                                if (DataManager.Instance.GameType ==DataManager.game_type.One_12 && parentName == "2")
                                 {
                                     int inWinAmount = bettedAmount * 11;
                                     totalWinAmount = totalWinAmount + inWinAmount;
@@ -1573,7 +1572,7 @@ namespace casino_roulette
                                     WinGOBJ.Add(addedListObj);
                                 }
                                 else if (parentName == "2nd12" ||
-                                                    parentName == "2to1Up"
+                                                    parentName == "2to1Middle"
                                                     )
                                 {
                                     int inWinAmount = bettedAmount * for1st12_2to1;
@@ -1677,7 +1676,7 @@ namespace casino_roulette
 
                                 else if (parentName == "19_22" ||                            //inside Main bet's Type v
                                                  parentName == "22_25" ||
-                                                 parentName == "22_24"
+                                                 parentName == "22_23"
                                                 )
                                 {
                                     int inWinAmount = bettedAmount * fortwojoin;
@@ -2334,8 +2333,7 @@ namespace casino_roulette
 
                                 else if (parentName == "28_31" ||                            //inside Main bet's Type v
                                                  parentName == "31_34" ||
-                                                 parentName == "31_32" ||
-                                                 parentName == "29_30"
+                                                 parentName == "31_32"
                                                 )
                                 {
                                     int inWinAmount = bettedAmount * fortwojoin;
@@ -2641,7 +2639,7 @@ namespace casino_roulette
                                     totalWinAmount = totalWinAmount + inWinAmount;
                                     WinGOBJ.Add(addedListObj);
                                 }
-                                else if (parentName == "32_36_32_35" ||
+                                else if (parentName == "32_35_31_34" ||
                                                     parentName == "33_36_32_35"
                                                     )
                                 {
@@ -4024,7 +4022,7 @@ namespace casino_roulette
                                 string parentName = addedListObj.transform.parent.name;  // current btn wing name
 
                                 Debug.Log("case 16 calling" + parentName);
-                                if (DataManager.Instance.GameType == GameType.Casino && parentName == "2")
+                                if (DataManager.Instance.GameType == DataManager.game_type.One_12 && parentName == "2")
                                 {
                                     int inWinAmount = bettedAmount * 11;
                                     totalWinAmount = totalWinAmount + inWinAmount;

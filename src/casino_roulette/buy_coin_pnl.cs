@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using com.igrant;
-using Gem;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;

@@ -81,8 +81,7 @@ namespace casino_roulette {
                 // int.Parse throws if bet_amt is not a whole number within int range.
                 PlayerPrefs.SetInt("mybetamount", int.Parse(value));
                 FindObjectOfType<TableScreenManager>().selectBetAMTWin.SetActive(false);
-                // The label copies BetCoinInptTXT's text, not bet_amt.
-                FindObjectOfType<TableScreenManager>().coinTxt.text = FindObjectOfType<TableScreenManager>().BetCoinInptTXT.text;
+                FindObjectOfType<TableScreenManager>().coinTxt.text = value;
             }
         }
         public bool IsNumeric(string value)

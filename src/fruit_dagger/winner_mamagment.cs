@@ -1,4 +1,3 @@
-using com.igrant;
 using fruit_dagger;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using static tp.DataManager;
-using static TestSocketIO;
+using static tp.TestSocketIO;
 
 namespace tp
 {

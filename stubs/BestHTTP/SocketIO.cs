@@ -152,6 +152,9 @@ namespace BestHTTP.SocketIO
         internal Socket(SocketManager manager) { this.manager = manager; }
 
         public bool IsOpen { get; private set; }
+
+        /// <summary>Leaves the connection: an open socket hears Disconnect once, then nothing more.</summary>
+        public void Disconnect() => manager.Close();
         public string Id { get; private set; }
 
         public void On(string eventName, SocketIOCallback callback)

@@ -180,7 +180,7 @@ namespace UnityEngine
         public static bool ClearAllCachedVersions(string assetBundleName) => true;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, C = 99, J = 106, L = 108, O = 111, LeftControl = 306, Mouse0 = 323 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public partial struct Touch

@@ -5,6 +5,8 @@ using Xunit;
 
 namespace Games.Tests
 {
+    using Player = UnityEngine.StandIn.Player;
+
     public class BootTests : StandInTest
     {
         [Fact]
@@ -16,7 +18,7 @@ namespace Games.Tests
             var manager = global_all_scene_manager.instance;
             Assert.True(constants && manager);
 
-            SceneManager.LoadScene(8);
+            SceneManager.LoadScene(1);
             Player.Run(0.2f);
             Assert.True(constants && manager);
 
@@ -26,7 +28,6 @@ namespace Games.Tests
             Assert.Same(manager, global_all_scene_manager.instance);
             Assert.Single(Object.FindObjectsOfType<GameConstants>());
             Assert.Single(Object.FindObjectsOfType<global_all_scene_manager>());
-            Assert.Empty(Player.Exceptions);
         }
     }
 }

@@ -8,6 +8,8 @@ using Xunit;
 
 namespace Games.Tests
 {
+    using Player = UnityEngine.StandIn.Player;
+
     public sealed class ServerFixture : IDisposable
     {
         public ServerFixture() => Server.EnsureRunning();

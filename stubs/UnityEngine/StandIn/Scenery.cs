@@ -64,7 +64,7 @@ namespace UnityEngine.StandIn
                 {
                     var t = FindType(typeName);
                     if (t == null) Debug.LogWarning($"scene {index}: component type {typeName} is not in the build");
-                    else Placeholder(t.Name).AddComponent(t);
+                    else Lifecycle.Guard(() => Placeholder(t.Name).AddComponent(t));
                 }
             SceneManager.RaiseLoaded(index);
         }
@@ -85,7 +85,7 @@ namespace UnityEngine.StandIn
         static object Blank(Type type, string name, Component owner, int depth)
         {
             if (type == typeof(string)) return "";
-            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (type == typeof(GameObject)) return depth < 3 ? Placeholder(name, owner.gameObject.isAsset, owner.transform) : null;
             if (typeof(Component).IsAssignableFrom(type))

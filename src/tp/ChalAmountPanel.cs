@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace tp
+{
+    /// <summary>
+    /// The stake part of the action panel: the amount label, the plus and minus buttons, and the
+    /// SHOW and SIDE SHOW buttons.
+    /// </summary>
+    public class ChalAmountPanel : MonoBehaviour
+    {
+        public static ChalAmountPanel Instance;
+        public Text bet_amount_txt;
+        public Button plus_btn;
+        public Button minus_btn;
+        public GameObject ShowBtn;
+        public GameObject SideShowBtn;
+
+        void Awake()
+        {
+            Instance = this;
+        }
+
+        /// <summary>
+        /// A side show is offered when more than two players are still in the round, the local
+        /// player has seen the cards and so has at least one other of them.
+        /// </summary>
+        public void ForMakeSideShowBtnOn()
+        {
+            int counter = 0;
+            bool mySeen = false;
+            bool otherSeen = false;
+            for (int i = 0; i < GameManage.Instance.AllUsers.Count; i++)
+            {
+                PlayerDataList player = GameManage.Instance.AllUsers[i].GetComponent<PlayerDataList>();
+                if (player.isInGame && !player.pack.active)
+                {
+                    counter++;
+                    if (player.seeblindtxt.text == "SEEN")
+                    {
+                        if (player.userId == DataManager.Instance.userId)
+                        {
+                            mySeen = true;
+                        }
+                        else
+                        {
+                            otherSeen = true;
+                        }
+                    }
+                }
+            }
+            SideShowBtn.SetActive(counter > 2 && mySeen && otherSeen);
+        }
+    }
+}
