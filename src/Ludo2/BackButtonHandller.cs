@@ -16,7 +16,7 @@ namespace Ludo2
         {
             MainMenuScreens destroyableScreen;
 
-            if (GlobalGameManager.instance.GetSceneName() == SceneName.MainMenu)
+            if (GlobalGameManager.instance.GetSceneName() == GameScenes.MainMenu)
             {
 
                 if (MainMenuController.instance.ISButtonLock())

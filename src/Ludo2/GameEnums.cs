@@ -14,8 +14,9 @@ namespace Ludo2
 
     /// <summary>
     /// The value is the row of PlayerProgressData.winMatches (Utility.GetUserLevel weights rows 0-4).
-    /// The menu, the board and the seats name the game against the computer OFFLINE, OffLine,
-    /// OFFLINE_COMPUTER or COMPUTER and the local game LOCAL_PLAYER or LOCAL: these are the same modes.
+    /// The menu, the board, the seats and the tokens name the game against the computer OFFLINE,
+    /// OffLine, OFFLINE_COMPUTER, COMPUTER or LOCAL (each beside LOCAL_PLAYER, the game of players
+    /// sharing the device): these are one mode.
     /// </summary>
     [System.Serializable]
     public enum GameMode
@@ -29,7 +30,7 @@ namespace Ludo2
         OFFLINE_COMPUTER = OFFLINE,
         COMPUTER = OFFLINE,
         OffLine = OFFLINE,
-        LOCAL = LOCAL_PLAYER
+        LOCAL = OFFLINE
     }
 
     /// <summary>

@@ -362,7 +362,7 @@ namespace Ludo2
                 ProgressData progressDataPackage = new ProgressData();
                 progressDataPackage.userId = GetPlayerPersonalDetails().userId;
                 progressDataPackage.playerProgress = JsonMapper.ToJson(playerProgressData);
-                WebServices.instance.SendRequest(RequestType.UpdatePlayerProgressData, JsonMapper.ToJson(progressDataPackage), true, shouldShowLoader: true);
+                WebServices.instance.SendRequest(RequestType.UpdatePlayerProgressData, JsonMapper.ToJson(progressDataPackage), true, true);
                 PlayerPrefsData.SaveData(PrefsKey.PlayerProgressData, progressDataPackage.playerProgress);
             }
             else

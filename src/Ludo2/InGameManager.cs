@@ -1499,7 +1499,7 @@ namespace Ludo2
                     else
                     {
                         SocketController.instance.LeaveTable();
-                        Invoke("LoadMainMenu", 2f);
+                        LoadMainMenu();
                     }
                 }
                 else
@@ -1707,7 +1707,7 @@ namespace Ludo2
                     if (opponentProgressData.profilePicture == "" || opponentProgressData.profilePicture.Contains(LoginType.facebook + ""))
                     {
                         string facebook_profile_url = "http://graph.facebook.com/" + opponentProgressData.socialId + "/picture?type=large";
-                        WebServices.instance.DownloadImage(facebook_profile_url, "facebook", delegate (Sprite downloadedSprite, string imageName)
+                        WebServices.instance.DownloadImage_banner(facebook_profile_url, "facebook", delegate (Sprite downloadedSprite, string imageName)
                         {
                             if (downloadedSprite != null)
                             {

@@ -1008,16 +1008,16 @@ namespace Ludo2
                         if (kycDetails.adharFrontImageURL.Length > 0)
                         {
                             Debug.Log("Sending imae download request = "+ kycDetails.adharFrontImageURL);
-                            WebServices.instance.DownloadImage(kycDetails.adharFrontImageURL, "aadhar_front", (Sprite downloadedSprite, string imageName) => { downloadedAadharFront = downloadedSprite; });
+                            WebServices.instance.DownloadImage_banner(kycDetails.adharFrontImageURL, "aadhar_front", (Sprite downloadedSprite, string imageName) => { downloadedAadharFront = downloadedSprite; });
                         }
                         if (kycDetails.adharBackImageURL.Length > 0)
                         {
                             Debug.Log("Sending imae download request = " + kycDetails.adharBackImageURL);
-                            WebServices.instance.DownloadImage(kycDetails.adharBackImageURL, "aadhar_back", (Sprite downloadedSprite, string imageName) => { downloadedAadharBack = downloadedSprite; });
+                            WebServices.instance.DownloadImage_banner(kycDetails.adharBackImageURL, "aadhar_back", (Sprite downloadedSprite, string imageName) => { downloadedAadharBack = downloadedSprite; });
                         }
                         if (kycDetails.panImageURL.Length > 0)
                         {
-                            WebServices.instance.DownloadImage(kycDetails.panImageURL, "panImageURL", (Sprite downloadedSprite, string imageName) => { downloadedPan= downloadedSprite; });
+                            WebServices.instance.DownloadImage_banner(kycDetails.panImageURL, "panImageURL", (Sprite downloadedSprite, string imageName) => { downloadedPan= downloadedSprite; });
                         }
                         GlobalGameManager.instance.SetPlayerPersonalDetails(playerPersonalDetails);
                         ShowKYCScreen(KYCScreens.Details);

@@ -53,7 +53,7 @@ namespace Ludo2
             }
             else
             {
-                MainMenuController.instance.ShowMessage("Server response not found.", onClose: () =>
+                MainMenuController.instance.ShowMessage("Server response not found.", () =>
                 {
                     MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu);
                 });
@@ -90,7 +90,7 @@ namespace Ludo2
             }
             else
             {
-                MainMenuController.instance.ShowMessage("No record found.", onClose: () =>
+                MainMenuController.instance.ShowMessage("No record found.", () =>
                 {
                     MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu);
                 });
@@ -308,7 +308,7 @@ namespace Ludo2
             }
             else
             {
-                MainMenuController.instance.ShowMessage("Server response not found.", onClose: () =>
+                MainMenuController.instance.ShowMessage("Server response not found.", () =>
                 {
                     MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu);
                 });

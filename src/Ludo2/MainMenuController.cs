@@ -86,7 +86,7 @@ namespace Ludo2
                 {
                     string urlToDownload = (!string.IsNullOrEmpty(playerPersonalDetails.imageUrl)) ?
                         playerPersonalDetails.imageUrl : "http://graph.facebook.com/" + GlobalGameManager.instance.GetPlayerPersonalDetails().socialId + "/picture?type=large";
-                    WebServices.instance.DownloadImage(urlToDownload, LoginType.facebook.ToString(), (Sprite downloadedSprite, string imageName) => {
+                    WebServices.instance.DownloadImage_banner(urlToDownload, LoginType.facebook.ToString(), (Sprite downloadedSprite, string imageName) => {
                         if (downloadedSprite != null)
                         {
                             downloadedSprite.name = imageName;
@@ -117,7 +117,7 @@ namespace Ludo2
                 string urlToDownload = (!string.IsNullOrEmpty(playerPersonalDetails.imageUrl)) ?
                    playerPersonalDetails.imageUrl : "http://graph.facebook.com/" + GlobalGameManager.instance.GetPlayerPersonalDetails().socialId + "/picture?type=large";
                 print("isprofile url download "+ urlToDownload);
-                WebServices.instance.DownloadImage(urlToDownload, LoginType.facebook.ToString(), (Sprite downloadedSprite, string imageName) => {
+                WebServices.instance.DownloadImage_banner(urlToDownload, LoginType.facebook.ToString(), (Sprite downloadedSprite, string imageName) => {
                     if (downloadedSprite != null)
                     {
                         downloadedSprite.name = imageName;
@@ -273,7 +273,7 @@ namespace Ludo2
             for (int i = 0; i < screenLayers[(int)screenLayerToCheck].childCount; i++)
             {
                 ScreenScript screenScript = screenLayers[(int)screenLayerToCheck].GetChild(i).gameObject.GetComponent<ScreenScript>();
-                if (screenScript.GetScreenType() == (int)screenName)
+                if ((int)screenScript.GetScreenType() == (int)screenName)
                 {
                     shouldSpawnNewInstance = true;
                 }

@@ -69,7 +69,7 @@ namespace Ludo2
             // it or no button would respond.
             MainMenuController.instance.ToggleButtonLock(false);
             UpdateText();
-            if (GlobalGameManager.instance.GetSceneName() == GetSceneName.MENU)
+            if (GlobalGameManager.instance.GetSceneName() == GameScenes.MainMenu)
             {
                 UpdateProfilePic();
             }
@@ -120,7 +120,7 @@ namespace Ludo2
 
 
             yield return new WaitForSeconds(1.5f);
-            SoundManager.instance.ToggleBgMusic(true);
+            global::SoundManager.instance.ToggleBgMusic(true);
             // LoadSceneMode.Single unloads every open scene, including this menu.
             SceneManager.LoadScene(0, LoadSceneMode.Single);
         }

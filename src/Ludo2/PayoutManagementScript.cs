@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Valtero;
 using LitJson;
 using Newtonsoft.Json;
-using RichTextSamples;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -75,7 +75,7 @@ namespace Ludo2
                 JsonData data = JsonMapper.ToObject(jsonData);
 					// The userId read from storage is always replaced by GlobalGameManager.USER_ID
 					// before it is copied.
-					data["userId"] = GlobalGameManager.USER_ID;
+					data["userId"] = global::GlobalGameManager.USER_ID;
                 if (data["userId"] != null)
                     personalDetails.userId = data["userId"].ToString();
 

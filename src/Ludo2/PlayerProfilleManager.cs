@@ -88,8 +88,8 @@ public class PlayerProfilleManager : MonoBehaviour
              WebServices.instance.SendRequest(
               RequestType.UpdateProfile,
               JsonMapper.ToJson(updateProfileData),
-              isShowLoader:true,
-              isBearerToken:true,
+              true,
+              true,
               OnServerResponseFound
              );
            break;

@@ -717,7 +717,7 @@ namespace Ludo2
         if(profileImage != null){
             return;
         }
-        WebServices.instance.DownloadImage(profileUrl, "facebook", (Sprite downloadedSprite, string imageName) =>
+        WebServices.instance.DownloadImage_banner(profileUrl, "facebook", (Sprite downloadedSprite, string imageName) =>
         {
            
 

@@ -103,14 +103,14 @@ namespace Ludo2
                if(GlobalGameManager.instance.istimer_game)
                {
                 WebServices.instance.SendRequest(RequestType.GetRoomDetails,"{\"timer\":1}",
-                isBearerToken: true,
-                isShowLoader: true,
+                true,
+                true,
                 OnServerResponseFound);
                }
                else
                {WebServices.instance.SendRequest(RequestType.GetRoomDetails,"{}",
-                isBearerToken: true,
-                isShowLoader: true,
+                true,
+                true,
                 OnServerResponseFound);}
             }else{
                 // Offline play uses no server tables, so the table picker is hidden.

@@ -191,6 +191,7 @@ namespace Ludo2
                                 if (GlobalGameManager.isPreviousMatchTableFound)
                                 {
                                     RequestForMatchStatus();
+                                    GlobalGameManager.isPreviousMatchTableFound = false;
                                     break;
                                 }
                                 else if (GlobalGameManager.instance.GetMatchDetails().gameMode == GameMode.ONLINE || GlobalGameManager.instance.GetMatchDetails().gameMode == GameMode.TOURNAMENT)

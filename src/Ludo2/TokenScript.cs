@@ -334,7 +334,7 @@ namespace Ludo2
             // performance reward.
             if (currentPos >= END_POS)
             {
-                GetParentScript().OnTurnCompleted(turnCompleteWithSix: false, givePerformanceReward: true);
+                GetParentScript().OnTurnCompleted(false, true);
                 SoundManager.instance.PlaySound(Sounds.TokenPass);
                 InGameManager.instance.ShowTokenWinAnimation();
                
@@ -380,7 +380,7 @@ namespace Ludo2
                         Debug.LogError("killed token count = " + tokensToMove.Count + "TAOKEAN COUNTa = " + i);
                         // A capture reports the turn as completed with a six, the same flag a roll
                         // of six gives.
-                        GetParentScript().OnTurnCompleted(turnCompleteWithSix: true, givePerformanceReward: false);
+                        GetParentScript().OnTurnCompleted(true, false);
                         StartCoroutine(WaitAndShowKillingAnimation(tokenActiveJumpEffectAnimator.transform, tokensToMove, Camera.main.transform));
                         return;
                     }
