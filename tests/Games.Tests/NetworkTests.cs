@@ -100,6 +100,7 @@ namespace Games.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("7updown_gamescene"));
             Assert.False(icon.transform.Find("download").gameObject.activeSelf);
             Assert.True(icon.transform.Find("download/downloading").gameObject.activeSelf);
+            Assert.EndsWith("%", icon.transform.Find("download/downloading/fill/Text").GetComponent<UnityEngine.UI.Text>().text);
         }
     }
 }
