@@ -313,46 +313,38 @@ public class Dreamcatcher_SocketController : MonoBehaviour
 
     public void SendGameJoinRequest()
     {
-        string requestData = LitJson.JsonMapper.ToJson(new JoiningRequestData { userId = "" + GlobalGameManager.USER_ID });
-        object data = Json.Decode(requestData);
         Debug.Log("Sending Joining request");
-        SocketRequest request = new SocketRequest { emitEvent = "joinRoom", plainDataToBeSend = null, jsonDataToBeSend = data, requestDataStructure = requestData };
-        socketRequest.Add(request);
+        Send("joinRoom", new JoiningRequestData { userId = "" + GlobalGameManager.USER_ID });
     }
 
     private void RequestForMatchStatus()
     {
-        string requestData = LitJson.JsonMapper.ToJson(new ReconnectData { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
-        object data = Json.Decode(requestData);
-        SocketRequest request = new SocketRequest { emitEvent = "userReconnect", plainDataToBeSend = null, jsonDataToBeSend = data, requestDataStructure = requestData };
-        socketRequest.Add(request);
+        Send("userReconnect", new ReconnectData { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
     }
 
     public void Place_bet(string betamount, string type)
     {
-        string requestData = LitJson.JsonMapper.ToJson(new Place_bet_andar_bahar { userId = "" + GlobalGameManager.USER_ID, betamt = betamount, bettype = type, tableId = tableId });
-        object data = Json.Decode(requestData);
         Debug.Log("Sending setting bet request");
-        SocketRequest request = new SocketRequest { emitEvent = "placingBet", plainDataToBeSend = null, jsonDataToBeSend = data, requestDataStructure = requestData };
-        socketRequest.Add(request);
+        Send("placingBet", new Place_bet_andar_bahar { userId = "" + GlobalGameManager.USER_ID, betamt = betamount, bettype = type, tableId = tableId });
     }
 
     public void Undo_Place_bet()
     {
-        string requestData = LitJson.JsonMapper.ToJson(new Place_bet_andar_bahar { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
-        object data = Json.Decode(requestData);
         Debug.Log("Sending remove last bet request");
-        SocketRequest request = new SocketRequest { emitEvent = "removeLastBet", plainDataToBeSend = null, jsonDataToBeSend = data, requestDataStructure = requestData };
-        socketRequest.Add(request);
+        Send("removeLastBet", new Place_bet_andar_bahar { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
     }
 
     public void Clear_Place_bet()
     {
-        string requestData = LitJson.JsonMapper.ToJson(new Place_bet_andar_bahar { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
-        object data = Json.Decode(requestData);
         Debug.Log("Sending clear bet request");
-        SocketRequest request = new SocketRequest { emitEvent = "clearBet", plainDataToBeSend = null, jsonDataToBeSend = data, requestDataStructure = requestData };
-        socketRequest.Add(request);
+        Send("clearBet", new Place_bet_andar_bahar { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
+    }
+
+    /// <summary>Queues one emit; the send pump sends it.</summary>
+    void Send(string emitEvent, object payload)
+    {
+        string requestData = LitJson.JsonMapper.ToJson(payload);
+        socketRequest.Add(new SocketRequest { emitEvent = emitEvent, plainDataToBeSend = null, jsonDataToBeSend = Json.Decode(requestData), requestDataStructure = requestData });
     }
 
     void SendSocketRequest()

@@ -1,20 +1,7 @@
 /// <summary>
-/// Sent as createPrivateRoom; field names are the payload keys.
+/// Sent as createPrivateRoom: the same payload as a table join (JoiningRequestData).
 /// </summary>
 [System.Serializable]
-public class RoomCodeRequestData
+public class RoomCodeRequestData : JoiningRequestData
 {
-    public string roomId;
-    public string players;
-    public int gameOrpoint;
-    public string value;
-    public string pointvalue;
-    public string userId;
-    public string coins;
-    public string userName;
-    public string valueType;
-    public string gameType;
-    public string valueSubType;
-    public string ispractice;
-    public string adminCommission;
 }

@@ -38,12 +38,10 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static bool isDebugBuild => true;
-        public static event Action<string, LogType> Logged;
 
         static void Write(LogType type, object message)
         {
             string text = message?.ToString() ?? "Null";
-            Logged?.Invoke(text, type);
             Console.Out.WriteLine(type == LogType.Log ? text : type + ": " + text);
         }
 

@@ -104,7 +104,7 @@ namespace UnityEngine
                 var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
-            return GetComponent<T>() is T fill && isPlaceholder ? fill : default;
+            return isPlaceholder ? GetComponent<T>() : default;
         }
 
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
@@ -147,7 +147,11 @@ namespace UnityEngine
         {
             string n = name.TrimStart('/');
             foreach (var go in Player.SceneObjects())
-                if (go.activeInHierarchy && (n.Contains('/') ? PathOf(go) == n || PathOf(go).EndsWith("/" + n) : go.name == n)) return go;
+            {
+                if (!go.activeInHierarchy) continue;
+                string path = n.Contains('/') ? PathOf(go) : null;
+                if (path == null ? go.name == n : path == n || path.EndsWith("/" + n)) return go;
+            }
             return null;
         }
 

@@ -90,13 +90,6 @@ namespace UnityEngine.StandIn
             if (!(b is MonoBehaviour m)) return;
             if (value) Activate(m); else Deactivate(m);
         }
-
-        internal static void ActivateTree(GameObject go)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (var c in go.components.OfType<MonoBehaviour>().ToList()) Activate(c);
-            foreach (Transform child in go.transform) ActivateTree(child.gameObject);
-        }
     }
 
     internal static class Coroutines

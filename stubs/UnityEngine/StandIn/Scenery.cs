@@ -18,6 +18,7 @@ namespace UnityEngine.StandIn
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Assembly engine = typeof(Object).Assembly;
         static JObject data;
+        static bool gamesLoaded;
 
         /// <summary>The component data of prefabs, bundles and scenes.</summary>
         public static JObject Data => data ??= JObject.Parse(File.ReadAllText(Path.Combine(Player.RootFolder, "stubs", "server", "prefabs.json")));
@@ -34,7 +35,11 @@ namespace UnityEngine.StandIn
         /// <summary>A type by full name in the loaded assemblies; the project's own assembly is "Games".</summary>
         public static Type FindType(string name)
         {
-            try { Assembly.Load("Games"); } catch (IOException) { }
+            if (!gamesLoaded)
+            {
+                gamesLoaded = true;
+                try { Assembly.Load("Games"); } catch (IOException) { }
+            }
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
                 if (asm.GetType(name) is Type t) return t;
             return null;
@@ -141,7 +146,7 @@ namespace UnityEngine.StandIn
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
             foreach (var pair in map.ToList())
                 if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
-            Lifecycle.ActivateTree(root);
+            if (root.activeInHierarchy) Lifecycle.HierarchyActiveChanged(root, true);
             return map[original];
         }
 
