@@ -7,12 +7,13 @@
 // Settings (environment): SEED (default 1), ROUND_SECONDS (round length of the bet games, default 10),
 // LOG=1 prints every request.
 //
-// Area files (assets.js, lobby.js, ...) require this module and use:
+// Area files (every other .js here: assets.js, lobby.js, ...) require this module and use:
 //   app                  the express app (routes are served on every port)
 //   games[port] = fn     fn(io) is called with that port's socket.io Server once it exists
 //   ios[port]            the socket.io Server of a port (after start)
 //   state, rng, seeded(n), settings, reply(res, obj)
 'use strict';
+const fs = require('fs');
 const http = require('http');
 const express = require('express');
 const multer = require('multer');
@@ -76,9 +77,10 @@ app.use((req, res, next) => {
   req.on('error', next);
 });
 
-// One file per area.
-require('./assets');
-require('./lobby');
+// One file per area: every other .js file of this folder.
+for (const file of fs.readdirSync(__dirname).sort()) {
+  if (file.endsWith('.js') && file !== 'server.js') require(`./${file}`);
+}
 
 // Whatever no area answers: a JSON refusal the client can parse, naming what is missing.
 app.use((req, res) => {

@@ -159,6 +159,7 @@ namespace UnityEngine.StandIn
             Coroutines.Clear();
             DG.Tweening.DOTween.KillAll();
             pendingScene = null;
+            Scenery.namedPrefabs.Clear();
             PlayerPrefs.DeleteAll();
             SceneManager.activeIndex = 0;
         }

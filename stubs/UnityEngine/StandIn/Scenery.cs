@@ -47,15 +47,28 @@ namespace UnityEngine.StandIn
 
         /// <summary>A prefab asset (not in the scene) carrying the named components.</summary>
         public static GameObject Prefab(string name, IEnumerable<string> componentTypes)
+            => AddComponents(Placeholder(name, true), componentTypes);
+
+        static GameObject AddComponents(GameObject go, IEnumerable<string> componentTypes)
         {
-            var go = Placeholder(name, true);
             foreach (var typeName in componentTypes)
             {
                 var t = FindType(typeName);
-                if (t == null) Debug.LogWarning($"prefab {name}: component type {typeName} is not in the build");
+                if (t == null) Debug.LogWarning($"prefab {go.name}: component type {typeName} is not in the build");
                 else go.AddComponent(t);
             }
             return go;
+        }
+
+        internal static readonly Dictionary<string, GameObject> namedPrefabs = new Dictionary<string, GameObject>();
+
+        /// <summary>The prefab asset named in prefabs.json's "prefabs" (one per name, built on first use), or null.</summary>
+        public static GameObject NamedPrefab(string name)
+        {
+            if (namedPrefabs.TryGetValue(name, out var go) && !Object.IsNull(go)) return go;
+            if (!(Data["prefabs"]?[name] is JArray types)) return null;
+            go = namedPrefabs[name] = Placeholder(name, true);
+            return AddComponents(go, types.Select(t => (string)t));
         }
 
         /// <summary>Unloads the scene (all but DontDestroyOnLoad objects) and builds the scene's objects from data.</summary>
@@ -79,15 +92,39 @@ namespace UnityEngine.StandIn
                && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
                && !f.IsDefined(typeof(HideInInspector), true);
 
-        /// <summary>Gives each null serialized field of a project component what a scene would hold.</summary>
+        /// <summary>Gives each serialized field of a project component what a scene would hold: the value that
+        /// prefabs.json's "fields" names for "Type.field" (as the inspector would), else a blank when it is null.</summary>
         internal static void FillSerializedFields(Component c, int depth)
         {
             for (var t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType)
                 foreach (var f in t.GetFields(Fields).Where(Serialized))
-                    if (f.GetValue(c) == null) f.SetValue(c, Blank(f.FieldType, f.Name, c, depth));
+                    if (Data["fields"]?[t.FullName + "." + f.Name] is JToken value) f.SetValue(c, FromData(value, f.FieldType, f.Name, c, depth));
+                    else if (f.GetValue(c) == null) f.SetValue(c, Blank(f.FieldType, f.Name, c, depth));
         }
 
-        static object Blank(Type type, string name, Component owner, int depth)
+        /// <summary>A field's value from data: a list fills an array or List; a name is a prefab of "prefabs"
+        /// (or its component) or else a blank of that name; null stays null; anything else is the value itself.</summary>
+        static object FromData(JToken value, Type type, string name, Component owner, int depth)
+        {
+            if (value.Type == JTokenType.Null) return null;
+            if (value is JArray list && (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var items = list.Select(v => FromData(v, element, name, owner, depth)).ToList();
+                var result = type.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < items.Count; i++)
+                    if (result is Array a) a.SetValue(items[i], i); else result.Add(items[i]);
+                return result;
+            }
+            if (!typeof(Object).IsAssignableFrom(type)) return value.ToObject(type);
+            var prefab = NamedPrefab((string)value);
+            if (prefab == null) return Blank(type, (string)value, owner, depth, false);
+            if (type == typeof(GameObject)) return prefab;
+            if (typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type) ?? prefab.AddComponent(type);
+            return null;
+        }
+
+        static object Blank(Type type, string name, Component owner, int depth, bool live = true)
         {
             if (type == typeof(string)) return "";
             if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
@@ -99,9 +136,9 @@ namespace UnityEngine.StandIn
                 bool project = type.Assembly != engine;
                 if (project)
                 {
-                    if (depth >= 1) return null;
+                    if (depth >= 1 && live) return null;
                     var existing = Player.LiveComponents(type, true).FirstOrDefault();
-                    if (existing != null && !owner.gameObject.isAsset) return existing;
+                    if (existing != null && !owner.gameObject.isAsset && live) return existing;
                 }
                 var go = Placeholder(name, owner.gameObject.isAsset, owner.transform);
                 if (project) go.activeSelfFlag = false;
