@@ -1,0 +1,13 @@
+// Stand-in server, its own hooks (not a route of the real servers): what only a test or a try may call,
+// to set up state that a billing service or an admin would set.
+//   POST /standin/credit {userId, mainWallet?, winWallet?, bonus?}  adds to that user's wallets; answers them
+'use strict';
+const { app, state, reply } = require('./server');
+
+app.post('/standin/credit', (req, res) => {
+  const b = req.body || {};
+  const w = state.wallets[b.userId];
+  if (!w) return reply(res, { success: 0, status: false, message: 'no such user' });
+  for (const k of ['mainWallet', 'winWallet', 'bonus']) w[k] += Number(b[k] || 0);
+  reply(res, { success: 1, status: true, result: w });
+});
