@@ -9,7 +9,8 @@
 //
 // Area files (every other .js here: assets.js, lobby.js, ...) require this module and use:
 //   app                  the express app (routes are served on every port)
-//   games[port] = fn     fn(io) is called with that port's socket.io Server once it exists
+//   game(port, fn)       fn(io) is called with that port's socket.io Server once it exists; several
+//                        areas may serve one port (each ignores what its clients don't send)
 //   ios[port]            the socket.io Server of a port (after start)
 //   state, rng, seeded(n), settings, reply(res, obj)
 'use strict';
@@ -48,10 +49,11 @@ const state = { users: {}, wallets: {}, kyc: {}, transactions: [], bets: [], roo
 
 const app = express();
 const games = {};
+const game = (port, fn) => { (games[port] = games[port] || []).push(fn); };
 const ios = {};
 const reply = (res, obj) => res.type('application/json').send(JSON.stringify(obj));
 
-module.exports = { app, games, ios, state, rng, seeded, settings, reply, HOST, PORTS };
+module.exports = { app, game, ios, state, rng, seeded, settings, reply, HOST, PORTS };
 
 if (settings.log) app.use((req, res, next) => { console.log(req.method, req.originalUrl); next(); });
 
@@ -104,7 +106,7 @@ function start() {
     });
     const io = new Server(server, { cors: { origin: '*' } });
     ios[port] = io;
-    if (games[port]) games[port](io);
+    for (const fn of games[port] || []) fn(io);
     server.listen(port, HOST, () => {
       if (++bound === PORTS.length) console.log('stand-in server listening');
     });
