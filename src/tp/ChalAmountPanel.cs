@@ -5,7 +5,9 @@ namespace tp
 {
     /// <summary>
     /// The stake part of the action panel: the amount label, the plus and minus buttons, and the
-    /// SHOW and SIDE SHOW buttons.
+    /// SHOW and SIDE SHOW buttons. The plus button doubles the stake once a turn (PlayerPrefs "plus",
+    /// which each turn clears; GameManage leaves it interactable only below the chaal limit), the minus
+    /// button takes the raise back.
     /// </summary>
     public class ChalAmountPanel : MonoBehaviour
     {
@@ -19,6 +21,28 @@ namespace tp
         void Awake()
         {
             Instance = this;
+        }
+
+        public void PlusButton()
+        {
+            if (PlayerPrefs.GetInt("plus") == 0)
+            {
+                bet_amount_txt.text = (float.Parse(bet_amount_txt.text) * 2).ToString();
+                PlayerPrefs.SetInt("plus", 1);
+                plus_btn.interactable = false;
+                minus_btn.interactable = true;
+            }
+        }
+
+        public void MinusButton()
+        {
+            if (PlayerPrefs.GetInt("plus") == 1)
+            {
+                bet_amount_txt.text = (float.Parse(bet_amount_txt.text) / 2).ToString();
+                PlayerPrefs.SetInt("plus", 0);
+                plus_btn.interactable = true;
+                minus_btn.interactable = false;
+            }
         }
 
         /// <summary>

@@ -379,7 +379,7 @@ namespace tp
                     // Only reached when the id is in playerdata; otherwise the pending marker
                     // stays in PlayerPrefs.
                     PlayerPrefs.SetString("DisconnectUserPending", "");
-                    for (int a = 0; a < GameManage.Instance.AllUsers.Count; a++)
+                    for (int a = GameManage.Instance.AllUsers.Count - 1; a >= 0; a--)
                     {
                         if (GameManage.Instance.AllUsers[a].GetComponent<PlayerDataList>().userId == finalData)
                         {
@@ -428,7 +428,8 @@ namespace tp
 
                 }
             }
-            // Appends each remaining seat's toTarget to target.
+            // Rebuilds target from each remaining seat's toTarget, parallel to AllUsers.
+            GameManage.Instance.target.Clear();
             for (int i = 0; i < GameManage.Instance.AllUsers.Count; i++)
             {
                 GameObject gm = GameManage.Instance.AllUsers[i];
@@ -443,8 +444,9 @@ namespace tp
         public void OnDisconnectUser(JSONObject data)
         {
 
-            // Same quote trimming as in OnJoinUser.
-            string finalData = data.GetField("data").ToString().Trim(new char[] { '\"' });
+            // Same quote trimming as in OnJoinUser. TestSocketIO.GetData has already unwrapped
+            // "data", so the payload is the user id itself.
+            string finalData = data.ToString().Trim(new char[] { '\"' });
             PlayerPrefs.SetString("DisconnectUserPending", finalData);
 
             Debug.Log("[[[[[[[[[[[[[[[[[[[[[[[[[[[ Player Prefab Added" + PlayerPrefs.GetString("DisconnectUserPending"));
@@ -452,7 +454,7 @@ namespace tp
             {
                 if (playerdata[i].userId == finalData)
                 {
-                    for (int a = 0; a < GameManage.Instance.AllUsers.Count; a++)
+                    for (int a = GameManage.Instance.AllUsers.Count - 1; a >= 0; a--)
                     {
                         if (GameManage.Instance.AllUsers[a].GetComponent<PlayerDataList>().userId == finalData)
                         {
@@ -497,6 +499,7 @@ namespace tp
 
                 }
             }
+            GameManage.Instance.target.Clear();
             for (int i = 0; i < GameManage.Instance.AllUsers.Count; i++)
             {
                 GameObject gm = GameManage.Instance.AllUsers[i];

@@ -598,6 +598,7 @@ namespace tp
 
             // target must stay parallel to AllUsers: target[i] is the chip and card anchor for
             // AllUsers[i]. ShuffelCardViaServer clears and rebuilds it at the start of each deal.
+            target.Clear();
             for (int a = 0; a < AllUsers.Count; a++)
             {
                 GameObject gm = AllUsers[a];
@@ -1450,9 +1451,12 @@ namespace tp
                     }
                 }
             }
-            // The local balance is reduced by the tip in both branches, including when the table
-            // changed.
-            DataManager.Instance.amount -= serveramu;
+            // The tipper's own balance is reduced by the tip in both branches, including when the
+            // table changed; the others only see the thanks.
+            if (uid == DataManager.Instance.userId)
+            {
+                DataManager.Instance.amount -= serveramu;
+            }
             Debug.LogError("amount update here ");
             Debug.LogError("amount update here ");
             AllUsers[0].GetComponent<PlayerDataList>().AmountTxt.text = DataManager.Instance.amount.ToString();
@@ -1516,21 +1520,25 @@ namespace tp
             {
                 string userId = users.keys[i].ToString().Trim(new Char[] { '"' });
                 Debug.LogError("userid = " + userId);
-                if (users.GetField(userId).HasField("seatNo"))
+                // Seat numbers are matched by user id, since the payload's key order need not be
+                // AllUsers' order (the local player first).
+                for (int j = 0; j < AllUsers.Count; j++)
                 {
-                    // Seat numbers are matched by index, pairing the payload's key order with
-                    // AllUsers. A seat number is written only when the ids at that index agree.
-                    if (AllUsers[i].GetComponent<PlayerDataList>().userId == userId)
+                    if (AllUsers[j].GetComponent<PlayerDataList>().userId != userId)
+                    {
+                        continue;
+                    }
+                    if (users.GetField(userId).HasField("seatNo"))
                     {
                         int seatNo = int.Parse(users.GetField(userId).GetField("seatNo").ToString());
-                        AllUsers[i].GetComponent<PlayerDataList>().seatNo = seatNo;
+                        AllUsers[j].GetComponent<PlayerDataList>().seatNo = seatNo;
                     }
-                }
-                else
-                {
-                    // A user without seatNo gets -1. Turn handling skips the highlight frame for
-                    // seat -1.
-                    AllUsers[i].GetComponent<PlayerDataList>().seatNo = -1;
+                    else
+                    {
+                        // A user without seatNo gets -1. Turn handling skips the highlight frame
+                        // for seat -1.
+                        AllUsers[j].GetComponent<PlayerDataList>().seatNo = -1;
+                    }
                 }
                 // The presence of a "pack" field is what marks a user as taking part in this
                 // round. Users without it keep isInGame false from ResetData.

@@ -10,7 +10,6 @@ namespace tp
         void Awake()
         {
             Instance = this;
-            // IsMusic always returns 1, so this print never runs as written.
             if (IsMusic != 1)
             {
                 print("ismusic=" + IsMusic);
@@ -19,19 +18,17 @@ namespace tp
             DontDestroyOnLoad(this);
         }
         /// <summary>
-        /// All three getters return 1 regardless of what was stored; the setters write PlayerPrefs
-        /// but nothing here reads them back.
+        /// Each switch is kept in PlayerPrefs and reads as on (1) until it is first set.
         /// </summary>
         public int IsMusic
         {
             get
             {
-                return 1;
+                return PlayerPrefs.GetInt("IsMusic", 1);
             }
             set
             {
-                // Stores 0 whatever value is assigned, unlike the other two setters.
-                PlayerPrefs.SetInt("IsMusic", 0);
+                PlayerPrefs.SetInt("IsMusic", value);
             }
         
         }
@@ -39,7 +36,7 @@ namespace tp
         {
             get
             {
-                return 1;
+                return PlayerPrefs.GetInt("IsSound", 1);
             }
             set
             {
@@ -50,7 +47,7 @@ namespace tp
         {
             get
             {
-                return 1;
+                return PlayerPrefs.GetInt("IsVibration", 1);
             }
             set
             {

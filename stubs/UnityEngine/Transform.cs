@@ -57,7 +57,12 @@ namespace UnityEngine
             if (was != now) Lifecycle.HierarchyActiveChanged(gameObject, now);
         }
 
-        public Transform GetChild(int index) => children[index];
+        /// <summary>The child at that index; on a placeholder, missing children up to it are made (named "child" and their index).</summary>
+        public Transform GetChild(int index)
+        {
+            while (gameObject.isPlaceholder && index >= children.Count && index >= 0) Scenery.Placeholder("child" + children.Count, gameObject.isAsset, this);
+            return children[index];
+        }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
         public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
 

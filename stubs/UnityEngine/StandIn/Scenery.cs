@@ -126,10 +126,13 @@ namespace UnityEngine.StandIn
 
         static object Blank(Type type, string name, Component owner, int depth, bool live = true)
         {
+            // A name given as a path ("label/text") puts the blank under placeholders of that path.
+            var parent = owner.transform;
+            if (name.Contains('/')) { parent = parent.Find(name.Substring(0, name.LastIndexOf('/'))) ?? parent; name = name.Substring(name.LastIndexOf('/') + 1); }
             if (type == typeof(string)) return "";
             if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
-            if (type == typeof(GameObject)) return depth < 3 ? Placeholder(name, owner.gameObject.isAsset, owner.transform) : null;
+            if (type == typeof(GameObject)) return depth < 3 ? Placeholder(name, owner.gameObject.isAsset, parent) : null;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract || depth >= 3) return null;
@@ -140,7 +143,7 @@ namespace UnityEngine.StandIn
                     var existing = Player.LiveComponents(type, true).FirstOrDefault();
                     if (existing != null && !owner.gameObject.isAsset && live) return existing;
                 }
-                var go = Placeholder(name, owner.gameObject.isAsset, owner.transform);
+                var go = Placeholder(name, owner.gameObject.isAsset, parent);
                 if (project) go.activeSelfFlag = false;
                 var comp = go.AddComponent(type);
                 if (project) FillSerializedFields(comp, depth + 1);
