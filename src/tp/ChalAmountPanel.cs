@@ -23,6 +23,15 @@ namespace tp
             Instance = this;
         }
 
+        /// <summary>Each time the action panel opens, SHOW or SIDE SHOW is offered by the players left.</summary>
+        void OnEnable()
+        {
+            if (GameManage.Instance != null)
+            {
+                GameManage.Instance.ActionPanelOnWithCheck();
+            }
+        }
+
         public void PlusButton()
         {
             if (PlayerPrefs.GetInt("plus") == 0)

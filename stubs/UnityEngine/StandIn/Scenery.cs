@@ -103,7 +103,8 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>A field's value from data: a list fills an array or List; a name is a prefab of "prefabs"
-        /// (or its component) or else a blank of that name; null stays null; anything else is the value itself.</summary>
+        /// (or its component) or else a blank of that name; {"name", "components"} is a blank child of that name
+        /// carrying those components; null stays null; anything else is the value itself.</summary>
         static object FromData(JToken value, Type type, string name, Component owner, int depth)
         {
             if (value.Type == JTokenType.Null) return null;
@@ -117,6 +118,11 @@ namespace UnityEngine.StandIn
                 return result;
             }
             if (!typeof(Object).IsAssignableFrom(type)) return value.ToObject(type);
+            if (value is JObject child && Blank(typeof(GameObject), (string)child["name"], owner, depth, false) is GameObject made)
+            {
+                AddComponents(made, child["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
+                return type == typeof(GameObject) ? made : (object)made.GetComponent(type);
+            }
             var prefab = NamedPrefab((string)value);
             if (prefab == null) return Blank(type, (string)value, owner, depth, false);
             if (type == typeof(GameObject)) return prefab;
