@@ -354,5 +354,76 @@ namespace Games.Tests
             settings.OnClickOnSettings(0);
             Assert.Equal(!before, GlobalGameManager.instance.GetSettingsData().settings[0]);
         }
+
+        [Fact]
+        public void The_fourth_blind_turn_forces_the_see_and_the_chaal_limit_is_128_boots_seen_64_blind()
+        {
+            string me = Table(9, 1000000, out var rivals, "Ravi");
+            using var rival = rivals[0];
+            for (int i = 0; i < 4; i++)
+            {
+                Move(rival, 80);
+                RunUntil(() => GameManage.Instance.ActionPanel.activeSelf);
+                Assert.Equal("BLIND", Seat(me).seeblindtxt.text);
+                CoinChalGenrator.Instance.ChalButton();
+                RunUntil(() => rival.Heard.Count(h => h.en == "move") == 2 * i + 2);
+            }
+            Assert.Equal(4, GameManage.Instance.blindCount);
+            Move(rival, 80);
+            RunUntil(() => rival.Last("seen")?.ToString() == me);
+            Assert.Equal("SEEN", Seat(me).seeblindtxt.text);
+            Assert.Equal("160", ChalAmountPanel.Instance.bet_amount_txt.text);
+            Assert.Equal(5, GameManage.Instance.blindCount);
+
+            // Boot 80: a seen player may raise below 10240, a blind one below 5120.
+            var panel = ChalAmountPanel.Instance;
+            int seat = Seat(me).seatNo;
+            GameManage.Instance.OnTurnBaseSetFrame(seat, 5120);
+            Assert.True(panel.plus_btn.interactable);
+            GameManage.Instance.OnTurnBaseSetFrame(seat, 10240);
+            Assert.False(panel.plus_btn.interactable);
+            Seat(me).seeblindtxt.text = "BLIND";
+            GameManage.Instance.OnTurnBaseSetFrame(seat, 2560);
+            Assert.True(panel.plus_btn.interactable);
+            Assert.False(panel.minus_btn.interactable);
+            GameManage.Instance.OnTurnBaseSetFrame(seat, 5120);
+            Assert.False(panel.plus_btn.interactable);
+        }
+
+        /// <summary>Card n of the server: suit (n-1)/13, rank (n-1)%13 with 0 the ace.</summary>
+        static int Card(string c) => "A23456789TJQK".IndexOf(c[0]) + 1 + 13 * "SHDC".IndexOf(c[1]);
+
+        /// <summary>The server's comparison of two hands (above 0: the first is stronger), from its hand ranking.</summary>
+        static int[] Compare(params (string a, string b)[] pairs)
+        {
+            string Hand(string h) => "[" + string.Join(",", h.Split(' ').Select(Card)) + "]";
+            string script = "const t = require('./teenpatti.js'); console.log(JSON.stringify([" +
+                string.Join(",", pairs.Select(p => $"Math.sign(t.compare({Hand(p.a)}, {Hand(p.b)}))")) + "]));";
+            var info = new System.Diagnostics.ProcessStartInfo("node", new[] { "-e", script })
+            { WorkingDirectory = System.IO.Path.Combine(Player.RootFolder, "stubs", "server"), RedirectStandardOutput = true };
+            using var node = System.Diagnostics.Process.Start(info);
+            string output = node.StandardOutput.ReadToEnd();
+            node.WaitForExit();
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<int[]>(output);
+        }
+
+        [Fact]
+        public void Hands_rank_trail_pure_sequence_sequence_colour_pair_high_card()
+        {
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0 }, Compare(
+                ("2S 2H 2D", "AS KS QS"),   // trail over pure sequence
+                ("4H 5H 6H", "AS KD QS"),   // pure sequence over sequence
+                ("2S 3H 4D", "AC KC JC"),   // sequence over colour
+                ("2D 3D 5D", "AS AH KD"),   // colour over pair
+                ("2S 2H 3D", "AS KH JD"),   // pair over high card
+                ("AS KD QH", "AD 2S 3H"),   // A-K-Q is the top sequence, A-2-3 the next
+                ("AD 2S 3H", "KS QD JH"),
+                ("AS AH 2D", "KS KH QD"),   // pairs by the pair, then the odd card
+                ("5S 5H KD", "5D 5C QH"),
+                ("AS KH 3D", "AD QC JH"),   // high cards card by card
+                ("3S 3H 3D", "2C 2S 2H"),
+                ("2S 3S 4S", "AH KH JH"),   // a pure sequence beats any colour
+                ("AS KH 3D", "AC KD 3H"))); // same ranks, other suits: a tie
+        }
     }
 }
