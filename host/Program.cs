@@ -64,7 +64,14 @@ static class Program
         }
     }
 
-    static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+    // A path's last child that nothing has asked for yet is made by its placeholder parent, as the scene would hold it.
+    static GameObject Find(string name)
+    {
+        var go = GameObject.Find(name);
+        int slash = name.LastIndexOf('/');
+        if (go == null && slash > 0) go = Find(name.Substring(0, slash)).transform.Find(name.Substring(slash + 1))?.gameObject;
+        return go ?? throw new ArgumentException("no active object " + name);
+    }
 
     static void Call(string target, string args)
     {

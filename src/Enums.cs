@@ -127,7 +127,8 @@ public enum UIScreenLayers
 }
 
 /// <summary>
-/// The lobby's screens; the value indexes MainMenuController.screens.
+/// The lobby's screens; the value indexes MainMenuController.screens. Entries 18 and 25 of that array
+/// are also switched on by index (the fruit and Teen Patti rooms), so the types there are never spawned.
 /// </summary>
 public enum ScreenType
 {
@@ -146,10 +147,10 @@ public enum ScreenType
     SPLASH,
     REGISTRATION,
     TABLE_SELECTION,
-    TUTORIAL,
+    FETCHING_DATA,
     ROOM_SELECTION,
     HOW_TO_PLAY,
-    FETCHING_DATA,
+    TUTORIAL,
     FORTUNE_WHEEL,
     IDENTITY_SCREEN,
     AMBIENCE,

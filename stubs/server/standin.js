@@ -1,6 +1,7 @@
 // Stand-in server, its own hooks (not a route of the real servers): what only a test or a try may call,
 // to set up state that a billing service or an admin would set.
 //   POST /standin/credit {userId, mainWallet?, winWallet?, bonus?}  adds to that user's wallets; answers them
+//   POST /standin/otp {mobile}  the OTP the server made for that user
 'use strict';
 const { app, state, reply } = require('./server');
 
@@ -10,4 +11,11 @@ app.post('/standin/credit', (req, res) => {
   if (!w) return reply(res, { success: 0, status: false, message: 'no such user' });
   for (const k of ['mainWallet', 'winWallet', 'bonus']) w[k] += Number(b[k] || 0);
   reply(res, { success: 1, status: true, result: w });
+});
+
+app.post('/standin/otp', (req, res) => {
+  const mobile = String((req.body || {}).mobile || '');
+  const user = Object.values(state.users).find((u) => u.mobile === mobile);
+  if (!user) return reply(res, { success: 0, status: false, message: 'no such user' });
+  reply(res, { success: 1, status: true, otp: user.otp });
 });

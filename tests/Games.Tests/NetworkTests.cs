@@ -34,6 +34,8 @@ namespace Games.Tests
             string mobile = "7" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
             var signUp = Send(web, RequestType.Registration, new RegistrationData { userName = "Asha", mobile = mobile, password = "pw-1", email = "", countryName = "India" });
             Assert.True((bool)signUp["status"]);
+            string otp = LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/otp", new System.Collections.Generic.Dictionary<string, string> { ["mobile"] = mobile })["otp"].ToString();
+            Assert.True((bool)Send(web, RequestType.OtpVerification, new OTPVerification { mobile = mobile, otp = otp })["status"]);
 
             var login = Send(web, RequestType.Login, new LoginData { email = mobile, password = "pw-1", LoginType = "phone", deviceId = "d1" });
             Assert.True((bool)login["status"]);

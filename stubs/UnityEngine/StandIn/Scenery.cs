@@ -93,12 +93,13 @@ namespace UnityEngine.StandIn
                && !f.IsDefined(typeof(HideInInspector), true);
 
         /// <summary>Gives each serialized field of a project component what a scene would hold: the value that
-        /// prefabs.json's "fields" names for "Type.field" (as the inspector would), else a blank when it is null.</summary>
+        /// prefabs.json's "fields" names for "Object/Type.field" (that object, e.g. one prefab) or else for
+        /// "Type.field" (as the inspector would), else a blank when it is null.</summary>
         internal static void FillSerializedFields(Component c, int depth)
         {
             for (var t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType)
                 foreach (var f in t.GetFields(Fields).Where(Serialized))
-                    if (Data["fields"]?[t.FullName + "." + f.Name] is JToken value) f.SetValue(c, FromData(value, f.FieldType, f.Name, c, depth));
+                    if ((Data["fields"]?[c.gameObject.name + "/" + t.FullName + "." + f.Name] ?? Data["fields"]?[t.FullName + "." + f.Name]) is JToken value) f.SetValue(c, FromData(value, f.FieldType, f.Name, c, depth));
                     else if (f.GetValue(c) == null) f.SetValue(c, Blank(f.FieldType, f.Name, c, depth));
         }
 
