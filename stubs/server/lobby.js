@@ -11,7 +11,7 @@
 // response (read when the text contains "response"); a user answer carries every result field those
 // readers index (LitJson throws on a missing key), never null, whole numbers for numbers.
 'use strict';
-const { app, state, rng, reply } = require('./server');
+const { app, state, seeded, reply } = require('./server');
 
 // First non-empty value among the body's fields, as a trimmed string.
 function field(body, ...names) {
@@ -102,7 +102,8 @@ app.post('/signUp', (req, res) => {
 });
 
 // A new one-time password: four digits from the seeded generator.
-function newOtp() { return String(rng.int(1000, 9999)); }
+const otpRng = seeded(6); // its own sequence, so OTPs leave the games' draws as they were
+function newOtp() { return String(otpRng.int(1000, 9999)); }
 const byMobile = (mobile) => allUsers().find((u) => mobile !== '' && (u.mobile === mobile || sameText(u.email, mobile)));
 
 app.post('/OtpVerify', (req, res) => {
