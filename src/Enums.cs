@@ -22,9 +22,6 @@ public enum RequestType
     ResendOtp = 4,
     GetSettings = 5,
     GetAppVersion = 5,
-    GetGameVersion = 5,
-    GetMaintenance = 5,
-    ForgotPassword = 6,
     ChangePassword = 7,
     GetUserDataByEmail = 8,
     UpdateUserProfile = 9,
@@ -66,7 +63,10 @@ public enum RequestType
     WinnerList = 36,
     GetSpinWheelPrizes = 37,
     GetSpinPrices = 37,
-    AddBonus = 38
+    AddBonus = 38,
+    GetGameVersion = 39,
+    GetMaintenance = 40,
+    ForgotPassword = 41
 }
 
 /// <summary>

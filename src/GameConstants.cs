@@ -157,7 +157,10 @@ public class GameConstants : MonoBehaviour
         TOURNAMAMENT_URL + "getCurrentTime",
         TOURNAMAMENT_URL + "winnerList",
         NORMAL_GAMES_URL + "getSpinPrices",
-        NORMAL_GAMES_URL + "bonusAdd"
+        NORMAL_GAMES_URL + "bonusAdd",
+        NORMAL_GAMES_URL + "getGameVersion",
+        NORMAL_GAMES_URL + "getMaintainance",
+        NORMAL_GAMES_URL + "forgotPassword"
     };
 
     internal static string whatsaap_url;

@@ -87,9 +87,7 @@ namespace Ludo2
 
         public void UpdateProfilePic()
         {
-           
-
-
+            userImage.sprite = GlobalGameManager.userProfileSprite;
         }
 
         public void leave_to_rummy()
@@ -449,6 +447,9 @@ namespace Ludo2
         public void UpdateText()
         {
             PlayerPersonalDetails playerPersonalDetails = GlobalGameManager.instance.GetPlayerPersonalDetails();
+            userNameText.text = playerPersonalDetails.userName;
+            currentBalanceText.text = playerPersonalDetails.coins;
+            EmailText.text = playerPersonalDetails.emailId;
         }
 
     }

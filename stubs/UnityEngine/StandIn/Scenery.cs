@@ -55,7 +55,7 @@ namespace UnityEngine.StandIn
             {
                 var t = FindType(typeName);
                 if (t == null) Debug.LogWarning($"prefab {go.name}: component type {typeName} is not in the build");
-                else go.AddComponent(t);
+                else if (go.AddComponent(t) is AudioSource audio) audio.clip = new AudioClip { name = go.name }; // its clip: a blank
             }
             return go;
         }
@@ -105,7 +105,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>A field's value from data: a list fills an array or List; a name is a prefab of "prefabs"
         /// (or its component) or else a blank of that name; {"name", "components"} is a blank child of that name
-        /// carrying those components; null stays null; anything else is the value itself.</summary>
+        /// carrying those components ("active": false leaves it off, a panel the code shows with SetActive);
+        /// null stays null; anything else is the value itself.</summary>
         static object FromData(JToken value, Type type, string name, Component owner, int depth)
         {
             if (value.Type == JTokenType.Null) return null;
@@ -121,6 +122,7 @@ namespace UnityEngine.StandIn
             if (!typeof(Object).IsAssignableFrom(type)) return value.ToObject(type);
             if (value is JObject child && Blank(typeof(GameObject), (string)child["name"], owner, depth, false) is GameObject made)
             {
+                if (child["active"]?.Type == JTokenType.Boolean && !(bool)child["active"]) made.activeSelfFlag = false;
                 AddComponents(made, child["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
                 return type == typeof(GameObject) ? made : (object)made.GetComponent(type);
             }
