@@ -72,8 +72,8 @@ namespace tp
         {
             Debug.LogError("select variation + " + vtype);
             Debug.LogError("select variation + " + DataManager.Instance.roomId);
-            // k latches at 1, so the countdown is cancelled and the toggles locked only once.
-            // Nothing in this class sets k back to 0.
+            // k latches at 1, so the countdown is cancelled, the toggles locked and the choice sent
+            // only once. TestSocketIO sets k back to 0 when the next selectVariation arrives.
             if (k == 0)
             {
                 SecondManage.Instance.CancelSecondInvoke();
@@ -81,6 +81,10 @@ namespace tp
                 {
                     tgl[i].interactable = false;
                 }
+                JSONObject roomData = new JSONObject();
+                roomData.AddField("roomId", DataManager.Instance.roomId);
+                roomData.AddField("variationtype", vtype);
+                TestSocketIO.Instance.SendData("selectVariation", roomData, "");
                 k = 1;
             }
         }

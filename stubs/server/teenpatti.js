@@ -13,12 +13,15 @@
 //   sideShow {userId, chalAmount}      a chaal asking the previous seen player -> forSideShow (all),
 //                                      sideShow (that player); acceptSideShow / declineSideShow answer
 //   roomchat {userId, Message}, tip {userId, amount}, ladies {userId, amount}, leaveRoom, backOnline
+//   selectVariation {variationtype}    a variation table's dealer picks the round's variation, which
+//                                      startGame names (the hands are still ranked as regular ones)
 // Settings: TP_START_SECONDS (wait before a deal, default 0.5), TP_NEXT_SECONDS (after a result, default 6).
 'use strict';
 const { app, game, state, seeded, reply } = require('./server');
 
 const START = Number(process.env.TP_START_SECONDS || 0.5) * 1000;
 const NEXT = Number(process.env.TP_NEXT_SECONDS || 6) * 1000;
+const PICK = 11000;
 // The boot tiers, as the client's fixed tables index them (UpdatePlayerTimer.bet; chaal limit 128 x boot).
 const BOOTS = [0.1, 0.5, 1, 2, 5, 10, 15, 20, 50, 80, 100, 150, 200, 250, 300, 350, 400, 450, 500];
 const boots = BOOTS.map((b) => ({ bm_amount: b, bm_startbuyin: b * 100, bm_maxpot: b * 1024 }));
@@ -66,13 +69,14 @@ function compare(a, b) {
   return 0;
 }
 
+const EVENTS = ['join', 'move', 'seen', 'sideShow', 'acceptSideShow', 'declineSideShow', 'roomchat', 'tip', 'ladies',
+  'leaveRoom', 'isPaused', 'backOnline', 'selectVariation'];
 // Mode from the event name's ending: '' regular, '2cards' two-card (also written 2patti), 'Variation'.
 function split(name) {
+  if (EVENTS.includes(name)) return { base: name, mode: '' };
   const m = /^(.*?)(2cards|2patti|Variation)?$/.exec(name);
   return { base: m[1], mode: m[2] === '2patti' ? '2cards' : m[2] || '' };
 }
-const EVENTS = ['join', 'move', 'seen', 'sideShow', 'acceptSideShow', 'declineSideShow', 'roomchat', 'tip', 'ladies',
-  'leaveRoom', 'isPaused', 'backOnline', 'selectVariation'];
 
 function wallet(userId) { return state.wallets[userId] || { mainWallet: 0, winWallet: 0 }; }
 const balance = (userId) => wallet(userId).mainWallet + wallet(userId).winWallet;
@@ -111,12 +115,29 @@ game(3003, (io) => {
   function deal(t) {
     const ready = seated(t).filter((p) => p.socket && balance(p.userId) >= t.boot);
     if (t.active || ready.length < 2) return;
+    // A variation table first asks the round's dealer to pick the variation (SecondManage's 10 s).
+    if (t.mode === 'Variation' && t.pick !== 'done') {
+      if (t.pick !== 'asked') {
+        t.pick = 'asked';
+        const dealer = (t.dealer + 1) % ready.length;
+        toTable(t, 'selectVariation', { turn: ready[(dealer + 1) % ready.length].seatNo });
+        t.timer = setTimeout(() => { t.pick = 'done'; deal(t); }, PICK);
+      }
+      return;
+    }
+    t.pick = null;
     const rng = seeded(1000 + deals++);
     const deck = Array.from({ length: 52 }, (_, i) => i + 1);
     for (let i = deck.length - 1; i > 0; i--) { const j = Math.floor(rng() * (i + 1)); [deck[i], deck[j]] = [deck[j], deck[i]]; }
     const size = t.mode === '2cards' ? 2 : 3;
     for (const p of seated(t)) Object.assign(p, { inRound: false, packed: false, seen: false, cards: [] });
-    for (const p of ready) { p.inRound = true; p.cards = deck.splice(0, size); debit(p.userId, t.boot); }
+    // The two-card mode shows a third card on seeing (newCards); hands are ranked on newCards.
+    for (const p of ready) {
+      p.inRound = true;
+      p.cards = deck.splice(0, size);
+      p.newCards = size === 2 ? p.cards.concat(deck.splice(0, 1)) : p.cards;
+      debit(p.userId, t.boot);
+    }
     t.pot = round2(t.boot * ready.length);
     t.stake = t.boot;
     t.active = true;
@@ -124,7 +145,7 @@ game(3003, (io) => {
     t.turn = ready[(t.dealer + 1) % ready.length].seatNo;
     t.turnAt = Date.now();
     const users = {};
-    for (const p of ready) users[p.userId] = { seatNo: p.seatNo, pack: false, cards: p.cards, newCards: p.cards };
+    for (const p of ready) users[p.userId] = { seatNo: p.seatNo, pack: false, cards: p.cards, newCards: p.newCards };
     toTable(t, 'startGame', { turn: t.turn, tableAmount: t.pot, chalAmount: t.boot, users, joker: '', variationType: t.mode === 'Variation' ? t.variation : '' });
   }
 
@@ -140,8 +161,8 @@ game(3003, (io) => {
   // Pays the pot to the best hands among the given players (split on a tie) and plans the next deal.
   function finish(t, players, winners) {
     if (!winners) {
-      const best = players.reduce((a, p) => (compare(p.cards, a.cards) > 0 ? p : a));
-      winners = players.filter((p) => compare(p.cards, best.cards) === 0);
+      const best = players.reduce((a, p) => (compare(p.newCards, a.newCards) > 0 ? p : a));
+      winners = players.filter((p) => compare(p.newCards, best.newCards) === 0);
     }
     const share = round2(t.pot / winners.length);
     for (const w of winners) wallet(w.userId).winWallet = round2(wallet(w.userId).winWallet + share);
@@ -208,7 +229,7 @@ game(3003, (io) => {
       if (!chaal(t, p, Number(b.chalAmount))) return;
       if (show) {
         const other = live(t).find((x) => x !== p);
-        return finish(t, [p, other], [compare(p.cards, other.cards) > 0 ? p : other]);
+        return finish(t, [p, other], [compare(p.newCards, other.newCards) > 0 ? p : other]);
       }
       if (t.pot >= t.boot * 1024) return finish(t, live(t));
       nextTurn(t, p.seatNo);
@@ -236,7 +257,7 @@ game(3003, (io) => {
       if (!s || String(s.to) !== String(b.userId1) || String(s.from) !== String(b.userId)) return;
       const from = t.players[s.from], to = t.players[s.to];
       t.sideShow = null;
-      const winner = compare(from.cards, to.cards) > 0 ? from : to;
+      const winner = compare(from.newCards, to.newCards) > 0 ? from : to;
       const loser = winner === from ? to : from;
       toTable(t, 'acceptSideShow', { winnerId: String(winner.userId), userId: String(from.userId), userId1: String(to.userId) });
       loser.packed = true;
@@ -273,7 +294,11 @@ game(3003, (io) => {
       send(socket, 'checkUser', { lastChalTime: t.active ? Math.round((Date.now() - t.turnAt) / 1000) : 0 });
     },
     selectVariation(socket, b, mode, t) {
-      if (typeof b.variationtype === 'string' && b.variationtype) t.variation = b.variationtype;
+      if (t.pick !== 'asked' || typeof b.variationtype !== 'string' || !b.variationtype) return;
+      t.variation = b.variationtype;
+      clearTimeout(t.timer);
+      t.pick = 'done';
+      deal(t);
     },
   };
 

@@ -26,7 +26,7 @@ namespace Games.Tests
             readonly SocketManager manager;
             public readonly List<(string en, JSONObject data)> Heard = new List<(string, JSONObject)>();
 
-            public Rival(string userId, int betIndex)
+            public Rival(string userId, int betIndex, string join = "join")
             {
                 UserId = userId;
                 manager = new SocketManager(new Uri("http://games.example:3003/socket.io/"), new SocketOptions { AutoConnect = false, Reconnection = false });
@@ -35,7 +35,7 @@ namespace Games.Tests
                     var d = (Dictionary<string, object>)args[0];
                     Heard.Add(((string)d["en"], new JSONObject((string)d["data"])));
                 });
-                manager.Socket.On(SocketIOEventTypes.Connect, (s, p, args) => Emit("join", new { userId, betIndex }));
+                manager.Socket.On(SocketIOEventTypes.Connect, (s, p, args) => Emit(join, new { userId, betIndex }));
                 manager.Open();
             }
 
@@ -152,6 +152,27 @@ namespace Games.Tests
             Assert.True(Seat(rival.UserId).DImg.activeSelf);
             RunUntil(() => GameManage.Instance.ActionPanel.activeSelf);
             Assert.Equal("10", ChalAmountPanel.Instance.bet_amount_txt.text);
+        }
+
+        [Fact]
+        public void A_variation_table_lets_the_dealer_pick_the_variation_before_the_deal()
+        {
+            string me = Lobby("Asha", 100000);
+            // The main menu's AK47 icon (MainMenuController.HandleUiEvents) sets the game type.
+            typeof(GlobalGameManager).GetProperty("Teenpatti_GameType").SetValue(GlobalGameManager.instance, Teenpatti_Games.AK47);
+            BetCoin.Instance.OnClickBoot(4);
+            RunUntil(() => GameManage.Instance != null && GameManage.Instance.AllUsers.Count == 1);
+            Assert.Equal(2, PlayerPrefs.GetInt("game_mode"));
+            using var rival = new Rival(SignUp("Ravi", 100000), 4, "joinVariation");
+            // The client sits at seat 0, the first dealer, so the picker is its own.
+            RunUntil(() => VariationManager.Instance.VariationCanvas.activeSelf);
+            Assert.Equal("AK47", VariationManager.Instance.variationType_.text);
+            VariationManager.Instance.tgl[4].isOn = true;
+            RunUntil(() => rival.Last("startGame") != null && !GameManage.Instance.isCard);
+            Assert.Equal("\"ak47\"", rival.Last("startGame").GetField("variationType").ToString());
+            Assert.Equal("AK47", VariationManager.Instance.variationType.transform.GetChild(0).GetComponent<Text>().text);
+            Assert.False(VariationManager.Instance.VariationCanvas.activeSelf);
+            Assert.Equal(Seat(me).myCardNo, Seat(me).myExtraCardNo);
         }
 
         [Fact]
