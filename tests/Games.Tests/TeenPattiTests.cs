@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using BestHTTP.SocketIO;
 using LitJson;
 using tp;
@@ -44,41 +42,31 @@ namespace Games.Tests
             public void Dispose() => manager.Close();
         }
 
-        static readonly HttpClient http = new HttpClient();
-
-        /// <summary>A signed-up user (the lobby's /signUp) with money in the main wallet; its user id.</summary>
-        static string SignUp(string name, int money)
+        /// <summary>Another user of the stand-in server with money in the main wallet (no session here); its user id.</summary>
+        static string ServerUser(string name, int money)
         {
             string mobile = "8" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
-            string answer = null;
-            WebServices.instance.SendRequest(RequestType.Registration, JsonMapper.ToJson(new RegistrationData { userName = name, mobile = mobile, password = "pw", email = "", countryName = "India" }),
-                true, false, (t, text, show, error) => answer = text);
-            Assert.True(Player.RunUntil(() => answer != null, 10f), "no sign-up answer");
-            string userId = JsonMapper.ToObject(answer)["result"]["userId"].ToString();
-            Post("/standin/credit", "{\"userId\":" + userId + ",\"mainWallet\":" + money + "}");
-            return userId;
+            var user = LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Registration], new RegistrationData { userName = name, mobile = mobile, password = "pw", email = "", countryName = "India" })["result"];
+            LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/credit", new Dictionary<string, object> { ["userId"] = (int)user["userId"], ["mainWallet"] = money });
+            return user["userId"].ToString();
         }
 
-        static string Post(string path, string json)
-            => http.PostAsync("http://127.0.0.1:3000" + path, new StringContent(json, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
-
         /// <summary>
-        /// Scene 0 and a signed-up user with a session, as the lobby leaves them; the lobby has the Teen Patti
-        /// bundle in slot 1 and opens the Teen Patti lobby screen, which fetches the account and the boots.
+        /// The lobby with a signed-up user's session (scene 0, the main menu); the Teen Patti bundle in slot 1,
+        /// then the main menu's Teen Patti entry turns on its lobby screen (screens[25]), which fetches the
+        /// account and the boots.
         /// </summary>
         static string Lobby(string name, int money)
         {
+            string userId = LobbyUser.SignUp(name, mainWallet: money).ToString();
             SceneManager.LoadScene(0);
-            Player.Frame();
-            string userId = SignUp(name, money);
-            GlobalGameManager.USER_ID = int.Parse(userId);
-            GlobalGameManager.playerProfileImage = new Texture2D(1, 1);
+            RunUntil(() => MainMenuController.instance);
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
             Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets_and_wait(
-                "https://bundles.example/site1/teenpatti", "teenpatti_object", Scenery.Placeholder("teenpatti_gameicon"), true, Teenpatti_Games.Classic, false));
-            Assert.True(Player.RunUntil(() => slots[1] != null, 10f), "no bundle");
-            UnityEngine.Object.Instantiate(Scenery.NamedPrefab("teenpatti_lobby"));
-            Assert.True(Player.RunUntil(() => tp.DataManager.Instance.userId == userId && Boots() != null, 10f), "no account or boots");
+                Constants.ASSETS_BASE_PATH + "teenpatti", "teenpatti_object", MainMenuRoomHandller.instance.teenpatti_gameicon, true, Teenpatti_Games.Classic, false));
+            RunUntil(() => slots[1] != null);
+            MainMenuController.instance.screens[25].SetActive(true);
+            RunUntil(() => tp.DataManager.Instance.userId == userId && Boots() != null);
             return userId;
         }
 
@@ -103,7 +91,7 @@ namespace Games.Tests
             var seated = new List<Rival>();
             foreach (var name in names)
             {
-                var rival = new Rival(SignUp(name, 100000), tier);
+                var rival = new Rival(ServerUser(name, 100000), tier);
                 seated.Add(rival);
                 RunUntil(() => rival.Last("join") != null);
             }
@@ -129,7 +117,7 @@ namespace Games.Tests
         {
             string me = Lobby("Asha", 5000);
             Assert.Equal(5000f, tp.DataManager.Instance.amount);
-            using var rival = new Rival(SignUp("Ravi", 5000), 5);
+            using var rival = new Rival(ServerUser("Ravi", 5000), 5);
             RunUntil(() => rival.Last("join") != null);
 
             BetCoin.Instance.OnClickBoot(5);
@@ -163,7 +151,7 @@ namespace Games.Tests
             BetCoin.Instance.OnClickBoot(4);
             RunUntil(() => GameManage.Instance != null && GameManage.Instance.AllUsers.Count == 1);
             Assert.Equal(2, PlayerPrefs.GetInt("game_mode"));
-            using var rival = new Rival(SignUp("Ravi", 100000), 4, "joinVariation");
+            using var rival = new Rival(ServerUser("Ravi", 100000), 4, "joinVariation");
             // The client sits at seat 0, the first dealer, so the picker is its own.
             RunUntil(() => VariationManager.Instance.VariationCanvas.activeSelf);
             Assert.Equal("AK47", VariationManager.Instance.variationType_.text);
