@@ -1,6 +1,8 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Games.Tests
@@ -54,6 +56,37 @@ namespace Games.Tests
             Assert.Equal("ID : " + userId, Menu.UserIDText.text);
             Assert.Equal(userId, GlobalGameManager.USER_ID);
             Assert.Empty(Player.Exceptions);
+        }
+    
+        static void Tap(GameObject button) => button.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+
+        [Fact]
+        public void A_game_icon_downloads_its_bundle_on_the_first_tap_and_replaces_the_lobby_on_the_second()
+        {
+            LobbyUser.SignUp("Kiran");
+            SceneManager.LoadScene(0);
+            RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU));
+            var lobby = GlobalGameManager.instance.previousScene;
+            var icon = MainMenuRoomHandller.instance.andarbahar_gameicon;
+            Tap(icon);
+            Assert.True(icon.transform.Find("download/downloading").gameObject.activeSelf);
+            var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
+            RunUntil(() => slots[(int)gameassetsdownloadlist.andarbahar] != null);
+            Assert.False(icon.transform.Find("download").gameObject.activeSelf);
+            Assert.False(Object.FindObjectOfType<gamemanager_andebhr>());
+
+            Tap(icon);
+            Assert.NotNull(Object.FindObjectOfType<gamemanager_andebhr>());
+            RunUntil(() => !lobby);
+            Assert.False(MainMenuController.instance);
+            Assert.False(SoundManager.instance.bgMusic.isPlaying);
+
+            SceneManager.LoadScene(0);
+            RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU));
+            Menu.HandleUiEvents(MainMenuButtonEvent.Spin2win);
+            RunUntil(() => Object.FindObjectOfType<spin_gamemanager_all>());
+            Assert.Equal(8, SceneManager.GetActiveScene().buildIndex);
+            Assert.NotNull(GlobalGameManager.instance);
         }
     }
 }

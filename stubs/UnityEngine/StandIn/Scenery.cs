@@ -105,8 +105,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>A field's value from data: a list fills an array or List; a name is a prefab of "prefabs"
         /// (or its component) or else a blank of that name; {"name", "components"} is a blank child of that name
-        /// carrying those components ("active": false leaves it off, a panel the code shows with SetActive);
-        /// null stays null; anything else is the value itself.</summary>
+        /// carrying those components ("active": false leaves it off, a panel the code shows with SetActive;
+        /// "inactive" lists paths under it that start off); null stays null; anything else is the value itself.</summary>
         static object FromData(JToken value, Type type, string name, Component owner, int depth)
         {
             if (value.Type == JTokenType.Null) return null;
@@ -124,6 +124,7 @@ namespace UnityEngine.StandIn
             {
                 if (child["active"]?.Type == JTokenType.Boolean && !(bool)child["active"]) made.activeSelfFlag = false;
                 AddComponents(made, child["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
+                foreach (var path in child["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
                 return type == typeof(GameObject) ? made : (object)made.GetComponent(type);
             }
             var prefab = NamedPrefab((string)value);
