@@ -297,7 +297,7 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void Chat_emoji_a_tip_and_a_new_dealer()
+        public void Chat_emoji_a_tip_a_new_dealer_and_a_player_who_leaves()
         {
             string me = Table(12, 100000, out var rivals, "Ravi");
             using var rival = rivals[0];
@@ -319,6 +319,14 @@ namespace Games.Tests
             Assert.Equal((100000f - 210).ToString(), Seat(me).AmountTxt.text);
             RunUntil(() => GameManage.Instance.tipWindow.activeSelf == false);
             Assert.Equal(100000f - 210, ServerBalance());
+
+            // Ravi leaves: his seat is cleared and the client is alone at the table.
+            var ravisSeat = Seat(rival.UserId);
+            rival.Dispose();
+            RunUntil(() => GameManage.Instance.AllUsers.Count == 1);
+            Assert.False(ravisSeat.gameObject.activeSelf);
+            Assert.Equal("", ravisSeat.userId);
+            Assert.Single(GameManage.Instance.target);
         }
 
         [Fact]
