@@ -61,5 +61,39 @@ namespace Games.Tests
             Assert.Equal("170", menu.currentBalanceText.text);
             Assert.Equal(Ludo2.GameScenes.MainMenu, ludo.GetSceneName());
         }
+
+        [Fact]
+        public void Ludo_menu_start_quits_on_maintenance_and_asks_for_an_update_when_the_version_differs()
+        {
+            LobbyUser.SignUp("Asha");
+            SceneManager.LoadScene(0);
+            Player.Run(1f);
+            int quits = 0;
+            Action onQuit = () => quits++;
+            Application.quitting += onQuit;
+            try
+            {
+                var ludo = EnterLudo();
+                Post("/standin/settings", new { maintainance = "Yes", maintainanceMsg = "Back at noon" });
+                RunUntil(() => MessageText() == "Back at noon");
+                Ludo2.MessageScript.instance.OnClickOnOk();
+                Assert.Equal(1, quits);
+
+                UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<Ludo2.MainMenuController>().gameObject);
+                UnityEngine.Object.Destroy(ludo.gameObject);
+                Player.Frame();
+                EnterLudo();
+                Post("/standin/settings", new { maintainance = "No", version = "0.9" });
+                RunUntil(() => MessageText() == "Please update your application");
+                Assert.Equal("Update", Ludo2.MessageScript.instance.yesButtonText.text);
+                Ludo2.MessageScript.instance.OnClickOnNo();
+                RunUntil(() => quits > 1, 3f);
+            }
+            finally
+            {
+                Application.quitting -= onQuit;
+                Post("/standin/settings", new { maintainance = "No", version = Application.version });
+            }
+        }
     }
 }
