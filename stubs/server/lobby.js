@@ -98,10 +98,12 @@ app.post('/signUp', (req, res) => {
     adharCard_no: '', is_aadharVerified: 0, panCard_no: '', is_panVerified: 0, accno: '', acc_holderName: '',
     ifsc: '', bank_name: '', bank_city: '', is_bankVerified: 0, kyc_status: 'Pending',
   };
-  reply(res, { success: 1, status: true, message: 'User registered successfully, OTP sent to your mobile number', result: userResult(user) });
+  reply(res, { success: 1, status: true, message: OTP_SENT, result: userResult(user) });
 });
 
-// A new one-time password: four digits from the seeded generator.
+// A new one-time password: four digits from the seeded generator. OTP_SENT is the text Ludo's and the
+// fruit game's clients compare a sign-up or resend answer with.
+const OTP_SENT = 'OTP is sent on your mobile number, Please verify OTP';
 const otpRng = seeded(6); // its own sequence, so OTPs leave the games' draws as they were
 function newOtp() { return String(otpRng.int(1000, 9999)); }
 const byMobile = (mobile) => allUsers().find((u) => mobile !== '' && (u.mobile === mobile || sameText(u.email, mobile)));
@@ -120,7 +122,7 @@ app.post('/resendOtp', (req, res) => {
   const user = byMobile(field(req.body, 'mobile', 'mobileNo', 'email'));
   if (!user) return refuse(res, 'Data not found');
   user.otp = newOtp();
-  reply(res, { success: 1, status: true, message: 'OTP sent successfully', result: {} });
+  reply(res, { success: 1, status: true, message: OTP_SENT, result: {} });
 });
 
 app.post('/changePassword', (req, res) => {
@@ -207,4 +209,4 @@ app.get('/getbannerapi', (req, res) => reply(res, ok(state.portal.banners)));
 app.get('/get_popup_bannerapi', (req, res) => reply(res, ok(state.portal.popupBanners)));
 app.post('/getSettings', (req, res) => reply(res, ok([state.portal.app])));
 
-module.exports = { field, refuse, userResult, ok };
+module.exports = { field, refuse, userResult, ok, newOtp, OTP_SENT };
