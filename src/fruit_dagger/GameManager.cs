@@ -27,12 +27,16 @@ namespace fruit_dagger
         public int Smashed;
         public int SmashedPlayer2;
 
+        private void Awake()
+        {
+            instance = this;
+        }
+
         private void Start()
         {
             // timeScale is global and persists across scene loads. The arcade and classic branches
             // raise it, so it is reset to 1 for each new match.
             Time.timeScale = 1;
-            instance = this;
             GameOver = false;
             GameStarted = false;
             ArcadeTime = 60f;// Arcade time
@@ -152,22 +156,15 @@ namespace fruit_dagger
         }
         public void FruitDropedp2()
         {
-            if (DropedPlayer2 <= 10)
-            {
-                DropedPlayer2 = 0;
-                UIM.AddScorePlayer2(DropedPlayer2);
-            }
-            else
-            {
-                DropedPlayer2 -= 10;
-                UIM.AddScorePlayer2(DropedPlayer2);
-            }
+            DropedPlayer2++;
         }
         public void FruitSmashed()
         {
             Smashed++;
             Debug.LogError("fruit smashed calling");
-            SocketController.instance.updatescore(Smashed, 0);
+            // Only an online match (PlayMode 4 or 5) keeps a SocketController.
+            if (SocketController.instance != null)
+                SocketController.instance.updatescore(Smashed, 0);
         }
         public void FruitSmashedPlayer2()
         {
@@ -182,7 +179,8 @@ namespace fruit_dagger
                 // once.
                 if (gameMode == GameMode.Classic||gameMode==GameMode.ClassicMultiplayer)
                 {
-                    SocketController.instance.updatescore(Smashed, 1);
+                    if (SocketController.instance != null)
+                        SocketController.instance.updatescore(Smashed, 1);
                     GameIsOver();
                 }
                 else if (gameMode == GameMode.Arcade || gameMode == GameMode.MultiplayerSplitScreen)
@@ -209,12 +207,12 @@ namespace fruit_dagger
                 if (SmashedPlayer2 <= 10)
                 {
                     SmashedPlayer2 = 0;
-                    UIM.AddScore(SmashedPlayer2);
+                    UIM.AddScorePlayer2(SmashedPlayer2);
                 }
                 else
                 {
                     SmashedPlayer2 -= 10;
-                    UIM.AddScore(SmashedPlayer2);
+                    UIM.AddScorePlayer2(SmashedPlayer2);
                 }
             }
         }

@@ -44,16 +44,16 @@ namespace fruit_dagger
                 if (GameManager.instance.gameMode == GameManager.GameMode.Classic)
                 {
                     StartingText.text = "Do not drop fruits, you only got 3 chances. " +
-                        "\n < color =#AB9653FF>" + "If you hit a bombs Game is over." + "</color> "
-                            + "\n < color =#AB87F8FF>" + "Hit play when you are ready " + "</color> ";
+                        "\n <color=#AB9653FF>" + "If you hit a bombs Game is over." + "</color> "
+                            + "\n <color=#AB87F8FF>" + "Hit play when you are ready " + "</color> ";
 
                 }
 
                 else if (GameManager.instance.gameMode == GameManager.GameMode.Arcade)
                 {
                     StartingText.text = "Arcade , you got 60 seconds. " +
-                                      "\n < color =#AB9653FF>" + "If you hit a bombs you will lose points." + "</color> "
-                                        + "\n < color =#AB87F8FF>" + "Hit play when you are ready " + "</color> ";
+                                      "\n <color=#AB9653FF>" + "If you hit a bombs you will lose points." + "</color> "
+                                        + "\n <color=#AB87F8FF>" + "Hit play when you are ready " + "</color> ";
 
                 }
             }
@@ -143,9 +143,11 @@ namespace fruit_dagger
         }
         public void AddScore(int x)
         {
+            NumberOfFruitsText.GetComponent<Text>().text = "" + x;
         }
         public void AddScorePlayer2(int x)
         {
+            Player2NumberOfFruits.GetComponent<Text>().text = "" + x;
         }
         public void UpdateTime(float x)
         {
@@ -206,7 +208,7 @@ namespace fruit_dagger
             else
             {
                 int score = GameManager.instance.Smashed;
-                if (GameManager.instance.gameMode != GameManager.GameMode.MultiplayerSplitScreen)
+                if (GameManager.instance.gameMode != GameManager.GameMode.ClassicMultiplayer)
                 {
                     if (!PlayerPrefs.HasKey("PlayerHiScore"))
                     {

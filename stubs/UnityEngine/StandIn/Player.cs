@@ -74,8 +74,10 @@ namespace UnityEngine.StandIn
             while (mainThread.TryDequeue(out var act)) Lifecycle.Guard(act);
 
             var behaviours = LiveComponents(typeof(MonoBehaviour), false).Cast<MonoBehaviour>().ToList();
+            // One destroyed before its first frame (in Awake) never starts nor updates.
             foreach (var b in behaviours)
-                if (!b.started && b.isActiveAndEnabled) { b.started = true; Lifecycle.Start(b); }
+                if (!b.started && b.isActiveAndEnabled && !PendingDestroy(b)) { b.started = true; Lifecycle.Start(b); }
+            behaviours.RemoveAll(b => !b.started);
             foreach (var b in behaviours) if (b.isActiveAndEnabled && !b.destroyed) Lifecycle.Call(b, "FixedUpdate");
             foreach (var b in behaviours) if (b.isActiveAndEnabled && !b.destroyed) Lifecycle.Call(b, "Update");
             Coroutines.Step(false);
@@ -87,6 +89,13 @@ namespace UnityEngine.StandIn
             foreach (var o in toDestroy.ToList()) DestroyNow(o);
             toDestroy.Clear();
             Time.frameCount++;
+        }
+
+        static bool PendingDestroy(Component c)
+        {
+            if (toDestroy.Contains(c)) return true;
+            for (var t = c.transform; t != null; t = t.parent) if (toDestroy.Contains(t.gameObject)) return true;
+            return false;
         }
 
         static void RunInvokes()
@@ -159,6 +168,7 @@ namespace UnityEngine.StandIn
             Coroutines.Clear();
             DG.Tweening.DOTween.KillAll();
             pendingScene = null;
+            Time.timeScale = 1f;
             Scenery.namedPrefabs.Clear();
             PlayerPrefs.DeleteAll();
             SceneManager.activeIndex = 0;

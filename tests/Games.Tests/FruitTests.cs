@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using BestHTTP.SocketIO;
+using fruit_dagger;
+using LitJson;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Games.Tests
+{
+    using Player = UnityEngine.StandIn.Player;
+    using SocketController = fruit_dagger.SocketController;
+    using SocketState = fruit_dagger.SocketState;
+
+    /// <summary>The fruit game (fruit_dagger): its menu scene, the offline modes, the online race against the stand-in server.</summary>
+    public class FruitTests : StandInTest
+    {
+        /// <summary>The start (scene 0), then the fruit menu scene, as the fruit screens are entered.</summary>
+        static void OpenFruitMenu()
+        {
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            SceneManager.LoadScene(1);
+            Player.Run(0.2f);
+            Assert.NotNull(MenuManager.instance);
+        }
+
+        /// <summary>The menu's mode button, then the game scene's Play button.</summary>
+        static GameManager Play(System.Action modeButton)
+        {
+            modeButton();
+            Player.Run(0.2f);
+            UiManager.instance.StartGame();
+            return GameManager.instance;
+        }
+
+        /// <summary>The blade cuts the first piece of that kind once one is in the air.</summary>
+        static void Slice(FroutSpawner spawner, string piece)
+        {
+            Assert.True(Player.RunUntil(() => spawner.transform.Cast<Transform>().Any(t => t.name == piece), 20f), "no " + piece + " thrown");
+            var pieces = spawner.transform.Cast<Transform>().Select(t => t.name).ToList();
+            spawner.Slice(pieces.IndexOf(piece));
+            Player.Frame();
+        }
+
+        static string Text(GameObject go) => go.GetComponent<Text>().text;
+        static string Text(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
+
+        static readonly HttpClient http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:3000") };
+
+        static JsonData Post(string path, object body)
+        {
+            var content = new StringContent(JsonMapper.ToJson(body), System.Text.Encoding.UTF8, "application/json");
+            return JsonMapper.ToObject(http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>A user signed up on the stand-in server with that much in the main wallet; answers the user id.</summary>
+        static string SignUp(string name, int money)
+        {
+            string mobile = "8" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
+            string userId = Post("/signUp", new { name, mobile }) ["result"]["userId"].ToString();
+            Post("/standin/credit", new { userId, mainWallet = money });
+            return userId;
+        }
+
+        static JsonData Wallet(string userId) => Post("/standin/credit", new { userId })["result"];
+
+        /// <summary>The start with a lobby session, as the lobby's login leaves it (USER_ID, name, gamePoints[0] = main + win),
+        /// and the fruit bundle in its slot, as the lobby's first tap on the fruit icon leaves it.</summary>
+        static string LobbyWithFruitBundle(string name, int money)
+        {
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            string userId = SignUp(name, money);
+            global::GlobalGameManager.USER_ID = int.Parse(userId);
+            var details = global::GlobalGameManager.instance.GetPlayerPersonalDetails();
+            details.userName = name;
+            details.gamePoints = new[] { money.ToString(), "0", "0", "0", "0", "0" };
+            details.IsOtpVerified = true;
+            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(Constants.ASSETS_BASE_PATH + "fruitcutter",
+                GameConstants.fruitcutter_name, UnityEngine.StandIn.Scenery.Placeholder("fruit_icon"), gameassetsdownloadlist.Fruit_Cutter));
+            RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[(int)gameassetsdownloadlist.Fruit_Cutter] != null);
+            return userId;
+        }
+
+        /// <summary>The lobby opens the fruit room list (its screens[18]); answers the rows once the rooms are shown.</summary>
+        static List<Transform> RoomRows()
+        {
+            var rooms = UnityEngine.StandIn.Scenery.Placeholder("fruit_rooms").AddComponent<fruit_room_managment>();
+            RunUntil(() => rooms.Context.childCount > 1);
+            return rooms.Context.Cast<Transform>().Skip(1).ToList();
+        }
+
+        static void Tap(Transform button) => button.GetComponent<Button>().onClick.Invoke();
+
+        [Fact]
+        public void Arcade_counts_sliced_fruit_and_ends_with_a_high_score_when_its_60_seconds_run_out()
+        {
+            OpenFruitMenu();
+            var game = Play(MenuManager.instance.PlayeArcade);
+            Assert.Equal(GameManager.GameMode.Arcade, game.gameMode);
+            Slice(game.Spawners[0], "Fruit");
+            Slice(game.Spawners[1], "Fruit");
+            Assert.Equal(2, game.Smashed);
+            Assert.True(game.Spawners[0].SpawnRate < 1f);
+            Assert.Equal(1.5f, Time.timeScale);
+
+            RunUntil(() => game.GameOver, 30f);
+            Assert.Equal(0, game.ArcadeTime);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal("HIGH SCORE!!\n2", UiManager.instance.GameOverStatusText.text);
+            Assert.Equal(2, PlayerPrefs.GetInt("PlayerHiScore"));
+            Assert.True(UiManager.instance.GameOverPanel.activeSelf);
+        }
+
+        [Fact]
+        public void Classic_ends_on_the_third_dropped_fruit_and_after_a_restart_on_a_bomb()
+        {
+            OpenFruitMenu();
+            var game = Play(MenuManager.instance.PlayeClassic);
+            Assert.Equal(GameManager.GameMode.Classic, game.gameMode);
+            RunUntil(() => game.GameOver, 30f);
+            Assert.Equal(3, game.Droped);
+            Assert.All(UiManager.instance.LivesImages, life => Assert.Equal(Color.black, life.color));
+
+            UiManager.instance.Restart();
+            PlayerPrefs.SetInt("PlayerHiScore", 50);
+            Player.Run(0.2f);
+            UiManager.instance.StartGame();
+            game = GameManager.instance;
+            RunUntil(() =>
+            {
+                foreach (var spawner in game.Spawners)
+                {
+                    var pieces = spawner.transform.Cast<Transform>().Select(t => t.name).ToList();
+                    if (pieces.Contains("Bomb") && game.Smashed > 0) spawner.Slice(pieces.IndexOf("Bomb"));
+                    else if (pieces.Contains("Fruit")) spawner.Slice(pieces.IndexOf("Fruit"));
+                }
+                return game.GameOver;
+            }, 20f);
+            Assert.True(game.Droped < 3);
+            Assert.Equal("Your Score : " + game.Smashed + "\nHigh Score : 50", UiManager.instance.GameOverStatusText.text);
+            Assert.Equal(50, PlayerPrefs.GetInt("PlayerHiScore"));
+        }
+
+        [Fact]
+        public void A_bomb_costs_ten_points_floored_at_zero_on_either_side_of_the_split_screen()
+        {
+            OpenFruitMenu();
+            var game = Play(MenuManager.instance.Pla2PlayerSplitScreen);
+            game.Smashed = 25;
+            game.SmashedPlayer2 = 7;
+            Slice(game.Spawners[0], "Bomb");
+            Slice(game.Spawners[1], "Bomb");
+            Assert.Equal(15, game.Smashed);
+            Assert.Equal(0, game.SmashedPlayer2);
+            Assert.Equal("0", Text(UiManager.instance.Player2NumberOfFruits));
+            Assert.False(game.GameOver);
+        }
+
+        [Fact]
+        public void Two_players_share_the_screen_for_90_seconds_and_the_higher_score_wins()
+        {
+            OpenFruitMenu();
+            var game = Play(MenuManager.instance.Pla2PlayerSplitScreen);
+            Assert.Equal(GameManager.GameMode.MultiplayerSplitScreen, game.gameMode);
+            Slice(game.Spawners[0], "Fruit");
+            Slice(game.Spawners[0], "Fruit");
+            Slice(game.Spawners[1], "Fruit");
+            Assert.Equal(2, game.Smashed);
+            Assert.Equal(1, game.SmashedPlayer2);
+
+            RunUntil(() => game.GameOver, 30f);
+            Assert.True(game.DropedPlayer2 > 0);
+            Assert.Equal("Player 1 Wins. \n Player 1 Score : 2\nPlayer 2 Score : 1", UiManager.instance.GameOverStatusText.text);
+            Assert.Equal("0", UiManager.instance.Player2TimeText.text);
+        }
+
+        [Fact]
+        public void Room_list_offers_play_within_the_balance_and_play_joins_the_table_in_the_fruit_bundle()
+        {
+            LobbyWithFruitBundle("Ravi", 30);
+            var rows = RoomRows();
+            Assert.Equal(new[] { "10", "50", "100" }, rows.Select(r => Text(r, "MIn_entry_v")));
+            Assert.Equal(new[] { "18", "90", "180" }, rows.Select(r => Text(r, "Boot_v")));
+            Assert.Equal("Add Money", Text(rows[1], "play_now_btn/Text"));
+            Assert.Equal("Add Money", Text(rows[2], "play_now_btn/Text"));
+            Assert.NotEqual("Add Money", Text(rows[0], "play_now_btn/Text"));
+
+            Tap(rows[0].Find("play_now_btn"));
+            Assert.Equal(4, PlayerPrefs.GetInt("PlayMode"));
+            var match = fruit_dagger.GlobalGameManager.instance.GetMatchdetails();
+            Assert.Equal(("1", "10.00", "18.00"), (match.roomId, match.entryAmount, match.winnigAmount));
+            Assert.Equal("Ravi", fruit_dagger.GlobalGameManager.instance.GetPlayerPersonalDetails().userName);
+            RunUntil(() => SocketController.instance != null && SocketController.instance.GetSocketState() == SocketState.WaitingForOpponent);
+            Player.Run(1f);
+            Assert.False(GameManager.instance.GameStarted);
+            Assert.Equal(GameManager.GameMode.ClassicMultiplayer, GameManager.instance.gameMode);
+        }
+
+        [Fact]
+        public void Online_race_pairs_two_players_relays_scores_and_pays_the_winner()
+        {
+            string me = LobbyWithFruitBundle("Ravi", 30);
+            string rival = SignUp("Meera", 10);
+            Tap(RoomRows()[0].Find("play_now_btn"));
+            RunUntil(() => SocketController.instance != null && SocketController.instance.GetSocketState() == SocketState.WaitingForOpponent);
+
+            var opponent = new SocketManager(new Uri("http://game-server.example:3011/socket.io/"));
+            var heard = new List<Dictionary<string, object>>();
+            opponent.Socket.On("res", (s, p, args) => heard.Add((Dictionary<string, object>)args[0]));
+            opponent.Socket.Emit("join", new Dictionary<string, object> { ["userid"] = rival, ["betid"] = "1" });
+            var game = GameManager.instance;
+            RunUntil(() => game.GameStarted);
+            var controller = SocketController.instance;
+            RunUntil(() => controller.remTime_text.text != "");
+            Assert.Equal(20, (int)Wallet(me)["mainWallet"]);
+
+            Slice(game.Spawners[0], "Fruit");
+            Slice(game.Spawners[1], "Fruit");
+            var start = heard.Select(h => (Dictionary<string, object>)h["data"]).Last(d => d.ContainsKey("gameStarted") && (string)d["gameStarted"] == "1");
+            string roomId = (string)((Dictionary<string, object>)((List<object>)start["users"])[0])["roomId"];
+            opponent.Socket.Emit("scoreupdate", new Dictionary<string, object> { ["userid"] = rival, ["roomId"] = roomId, ["isBom"] = 1, ["Totalscore"] = 1 });
+            RunUntil(() => controller.Opponent_score.text == "1");
+
+            Slice(game.Spawners[0], "Bomb");
+            Assert.True(game.GameOver);
+            Assert.Equal("Your Score : 2\n Waiting For Opponent....", UiManager.instance.GameOverStatusText.text);
+            RunUntil(() => controller.winner_msg.text != "");
+            Assert.Equal("Congratulations..", controller.winner_msg.text);
+            Assert.Equal(18, (int)Wallet(me)["winWallet"]);
+            Assert.Equal(0, (int)Wallet(rival)["mainWallet"] + (int)Wallet(rival)["winWallet"]);
+            var cards = controller.winner_games_pnl.GetComponent<winner_mamagment>().context.Cast<Transform>().ToList();
+            Assert.Equal(new[] { "Ravi", "Meera" }, cards.Select(c => Text(c, "name")));
+            Assert.Equal(new[] { "18", "0" }, cards.Select(c => Text(c, "winamt")));
+            opponent.Socket.Disconnect();
+        }
+    }
+}
