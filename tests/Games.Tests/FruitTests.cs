@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using BestHTTP.SocketIO;
 using fruit_dagger;
 using LitJson;
@@ -50,50 +49,37 @@ namespace Games.Tests
         static string Text(GameObject go) => go.GetComponent<Text>().text;
         static string Text(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
 
-        static readonly HttpClient http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:3000") };
-
-        static JsonData Post(string path, object body)
-        {
-            var content = new StringContent(JsonMapper.ToJson(body), System.Text.Encoding.UTF8, "application/json");
-            return JsonMapper.ToObject(http.PostAsync(path, content).Result.Content.ReadAsStringAsync().Result);
-        }
-
-        /// <summary>A user signed up on the stand-in server with that much in the main wallet; answers the user id.</summary>
-        static string SignUp(string name, int money)
+        /// <summary>A user signed up (and verified) on the stand-in server with that much in the main wallet,
+        /// who is not the lobby's session: the opponent. Answers the user id.</summary>
+        static string Opponent(string name, int money)
         {
             string mobile = "8" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
-            string userId = Post("/signUp", new { name, mobile }) ["result"]["userId"].ToString();
-            Post("/standin/credit", new { userId, mainWallet = money });
+            string userId = LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Registration], new RegistrationData { userName = name, mobile = mobile, email = "" })["result"]["userId"].ToString();
+            LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/credit", new Dictionary<string, object> { ["userId"] = userId, ["mainWallet"] = money });
             return userId;
         }
 
-        static JsonData Wallet(string userId) => Post("/standin/credit", new { userId })["result"];
+        static JsonData Wallet(string userId) => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/credit", new Dictionary<string, object> { ["userId"] = userId })["result"];
 
-        /// <summary>The start with a lobby session, as the lobby's login leaves it (USER_ID, name, gamePoints[0] = main + win),
-        /// and the fruit bundle in its slot, as the lobby's first tap on the fruit icon leaves it.</summary>
-        static string LobbyWithFruitBundle(string name, int money)
+        /// <summary>The start with a lobby session (the main menu shows the wallet), then the lobby's fruit icon:
+        /// the first tap downloads the fruit bundle, the second opens the fruit room list (screens[18]).
+        /// Answers the user id and the room rows once the rooms are shown.</summary>
+        static (string, List<Transform>) LobbyFruitRooms(string name, int money)
         {
+            string userId = LobbyUser.SignUp(name, mainWallet: money).ToString();
             SceneManager.LoadScene(0);
-            Player.Frame();
-            string userId = SignUp(name, money);
-            global::GlobalGameManager.USER_ID = int.Parse(userId);
-            var details = global::GlobalGameManager.instance.GetPlayerPersonalDetails();
-            details.userName = name;
-            details.gamePoints = new[] { money.ToString(), "0", "0", "0", "0", "0" };
-            details.IsOtpVerified = true;
-            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(Constants.ASSETS_BASE_PATH + "fruitcutter",
-                GameConstants.fruitcutter_name, UnityEngine.StandIn.Scenery.Placeholder("fruit_icon"), gameassetsdownloadlist.Fruit_Cutter));
+            RunUntil(() => MainMenuController.instance && global::GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0] == money.ToString());
+            var icon = MainMenuRoomHandller.instance.FruitCutter_gameicon;
+            TapIcon(icon);
             RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[(int)gameassetsdownloadlist.Fruit_Cutter] != null);
-            return userId;
+            TapIcon(icon);
+            var rooms = MainMenuController.instance.screens[18].GetComponent<fruit_room_managment>();
+            Assert.True(rooms.isActiveAndEnabled);
+            RunUntil(() => rooms.Context.childCount > 1);
+            return (userId, rooms.Context.Cast<Transform>().Skip(1).ToList());
         }
 
-        /// <summary>The lobby opens the fruit room list (its screens[18]); answers the rows once the rooms are shown.</summary>
-        static List<Transform> RoomRows()
-        {
-            var rooms = UnityEngine.StandIn.Scenery.Placeholder("fruit_rooms").AddComponent<fruit_room_managment>();
-            RunUntil(() => rooms.Context.childCount > 1);
-            return rooms.Context.Cast<Transform>().Skip(1).ToList();
-        }
+        static void TapIcon(GameObject icon) => icon.GetComponent<Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
 
         static void Tap(Transform button) => button.GetComponent<Button>().onClick.Invoke();
 
@@ -183,8 +169,7 @@ namespace Games.Tests
         [Fact]
         public void Room_list_offers_play_within_the_balance_and_play_joins_the_table_in_the_fruit_bundle()
         {
-            LobbyWithFruitBundle("Ravi", 30);
-            var rows = RoomRows();
+            var (_, rows) = LobbyFruitRooms("Ravi", 30);
             Assert.Equal(new[] { "10", "50", "100" }, rows.Select(r => Text(r, "MIn_entry_v")));
             Assert.Equal(new[] { "18", "90", "180" }, rows.Select(r => Text(r, "Boot_v")));
             Assert.Equal("Add Money", Text(rows[1], "play_now_btn/Text"));
@@ -205,9 +190,9 @@ namespace Games.Tests
         [Fact]
         public void Online_race_pairs_two_players_relays_scores_and_pays_the_winner()
         {
-            string me = LobbyWithFruitBundle("Ravi", 30);
-            string rival = SignUp("Meera", 10);
-            Tap(RoomRows()[0].Find("play_now_btn"));
+            var (me, rows) = LobbyFruitRooms("Ravi", 30);
+            string rival = Opponent("Meera", 10);
+            Tap(rows[0].Find("play_now_btn"));
             RunUntil(() => SocketController.instance != null && SocketController.instance.GetSocketState() == SocketState.WaitingForOpponent);
 
             var opponent = new SocketManager(new Uri("http://game-server.example:3011/socket.io/"));
