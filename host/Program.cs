@@ -48,7 +48,7 @@ static class Program
                 {
                     case "quit": Server.Stop(); return;
                     case "wait": waitUntil = Time.unscaledTime + float.Parse(parts[1]); break;
-                    case "load": SceneManager.LoadScene(int.Parse(parts[1])); break;
+                    case "load": SceneManager.LoadScene(parts[1]); break;
                     case "screen": Screen(); break;
                     case "tap": Find(parts[1]).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current)); break;
                     case "type":

@@ -248,12 +248,13 @@ namespace casino_roulette
                 this.roomId = roomId;
 
                 playerdata.Add(new playerData());
-                playerdata[i].avatarId = avtarId;
-                playerdata[i].name = name;
+                playerdata[i].avatarId = int.Parse(data.GetField(key).GetField("avtarId").ToString());
+                playerdata[i].name = data.GetField(key).GetField("name").ToString().Trim('"');
                 playerdata[i].userId = key;
                 playerdata[i].roomId = this.roomId;
             }
-            if (SceneManager.GetActiveScene().buildIndex == 2)
+            // The table is up (its scene, or the lobby's bundle copy).
+            if (GameManager.Instance != null)
             {
                 GameManager.Instance.OnSetPlayerData();
             }
@@ -274,6 +275,9 @@ namespace casino_roulette
                         GameManager.Instance.AllUsers.RemoveAt(i);
                         Debug.Log("discooooo id==" + userId);
                     }
+                    // Both lists drop the row, so their indexes stay in step.
+                    playerdata.RemoveAt(i);
+                    break;
                 }
             }
         }

@@ -282,7 +282,8 @@ namespace casino_roulette
                 if (PlayerPrefs.GetInt("silvercoin") >= 1)
                 {
                     PlayerPrefs.SetInt("game_mode", 1);
-                    SceneManager.LoadSceneAsync(2);
+                    // The table scene the online modes load too, named as they name it.
+                    SceneManager.LoadSceneAsync("Table_casino");
                 }
                 else {
                     errorMsg.text = "Not Enough Coins!";

@@ -125,9 +125,8 @@ namespace casino_roulette
                         // Bets go out as negative amounts, while removeBet sends a positive one.
                         // The same payload is sent under both placeBet and useramount.
                         jdata.AddField("betAmount", -1 * coinAmount);
-                        // The position sent is the selected UI object's name, not the index i used
-                        // to place the chip locally.
-                        jdata.AddField("position", EventSystem.current.currentSelectedGameObject.name);
+                        // The position is the index i, as undo sends it and SetCoinToOthers reads it.
+                        jdata.AddField("position", i);
                         jdata.AddField("roomId", DataManager.Instance.roomId);
                         TestSocketIO.instance.SendData("placeBet", jdata);
                         TestSocketIO.instance.SendData("useramount", jdata);
@@ -233,9 +232,11 @@ namespace casino_roulette
 
                     int amount = amountlist[amountlist.Count - 1];
                     string pos = coinPosition[coinPosition.Count - 1];
-                    // The refund is the full chip value; bonus coins spent when the bet was placed
-                    // are not restored.
-                    DataManager.Instance.amount = DataManager.Instance.amount + amount;
+                    // The tenth of the chip that came from the bonus coins goes back to them.
+                    PlayerPersonalDetails pd = GlobalGameManager.instance.GetPlayerPersonalDetails();
+                    pd.bonusCoins = pd.bonusCoins + (amount / 10);
+                    GlobalGameManager.instance.SetPlayerPersonalDetails(pd);
+                    DataManager.Instance.amount = DataManager.Instance.amount + (amount - (amount / 10));
                     coinTxt.text = (DataManager.Instance.amount).ToString();
 
                     JSONObject jdata = new JSONObject();

@@ -100,10 +100,12 @@ namespace casino_roulette
         {
 
             // In game_mode 1 the slot is drawn locally from 0 to 37, since the int max is
-            // exclusive. rnoa is left untouched, so the displayed number stays whatever
-            // setRandomNumber last set.
+            // exclusive, and the number shown and checked is that slot's.
             if (PlayerPrefs.GetInt("game_mode") == 1)
+            {
                 rano = Random.Range(0, 38);
+                rnoa = rano;
+            }
             // The displayed number is saved before the ball starts moving.
             PlayerPrefs.SetInt("casinoNo", rnoa);
              

@@ -24,10 +24,13 @@ namespace casino_roulette{
 
         public void GetSeconds()
         {
+            CancelInvoke("secMinus");
+            InvokeRepeating("secMinus", 0f, 1f);
         }
 
         public void CancelSecondInvoke()
         {
+            CancelInvoke("secMinus");
         }
 
 

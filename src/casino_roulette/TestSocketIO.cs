@@ -19,19 +19,30 @@ namespace casino_roulette
 
         void Awake()
         {
+            // The object outlives scene loads, like DataManager; the copy a reloaded scene 0 brings
+            // goes again.
+            if (instance != null && instance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
             instance = this;
-            // The object outlives scene loads, like DataManager.
             DontDestroyOnLoad(this);
         }
 
         /// <summary>
         /// Entered from the lobby, DataManager.PlayButton_Click connects the socket. Once it is open
-        /// the table of the chosen type is built and the player joins a room of that type.
+        /// the table of the chosen type is built and the player joins a room of that type. The
+        /// casino's own home screen joins and loads its table scene itself.
         /// </summary>
         public void TestOpen()
         {
             IsSocketOpen = true;
             Debug.Log("[SocketIO] Open received: ");
+            if (HomeScreenManager.instance != null)
+            {
+                return;
+            }
 
             JSONObject JSON = new JSONObject();
             JSON.AddField("token", DataManager.Instance.userId);
@@ -131,6 +142,11 @@ namespace casino_roulette
         public void SendData(string eventName, JSONObject obj)
         {
             Debug.Log("sending data... " + eventName + " " + obj.ToString());
+            // The home screen sends without a connection of its own: it opens one (emits wait for it).
+            if (SocketIOComponent.instance.socketManager == null)
+            {
+                SocketIOComponent.instance.Connect(false);
+            }
             // The JSONObject is re-encoded into plain objects, so Emit serializes the JSON value
             // rather than the wrapper.
             SocketIOComponent.instance.socketManager.Socket.Emit(eventName, Json.Decode(obj.ToString()));

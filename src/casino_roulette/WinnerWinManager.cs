@@ -2890,7 +2890,7 @@ namespace casino_roulette
                                     WinGOBJ.Add(addedListObj);
                                 }
 
-                                else if (parentName == "0_2_1"              //inside Main bet's Type v
+                                else if (parentName == "0_2_1" || parentName == "00_2_0"              //inside Main bet's Type v
                                          )
                                 {
 
@@ -3149,8 +3149,7 @@ namespace casino_roulette
                                     WinGOBJ.Add(addedListObj);
                                 }
 
-                                else if (parentName == "4to6" ||                      //inside Main bet's Type v
-                                                 parentName == "00_2_3"
+                                else if (parentName == "4to6"                      //inside Main bet's Type v
                                                  )
                                 {
                                     int inWinAmount = bettedAmount * three_join_pay;
@@ -4373,7 +4372,7 @@ namespace casino_roulette
                                     WinGOBJ.Add(addedListObj);
                                 }
                                 else if (parentName == "2nd12" ||
-                                                    parentName == "2to1Up"
+                                                    parentName == "2to1Middle"
                                                     )
                                 {
                                     int inWinAmount = bettedAmount * three_join_pay;
@@ -4477,7 +4476,7 @@ namespace casino_roulette
 
                                 else if (parentName == "19_22" ||                            //inside Main bet's Type v
                                                  parentName == "22_25" ||
-                                                 parentName == "22_24"
+                                                 parentName == "22_23"
                                                  )
                                 {
                                     int inWinAmount = bettedAmount * double_pay;
@@ -5134,8 +5133,7 @@ namespace casino_roulette
 
                                 else if (parentName == "28_31" ||                            //inside Main bet's Type v
                                                  parentName == "31_34" ||
-                                                 parentName == "31_32" ||
-                                                 parentName == "29_30"
+                                                 parentName == "31_32"
                                                  )
                                 {
                                     int inWinAmount = bettedAmount * double_pay;
@@ -5441,7 +5439,7 @@ namespace casino_roulette
                                     totalWinAmount = totalWinAmount + inWinAmount;
                                     WinGOBJ.Add(addedListObj);
                                 }
-                                else if (parentName == "32_36_32_35" ||
+                                else if (parentName == "32_35_31_34" ||
                                                     parentName == "33_36_32_35"
                                                     )
                                 {

@@ -115,7 +115,10 @@ namespace BestHTTP.SocketIO
             if (Socket.IsOpen) Socket.Closed();
             closed = true;
             var c = client;
-            if (c != null) Task.Run(async () => { try { await c.DisconnectAsync(); } catch (Exception) { } c.Dispose(); });
+            Task pending;
+            lock (sendLock) pending = sending;
+            // What was emitted before the close still goes out first, as BestHTTP's transport sends it.
+            if (c != null) Task.Run(async () => { try { await pending; await c.DisconnectAsync(); } catch (Exception) { } c.Dispose(); });
         }
 
         /// <summary>Connect is handed over once per connection and before its first event (SocketIOClient may raise them in either order).</summary>
@@ -129,14 +132,15 @@ namespace BestHTTP.SocketIO
 
         void Deliver(Action action) => Player.Post(() => { if (!closed) action(); });
 
-        /// <summary>Emits in order, once connected; dropped if the connection never opens.</summary>
+        /// <summary>Emits in order, once connected; dropped if the connection never opens or is closed.</summary>
         internal void Send(string eventName, object[] args)
         {
+            if (closed) return;
             var values = (args ?? new object[0]).Select(a => (object)JsonDocument.Parse(Json.Encode(a)).RootElement.Clone()).ToList();
             lock (sendLock)
                 sending = sending.ContinueWith(async _ =>
                 {
-                    if (closed || client == null || !client.Connected) return;
+                    if (client == null || !client.Connected) return;
                     try { await client.EmitAsync(eventName, values); }
                     catch (Exception e) { Debug.LogWarning($"socket emit {eventName} failed: {e.Message}"); }
                 }).Unwrap();

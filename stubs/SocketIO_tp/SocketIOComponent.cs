@@ -31,9 +31,11 @@ namespace SocketIO_tp
         /// <summary>The namespace of the TestSocketIO that hears this connection.</summary>
         string game;
 
+        /// <summary>The object outlives scene loads: the games destroy it themselves when they leave.</summary>
         void Awake()
         {
             instance = this;
+            DontDestroyOnLoad(gameObject);
         }
 
         /// <summary>Opens the connection once; reconnection tells whether a dropped connection is tried again.</summary>

@@ -51,11 +51,14 @@ namespace UnityEngine.StandIn
 
         static GameObject AddComponents(GameObject go, IEnumerable<string> componentTypes)
         {
-            foreach (var typeName in componentTypes)
+            foreach (var entry in componentTypes)
             {
+                // "child/path/Type" puts the component on that child: the objects a prefab's scripts move among each other.
+                int slash = entry.LastIndexOf('/');
+                var typeName = entry.Substring(slash + 1);
                 var t = FindType(typeName);
                 if (t == null) Debug.LogWarning($"prefab {go.name}: component type {typeName} is not in the build");
-                else if (go.AddComponent(t) is AudioSource audio) audio.clip = new AudioClip { name = go.name }; // its clip: a blank
+                else if ((slash < 0 ? go : go.transform.Find(entry.Substring(0, slash)).gameObject).AddComponent(t) is AudioSource audio) audio.clip = new AudioClip { name = go.name }; // its clip: a blank
             }
             return go;
         }
@@ -77,9 +80,19 @@ namespace UnityEngine.StandIn
             foreach (var go in Player.SceneObjects().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToList())
                 Player.DestroyNow(go);
             SceneManager.activeIndex = index;
+            var roots = new Dictionary<string, GameObject>();
             if (Data["scenes"]?[index.ToString()] is JArray types)
                 foreach (var typeName in types.Select(t => (string)t))
                 {
+                    // "root/child/Type": the component goes on that child of the scene's root object of that name.
+                    int slash = typeName.IndexOf('/');
+                    if (slash > 0)
+                    {
+                        var root = typeName.Substring(0, slash);
+                        if (!roots.TryGetValue(root, out var go)) go = roots[root] = Placeholder(root);
+                        Lifecycle.Guard(() => AddComponents(go, new[] { typeName.Substring(slash + 1) }));
+                        continue;
+                    }
                     var t = FindType(typeName);
                     if (t == null) Debug.LogWarning($"scene {index}: component type {typeName} is not in the build");
                     else Lifecycle.Guard(() => Placeholder(t.Name).AddComponent(t));
@@ -136,8 +149,9 @@ namespace UnityEngine.StandIn
 
         static object Blank(Type type, string name, Component owner, int depth, bool live = true)
         {
-            // A name given as a path ("label/text") puts the blank under placeholders of that path.
-            var parent = owner.transform;
+            // A name given as a path ("label/text") puts the blank under placeholders of that path; one
+            // starting with "/" is taken from the object's root ("/wheel/slot1": a sibling's child).
+            var parent = name.StartsWith("/") ? owner.transform.root : owner.transform;
             if (name.Contains('/')) { parent = parent.Find(name.Substring(0, name.LastIndexOf('/'))) ?? parent; name = name.Substring(name.LastIndexOf('/') + 1); }
             if (type == typeof(string)) return "";
             if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
