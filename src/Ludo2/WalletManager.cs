@@ -98,6 +98,7 @@ namespace Ludo2 {
       // The mobile number field stays hidden at scale zero until the second payout toggle is
       // switched on.
       mobilenumberInputField.transform.localScale = Vector3.zero;
+      loginData.password = data.password;
       loginData.deviceId = SystemInfo.deviceUniqueIdentifier;
       loginData.LoginType = "phone";
       string serverReq = JsonMapper.ToJson(loginData);
@@ -294,6 +295,7 @@ namespace Ludo2 {
         loginData.email = playerDetail.socialId;
       }
 
+      loginData.password = playerDetail.password;
       loginData.deviceId = SystemInfo.deviceUniqueIdentifier;
       loginData.LoginType = "phone";
       string serverReq = JsonMapper.ToJson(loginData);

@@ -70,3 +70,93 @@ app.post('/updateProfile', (req, res) => {
   u.countryName = field(b, 'country_name', 'countryName') || u.countryName;
   reply(res, { success: 1, status: true, message: 'Profile updated successfully', result: {} });
 });
+
+// Wallet content the admin sets: coin packages (a purchase opens a payment page; nothing is ever paid here)
+// and coupons (each credits its discount to the main wallet once per user).
+state.coinPackages = state.coinPackages || [
+  { CP_ID: '1', CP_NAME: 'Starter', CP_COINS: '100', CP_AMOUNT: '100' },
+  { CP_ID: '2', CP_NAME: 'Value', CP_COINS: '550', CP_AMOUNT: '500' },
+  { CP_ID: '3', CP_NAME: 'Big', CP_COINS: '1200', CP_AMOUNT: '1000' },
+];
+state.coupons = state.coupons || [{ couponCode: 'LUDO50', discount: 50, usedBy: [] }];
+
+app.get('/getcoinpackages', (req, res) => ok(res, { result: state.coinPackages }));
+
+// A wallet movement of a user, as the history screens read it (TransactionRecord: amount/paymentType/isWin/
+// fromUserId/referalAmount..., the lobby: type/amount/orderId/status/time).
+function record(userId, row) {
+  const created = new Date().toISOString();
+  state.transactions.push({ userId: Number(userId), created, time: created, orderId: '', status: 'Success', ...row });
+}
+
+// WalletManager WithdrawBank (Withdraw {userId, withdrawAmount, paymentType, userMobileNo, orderId}): the
+// winnings are held while the request is pending; without approved KYC, or above the winnings, refused.
+app.post(/\/index\.php\/Withdraw\/addWithdrawAmount$/, (req, res) => {
+  const b = req.body || {};
+  const userId = field(b, 'userId');
+  const w = state.wallets[userId];
+  const amount = Number(field(b, 'withdrawAmount', 'amount'));
+  const no = (msg) => reply(res, { success: 0, status: false, message: msg, msg });
+  if (!w) return no('Invalid User');
+  if (!String(state.kyc[userId].kyc_status).includes('Verified')) return no('Your KYC is not approved yet');
+  if (!(amount > 0)) return no('Please enter valid amount');
+  if (amount > w.winWallet) return no('Insufficient balance in your winning wallet');
+  w.winWallet -= amount;
+  record(userId, { type: 'Withdraw', amount, status: 'Pending', orderId: field(b, 'orderId'), withdrawType: field(b, 'paymentType') });
+  reply(res, { success: 1, status: true, message: 'Withdraw request added', msg: 'Withdraw request added' });
+});
+
+// WalletManager.checkCoupan (CoupanData {userId, couponCode}).
+app.post('/getCoupons', (req, res) => {
+  const userId = field(req.body, 'userId');
+  const coupon = state.coupons.find((c) => c.couponCode.toLowerCase() === field(req.body, 'couponCode').toLowerCase());
+  const no = (message) => reply(res, { success: 0, status: false, message, discount: 0 });
+  if (!state.wallets[userId]) return no('Invalid User');
+  if (!coupon) return no('Invalid coupon code');
+  if (coupon.usedBy.includes(userId)) return no('Coupon already used');
+  coupon.usedBy.push(userId);
+  state.wallets[userId].mainWallet += coupon.discount;
+  record(userId, { type: 'Coupon', amount: coupon.discount, paymentType: 'coupon' });
+  reply(res, { success: 1, status: true, message: 'Coupon applied', discount: coupon.discount });
+});
+
+// TransactionRecord (form userId, Ludo's GAME_URLS[10]): data is a list of lists of rows, newest last.
+app.post('/transition', (req, res) => {
+  const userId = Number(field(req.body, 'userId'));
+  const rows = state.transactions.filter((t) => t.userId === userId).map((t, i) => ({ srno: i + 1, ...t }));
+  reply(res, { success: 1, status: true, message: 'Success', data: [rows] });
+});
+
+// Finished games of a user (state.bets rows {userId, tableId, gameType, betValue, isWin, winOrLossAmount,
+// dateAndTime}, written by the game servers) for GameHistory (GetGameRecord {userId}).
+app.post('/getGameHistory', (req, res) => {
+  const userId = Number(field(req.body, 'userId'));
+  const result = state.bets.filter((g) => Number(g.userId) === userId && g.isWin)
+    .map((g) => ({ userId, tableId: g.tableId, gameType: g.gameType, betValue: g.betValue, winOrLossAmount: g.winOrLossAmount, isWin: g.isWin, adminCommition: 0, adminAmount: 0, dateAndTime: g.dateAndTime }));
+  reply(res, { success: 1, status: true, message: result.length ? 'Success' : 'No record found', result });
+});
+
+// Refered_Users_ (form userId): the users who signed up with this user's referral code, as a bare list.
+app.post('/getMyReferalcodeUsers', (req, res) => {
+  const userId = Number(field(req.body, 'userId'));
+  reply(res, Object.values(state.users).filter((u) => u.referredBy === userId)
+    .map((u) => ({ user_id: String(u.userId), name: u.userName, signup_date: u.createdAt })));
+});
+
+// Refered_Users_.submit_button (form senderId, recieverId, amount): main wallet to the main wallet of a user
+// the sender referred. The client shows the answer's text as it is.
+app.post('/transferAmountBitweenUsers', (req, res) => {
+  const b = req.body || {};
+  const from = state.users[field(b, 'senderId')];
+  const to = state.users[field(b, 'recieverId')];
+  const amount = Number(field(b, 'amount'));
+  const text = (t) => res.type('text/plain').send(t);
+  if (!from || !to || to.referredBy !== from.userId) return text('Invalid user');
+  if (!(amount > 0) || amount !== Math.floor(amount)) return text('Invalid amount');
+  if (state.wallets[from.userId].mainWallet < amount) return text('Insufficient balance');
+  state.wallets[from.userId].mainWallet -= amount;
+  state.wallets[to.userId].mainWallet += amount;
+  record(from.userId, { type: 'Transfer', amount });
+  record(to.userId, { type: 'Transfer', fromUserId: from.userId, referalAmount: amount, referalAmountBy: 'Transfer' });
+  text(`Amount ${amount} transferred to ${to.userName}`);
+});

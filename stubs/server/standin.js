@@ -3,6 +3,8 @@
 //   POST /standin/credit {userId, mainWallet?, winWallet?, bonus?}  adds to that user's wallets; answers them
 //   POST /standin/otp {mobile}  the OTP the server made for that user
 //   POST /standin/settings {version?, maintainance?, maintainanceMsg?, spinWheelTimer?}  what the admin sets
+//   POST /standin/kyc {userId, kyc_status?, is_aadharVerified?, ...}  the admin's KYC review
+//   POST /standin/game {userId, gameType, betValue, isWin, winOrLossAmount}  a finished game and its wallet row, as a game server records them
 'use strict';
 const { app, state, reply } = require('./server');
 
@@ -25,4 +27,23 @@ app.post('/standin/settings', (req, res) => {
   const b = req.body || {};
   for (const k of ['version', 'maintainance', 'maintainanceMsg', 'spinWheelTimer']) if (b[k] !== undefined) state.portal.app[k] = b[k];
   reply(res, { success: 1, status: true, result: state.portal.app });
+});
+
+// What the admin's KYC review and a game server would set: KYC fields of a user; a finished game (state.bets).
+app.post('/standin/kyc', (req, res) => {
+  const b = req.body || {};
+  const kyc = state.kyc[b.userId];
+  if (!kyc) return reply(res, { success: 0, status: false, message: 'no such user' });
+  for (const [k, v] of Object.entries(b)) if (k !== 'userId') kyc[k] = v;
+  reply(res, { success: 1, status: true, result: kyc });
+});
+app.post('/standin/game', (req, res) => {
+  const b = req.body || {};
+  if (!state.users[b.userId]) return reply(res, { success: 0, status: false, message: 'no such user' });
+  const game = { tableId: state.bets.length + 1, dateAndTime: new Date().toISOString(), ...b };
+  state.bets.push(game);
+  const win = game.isWin === 'Win';
+  state.transactions.push({ userId: Number(b.userId), created: game.dateAndTime, time: game.dateAndTime, status: 'Success',
+    type: game.gameType, tableId: game.tableId, isWin: game.isWin, betvalue: Number(game.betValue), coins: win ? Number(game.winOrLossAmount) : 0, subusers: [] });
+  reply(res, { success: 1, status: true, result: game });
 });

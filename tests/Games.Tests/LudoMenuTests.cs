@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
@@ -76,6 +77,17 @@ namespace Games.Tests
             Assert.True(Player.RunUntil(() => MessageText() == message, 10f), $"no message \"{message}\", shown: \"{MessageText()}\"");
             Press(() => Ludo2.MessageScript.instance.OnClickOnOk());
             Player.Frame();
+        }
+
+        /// <summary>What the action printed (Debug.Log, toasts, Application.OpenURL).</summary>
+        static string Printed(Action action)
+        {
+            var was = Console.Out;
+            var printed = new System.IO.StringWriter();
+            Console.SetOut(printed);
+            try { action(); }
+            finally { Console.SetOut(was); }
+            return printed.ToString();
         }
 
         static string ServerOtp(string mobile) => Post("/standin/otp", new { mobile })["otp"].ToString();
@@ -233,6 +245,111 @@ namespace Games.Tests
             var details = Ludo2.GlobalGameManager.instance.GetPlayerPersonalDetails();
             Assert.Equal(newMobile, details.mobileNo);
             Assert.Equal("Ravi", details.userName);
+        }
+
+        [Fact]
+        public void Ludo_wallet_lists_packages_gates_withdraw_on_kyc_and_the_minimum_and_applies_a_coupon_once()
+        {
+            var details = LudoMenu(mainWallet: 100, winWallet: 200);
+            int userId = int.Parse(details.userId);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
+            RunUntil(() => Ludo2.PayoutManagementScript.instance && Ludo2.PayoutManagementScript.instance.TotalBalance.text == " 100");
+            var payout = Ludo2.PayoutManagementScript.instance;
+
+            Press(() => payout.OnClickOnButton("addMoney"));
+            var packages = Ludo2.WalletManager.instance.GetComponentInChildren<Ludo2.addmoney_packahes>();
+            RunUntil(() => packages && packages.context.childCount == 3);
+            var row = packages.context.GetChild(1);
+            Assert.Equal("550", row.Find("coin_pnl/Text").GetComponent<Text>().text);
+            Assert.Equal("500", row.Find("coin_pnl (1)/Text").GetComponent<Text>().text);
+            string opened = Printed(() => row.Find("coin_pnl (1)").GetComponent<Button>().onClick.Invoke());
+            Assert.Matches("OpenURL: .*/register/payupi/A\\w+/" + userId + "/2/500", opened);
+
+            Press(() => Ludo2.WalletManager.instance.OnClickOnButton("back"));
+            Press(() => payout.OnClickOnButton("withdrawMoney"));
+            RunUntil(() => MessageText() == "Your KYC is not approved yet, please make sure your KYC details are filled");
+            Press(() => Ludo2.MessageScript.instance.OnClickOnNo());
+
+            Post("/standin/kyc", new { userId, kyc_status = "Verified" });
+            Press(() => payout.OnClickOnButton("back"));
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
+            RunUntil(() => details.isKycApproved && Ludo2.PayoutManagementScript.instance != payout);
+            payout = Ludo2.PayoutManagementScript.instance;
+            Press(() => payout.OnClickOnButton("withdrawMoney"));
+            RunUntil(() => Ludo2.WalletManager.instance && Ludo2.WalletManager.instance.screens[(int)Ludo2.WalletScreens.WithdrawMoney].activeSelf);
+            var wallet = Ludo2.WalletManager.instance;
+            Assert.Equal("Withdrawable Amount : 200", wallet.screens[(int)Ludo2.WalletScreens.WithdrawMoney].transform.Find("CurrentBalance").GetComponent<Text>().text);
+            wallet.withdrawMoneyInputField.text = "50";
+            Assert.Contains("Toast: Minimum amount to withdraw is 100", Printed(() => Press(() => wallet.OnClickOnButton("submitWithdrawMoney"))));
+            wallet.withdrawMoneyInputField.text = "250";
+            Press(() => wallet.OnClickOnButton("submitWithdrawMoney"));
+            Dismiss("Insufficient balance in your winning wallet");
+            wallet.withdrawMoneyInputField.text = "150";
+            Press(() => wallet.OnClickOnButton("submitWithdrawMoney"));
+            Dismiss("Withdraw request is sent, amount will be credited to your account within 2 or 3 working days");
+            RunUntil(() => details.winWallet == "50");
+
+            Press(() => payout.OnClickOnButton("addMoney"));
+            var coupon = Scenery.Placeholder("coupon");
+            coupon.transform.Find("code").GetComponent<Text>().text = "LUDO50";
+            wallet.checkCoupan(coupon);
+            Dismiss("You got 50 rupees coupon. Check your main wallet.");
+            RunUntil(() => details.mainWallet == "150");
+            wallet.checkCoupan(coupon);
+            Dismiss("Plz Enter Valid Coupon Code");
+            Assert.Equal("150", details.mainWallet);
+        }
+
+        [Fact]
+        public void Ludo_transaction_and_game_history_list_the_users_withdrawal_and_games()
+        {
+            var details = LudoMenu(winWallet: 300);
+            int userId = int.Parse(details.userId);
+            Post("/standin/kyc", new { userId, kyc_status = "Verified" });
+            Post("/PhpApis/index.php/Withdraw/addWithdrawAmount", new { userId, withdrawAmount = "120", paymentType = "bank", orderId = "B1" });
+            Post("/standin/game", new { userId, gameType = "Ludo", betValue = 50, isWin = "Win", winOrLossAmount = 80 });
+            Post("/standin/game", new { userId, gameType = "Ludo", betValue = 20, isWin = "Loss", winOrLossAmount = 20 });
+
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("transaction"));
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.TransactionRecord>() is Ludo2.TransactionRecord t && t.historyContainer.childCount == 3
+                && Screen(Ludo2.MainMenuScreens.FetchingData) == null);
+            var rows = UnityEngine.Object.FindObjectOfType<Ludo2.TransactionRecord>().historyContainer.Cast<Transform>()
+                .Select(r => r.Find("Header_small").GetComponent<Text>().text + " " + r.Find("Amount").GetComponent<Text>().text).ToList();
+            Assert.Equal(new[] { "Game Withdrawal -120", "Game Win +130", "Game Lost -20" }.OrderBy(x => x), rows.OrderBy(x => x));
+
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("history"));
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.GameHistory>() is Ludo2.GameHistory g && g.historyContainer.childCount == 2);
+            var games = UnityEngine.Object.FindObjectOfType<Ludo2.GameHistory>().historyContainer.Cast<Transform>()
+                .Select(r => r.Find("gameType").GetComponent<Text>().text + " " + r.Find("betValue").GetComponent<Text>().text + " " + r.Find("Amount").GetComponent<Text>().text).ToList();
+            Assert.Equal(new[] { "Ludo 50 +80", "Ludo 20 -20" }, games);
+        }
+
+        [Fact]
+        public void Ludo_referred_users_list_who_signed_up_with_the_code_and_a_transfer_moves_main_wallet_money()
+        {
+            var details = LudoMenu(mainWallet: 100);
+            var friend = Post("/signUp", new { name = "Ravi", mobile = NewMobile(), referalCode = details.referralCode })["result"];
+            int friendId = (int)friend["userId"];
+
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("profile"));
+            Press(() => Ludo2.MainMenuController.instance.ShowScreen(Ludo2.MainMenuScreens.PlayerProfileMenu));
+            RunUntil(() => Ludo2.PlayerProfileMenuHandller.instance);
+            Press(() => Ludo2.PlayerProfileMenuHandller.instance.OnClickOnButton("referRecord"));
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.Refered_Users_>() is Ludo2.Refered_Users_ r && r.historyContainer.childCount == 1);
+            var referred = UnityEngine.Object.FindObjectOfType<Ludo2.Refered_Users_>();
+            var row = referred.historyContainer.GetChild(0);
+            Assert.Equal("Ravi", row.Find("Header_").GetComponent<Text>().text);
+            row.Find("view").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("User Id : " + (friendId + 100000), referred.user_id_txt.text);
+
+            referred.amount_send_users.text = "500";
+            referred.submit_button();
+            Dismiss("Insufficient Balance");
+            referred.amount_send_users.text = "30";
+            referred.submit_button();
+            Dismiss("Amount 30 transferred to Ravi");
+            RunUntil(() => details.mainWallet == "70");
+            Assert.Equal(30, (int)Post("/standin/credit", new { userId = friendId })["result"]["mainWallet"]);
         }
     }
 }
