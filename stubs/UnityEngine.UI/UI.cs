@@ -161,7 +161,13 @@ namespace UnityEngine.UI
         public LineType lineType { get; set; }
         public TouchScreenKeyboardType keyboardType { get; set; }
         public CharacterValidation characterValidation { get; set; }
-        public Graphic placeholder { get; set; }
+        Graphic placeholderGraphic;
+        /// <summary>The hint text; scene content (a placeholder object) has its "Placeholder" child wired, as Unity's default field.</summary>
+        public Graphic placeholder
+        {
+            get => placeholderGraphic ??= gameObject.isPlaceholder ? transform.Find("Placeholder").GetComponent<Text>() : null;
+            set => placeholderGraphic = value;
+        }
         public Text textComponent { get; set; }
         public bool readOnly { get; set; }
         public bool isFocused { get; private set; }

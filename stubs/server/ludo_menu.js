@@ -160,3 +160,50 @@ app.post('/transferAmountBitweenUsers', (req, res) => {
   record(to.userId, { type: 'Transfer', fromUserId: from.userId, referalAmount: amount, referalAmountBy: 'Transfer' });
   text(`Amount ${amount} transferred to ${to.userName}`);
 });
+
+// KYC (state.kyc, the lobby's record of a user). GetKycDetails {userId} reads data.*; SetKycDetails takes
+// AddKycData (JSON, images as base64 PNG) or the lobby's bank form. A submitted document or bank account is
+// "Pending" until the admin's review (POST /standin/kyc) sets it and kyc_status.
+const KYC_FIELDS = {
+  adharCard_no: '', adharUserName: '', panCard_no: '', panUserName: '', adharFron_img: '', adharBack_img: '', pan_img: '',
+  bank_name: '', accno: '', ifsc: '', bank_city: '', acc_holderName: '', aadharRejectionReason: '', panRejectionReason: '',
+  bankRejectionReason: '',
+};
+const kycOf = (userId) => state.kyc[userId] && Object.assign(state.kyc[userId], { ...KYC_FIELDS, ...state.kyc[userId] });
+
+app.post(/\/index\.php\/Kyc\/getKyc$/, (req, res) => {
+  const userId = field(req.body, 'userId');
+  const kyc = kycOf(userId);
+  if (!kyc) return reply(res, { success: 0, status: false, message: 'Invalid User', msg: 'Invalid User', data: {} });
+  const u = state.users[userId];
+  const data = { ...kyc, is_mobileVerified: u.verified && !u.otp ? 'Yes' : 'No' };
+  reply(res, { success: 1, status: true, message: 'Success', msg: 'Success', data });
+});
+
+const PNG = Buffer.from([0x89, 0x50, 0x4e, 0x47]);
+app.post(/\/index\.php\/Kyc\/addKyc$/, (req, res) => {
+  const b = req.body || {};
+  const userId = field(b, 'userId');
+  const kyc = kycOf(userId);
+  const no = (message) => reply(res, { success: 0, status: false, message, msg: message });
+  if (!kyc) return no('Invalid User');
+  const images = { aadharFrontImg: 'adharFron_img', aadharBackImg: 'adharBack_img', panImg: 'pan_img' };
+  for (const [name, key] of Object.entries(images)) {
+    const img = field(b, name);
+    if (img && !Buffer.from(img, 'base64').subarray(0, 4).equals(PNG)) return no('Please upload a valid image');
+    if (img) kyc[key] = `http://api.example:3001/uploads/kyc/${userId}_${key}.png`;
+  }
+  if (field(b, 'aadharNo')) {
+    if (!/^\d{12}$/.test(field(b, 'aadharNo')) || !kyc.adharFron_img || !kyc.adharBack_img) return no('Please submit the aadhaar number and both sides');
+    Object.assign(kyc, { adharCard_no: field(b, 'aadharNo'), adharUserName: field(b, 'aadharUserName'), is_aadharVerified: 'Pending' });
+  }
+  if (field(b, 'panNo')) {
+    if (!/^[A-Za-z]{5}\d{4}[A-Za-z]$/.test(field(b, 'panNo')) || !kyc.pan_img) return no('Please submit the pan number and its image');
+    Object.assign(kyc, { panCard_no: field(b, 'panNo'), panUserName: field(b, 'panUserName'), is_panVerified: 'Pending' });
+  }
+  if (field(b, 'accno')) {
+    Object.assign(kyc, { accno: field(b, 'accno'), acc_holderName: field(b, 'accHolderName'), ifsc: field(b, 'ifsc'),
+      bank_name: field(b, 'bankName'), bank_city: field(b, 'bankCity'), is_bankVerified: 'Pending' });
+  }
+  reply(res, { success: 1, status: true, message: 'kyc added succesfully', msg: 'kyc added succesfully' });
+});

@@ -351,5 +351,69 @@ namespace Games.Tests
             RunUntil(() => details.mainWallet == "70");
             Assert.Equal(30, (int)Post("/standin/credit", new { userId = friendId })["result"]["mainWallet"]);
         }
+
+        [Fact]
+        public void Ludo_kyc_shows_the_details_and_takes_bank_details_documents_and_a_new_verified_mobile()
+        {
+            var details = LudoMenu();
+            int userId = int.Parse(details.userId);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
+            RunUntil(() => Ludo2.PayoutManagementScript.instance);
+            Press(() => Ludo2.PayoutManagementScript.instance.OnClickOnButton("kyc"));
+            Func<Ludo2.KYCScreens, string, Text> label = (panel, path) => Ludo2.KYCScreenScript.instance.kycScreens[(int)panel].transform.Find(path).GetComponent<Text>();
+            RunUntil(() => Ludo2.KYCScreenScript.instance && label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text == details.mobileNo);
+            var kyc = Ludo2.KYCScreenScript.instance;
+            Assert.Equal("Verified", label(Ludo2.KYCScreens.Details, "MobileNo/Status").text);
+
+            kyc.OnClickOnButton("kyc_bank");
+            foreach (var (edit, text) in new[] { ("edit_account_holder_name", "Asha Kumari"), ("edit_account_no", "12a"), ("edit_account_no", "123456789"), ("edit_ifsc", "SBIN0001234"), ("edit_bank_name", "State Bank") })
+            {
+                kyc.OnClickOnButton(edit);
+                kyc.fieldPopUpInputField.text = text;
+                kyc.OnClickOnButton("submit_field");
+                if (text == "12a") Dismiss("Please enter valid Bank Account no.");
+            }
+            Assert.Equal("123456789", label(Ludo2.KYCScreens.BankDetails, "AccountNo/Text").text);
+            kyc.OnClickOnButton("submit_bank_details");
+            RunUntil(() => kyc.kycScreens[(int)Ludo2.KYCScreens.Details].activeSelf && Screen(Ludo2.MainMenuScreens.LoadingScreen) == null);
+            var record = Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"];
+            Assert.Equal("123456789", record["accno"].ToString());
+            Assert.Equal("Pending", record["is_bankVerified"].ToString());
+
+            kyc.OnClickOnButton("edit_aadhar");
+            var documents = Ludo2.KYCVerification.instance;
+            documents.fieldInput.text = "1234";
+            documents.OnFieldSubmit();
+            Dismiss("Please enter valid Aadhaar number.");
+            documents.fieldInput.text = "123412341234";
+            documents.OnFieldSubmit();
+            documents.fieldInput.text = "Asha Kumari";
+            documents.OnFieldSubmit();
+            documents.OnSelectCaptureType(false);
+            for (int side = 0; side < 2; side++)
+            {
+                documents.OnClickOnCapture();
+                documents.OnImageLoadedFromGallary(Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)); // the gallery's pick
+                documents.OnClickOnContinue();
+            }
+            Assert.Equal("123412341234", documents.previewIDNumber.text);
+            documents.OnSubmitDetails();
+            Dismiss("kyc added succesfully");
+            RunUntil(() => label(Ludo2.KYCScreens.Details, "Document/Adhar/TextBg/Text").text == "123412341234");
+            Assert.Equal("Pending", label(Ludo2.KYCScreens.Details, "Document/Status").text);
+
+            string newMobile = NewMobile();
+            kyc.OnClickOnButton("kyc_add_mobile");
+            kyc.kycScreens[(int)Ludo2.KYCScreens.EnterMobile].transform.Find("Mobile").GetComponent<InputField>().text = newMobile;
+            kyc.OnClickOnButton("kyc_submit_mobile");
+            Dismiss("OTP is sent on your mobile number, Please verify OTP");
+            RunUntil(() => kyc.kycScreens[(int)Ludo2.KYCScreens.MobileOtpVerification].activeSelf && ServerOtp(newMobile) != "");
+            Assert.Equal("No", Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"]["is_mobileVerified"].ToString());
+            kyc.kycScreens[(int)Ludo2.KYCScreens.MobileOtpVerification].transform.Find("OTP").GetComponent<InputField>().text = ServerOtp(newMobile);
+            kyc.OnClickOnButton("submit_otp");
+            RunUntil(() => kyc.kycScreens[(int)Ludo2.KYCScreens.Details].activeSelf && label(Ludo2.KYCScreens.Details, "MobileNo/Status").text == "Verified");
+            Assert.Equal(newMobile, label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text);
+            Assert.Equal("Yes", Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"]["is_mobileVerified"].ToString());
+        }
     }
 }
