@@ -19,8 +19,9 @@
 //     getRemTimeTourna {remTime} each second until it starts; then res finalstartournament
 //     {users: [{userid, roomId, name}]}: status 1 and the match runs as above (the prize to the winner),
 //     or status 0 when fewer than two players came.
-// Menu sockets (Menusocket, port 3001) say who they are with getPendingMatches {userId}; a tournament
-// announced to them is res getRemTimeTourna {TournaId, remTime}.
+// Menu sockets (Menusocket, port 3001) say they are the fruit menu with getPendingMatches {userId} (sent
+// on connect, as GlobalGameManager.Request_show_window asks); a tournament announced to them is res
+// getRemTimeTourna {TournaId, remTime}.
 // Hook (tests and tries only; an admin schedules tournaments): POST /standin/fruitTournament
 //   {seconds?, prize?} announces a tournament starting in that many seconds (default 10); answers it.
 'use strict';
@@ -200,7 +201,7 @@ game(3011, (io) => {
 
 game(3001, (io) => {
   io.on('connection', (socket) => {
-    socket.on('getPendingMatches', (d) => { if (state.users[str(d && d.userId)]) fruit.menus.set(socket, str(d.userId)); });
+    socket.on('getPendingMatches', (d) => { if (d && d.userId !== undefined) fruit.menus.set(socket, str(d.userId)); });
     socket.on('disconnect', () => fruit.menus.delete(socket));
   });
 });

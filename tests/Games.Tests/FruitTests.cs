@@ -224,5 +224,66 @@ namespace Games.Tests
             Assert.Equal(new[] { "18", "0" }, cards.Select(c => Text(c, "winamt")));
             opponent.Socket.Disconnect();
         }
+
+        /// <summary>The lobby's session handed to the fruit game (as the room list's play does), then the fruit menu
+        /// scene, whose Menusocket tells the server it is the fruit menu; answers the user id.</summary>
+        static string FruitMenuWithLobbySession(string name)
+        {
+            string userId = LobbyUser.SignUp(name).ToString();
+            SceneManager.LoadScene(0);
+            RunUntil(() => MainMenuController.instance);
+            fruit_dagger.GlobalGameManager.instance.Init();
+            SceneManager.LoadScene(1);
+            RunUntil(() => Menusocket.instance && Menusocket.instance.GetSocketState() == SocketState.WaitingForOpponent);
+            Player.Run(0.5f);
+            System.Threading.Thread.Sleep(300);
+            return userId;
+        }
+
+        /// <summary>The admin's tournament (the stand-in's hook); answers its id.</summary>
+        static string Tournament(int seconds) => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/fruitTournament", new Dictionary<string, object> { ["seconds"] = seconds, ["prize"] = 40 })["result"]["TournaId"].ToString();
+
+        [Fact]
+        public void A_tournament_announced_to_the_menu_counts_down_and_starts_the_players_match()
+        {
+            string me = FruitMenuWithLobbySession("Ravi");
+            string rival = Opponent("Meera", 0);
+            string tournament = Tournament(2);
+            var opponent = new SocketManager(new Uri("http://game-server.example:3011/socket.io/"));
+            var scores = new List<Dictionary<string, object>>();
+            opponent.Socket.On("res", (s, p, args) =>
+            {
+                var res = (Dictionary<string, object>)args[0];
+                if ((string)res["en"] == "getplayerscore") scores.Add((Dictionary<string, object>)((Dictionary<string, object>)res["data"])["allusers"]);
+            });
+            opponent.Socket.Emit("jointourna", new Dictionary<string, object> { ["userid"] = rival, ["tournaid"] = tournament });
+
+            RunUntil(() => SocketController.instance);
+            Assert.Equal((5, 4), (PlayerPrefs.GetInt("PlayMode"), SceneManager.GetActiveScene().buildIndex));
+            Assert.Equal(tournament, fruit_dagger.GlobalGameManager.instance.GetMatchdetails().roomId);
+            var controller = SocketController.instance;
+            RunUntil(() => controller.Tournament_remTime.text.StartsWith("Game Start in "));
+            RunUntil(() => GameManager.instance.GameStarted);
+            Slice(GameManager.instance.Spawners[0], "Fruit");
+            RunUntil(() => scores.Any(s => s.ContainsKey(me) && (double)((Dictionary<string, object>)s[me])["totalScore"] == 1));
+            opponent.Socket.Disconnect();
+        }
+
+        [Fact]
+        public void A_tournament_nobody_else_joins_ends_and_quits_to_the_lobby()
+        {
+            string me = FruitMenuWithLobbySession("Ravi");
+            var lobbyManager = global::GlobalGameManager.instance;
+            Tournament(1);
+            RunUntil(() => SocketController.instance);
+            var controller = SocketController.instance;
+            RunUntil(() => controller.Tournament_remTime.text == "Tournament Ending....");
+            RunUntil(() => SceneManager.GetActiveScene().buildIndex == 0 && MainMenuController.instance);
+            Assert.False(controller);
+            Assert.False(GameManager.instance);
+            Assert.False(lobbyManager);
+            Assert.True(global::GlobalGameManager.instance);
+            Assert.Equal(me, global::GlobalGameManager.USER_ID.ToString());
+        }
     }
 }
