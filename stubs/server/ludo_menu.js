@@ -207,3 +207,98 @@ app.post(/\/index\.php\/Kyc\/addKyc$/, (req, res) => {
   }
   reply(res, { success: 1, status: true, message: 'kyc added succesfully', msg: 'kyc added succesfully' });
 });
+
+// GlobalGameManager.referal_count (form userId): how many users signed up with this user's code.
+app.post('/referall_count', (req, res) => {
+  const userId = Number(field(req.body, 'userId'));
+  ok(res, { referal_count: Object.values(state.users).filter((u) => u.referredBy === userId).length });
+});
+
+// ProfileManager.getcountryname (form user_id): the country and who referred the user.
+app.post('/getcountryandreferredby', (req, res) => {
+  const u = state.users[field(req.body, 'user_id', 'userId')];
+  if (!u) return reply(res, { success: 0, status: false, message: 'Invalid User', data: { country_name: '', referred_by: '' } });
+  const by = state.users[u.referredBy];
+  reply(res, { success: 1, status: true, message: 'Success', data: { country_name: u.countryName || '', referred_by: by ? by.userName : '' } });
+});
+
+// ProfileManager.sendiageprofile / the lobby's avatar_controller (multipart file PNG, userid): the picture's
+// URL becomes the user's userProfile.
+app.post('/updateimage', (req, res) => {
+  const u = state.users[field(req.body, 'userid', 'userId')];
+  const file = (req.files || []).find((f) => f.fieldname === 'file');
+  if (!u) return reply(res, { msg: 'Invalid User', data: '' });
+  if (!file || !file.buffer.subarray(0, 4).equals(PNG)) return reply(res, { msg: 'Please upload a valid image', data: '' });
+  u.userProfile = `http://api.example:3001/uploads/profile/${u.userId}_${Date.now()}.png`;
+  reply(res, { msg: 'file saved successfully', data: u.userProfile });
+});
+
+// LeaderBoard (GET Ludo's GAME_URLS[20]?duration=day|week|month): each user's game winnings of that period
+// (state.bets), highest first.
+const PERIOD_HOURS = { day: 24, week: 24 * 7, month: 24 * 30 };
+app.get('/leaderboard', (req, res) => {
+  const since = Date.now() - (PERIOD_HOURS[req.query.duration] || 24) * 3600 * 1000;
+  const won = {};
+  for (const g of state.bets) {
+    if (g.isWin === 'Win' && Date.parse(g.dateAndTime) >= since && state.users[g.userId]) won[g.userId] = (won[g.userId] || 0) + Number(g.winOrLossAmount);
+  }
+  const data = Object.entries(won).sort((a, b) => b[1] - a[1])
+    .map(([userId, amount]) => ({ user_name: state.users[userId].userName, userId: Number(userId), winWallet: amount }));
+  reply(res, { success: 1, status: true, message: 'Success', data });
+});
+
+// LeaderBoard_data_level_income (form userid): the referral tree under the user, two levels down; a direct
+// referral earned the sign-up bonus (lobby.js state.portal.referralBonus), a second-level one nothing.
+app.post('/getlevelincomeall', (req, res) => {
+  const userId = Number(field(req.body, 'userid', 'userId'));
+  const referred = (id) => Object.values(state.users).filter((u) => u.referredBy === id);
+  const result = [];
+  for (const u of referred(userId)) {
+    result.push({ name: u.userName, level: 1, percent: '', amount: String(state.portal.referralBonus) });
+    for (const v of referred(u.userId)) result.push({ name: v.userName, level: 2, percent: '', amount: '0' });
+  }
+  reply(res, { success: 1, status: true, message: result.length ? 'Success' : 'No record found', result });
+});
+
+// The bet spin wheel (FortuneWheelScript): spinners the admin sets (bet 0 is the free wheel), a bet taken
+// from the main wallet then the winnings, and a prize paid to the winnings only if it is on the wheel the
+// user bet on.
+state.spinners = state.spinners || [
+  { spinner_id: 1, spinner_betamt: 0, values: [0, 5, 0, 10, 0, 5, 0, 15, 0, 5, 0, 20] },
+  { spinner_id: 2, spinner_betamt: 10, values: [0, 5, 20, 0, 10, 0, 15, 0, 30, 0, 5, 50] },
+  { spinner_id: 3, spinner_betamt: 50, values: [0, 25, 100, 0, 50, 0, 75, 0, 150, 0, 25, 250] },
+];
+state.spinBets = state.spinBets || {};
+
+app.post('/getSpinner', (req, res) => ok(res, {
+  result: state.spinners.map((s) => Object.assign({ spinner_id: s.spinner_id, spinner_betamt: s.spinner_betamt },
+    ...s.values.map((v, i) => ({ [`spinner_value${i + 1}`]: v })))),
+}));
+
+app.post('/spin_place_bet', (req, res) => {
+  const userId = field(req.body, 'userId');
+  const w = state.wallets[userId];
+  const bet = Number(field(req.body, 'place_bet_amount', 'amount'));
+  const spinner = state.spinners.find((s) => s.spinner_betamt === bet && bet > 0);
+  if (!w) return refuse(res, 'Invalid User');
+  if (!spinner) return refuse(res, 'Invalid bet amount');
+  if (w.mainWallet + w.winWallet < bet) return refuse(res, 'Insufficient balance');
+  const fromMain = Math.min(w.mainWallet, bet);
+  w.mainWallet -= fromMain;
+  w.winWallet -= bet - fromMain;
+  state.spinBets[userId] = spinner;
+  record(userId, { type: 'SpinWheel_bet', fromUserId: Number(userId), referalAmount: bet, referalAmountBy: 'SpinWheel_bet' });
+  ok(res, { message: 'Bet placed', result: w });
+});
+
+app.post('/transferamount_spin_bet', (req, res) => {
+  const userId = field(req.body, 'userId');
+  const spinner = state.spinBets[userId];
+  const amount = Number(field(req.body, 'amount'));
+  if (!spinner) return refuse(res, 'No spin to pay');
+  if (!spinner.values.includes(amount)) return refuse(res, 'Invalid prize');
+  delete state.spinBets[userId];
+  state.wallets[userId].winWallet += amount;
+  if (amount > 0) record(userId, { type: 'SpinWheel', fromUserId: Number(userId), referalAmount: amount, referalAmountBy: 'SpinWheel' });
+  ok(res, { message: amount > 0 ? `You won ${amount}` : 'Better luck next time', result: state.wallets[userId] });
+});

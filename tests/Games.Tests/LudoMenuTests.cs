@@ -102,9 +102,9 @@ namespace Games.Tests
         }
 
         /// <summary>Lobby user in Ludo's main menu; its details.</summary>
-        static Ludo2.PlayerPersonalDetails LudoMenu(float mainWallet = 0, float winWallet = 0)
+        static Ludo2.PlayerPersonalDetails LudoMenu(float mainWallet = 0, float winWallet = 0, string name = "Asha")
         {
-            LobbyUser.SignUp("Asha", mainWallet: mainWallet, winWallet: winWallet);
+            LobbyUser.SignUp(name, mainWallet: mainWallet, winWallet: winWallet);
             SceneManager.LoadScene(0);
             Player.Run(1f);
             var ludo = EnterLudo();
@@ -414,6 +414,98 @@ namespace Games.Tests
             RunUntil(() => kyc.kycScreens[(int)Ludo2.KYCScreens.Details].activeSelf && label(Ludo2.KYCScreens.Details, "MobileNo/Status").text == "Verified");
             Assert.Equal(newMobile, label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text);
             Assert.Equal("Yes", Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"]["is_mobileVerified"].ToString());
+        }
+
+        [Fact]
+        public void Ludo_profile_shows_the_players_stats_uploads_an_avatar_and_changes_the_password()
+        {
+            var details = LudoMenu(mainWallet: 40, winWallet: 60);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("profile"));
+            RunUntil(() => Ludo2.ProfileManager.instance && Ludo2.ProfileManager.instance.countryname_edit.text == "India");
+            var profile = Ludo2.ProfileManager.instance;
+            Assert.Equal("100Rs", profile.balance.text);
+            Assert.Equal("60Rs", profile.Winningbalance.text);
+            Assert.False(profile.countryname_edit.interactable);
+            var stats = profile.Container.Cast<Transform>().ToDictionary(r => r.Find("ID").GetComponent<Text>().text, r => r.Find("value").GetComponent<Text>().text);
+            Assert.Equal(details.userId, stats["Player ID"]);
+            Assert.Equal("40", stats["Deposit Balance "]);
+            Assert.Equal(details.referralCode, stats["My Referral Code"]);
+
+            var avatar = Scenery.Placeholder("avatar3").GetComponent<Image>();
+            avatar.sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+            profile.OnClickOnAvatar(avatar);
+            RunUntil(() => details.imageUrl.Contains("/uploads/profile/" + details.userId + "_"));
+
+            Press(() => profile.OnClickOnButton("back"));
+            RunUntil(() => Ludo2.PlayerProfileMenuHandller.instance);
+            var menu = Ludo2.PlayerProfileMenuHandller.instance;
+            Press(() => menu.OnClickOnButton("changePassword"));
+            Assert.True(menu.changePasswordPopUp.activeSelf);
+            menu.oldPassowordField.text = "wrong";
+            menu.newPassordField.text = menu.confirmPasswordField.text = "n3w-pass";
+            Press(() => menu.OnClickOnButton("submitChangePassword"));
+            Dismiss("Old password is incorrect");
+            menu.oldPassowordField.text = details.password;
+            Press(() => menu.OnClickOnButton("submitChangePassword"));
+            Dismiss("Password changed successfully");
+            Assert.Equal("n3w-pass", details.password);
+            Assert.False(menu.changePasswordPopUp.activeSelf);
+            var login = Post("/login", new { email = details.mobileNo, password = "n3w-pass", LoginType = "phone", deviceId = SystemInfo.deviceUniqueIdentifier });
+            Assert.Equal(details.imageUrl, login["result"]["userProfile"].ToString());
+        }
+
+        [Fact]
+        public void Ludo_settings_save_the_music_switch_and_the_leaderboards_rank_winnings_and_referrals()
+        {
+            string suffix = NewMobile().Substring(5);
+            var details = LudoMenu(name: "Asha" + suffix);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("settings"));
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.KhiladiSettings>() is Ludo2.KhiladiSettings k && k.musicImage.sprite == k.onSprite);
+            var settings = UnityEngine.Object.FindObjectOfType<Ludo2.KhiladiSettings>();
+            Assert.True(Ludo2.SoundManager.instance.bgMusic.isPlaying);
+            settings.musicButton.onClick.Invoke();
+            Assert.False(Ludo2.GlobalGameManager.instance.GetSettingsData().isMusicOn);
+            Assert.Same(settings.offSprite, settings.musicImage.sprite);
+            Assert.False(Ludo2.SoundManager.instance.bgMusic.isPlaying);
+            Assert.Contains("\"isMusicOn\":false", PlayerPrefs.GetString("SettingsData"));
+
+            var rival = Post("/signUp", new { name = "Kiran" + suffix, mobile = NewMobile(), referalCode = details.referralCode })["result"];
+            Post("/standin/game", new { userId = int.Parse(details.userId), gameType = "Ludo", betValue = 50, isWin = "Win", winOrLossAmount = 70 });
+            Post("/standin/game", new { userId = (int)rival["userId"], gameType = "Ludo", betValue = 50, isWin = "Win", winOrLossAmount = 90 });
+            Press(() => Ludo2.MainMenuController.instance.ShowScreen(Ludo2.MainMenuScreens.MainMenu));
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("leaderboard"));
+            Func<List<string[]>> board = () => UnityEngine.Object.FindObjectOfType<Ludo2.LeaderBoard>().leadreBoardContainer.Cast<Transform>()
+                .Select(r => new[] { r.Find("no").GetComponent<Text>().text, r.Find("Header_").GetComponent<Text>().text, r.Find("Amount").GetComponent<Text>().text }).ToList();
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.LeaderBoard>() && board().Any(r => r[1] == "Asha" + suffix));
+            var mine = board().Single(r => r[1] == "Asha" + suffix);
+            var theirs = board().Single(r => r[1] == "Kiran" + suffix);
+            Assert.Equal("70", mine[2]);
+            Assert.Equal("90", theirs[2]);
+            Assert.True(int.Parse(theirs[0]) < int.Parse(mine[0]));
+
+            Press(() => UnityEngine.Object.FindObjectOfType<Ludo2.LeaderBoard>().OnClickOnButton("back"));
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("leaderboard_refer"));
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.LeaderBoard>() && board().Count == 1);
+            Assert.Equal(new[] { "1", "Kiran" + suffix, "50" }, board()[0]);
+        }
+
+        [Fact]
+        public void Ludo_bet_spin_wheel_takes_the_bet_and_pays_the_prize_it_lands_on()
+        {
+            var details = LudoMenu(mainWallet: 30);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("spin"));
+            RunUntil(() => Ludo2.FortuneWheelScript.instance && Ludo2.FortuneWheelScript.instance.selected_bet_amount == 10);
+            var wheel = Ludo2.FortuneWheelScript.instance;
+            Assert.Equal(2, wheel.chip_context.childCount);
+            Assert.Equal("50", wheel.allPrize[11].text);
+
+            wheel.OnClickOnButton("spin");
+            RunUntil(() => wheel.message.activeSelf, 10f);
+            int won = wheel.amountWin;
+            Assert.Equal(wheel.allPrize[wheel.columnIndex].text, won.ToString());
+            Assert.Equal(won == 0 ? "Better Luck Next Time!" : "YOU WON " + won + " Coins!", wheel.message.transform.Find("popup/Text").GetComponent<Text>().text);
+            wheel.OnClickOnButton("ok");
+            RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && details.mainWallet == "20" && details.winWallet == won.ToString());
         }
     }
 }

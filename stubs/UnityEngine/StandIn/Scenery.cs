@@ -171,6 +171,7 @@ namespace UnityEngine.StandIn
                 if (project) go.activeSelfFlag = false;
                 var comp = go.AddComponent(type);
                 if (project) FillSerializedFields(comp, depth + 1);
+                else if (comp is AudioSource audio) audio.clip = new AudioClip { name = name }; // its clip: a blank
                 return comp;
             }
             if (typeof(Object).IsAssignableFrom(type))
