@@ -263,11 +263,15 @@ public enum GameMode
     OFFLINE
 }
 
+/// <summary>
+/// How the player logged in. The lobby, the payment screen and the profile name the phone login
+/// MOBILE, NORMAL and TYPE_WEBSITE, so those names share one value; any other value is a social login.
+/// </summary>
 public enum LoginType
 {
-    MOBILE,
-    NORMAL,
-    TYPE_WEBSITE
+    MOBILE = 0,
+    NORMAL = 0,
+    TYPE_WEBSITE = 0
 }
 
 public enum profile_screens_enums

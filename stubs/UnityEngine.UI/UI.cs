@@ -267,7 +267,13 @@ namespace UnityEngine.UI
         public partial class DropdownEvent : UnityEvent<int> { }
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public Text captionText { get; set; }
+        Text caption;
+        /// <summary>The caption label; on scene content, its "Label" child, as a Dropdown in a scene holds one.</summary>
+        public Text captionText
+        {
+            get => caption ?? (gameObject != null && gameObject.isPlaceholder ? caption = transform.Find("Label").GetComponent<Text>() : null);
+            set => caption = value;
+        }
         int current;
 
         public int value

@@ -123,7 +123,7 @@ namespace Games.Tests
         static void Dismiss(string text)
         {
             Assert.True(Player.RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains(text), 10f),
-                "no message " + text + (MessageScript.instance ? ", shown: " + MessageScript.instance.descText.text : ""));
+                "no message " + text + (MessageScript.instance ? ", shown: " + MessageScript.instance.descText.text : "") + string.Join("; ", Player.Exceptions.Select(e => e.ToString())));
             MessageScript.instance.OnClickOnOk();
             Player.Run(0.3f);
         }
@@ -199,6 +199,162 @@ namespace Games.Tests
             Dismiss("Password changed successfully");
             Assert.Equal("om-new-pass", Stored().password);
             Assert.False((bool)LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = "om-pass", LoginType = "phone" })["status"]);
+        }
+    
+        /// <summary>A signed-up user with that money in the main menu, then the profile opened by the lobby's button for that sub-screen.</summary>
+        static PlayerProfileManager Profile(MainMenuButtonEvent button, string name, float main, float win, float bonus = 0)
+        {
+            LobbyUser.SignUp(name, main, win, bonus);
+            SceneManager.LoadScene(0);
+            RunUntil(() => Menu && Menu.coinText.text == Utility.ConvertAmountText((main + win).ToString()) && !Menu.IsButtonLock());
+            Menu.HandleUiEvents(button);
+            RunUntil(() => PlayerProfileManager.instance && PlayerProfileManager.instance.kycStatus.isKycVerified != null
+                && PlayerProfileManager.instance.withdrawableText_profile.text == win.ToString() && !Shown(ScreenType.LOADING));
+            return PlayerProfileManager.instance;
+        }
+
+        static JsonLogin Server(string mobile, string password) => new JsonLogin(LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = password, LoginType = "phone", deviceId = "aabbccdd" })["result"]);
+
+        sealed class JsonLogin
+        {
+            readonly LitJson.JsonData result;
+            public JsonLogin(LitJson.JsonData r) => result = r;
+            public string this[string key] => result[key].ToString();
+        }
+
+        [Fact]
+        public void Profile_shows_wallets_bonus_and_kyc_state_then_saves_an_edit_and_an_avatar()
+        {
+            var profile = Profile(MainMenuButtonEvent.PLAYER_PROFILE, "Nila", 200, 70, 15);
+            Assert.Equal("270", profile.coinsText_profile.text);
+            Assert.Equal("15.00", profile.BonusText_profile.text);
+            Assert.Equal("7₹", profile.withdrawable_Amount_Text.text);
+            Assert.Equal("Nila", profile.userNameInputField.text);
+            Assert.Equal("Pending", profile.kycStatus.isKycVerified);
+            Assert.True(profile.subScreens[0].activeSelf);
+
+            profile.userNameInputField.text = "Nila Rao";
+            profile.emailIdInputField.text = "nila@mail.example";
+            profile.OnClickOnUpdateProfile();
+            Dismiss("Profile updated successfully");
+            Assert.Equal("Nila Rao", Menu.userName.text);
+            Assert.Equal("nila@mail.example", Server(Stored().mobileNo, Stored().password)["emailId"]);
+
+            var avatar = profile.GetComponentInChildren<avatar_controller>(true);
+            avatar.gameObject.SetActive(true);
+            avatar.click_avatar_image(2);
+            RunUntil(() => !avatar.gameObject.activeSelf);
+            Assert.EndsWith(".png", Server(Stored().mobileNo, Stored().password)["userProfile"]);
+            Assert.Same(GlobalGameManager.playerProfileImage, profile.profileImage.transform.Find("Mask/Photo").GetComponent<RawImage>().texture);
+        }
+
+        [Fact]
+        public void Kyc_bank_details_are_checked_submitted_and_shown_back()
+        {
+            var profile = Profile(MainMenuButtonEvent.KYC, "Ira", 0, 0);
+            Assert.True(profile.subScreens[2].activeSelf);
+            var bank = profile.subScreens[3].transform;
+            bank.Find("Number").GetComponent<InputField>().text = "12345678901";
+            bank.Find("Name").GetComponent<InputField>().text = "Ira Menon";
+            bank.Find("IFSC").GetComponent<InputField>().text = "SBI1";
+            bank.Find("BankName").GetComponent<InputField>().text = "State Bank";
+            profile.OnBankDetailsSubmit();
+            Dismiss("valid IFSC");
+            bank.Find("IFSC").GetComponent<InputField>().text = "SBIN0001234";
+            profile.OnBankDetailsSubmit();
+            Dismiss("Bank details submitted successfully");
+            RunUntil(() => profile.kycStatus.bankAcNumber == "12345678901");
+            var kyc = profile.subScreens[2].transform;
+            Assert.Equal("12345678901", kyc.Find("BankDetails/Text").GetComponent<Text>().text);
+            Assert.Equal("Pending", kyc.Find("BankDetails/Status").GetComponent<Text>().text);
+            Assert.Equal("Update", kyc.Find("BankDetails/btn/Text").GetComponent<Text>().text);
+            Assert.Equal("State @12345678901", profile.Bank_acount_details_txt_redeem.text);
+        }
+
+        [Fact]
+        public void Withdraw_by_upi_or_bank_takes_the_winnings_and_refuses_what_the_balance_or_minimum_cannot_cover()
+        {
+            var profile = Profile(MainMenuButtonEvent.Withdrawl, "Ravi", 100, 1500);
+            Assert.True(profile.subScreens[4].activeSelf);
+            profile.selected_withdraw_amount = 200;
+            profile.OnClickRedeemAmount();
+            Dismiss("not have enough redeemable balance");
+
+            profile.selected_withdraw_amount = 100;
+            profile.OnClickRedeemAmount();
+            RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
+            MessageScript.instance.OnClickOnYes();
+            var upi = profile.enterPaytmNumber.transform.Find("Upi").GetComponent<InputField>();
+            upi.text = "ravi.upi";
+            profile.OnSubmitPaytmMobile(upi);
+            Dismiss("valid UPI ID");
+            upi.text = "ravi@upi";
+            profile.OnSubmitPaytmMobile(upi);
+            Dismiss("WithDraw Request is send Successfully");
+            RunUntil(() => profile.withdrawableText_profile.text == "500" && !Shown(ScreenType.LOADING));
+
+            profile.selected_withdraw_amount = 20;
+            profile.OnClickRedeemAmount();
+            RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
+            MessageScript.instance.OnClickOnNo();
+            Dismiss("add your bank details");
+            Assert.Equal("500", Server(Stored().mobileNo, Stored().password)["winWallet"]);
+
+            // The redeem screen: closed for a KYC not approved; once approved, a request under the minimum or over
+            // the winnings is refused.
+            var redeem = Menu.transform.Find("RedeemScreen").GetComponent<ReedemManager>();
+            redeem.gameObject.SetActive(true);
+            RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("KYC is not updated"));
+            MessageScript.instance.OnClickOnNo();
+            RunUntil(() => Shown(ScreenType.MAIN_MENU) && !PlayerProfileManager.instance);
+            redeem.gameObject.SetActive(false);
+            LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/kyc", new System.Collections.Generic.Dictionary<string, object> { ["userId"] = GlobalGameManager.USER_ID, ["kyc_status"] = "Verified" });
+            Object.Destroy(redeem);
+            Player.Frame();
+            redeem = Menu.transform.Find("RedeemScreen").gameObject.AddComponent<ReedemManager>();
+            redeem.gameObject.SetActive(true);
+            RunUntil(() => redeem.withdrawbleAmountinString == "500");
+            foreach (var (amount, answer) in new[] { ("20", "Minimum withdraw amount"), ("900", "not have enough redeemable"), ("120", "Redeem request sent successfully") })
+            {
+                redeem.inputField.text = amount;
+                redeem.OnClickOnWithdraw();
+                Dismiss(answer);
+            }
+            Assert.Equal("380", Server(Stored().mobileNo, Stored().password)["winWallet"]);
+        }
+
+        [Fact]
+        public void History_lists_transactions_games_and_referrals_as_rows()
+        {
+            LobbyUser.SignUp("Tara", 0, 2000);
+            int me = GlobalGameManager.USER_ID;
+            string code = Stored().referralCode;
+            LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Registration], new RegistrationData { userName = "Guru", mobile = "2" + me.ToString("D9"), password = "pw", email = "", referalCode = code });
+            LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/game", new System.Collections.Generic.Dictionary<string, object> { ["userId"] = me, ["gameType"] = "ANDARBAHAR", ["betValue"] = 100, ["isWin"] = "Win", ["winOrLossAmount"] = 190 });
+            LobbyUser.Post("http://payments.example:3001/withdraw", new System.Collections.Generic.Dictionary<string, object> { ["user_id"] = me, ["type"] = "upi", ["upi_id"] = "tara@upi", ["amount"] = 300 });
+            SceneManager.LoadScene(0);
+            RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU) && !Menu.IsButtonLock());
+            Menu.HandleUiEvents(MainMenuButtonEvent.Transaction);
+            RunUntil(() => PlayerProfileManager.instance && PlayerProfileManager.instance.transactionDataContainer.childCount == 2);
+            var profile = PlayerProfileManager.instance;
+            var rows = profile.transactionDataContainer;
+            Assert.Equal("Withdraw", rows.GetChild(0).Find("type").GetComponent<Text>().text);
+            Assert.Equal("300", rows.GetChild(0).Find("amount").GetComponent<Text>().text);
+            Assert.Equal("Pending", rows.GetChild(0).Find("status").GetComponent<Text>().text);
+            Assert.Equal("13", rows.GetChild(0).name);
+
+            RunUntil(() => !Shown(ScreenType.LOADING) && !profile.loadingScreen.activeSelf);
+            profile.OnClickOnArrowButtons(false);
+            RunUntil(() => profile.gameHistoryContainer.childCount == 1);
+            var game = profile.gameHistoryContainer.GetChild(0);
+            Assert.Equal("ANDARBAHAR", game.Find("gametype").GetComponent<Text>().text);
+            Assert.Equal("Win\n(+190)", game.Find("winloss").GetComponent<Text>().text);
+
+            profile.currentScreenIndex = 8;
+            profile.OnClickOnArrowButtons(false);
+            RunUntil(() => profile.referalPointContainer.childCount == 1);
+            Assert.Equal("Guru", profile.referalPointContainer.GetChild(0).Find("username").GetComponent<Text>().text);
+            Assert.Equal("50", profile.referalPointContainer.GetChild(0).Find("rewardPoint").GetComponent<Text>().text);
         }
     }
 }

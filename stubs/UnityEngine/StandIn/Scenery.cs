@@ -71,7 +71,20 @@ namespace UnityEngine.StandIn
             if (namedPrefabs.TryGetValue(name, out var go) && !Object.IsNull(go)) return go;
             if (!(Data["prefabs"]?[name] is JArray types)) return null;
             go = namedPrefabs[name] = Placeholder(name, true);
-            return AddComponents(go, types.Select(t => (string)t));
+            foreach (var item in types)
+                if (item is JObject child) Child(child, Placeholder((string)child["name"], true, go.transform));
+                else AddComponents(go, new[] { (string)item });
+            return go;
+        }
+
+        /// <summary>A child object of data {"name", "components", "active"?, "inactive"?}: its components, off when
+        /// "active" is false, and the paths under it that "inactive" lists off.</summary>
+        static GameObject Child(JObject child, GameObject made)
+        {
+            if (child["active"]?.Type == JTokenType.Boolean && !(bool)child["active"]) made.activeSelfFlag = false;
+            AddComponents(made, child["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
+            foreach (var path in child["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
+            return made;
         }
 
         /// <summary>Unloads the scene (all but DontDestroyOnLoad objects) and builds the scene's objects from data.</summary>
@@ -134,12 +147,7 @@ namespace UnityEngine.StandIn
             }
             if (!typeof(Object).IsAssignableFrom(type)) return value.ToObject(type);
             if (value is JObject child && Blank(typeof(GameObject), (string)child["name"], owner, depth, false) is GameObject made)
-            {
-                if (child["active"]?.Type == JTokenType.Boolean && !(bool)child["active"]) made.activeSelfFlag = false;
-                AddComponents(made, child["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
-                foreach (var path in child["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
-                return type == typeof(GameObject) ? made : (object)made.GetComponent(type);
-            }
+                return type == typeof(GameObject) ? Child(child, made) : (object)Child(child, made).GetComponent(type);
             var prefab = NamedPrefab((string)value);
             if (prefab == null) return Blank(type, (string)value, owner, depth, false);
             if (type == typeof(GameObject)) return prefab;
