@@ -238,18 +238,41 @@ public class AIBrainScript : MonoBehaviour
         return false;
     }
 
+    /// <summary>
+    /// A card of the cut joker's rank is wild, but may also stand as itself (a pure sequence may
+    /// hold it in its own place), so every choice of the wild cards kept as themselves is tried.
+    /// </summary>
     private List<List<Card>> ArrangeCards(List<Card> hand, out int point)
     {
-        List<Card> jokers = new List<Card>();
-        List<Card> normals = new List<Card>();
-        for (int i = 0; i < hand.Count; i++)
+        List<Card> wildCards = hand.FindAll(card => CardsManager.IsJokerCard(card.GetCardData()) && card.GetCardData().cardNumber != CardNumber.JOKER);
+        List<List<Card>> bestGroups = null;
+        point = int.MaxValue;
+        for (int keptAsItself = 0; keptAsItself < (1 << wildCards.Count); keptAsItself++)
         {
-            if (CardsManager.IsJokerCard(hand[i].GetCardData()))
-                jokers.Add(hand[i]);
-            else
-                normals.Add(hand[i]);
-        }
+            List<Card> jokers = new List<Card>();
+            List<Card> normals = new List<Card>();
+            for (int i = 0; i < hand.Count; i++)
+            {
+                int wildIndex = wildCards.IndexOf(hand[i]);
+                if (CardsManager.IsJokerCard(hand[i].GetCardData()) && (wildIndex < 0 || (keptAsItself & (1 << wildIndex)) == 0))
+                    jokers.Add(hand[i]);
+                else
+                    normals.Add(hand[i]);
+            }
 
+            int groupsPoint;
+            List<List<Card>> groups = ArrangeCards(normals, jokers, out groupsPoint);
+            if (groupsPoint < point)
+            {
+                point = groupsPoint;
+                bestGroups = groups;
+            }
+        }
+        return bestGroups;
+    }
+
+    private List<List<Card>> ArrangeCards(List<Card> normals, List<Card> jokers, out int point)
+    {
         normalCards = normals.ConvertAll(card => card.GetCardData());
         int totalPoints = 0;
         for (int i = 0; i < normalCards.Count; i++)

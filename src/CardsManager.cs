@@ -74,7 +74,7 @@ public class CardsManager : MonoBehaviour
 
     /// <summary>
     /// A new shuffled stack of two decks and the printed jokers; the discard pile and joker are
-    /// cleared.
+    /// cleared (online, where the server deals, only that is of use).
     /// </summary>
     public static void CreateDeck()
     {

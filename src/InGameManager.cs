@@ -1,7 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Runs a 13 card rummy round at the table. Offline it deals two decks to the user and bots,
@@ -34,6 +36,7 @@ public class InGameManager : MonoBehaviour
     private const int MIDDLE_DROP_POINTS = 40;
     private const int WRONG_SHOW_POINTS = 80;
     private const int DEFAULT_OFFLINE_PLAYERS = 2;
+    private const int MAX_CARD_GROUPS = 6;
 
     private MatchData matchData = new MatchData { players = new List<Player>() };
     private InGameState inGameState = InGameState.NULL;
@@ -415,11 +418,22 @@ public class InGameManager : MonoBehaviour
             player.PickCard(pickedCard, cardType);
             ShowOpponentCardAnimation(userId, cardType, cardData, cardData, true);
         }
-        else if (player != GetMyPlayerObject())
+        else
         {
+            Card discardedCard = player.GetAllCards().Find(card => card.GetCardData().cardId == cardData.cardId);
+            if (player == GetMyPlayerObject())
+            {
+                // The user's own discard has left the hand already; a card still in it was thrown
+                // by the server when the turn's time ran out.
+                if (discardedCard != null)
+                {
+                    Discard(player, discardedCard);
+                }
+                return;
+            }
+
             // Other players' hands are hidden stand-in cards, so any one of them leaves.
-            Card discardedCard = player.GetAllCards().Find(card => card.GetCardData().cardId == cardData.cardId)
-                ?? (player.GetAllCards().Count > 0 ? player.GetAllCards()[0] : null);
+            discardedCard = discardedCard ?? (player.GetAllCards().Count > 0 ? player.GetAllCards()[0] : null);
             if (discardedCard != null)
             {
                 player.PutCard(discardedCard);
@@ -473,6 +487,7 @@ public class InGameManager : MonoBehaviour
     public void OnPlayersFound(List<PlayerData> playersData, List<CardData> myCards, int dealerUserId)
     {
         FlushGameData(false);
+        CardsManager.CreateDeck();
         CreatePlayers(playersData, dealerUserId);
         Dictionary<int, List<CardData>> cardsOfPlayers = new Dictionary<int, List<CardData>>();
         foreach (PlayerData playerData in playersData)
@@ -544,6 +559,41 @@ public class InGameManager : MonoBehaviour
         {
             InGameUiManager.instance.GoToMainMenu(false);
         }, "OK");
+        StartCoroutine(ShowResultCards(player));
+    }
+
+    /// <summary>
+    /// The result screen lays out the winner's groups (ArrangeCard) between its FirstCardPos and
+    /// LastCardPos, with the points of each group under Points. Online only the user's own cards
+    /// are known, so another winner's place shows the user's hand.
+    /// </summary>
+    private IEnumerator ShowResultCards(Player winner)
+    {
+        Player player = IsOffline() || winner == GetMyPlayerObject() ? winner : GetMyPlayerObject();
+        List<List<Card>> cardGroups = player == GetMyPlayerObject() ? player.GetAllCardsGroup() : player.GetBestCardSequence();
+        InGameUiManager.instance.ToggleScreen(InGameScreens.ResultScreen, true);
+        yield return new WaitUntil(() => InGameUiManager.instance.GetScreen(InGameScreens.ResultScreen) != null);
+
+        Transform resultScreen = InGameUiManager.instance.GetScreen(InGameScreens.ResultScreen).transform;
+        WinnersRecord winnersRecord = new WinnersRecord
+        {
+            playerData = player.GetPlayerData(),
+            isWinner = player == winner,
+            cardGroups = cardGroups.ConvertAll(group => group.ConvertAll(card => card.GetCardData())),
+            firstCardPos = resultScreen.Find("FirstCardPos").position,
+            lastCardPos = resultScreen.Find("LastCardPos").position
+        };
+        List<Image> cardImages = new List<Image>();
+        for (int i = 0; i < cardGroups.Sum(group => group.Count); i++)
+        {
+            cardImages.Add(resultScreen.Find("Cards/" + i).GetComponent<Image>());
+        }
+        List<Text> pointTexts = new List<Text>();
+        for (int i = 0; i < MAX_CARD_GROUPS; i++)
+        {
+            pointTexts.Add(resultScreen.Find("Points/" + i).GetComponent<Text>());
+        }
+        ArrangeCard.ArrangeCardSequence(cardImages.ToArray(), winnersRecord, pointTexts.ToArray());
     }
 
     /// <summary>

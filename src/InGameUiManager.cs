@@ -151,6 +151,12 @@ public class InGameUiManager : MonoBehaviour
         for (int i = 0; i < screenLayers[(int)uiLayer].childCount; i++)
         {
             ScreenScript screenScript = screenLayers[(int)uiLayer].GetChild(i).gameObject.GetComponent<ScreenScript>();
+            // A screen already closing (it goes at the end of the frame) is passed over, so a new one
+            // may open in its place, such as a result message right after a confirm pop-up.
+            if (screenScript.IsHiding())
+            {
+                continue;
+            }
             if ((InGameScreens)screenScript.GetScreenType() == screenName)
             {
                 targetScreenScript = screenScript;

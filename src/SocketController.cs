@@ -392,6 +392,14 @@ public class SocketController : MonoBehaviour
         roundNo = roundNoToSet;
     }
 
+    /// <summary>
+    /// The table's connection ends with the table.
+    /// </summary>
+    private void OnDestroy()
+    {
+        ResetConnection();
+    }
+
     private void Start()
     {
         if (GlobalGameManager.instance.GetGameMode() != GameMode.OFFLINE)

@@ -177,7 +177,8 @@ namespace UnityEngine
         public static Color ColorHSV() => new Color(value, value, value, 1f);
     }
 
-    /// <summary>No art is shipped: Load gives a blank asset of the asked type, or a prefab from the component data.</summary>
+    /// <summary>No art is shipped: Load gives a blank asset of the asked type, or a prefab from the component data;
+    /// LoadAll the blanks named in the data.</summary>
     public static partial class Resources
     {
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -193,7 +194,14 @@ namespace UnityEngine
             return asset;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        /// <summary>The blank assets that prefabs.json's "resources" names for the folder (none if it names none).</summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var names = Scenery.Data["resources"]?[path];
+            var assets = new List<T>();
+            if (names != null) foreach (var name in names) assets.Add((T)Load(path + "/" + (string)name, typeof(T)));
+            return assets.ToArray();
+        }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
