@@ -335,6 +335,7 @@ namespace Games.Tests
             friend.Send("joinPrivateRoom", new JoinPrivateTableData { tableId = code, userId = "" + friend.userId, privateName = "Asha", privateAvatarIndex = "1" });
 
             RummyBundle();
+            RunUntil(() => !MainMenuController.instance.IsButtonLock());
             MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.JOIN_ROOM); // the private room screen's play, to join
             AtTheTable();
             RunUntil(() => PlayWithFriendsModeManager.instance != null);
