@@ -36,34 +36,13 @@ namespace Games.Tests
         /// <summary>The server's view of a user's balance (main + win), as the casino's /api/auth/me gives it.</summary>
         static int ServerAmount(string userId) => (int)Http(HttpMethod.Get, "/api/auth/me", null, userId)["data"]["amount"];
 
-        /// <summary>Scene 0 with a signed-up, logged-in lobby user holding the given wallets, as the lobby leaves them.</summary>
-        internal static string LobbySession(int main, int bonus, string password = "secret1")
+        /// <summary>The start with a lobby session holding the given wallets: the main menu shows the balance.</summary>
+        internal static string LobbySession(int main, int bonus)
         {
+            string userId = LobbyUser.SignUp("Ravi", mainWallet: main, bonus: bonus).ToString();
             SceneManager.LoadScene(0);
-            Player.Frame();
-            string mobile = "8" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
-            string email = "p" + mobile + "@example.com";
-            var signUp = Http(HttpMethod.Post, "/signUp", new { userName = "Ravi", mobile, email, password });
-            string userId = signUp["result"]["userId"].ToString();
-            Http(HttpMethod.Post, "/standin/credit", new { userId = int.Parse(userId), mainWallet = main, bonus });
-            Menu();
-            GlobalGameManager.USER_ID = int.Parse(userId);
-            var details = GlobalGameManager.instance.GetPlayerPersonalDetails();
-            details.userName = "Ravi";
-            details.emailId = email;
-            details.password = password;
-            details.gamePoints = new[] { main.ToString(), "0", "0" };
-            details.bonusCoins = bonus;
+            RunUntil(() => MainMenuController.instance && GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0] == main.ToString());
             return userId;
-        }
-
-        /// <summary>The lobby's main menu, with blank screen layers and screens, until the lobby's own scene data holds them.</summary>
-        static void Menu()
-        {
-            var menu = MainMenuController.instance ?? new GameObject("MainMenu").AddComponent<MainMenuController>();
-            if (menu.screenLayer.Length > 0) return;
-            menu.screenLayer = Enumerable.Range(0, 8).Select(i => Scenery.Placeholder("layer" + i, false, menu.transform).transform).ToArray();
-            menu.screens = Enum.GetNames(typeof(ScreenType)).Select(n => Scenery.Placeholder(n, true)).ToArray();
         }
 
         /// <summary>What DataManager.PlayButton_Click copies from the lobby for the casino's own screens.</summary>
@@ -75,16 +54,20 @@ namespace Games.Tests
             global_game_casino_switch.instance.playerpersonal_details = details;
         }
 
-        /// <summary>The lobby's two taps on a roulette icon: the bundle into its slot, then DataManager.PlayButton_Click.</summary>
+        /// <summary>The lobby's roulette icon: the first tap downloads the table's bundle, the next enters it.</summary>
         static void EnterFromLobby(bool twelve)
         {
             var slot = twelve ? gameassetsdownloadlist.Roulette12 : gameassetsdownloadlist.Roulette36;
-            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(
-                "https://assets.example/games/" + (twelve ? "roulette12" : "roulette"), twelve ? "table_12_casino" : "table_casino_36",
-                Scenery.Placeholder("roulette_icon"), slot));
-            RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[(int)slot] != null);
-            DataManager.Instance.PlayButton_Click(twelve ? 4 : 2);
+            var icon = twelve ? MainMenuRoomHandller.instance.Roulette12_gameicon : MainMenuRoomHandller.instance.Roulette36_gameicon;
+            if (global_all_scene_manager.instance.assetsbundlelistgameobject[(int)slot] == null)
+            {
+                TapIcon(icon);
+                RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[(int)slot] != null);
+            }
+            TapIcon(icon);
         }
+
+        static void TapIcon(GameObject icon) => icon.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
 
         static void AtTable()
         {
@@ -284,20 +267,33 @@ namespace Games.Tests
 
             // Back in the lobby, which refreshes the session from the server; then the casino again.
             Assert.Equal(900, ServerAmount(userId));
-            Menu();
-            GlobalGameManager.USER_ID = int.Parse(userId);
-            GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints = new[] { "900", "0", "0" };
+            RunUntil(() => MainMenuController.instance && GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0] == "900");
             EnterFromLobby(false);
             AtTable();
             Assert.Equal("900", MakeBet.instance.coinTxt.text);
         }
 
         [Fact]
-        public void Account_sign_in_profile_withdraw_private_code_and_music()
+        public void Account_sign_up_sign_in_profile_withdraw_private_code_and_music()
         {
-            string userId = LobbySession(1000, 0, "secret1");
-            string email = GlobalGameManager.instance.GetPlayerPersonalDetails().emailId;
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            string email = "p" + DateTime.UtcNow.Ticks % 1000000000 + "@example.com";
             var login = new GameObject("login").AddComponent<Login_Screen_Management>();
+            login.name_txt.text = "Ravi";
+            login.email_txt.text = email;
+            login.mobile_txt.text = "12345";
+            login.password_txt.text = login.confirm_txt.text = "secret1";
+            login.signUpButton_Click();
+            Assert.Equal("Mobile must be 10 character", login.ErrorMsg.text.Trim());
+            login.ErrorMsgClose();
+            login.mobile_txt.text = "6" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
+            login.signUpButton_Click();
+            RunUntil(() => PlayerPrefs.GetInt("isLogin") == 1);
+            string userId = DataManager.Instance.userId;
+            Http(HttpMethod.Post, "/standin/credit", new { userId = int.Parse(userId), mainWallet = 1000 });
+            PlayerPrefs.SetInt("isLogin", 0);
+
             login.email_login_txt.text = email;
             login.password_login_txt.text = "secre";
             login.signIn_Btn_Click();
@@ -343,6 +339,95 @@ namespace Games.Tests
             var music = new GameObject("music").AddComponent<casino_roulette.ToggleSwitch>();
             music.OnPointerDown(null);
             Assert.Equal(1, PlayerPrefs.GetInt("is_BG_Music_On"));
+        }
+    
+
+        /// <summary>A 100 chip on the spot of the offline table when the number comes: what WinCheck (36) or
+        /// winnumber_12 (12) credits to the silver coins.</summary>
+        static int Paid(bool twelve, string spot, int number)
+        {
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            PlayerPrefs.SetInt("game_mode", 1);
+            DataManager.Instance.GameType = twelve ? DataManager.game_type.One_12 : DataManager.game_type.One_36;
+            SceneManager.LoadScene(twelve ? "Table12_casino" : "Table_casino");
+            Player.Run(0.2f);
+            var place = twelve ? MakeBet.instance.allbutton.First(b => b.name == spot).gameObject : MakeBet.instance.allimages[Spot(spot)];
+            var chip = new GameObject("chip");
+            chip.transform.SetParent(place.transform);
+            MakeBet.instance.Addedlist.Add(chip);
+            MakeBet.instance.amountlist.Add(100);
+            PlayerPrefs.SetInt("totalbetamount", 100);
+            PlayerPrefs.SetInt("silvercoin", 0);
+            PlayerPrefs.SetInt("casinoNo", number);
+            var check = UnityEngine.Object.FindObjectOfType<WinnerWinManager>();
+            if (twelve) check.winnumber_12(); else check.WinCheck();
+            return PlayerPrefs.GetInt("silvercoin");
+        }
+
+        [Theory]
+        [InlineData("17", 17, 3600)]            // straight
+        [InlineData("17_20", 20, 1800)]         // split
+        [InlineData("16to18", 17, 1200)]        // street
+        [InlineData("2_5_1_4", 5, 900)]         // corner
+        [InlineData("13to18", 17, 600)]         // six-line
+        [InlineData("2nd12", 20, 300)]          // dozen
+        [InlineData("2to1Middle", 20, 300)]     // column
+        [InlineData("Red", 19, 200)]            // even money
+        [InlineData("Even", 19, 0)]
+        [InlineData("0", 0, 3600)]
+        [InlineData("00_2_0", 0, 1200)]         // trio
+        [InlineData("Red", 0, 0)]               // outside bets lose on 0 and 00
+        [InlineData("00", 37, 3600)]
+        [InlineData("0_00", 37, 1800)]
+        [InlineData("1st12", 37, 0)]
+        [InlineData("22_23", 22, 1800)]
+        [InlineData("32_35_31_34", 35, 900)]
+        [InlineData("29_30", 31, 0)]
+        [InlineData("00_2_3", 4, 0)]
+        public void The_36_table_pays_each_bet_kind_with_the_stake(string spot, int number, int paid)
+            => Assert.Equal(paid, Paid(false, spot, number));
+
+        [Theory]
+        [InlineData("5", 5, 1100)]              // straight
+        [InlineData("2_5", 5, 500)]             // split
+        [InlineData("4to6", 5, 300)]            // street
+        [InlineData("2_5_1_4", 5, 900)]         // corner
+        [InlineData("4to9", 5, 600)]            // six-line
+        [InlineData("1st12", 5, 300)]           // dozen
+        [InlineData("2to1Middle", 5, 300)]      // column
+        [InlineData("Red", 5, 200)]             // even money: odd numbers are red here
+        [InlineData("Black", 5, 0)]
+        [InlineData("0", 0, 1100)]
+        [InlineData("00_2_0", 0, 300)]
+        [InlineData("Red", 0, 0)]
+        [InlineData("00_2_3", 4, 0)]
+        public void The_12_table_pays_each_bet_kind_with_the_stake(string spot, int number, int paid)
+            => Assert.Equal(paid, Paid(true, spot, number));
+
+        /// <summary>The root copy (net multipliers), its chips as its inspector holds them.</summary>
+        [Theory]
+        [InlineData("17", 17, 3500)]
+        [InlineData("2to1Middle", 20, 200)]
+        [InlineData("00", 37, 3500)]
+        [InlineData("Red", 0, 0)]
+        public void The_root_copy_pays_each_bet_kind_net_of_the_stake(string spot, int number, int paid)
+        {
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            PlayerPrefs.SetInt("game_mode", 1);
+            var table = new GameObject("table").AddComponent<global::TableScreenManager>();
+            var bets = new GameObject("bets").AddComponent<global::MakeBet>();
+            var chip = new GameObject("chip");
+            chip.transform.SetParent(Scenery.Placeholder(spot).transform);
+            bets.Addedlist.Add(chip);
+            bets.amountlist.Add(100);
+            PlayerPrefs.SetInt("totalbetamount", 100);
+            PlayerPrefs.SetInt("silvercoin", 0);
+            PlayerPrefs.SetInt("casinoNo", number);
+            new GameObject("win").AddComponent<global::WinnerWinManager>().WinCheck();
+            Assert.Equal(paid, PlayerPrefs.GetInt("silvercoin"));
+            Assert.Equal(paid > 100 ? "+" + (paid - 100) : "-100", table.losscoinGenrateTarget.GetComponentsInChildren<Text>().Last().text);
         }
     }
 }
