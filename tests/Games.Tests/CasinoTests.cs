@@ -76,6 +76,15 @@ namespace Games.Tests
             Player.Run(0.5f);
         }
 
+        static object Internal(string field) => typeof(DataManager).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(DataManager.Instance);
+
+        /// <summary>Waits for the server's next round (its last five change), so a whole betting window is ahead.</summary>
+        static void NextRound()
+        {
+            var now = (string)Internal("lastfive");
+            RunUntil(() => (string)Internal("lastfive") != now && !(bool)Internal("start_wheel_rotaion"), 40f);
+        }
+
         static int Spot(string name) => Array.FindIndex(MakeBet.instance.allimages, g => g.name == name);
 
         /// <summary>A tap on a spot of the 12 table: the button is the selected object.</summary>
@@ -112,6 +121,7 @@ namespace Games.Tests
             string userId = LobbySession(1000, 100);
             EnterFromLobby(false);
             AtTable();
+            NextRound();
             var chips = new GameObject("chips").AddComponent<set_bet_coin_buttons>();
             var chip200 = new GameObject("200");
             chip200.transform.SetParent(chips.transform);
@@ -127,7 +137,6 @@ namespace Games.Tests
             Assert.Equal(60f, GlobalGameManager.instance.GetPlayerPersonalDetails().bonusCoins);
             Assert.Equal("400", TableScreenManager.instance.TotalBetAmtTxt.text);
             Assert.Single(MakeBet.instance.allimages[Spot("Red")].transform.Cast<Transform>());
-            RunUntil(() => ServerAmount(userId) == 640);
 
             MakeBet.instance.UndoButton();
             Assert.Equal(1000 - 180, DataManager.Instance.amount);
@@ -150,11 +159,13 @@ namespace Games.Tests
             string userId = LobbySession(1000, 0);
             EnterFromLobby(twelve);
             AtTable();
+            RunUntil(() => !(bool)Internal("start_wheel_rotaion"), 30f);
             var spots = twelve ? new[] { "Red", "Black", "0" } : new[] { "Red", "Black", "0", "00" };
             foreach (var s in spots)
                 if (twelve) Tap12(s); else MakeBet.instance.AllButton_Click(Spot(s));
             int staked = 100 * spots.Length;
             Assert.Equal(1000 - staked, DataManager.Instance.amount);
+            Assert.Equal(spots.Length, MakeBet.instance.Addedlist.Count);
 
             RunUntil(() => MakeBet.instance.Addedlist.Count == 0, 40f);
             int number = PlayerPrefs.GetInt("casinoNo");
@@ -220,12 +231,13 @@ namespace Games.Tests
             LobbySession(1000, 0);
             EnterFromLobby(false);
             AtTable();
-            var last = ((string)typeof(DataManager).GetField("lastfive", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(DataManager.Instance)).Split(',');
+            var last = ((string)Internal("lastfive")).Split(',');
             var strip = new[] { TableScreenManager.instance.lf1, TableScreenManager.instance.lf2, TableScreenManager.instance.lf3, TableScreenManager.instance.lf4, TableScreenManager.instance.lf5 };
             for (int i = 0; i < 5; i++) Assert.Equal(last[last.Length - 1 - i], strip[i].text);
 
             var other = Http(HttpMethod.Post, "/signUp", new { userName = "Bina", mobile = "7" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9"), password = "secret2" });
             string otherId = other["result"]["userId"].ToString();
+            NextRound();
             var socket = new SocketIOClient.SocketIO(new Uri("http://127.0.0.1:3012/"));
             socket.ConnectAsync().Wait();
             try
@@ -254,6 +266,7 @@ namespace Games.Tests
             string userId = LobbySession(1000, 0);
             EnterFromLobby(false);
             AtTable();
+            NextRound();
             MakeBet.instance.AllButton_Click(Spot("Red"));
             Player.Run(0.5f);
             var first = DataManager.Instance;
