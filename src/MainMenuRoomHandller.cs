@@ -164,6 +164,7 @@ public class MainMenuRoomHandller : MonoBehaviour
             if (WebServices.instance.IsInternetAvailable())
             {
                 GlobalGameManager.instance.SetGameMode(GameMode.ONLINE);
+                ShowRooms();
                 MainMenuController.instance.ToggleScreen(ScreenType.ROOM_SELECTION, isShow: true);
             }
             else
@@ -200,6 +201,7 @@ public class MainMenuRoomHandller : MonoBehaviour
             if (WebServices.instance.IsInternetAvailable())
             {
                 GlobalGameManager.instance.SetGameMode(GameMode.ONLINE);
+                ShowRooms();
                 MainMenuController.instance.ToggleScreen(ScreenType.ROOM_SELECTION, isShow: true);
             }
             else
@@ -503,8 +505,41 @@ public class MainMenuRoomHandller : MonoBehaviour
             , OnProgressBarUpdated);
     }
 
+    /// <summary>
+    /// One entry a table of the rummy picked in the lobby (point, pool, or deal: best of), for each
+    /// player count and value the room offers. Point tables need the value times the point limit
+    /// to enter, the others the value. A tap starts the game there; in fun mode it is played offline
+    /// against the computer.
+    /// </summary>
     private void SpawnRoomPrefabs()
     {
+        DestroyChildObjects();
+        GameType gameType = GlobalGameManager.instance.isDeal_game ? GameType.BEST_OF : (GlobalGameManager.instance.ispool_game ? GameType.POOL : GameType.POINT);
+        foreach (RoomData room in downloadedRoomDetails.Where(room => room.gameType == gameType))
+        {
+            foreach (string players in room.totalPlayers)
+            {
+                foreach (string value in room.totalRoomValues)
+                {
+                    RoomData table = JsonUtility.FromJson<RoomData>(JsonUtility.ToJson(room));
+                    table.playersCount = players;
+                    table.values = value;
+                    table.entry_or_value = value;
+                    table.requireAmountForEntry = gameType == GameType.POINT ? "" + float.Parse(value) * float.Parse(room.maxPointLimit) : value;
+                    if (GlobalGameManager.instance.GetGameMode() == GameMode.FUN_MODE)
+                    {
+                        table.gameMode = GameMode.OFFLINE;
+                    }
+
+                    GameObject roomObject = Instantiate(roomPrefab, container);
+                    roomObject.name = room.title + "_" + players + "x" + value;
+                    roomObject.transform.Find("Title").GetComponent<Text>().text = room.title;
+                    roomObject.transform.Find("Players").GetComponent<Text>().text = players + " Players";
+                    roomObject.transform.Find("Entry").GetComponent<Text>().text = table.requireAmountForEntry;
+                    roomObject.GetComponent<Button>().onClick.AddListener(() => MainMenuController.instance.StartGame(table));
+                }
+            }
+        }
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -47,6 +48,54 @@ namespace Games.Tests
         {
             var left = InGameManager.instance;
             RunUntil(() => InGameManager.instance != null && !ReferenceEquals(InGameManager.instance, left));
+        }
+
+        static void TapObject(GameObject go) => go.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+
+        static GameObject Room(string name) => MainMenuRoomHandller.instance.container.Cast<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
+
+        /// <summary>The lobby's message pop-up that is not closing, or null.</summary>
+        static MessageScript LobbyMessage()
+        {
+            var layer = MainMenuController.instance.screenLayer[(int)MainMenuController.instance.GetScreenLayer(ScreenType.MESSAGE)];
+            return layer.Cast<Transform>().Select(t => t.GetComponent<ScreenScript>())
+                .FirstOrDefault(s => !s.IsHiding() && s.GetScreenType() == (int)ScreenType.MESSAGE)?.GetComponent<MessageScript>();
+        }
+
+        /// <summary>The lobby's point rummy icon: the first tap downloads the rummy bundle, the next opens the room list.</summary>
+        static void OpenRoomList()
+        {
+            var icon = MainMenuRoomHandller.instance.Point_Rummy_gameicon;
+            RunUntil(() => !MainMenuController.instance.IsButtonLock());
+            TapObject(icon);
+            RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[0] != null);
+            TapObject(icon);
+            RunUntil(() => Room("POINTS_2x1") != null);
+        }
+
+        static PrivateTableMainMenu PrivateRoom() => UnityEngine.Object.FindObjectOfType<PrivateTableMainMenu>();
+
+        [Fact]
+        public void Room_list_offers_the_point_tables_and_lets_in_only_a_balance_that_covers_the_entry()
+        {
+            SignedIn(100);
+            OpenRoomList();
+            Assert.Equal(new[] { "POINTS_2x1", "POINTS_2x5", "POINTS_6x1", "POINTS_6x5" }, MainMenuRoomHandller.instance.container.Cast<Transform>().Select(t => t.name));
+            Assert.Equal("400", Room("POINTS_6x5").transform.Find("Entry").GetComponent<Text>().text);
+            Assert.Equal("6 Players", Room("POINTS_6x5").transform.Find("Players").GetComponent<Text>().text);
+
+            TapObject(Room("POINTS_2x5"));
+            RunUntil(() => LobbyMessage() != null);
+            Assert.StartsWith("You don't have enough coins", LobbyMessage().descText.text);
+            LobbyMessage().OnClickOnNo();
+            Assert.True(InGameManager.instance == null);
+
+            TapObject(Room("POINTS_2x1"));
+            AtTheTable();
+            var room = GlobalGameManager.instance.GetRoomDetails();
+            Assert.Equal(("1", "1", "2", "80", GameType.POINT, true), (room.roomId, room.values, room.playersCount, room.requireAmountForEntry, room.gameType, room.isDropAvailable));
+            RunUntil(() => InGameUiManager.instance.tableId.text.StartsWith("2Pl.  T"), 15f);
+            Assert.Equal(2, InGameManager.instance.GetMatchDetals().players.Count);
         }
 
         static RoomData Offline(string firstDrop = "20", string middleDrop = "40")
@@ -293,10 +342,19 @@ namespace Games.Tests
         public void Private_table_created_at_the_table_shows_its_code_and_starts_when_a_friend_joins_with_it()
         {
             int me = SignedIn(500);
-            GlobalGameManager.IsRoomJoiner = false;
-            GlobalGameManager.instance.privateUserName = "Ravi";
-            GlobalGameManager.instance.privateAvtarIndex = "2";
-            Table(Online(GameMode.PLAY_WITH_FRIENDS));
+            OpenRoomList();
+            MainMenuRoomHandller.instance.OnChangeMode((int)GameMode.PLAY_WITH_FRIENDS); // the room list's friends tab
+            RunUntil(() => PrivateRoom() != null && PrivateRoom().container.childCount == 4);
+            Assert.Equal("Ravi", PrivateRoom().nameField.text);
+            TapObject(PrivateRoom().container.Find("2").gameObject);
+            Assert.True(PrivateRoom().container.Find("2/Select").gameObject.activeSelf);
+            Assert.False(PrivateRoom().container.Find("0/Select").gameObject.activeSelf);
+            PrivateRoom().OnSelectMode(true);
+            RunUntil(() => !MainMenuController.instance.IsButtonLock());
+            PrivateRoom().OnClickOnPlay();
+            RunUntil(() => PrivateRoom() == null && !MainMenuController.instance.IsButtonLock());
+            TapObject(Room("POINTS_2x1"));
+            AtTheTable();
             RunUntil(() => PlayWithFriendsModeManager.instance != null && !PlayWithFriendsModeManager.instance.loadingScreen.activeSelf);
             var roomCode = PlayWithFriendsModeManager.instance.screens[0].transform;
             Assert.False(PlayWithFriendsModeManager.instance.screens[1].activeSelf);
@@ -336,7 +394,10 @@ namespace Games.Tests
 
             RummyBundle();
             RunUntil(() => !MainMenuController.instance.IsButtonLock());
-            MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.JOIN_ROOM); // the private room screen's play, to join
+            MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.PRIVATE_TABLE);
+            RunUntil(() => PrivateRoom() != null && !MainMenuController.instance.IsButtonLock());
+            PrivateRoom().OnSelectMode(false);
+            PrivateRoom().OnClickOnPlay();
             AtTheTable();
             RunUntil(() => PlayWithFriendsModeManager.instance != null);
             Player.Frame();
