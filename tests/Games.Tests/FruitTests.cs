@@ -212,10 +212,11 @@ namespace Games.Tests
             opponent.Socket.Emit("scoreupdate", new Dictionary<string, object> { ["userid"] = rival, ["roomId"] = roomId, ["isBom"] = 1, ["Totalscore"] = 1 });
             RunUntil(() => controller.Opponent_score.text == "1");
 
+            Assert.False(controller.winner_games_pnl.activeSelf);
             Slice(game.Spawners[0], "Bomb");
             Assert.True(game.GameOver);
             Assert.Equal("Your Score : 2\n Waiting For Opponent....", UiManager.instance.GameOverStatusText.text);
-            RunUntil(() => controller.winner_msg.text != "");
+            RunUntil(() => controller.winner_games_pnl.activeSelf);
             Assert.Equal("Congratulations..", controller.winner_msg.text);
             Assert.Equal(18, (int)Wallet(me)["winWallet"]);
             Assert.Equal(0, (int)Wallet(rival)["mainWallet"] + (int)Wallet(rival)["winWallet"]);
@@ -284,6 +285,124 @@ namespace Games.Tests
             Assert.False(lobbyManager);
             Assert.True(global::GlobalGameManager.instance);
             Assert.Equal(me, global::GlobalGameManager.USER_ID.ToString());
+        }
+
+        static string ServerOtp(string mobile) => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/otp", new Dictionary<string, string> { ["mobile"] = mobile })["otp"].ToString();
+
+        /// <summary>The fruit menu's register panel: name, mobile and email typed, the register button, then the
+        /// OTP the server sent typed and verified. Answers the mobile.</summary>
+        static string Register(string name)
+        {
+            var register = UnityEngine.Object.FindObjectOfType<register_manager>();
+            string mobile = "7" + (DateTime.UtcNow.Ticks % 1000000000).ToString("D9");
+            register.name.text = name;
+            register.mobile.text = mobile;
+            register.email.text = name.ToLower() + mobile + "@mail.example";
+            register.register();
+            RunUntil(() => register.OTP_register_pnl.activeSelf);
+            register.otp.text = ServerOtp(mobile);
+            register.verify_otp();
+            Player.Run(1f);
+            return mobile;
+        }
+
+        /// <summary>The fruit menu's phone login: the mobile typed, the login button, then the OTP sent by sendotp.</summary>
+        static login_manager LogIn(string mobile)
+        {
+            var login = UnityEngine.Object.FindObjectOfType<login_manager>();
+            login.mobile.text = mobile;
+            login.register();
+            RunUntil(() => login.OTP_register_pnl.activeSelf || login.error.text != "");
+            if (login.error.text != "") return login;
+            RunUntil(() => ServerOtp(mobile) != "");
+            login.otp.text = ServerOtp(mobile);
+            login.verify_otp();
+            RunUntil(() => Mainmenucontroller.instance.mainmenuscreen.activeSelf || login.error.text != "");
+            return login;
+        }
+
+        static string Printed(System.Action action)
+        {
+            var was = Console.Out;
+            var printed = new System.IO.StringWriter();
+            Console.SetOut(printed);
+            try { action(); }
+            finally { Console.SetOut(was); }
+            return printed.ToString();
+        }
+
+        [Fact]
+        public void Register_sends_the_sign_up_and_verifies_its_otp_and_a_taken_mobile_is_refused()
+        {
+            OpenFruitMenu();
+            var register = UnityEngine.Object.FindObjectOfType<register_manager>();
+            string mobile = Register("Kavya");
+            Assert.Equal("", register.error.text);
+            var login = LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new Dictionary<string, string> { ["email"] = mobile, ["LoginType"] = "phone" });
+            Assert.Equal("Kavya", login["result"]["userName"].ToString());
+
+            register.otp.text = "0000";
+            register.verify_otp();
+            RunUntil(() => register.error.text != "");
+            Assert.Equal("Invalid OTP", register.error.text);
+            register.register();
+            RunUntil(() => register.error.text != "Invalid OTP");
+            Assert.Equal("Mobile number is already exist, Login to Continue", register.error.text);
+        }
+
+        [Fact]
+        public void Phone_login_refuses_an_empty_mobile_and_opens_the_menu_after_the_otp()
+        {
+            OpenFruitMenu();
+            var login = LogIn("");
+            Assert.Equal("Data not found", login.error.text);
+            Assert.False(login.OTP_register_pnl.activeSelf);
+
+            string mobile = Register("Kavya");
+            login.error.text = "";
+            LogIn(mobile);
+            Assert.True(Mainmenucontroller.instance.mainmenuscreen.activeSelf);
+            Assert.False(Mainmenucontroller.instance.Loginscreen.activeSelf);
+            var details = fruit_dagger.GlobalGameManager.instance.GetPlayerPersonalDetails();
+            Assert.Equal(("Kavya", mobile, "0"), (details.userName, details.mobileNo, details.coins));
+            Assert.Equal("Kavya", fruit_dagger.PlayerPrefsData.GetPlayerPersonalDetails().userName);
+        }
+
+        [Fact]
+        public void Add_money_opens_the_payment_page_for_the_player_and_amount_and_nothing_is_paid()
+        {
+            OpenFruitMenu();
+            LogIn(Register("Kavya"));
+            string userId = fruit_dagger.GlobalGameManager.instance.GetPlayerPersonalDetails().userId;
+            var addMoney = UnityEngine.Object.FindObjectOfType<addmoney_manager>();
+            addMoney.amount.text = "100";
+            Assert.Matches("OpenURL: http://[^/]+/PhpApis/index.php/register/pay/ORDER\\d+/" + userId + "/100", Printed(addMoney.openwebview));
+            Player.Run(1f);
+            Assert.Equal(0, (int)Wallet(userId)["mainWallet"]);
+        }
+
+        [Fact]
+        public void Store_selects_the_white_trail_offers_locked_trails_to_buy_and_the_volume_button_mutes()
+        {
+            OpenFruitMenu();
+            var white = UnityEngine.Object.FindObjectOfType<StoreItemButton>();
+            var red = UnityEngine.StandIn.Scenery.Placeholder("RedTrail").AddComponent<StoreItemButton>();
+            red.itemType = StoreItemButton.ItemType.RedTrail;
+            Player.Frame();
+            Assert.Equal("Select", white.ButtonText.text);
+            Tap(white.transform);
+            Tap(red.transform);
+            Player.Frame();
+            Assert.Equal(1, PlayerPrefs.GetInt("SelectedTrail"));
+            Assert.Equal(("Selected", "BUY"), (white.ButtonText.text, red.ButtonText.text));
+
+            var volume = UnityEngine.Object.FindObjectOfType<SetVolumeButton>();
+            Assert.Equal(1f, AudioListener.volume);
+            volume.VolumeButtonClicked();
+            Assert.Equal((0f, 1), (AudioListener.volume, PlayerPrefs.GetInt("GameVolume")));
+            Assert.Same(volume.MuteSprite, volume.GetComponent<Image>().sprite);
+            volume.VolumeButtonClicked();
+            Assert.Equal(1f, AudioListener.volume);
         }
     }
 }
