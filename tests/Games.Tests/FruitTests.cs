@@ -369,6 +369,35 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void Menu_shows_the_logged_in_player_and_the_avatar_chosen_is_uploaded()
+        {
+            OpenFruitMenu();
+            string mobile = Register("Kavya");
+            LogIn(mobile);
+            string userId = fruit_dagger.GlobalGameManager.instance.GetPlayerPersonalDetails().userId;
+            LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/credit", new Dictionary<string, object> { ["userId"] = userId, ["mainWallet"] = 25 });
+            LogIn(mobile);
+            MenuManager.instance.exit_to_main_menu();
+            RunUntil(() => profile_manager.instance && profile_manager.instance.name.text != "");
+            Assert.Equal(("Kavya", "25"), (MenuManager.instance.Name_txt.text, MenuManager.instance.coin_txt.text));
+            Assert.Equal(mobile, profile_manager.instance.mobile.text);
+
+            var avatar = UnityEngine.StandIn.Scenery.Placeholder("avatar3").AddComponent<Image>();
+            avatar.sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            editprofile_manager.instance.avtar(avatar);
+            Assert.Same(avatar.sprite, MenuManager.instance.profile.sprite);
+            Assert.Same(avatar.sprite, fruit_dagger.GlobalGameManager.userProfileSprite);
+            string Profile() => LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new Dictionary<string, string> { ["email"] = mobile, ["LoginType"] = "phone" })["result"]["userProfile"].ToString();
+            RunUntil(() => Profile() != "");
+            Assert.EndsWith(".png", Profile());
+
+            MenuManager.instance.logout();
+            Player.Run(0.2f);
+            Assert.False(PlayerPrefs.HasKey("PlayerPersonalDetails"));
+            Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        }
+
+        [Fact]
         public void Add_money_opens_the_payment_page_for_the_player_and_amount_and_nothing_is_paid()
         {
             OpenFruitMenu();
