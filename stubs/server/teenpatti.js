@@ -15,11 +15,11 @@
 //   roomchat {userId, Message}, tip {userId, amount}, ladies {userId, amount}, leaveRoom, backOnline
 //   selectVariation {variationtype}    a variation table's dealer picks the round's variation, which
 //                                      startGame names (the hands are still ranked as regular ones)
-// Settings: TP_START_SECONDS (wait before a deal, default 0.5), TP_NEXT_SECONDS (after a result, default 6).
+// Settings: TP_START_SECONDS (wait before a deal, default 0.3), TP_NEXT_SECONDS (after a result, default 6).
 'use strict';
 const { app, game, state, seeded, reply } = require('./server');
 
-const START = Number(process.env.TP_START_SECONDS || 0.5) * 1000;
+const START = Number(process.env.TP_START_SECONDS || 0.3) * 1000;
 const NEXT = Number(process.env.TP_NEXT_SECONDS || 6) * 1000;
 const PICK = 11000;
 // The boot tiers, as the client's fixed tables index them (UpdatePlayerTimer.bet; chaal limit 128 x boot).

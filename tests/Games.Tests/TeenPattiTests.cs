@@ -17,6 +17,10 @@ namespace Games.Tests
     /// <summary>Teen Patti (tp): the project's client at a table with other players on plain sockets.</summary>
     public class TeenPattiTests : StandInTest
     {
+        /// <summary>Shorter frames than the other tests: the table's 20 s turn and 22 s wait run on game time,
+        /// while the server answers and deals in real time.</summary>
+        public TeenPattiTests() => Player.FixedDelta = 0.02f;
+
         /// <summary>Another player at the table: a plain socket to the Teen Patti server, as a second phone would be.</summary>
         sealed class Rival : IDisposable
         {
@@ -60,7 +64,10 @@ namespace Games.Tests
         {
             string userId = LobbyUser.SignUp(name, mainWallet: money).ToString();
             SceneManager.LoadScene(0);
-            RunUntil(() => MainMenuController.instance);
+            RunUntil(() => MainMenuController.instance && PlayerPrefs.HasKey("assets_version"));
+            // The lobby's photo for a user without one (MainMenuController.OnUserProfileDownloaded's default);
+            // a boot with a session and no photo URL leaves it unset, and the table's seat reads it.
+            GlobalGameManager.playerProfileImage = GlobalGameManager.instance.defaultUserProfileSprite.texture;
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
             Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets_and_wait(
                 Constants.ASSETS_BASE_PATH + "teenpatti", "teenpatti_object", MainMenuRoomHandller.instance.teenpatti_gameicon, true, Teenpatti_Games.Classic, false));
@@ -74,7 +81,7 @@ namespace Games.Tests
         static string Boots() => (string)typeof(tp.DataManager).GetField("boolresponce_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tp.DataManager.Instance);
 
         static new void RunUntil(Func<bool> condition, float timeoutSeconds = 10f)
-            => Assert.True(Player.RunUntil(condition, timeoutSeconds), "timed out; " + string.Join(" | ", Player.Exceptions.Select(e => e.GetBaseException().ToString().Split('\n')[0] + string.Join("", e.GetBaseException().StackTrace?.Split('\n').Take(3) ?? new string[0]))));
+            => Assert.True(Player.RunUntil(condition, timeoutSeconds), "timed out; " + string.Join(" | ", Player.Exceptions.Select(e => e.GetBaseException().ToString().Split('\n')[0] + e.GetBaseException().StackTrace)));
 
         static PlayerDataList Seat(string userId) => GameManage.Instance.AllUsers.Select(u => u.GetComponent<PlayerDataList>()).First(p => p.userId == userId);
         static string Text(GameObject go) => go.GetComponent<Text>().text;
