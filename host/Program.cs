@@ -3,7 +3,8 @@
 // does the player's part from standard input, one command a line:
 //   tap <object>              tap the Button on the active object with that name or path
 //   type <object> <text>      type into its InputField (then ends the edit)
-//   call <Type.Method> [args] call a method of the live component of that type (a handler a button is wired to)
+//   call <Type.Method> [args] call a method of the live component of that type (a handler a button is wired to);
+//                             an argument is a value, an enum name, or the name or path of an object for a component
 //   load <scene>              SceneManager.LoadScene
 //   wait <seconds>            let the game run
 //   screen                    print the active objects with their texts
@@ -81,7 +82,10 @@ static class Program
         var values = args == null ? new string[0] : args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == values.Length);
-        var converted = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, values[i]) : Convert.ChangeType(values[i], p.ParameterType)).ToArray();
+        // An enum by name; a component (a widget the scene wires to the handler) by its object's name or path.
+        var converted = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, values[i])
+            : typeof(Component).IsAssignableFrom(p.ParameterType) ? Find(values[i]).GetComponent(p.ParameterType)
+            : Convert.ChangeType(values[i], p.ParameterType)).ToArray();
         method.Invoke(component, converted);
     }
 

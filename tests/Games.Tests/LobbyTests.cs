@@ -213,14 +213,9 @@ namespace Games.Tests
             return PlayerProfileManager.instance;
         }
 
-        static JsonLogin Server(string mobile, string password) => new JsonLogin(LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = password, LoginType = "phone", deviceId = "aabbccdd" })["result"]);
-
-        sealed class JsonLogin
-        {
-            readonly LitJson.JsonData result;
-            public JsonLogin(LitJson.JsonData r) => result = r;
-            public string this[string key] => result[key].ToString();
-        }
+        /// <summary>A field of the stored player's record on the stand-in server (its login answer).</summary>
+        static string OnServer(string key) => LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login],
+            new LoginData { email = Stored().mobileNo, password = Stored().password, LoginType = "phone", deviceId = "aabbccdd" })["result"][key].ToString();
 
         [Fact]
         public void Profile_shows_wallets_bonus_and_kyc_state_then_saves_an_edit_and_an_avatar()
@@ -238,13 +233,13 @@ namespace Games.Tests
             profile.OnClickOnUpdateProfile();
             Dismiss("Profile updated successfully");
             Assert.Equal("Nila Rao", Menu.userName.text);
-            Assert.Equal("nila@mail.example", Server(Stored().mobileNo, Stored().password)["emailId"]);
+            Assert.Equal("nila@mail.example", OnServer("emailId"));
 
             var avatar = profile.GetComponentInChildren<avatar_controller>(true);
             avatar.gameObject.SetActive(true);
             avatar.click_avatar_image(2);
             RunUntil(() => !avatar.gameObject.activeSelf);
-            Assert.EndsWith(".png", Server(Stored().mobileNo, Stored().password)["userProfile"]);
+            Assert.EndsWith(".png", OnServer("userProfile"));
             Assert.Same(GlobalGameManager.playerProfileImage, profile.profileImage.transform.Find("Mask/Photo").GetComponent<RawImage>().texture);
         }
 
@@ -298,7 +293,7 @@ namespace Games.Tests
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
             MessageScript.instance.OnClickOnNo();
             Dismiss("add your bank details");
-            Assert.Equal("500", Server(Stored().mobileNo, Stored().password)["winWallet"]);
+            Assert.Equal("500", OnServer("winWallet"));
 
             // The redeem screen: closed for a KYC not approved; once approved, a request under the minimum or over
             // the winnings is refused.
@@ -320,7 +315,7 @@ namespace Games.Tests
                 redeem.OnClickOnWithdraw();
                 Dismiss(answer);
             }
-            Assert.Equal("380", Server(Stored().mobileNo, Stored().password)["winWallet"]);
+            Assert.Equal("380", OnServer("winWallet"));
         }
 
         [Fact]
@@ -355,6 +350,31 @@ namespace Games.Tests
             RunUntil(() => profile.referalPointContainer.childCount == 1);
             Assert.Equal("Guru", profile.referalPointContainer.GetChild(0).Find("username").GetComponent<Text>().text);
             Assert.Equal("50", profile.referalPointContainer.GetChild(0).Find("rewardPoint").GetComponent<Text>().text);
+        }
+    
+        static void Settings(string version, string maintenance)
+            => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/settings", new System.Collections.Generic.Dictionary<string, string> { ["version"] = version, ["maintainance"] = maintenance });
+
+        [Fact]
+        public void The_version_check_stops_for_maintenance_and_clears_the_saved_session_for_another_version()
+        {
+            LobbyUser.SignUp("Veda");
+            try
+            {
+                Settings("1.0", "Yes");
+                SceneManager.LoadScene(0);
+                RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("under maintenance"));
+                Assert.True(PlayerPrefsData.HasKey(PrefsKey.PersonalDetails));
+                MessageScript.instance.OnClickOnOk();
+                Player.Run(0.5f);
+
+                Settings("2.0", "No");
+                Menu.CheckAppVersion();
+                RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("New app version found"));
+                Assert.False(PlayerPrefsData.HasKey(PrefsKey.PersonalDetails));
+                Assert.False(PlayerPrefsData.HasKey(PrefsKey.UserId));
+            }
+            finally { Settings("1.0", "No"); }
         }
     }
 }
