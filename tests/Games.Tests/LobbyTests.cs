@@ -353,7 +353,7 @@ namespace Games.Tests
         }
     
         static void Settings(string version, string maintenance)
-            => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/settings", new System.Collections.Generic.Dictionary<string, string> { ["version"] = version, ["maintainance"] = maintenance });
+            => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/settings", new System.Collections.Generic.Dictionary<string, string> { ["version"] = version, ["maintainance"] = maintenance, ["maintainanceMsg"] = "Back at noon" });
 
         [Fact]
         public void The_version_check_stops_for_maintenance_and_clears_the_saved_session_for_another_version()
@@ -363,7 +363,7 @@ namespace Games.Tests
             {
                 Settings("1.0", "Yes");
                 SceneManager.LoadScene(0);
-                RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("under maintenance"));
+                RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text == "Back at noon");
                 Assert.True(PlayerPrefsData.HasKey(PrefsKey.PersonalDetails));
                 MessageScript.instance.OnClickOnOk();
                 Player.Run(0.5f);
