@@ -507,5 +507,70 @@ namespace Games.Tests
             wheel.OnClickOnButton("ok");
             RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && details.mainWallet == "20" && details.winWallet == won.ToString());
         }
+
+        [Theory]
+        [InlineData("mobile", "9876543210", true)]
+        [InlineData("mobile", "987654321", false)]
+        [InlineData("mobile", "98765-4321", false)]
+        [InlineData("aadhaar", "123412341234", true)]
+        [InlineData("aadhaar", "12341234123a", false)]
+        [InlineData("pan", "ABCDE1234F", true)]
+        [InlineData("pan", "ABCD1234FG", false)]
+        [InlineData("account", "12345", false)]
+        [InlineData("account", "1234567", true)]
+        [InlineData("ifsc", "SBIN00012345", false)]
+        [InlineData("email", "asha.k@mail.example", true)]
+        [InlineData("email", "asha@@mail.example", false)]
+        [InlineData("email", "1asha@mail.example", false)]
+        [InlineData("password", "ab", false)]
+        public void Ludo_form_validators_accept_only_well_formed_entries(string kind, string text, bool valid)
+        {
+            Func<string, bool> check = kind switch
+            {
+                "mobile" => Ludo2.Utility.IsValidMobileNo,
+                "aadhaar" => Ludo2.Utility.IsValidAdharNo,
+                "pan" => Ludo2.Utility.IsValidPanNo,
+                "account" => Ludo2.Utility.IsValidAccountNo,
+                "ifsc" => Ludo2.Utility.IsValidIFSC,
+                "email" => Ludo2.Utility.IsValidEmailId,
+                _ => Ludo2.Utility.IsValidPassword,
+            };
+            Assert.Equal(valid, check(text));
+        }
+
+        [Fact]
+        public void Ludo_wallet_and_spin_gates_refuse_a_small_deposit_an_empty_withdraw_and_a_bet_above_the_balance()
+        {
+            var details = LudoMenu(mainWallet: 5);
+            int userId = int.Parse(details.userId);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
+            RunUntil(() => Ludo2.PayoutManagementScript.instance);
+            Press(() => Ludo2.PayoutManagementScript.instance.OnClickOnButton("addMoney"));
+            RunUntil(() => Ludo2.WalletManager.instance && Ludo2.WalletManager.instance.screens[(int)Ludo2.WalletScreens.AddMoney].activeSelf);
+            var wallet = Ludo2.WalletManager.instance;
+            wallet.addMoneyInputField.text = "29";
+            Assert.Contains("Toast: Minimum amount to deposit is 30", Printed(() => Press(() => wallet.OnClickOnButton("submitAddMoney"))));
+            wallet.addMoneyInputField.text = "30";
+            Press(() => wallet.OnClickOnButton("submitAddMoney"));
+            Assert.True(wallet.screens[(int)Ludo2.WalletScreens.WebView].activeSelf);
+
+            Post("/standin/kyc", new { userId, kyc_status = "Verified" });
+            details.isKycApproved = true;
+            Press(() => wallet.OnClickOnButton("withdrawMoney"));
+            Assert.True(wallet.screens[(int)Ludo2.WalletScreens.WithdrawMoney].activeSelf);
+            Assert.Equal("Minimum withdrawable amount is 100, you dont have sufficient balance to withdraw",
+                wallet.screens[(int)Ludo2.WalletScreens.WithdrawMoney].transform.Find("Desc").GetComponent<Text>().text);
+            Assert.Contains("Toast: Please enter amount to withdraw", Printed(() => Press(() => wallet.OnClickOnButton("submitWithdrawMoney"))));
+            wallet.paytmtoggle.isOn = true;
+            wallet.withdrawMoneyInputField.text = "100";
+            Assert.Contains("Toast: Please enter valid mobile number", Printed(() => Press(() => wallet.OnClickOnButton("submitWithdrawMoney"))));
+
+            Press(() => Ludo2.MainMenuController.instance.ShowScreen(Ludo2.MainMenuScreens.SpinWheel));
+            RunUntil(() => Ludo2.FortuneWheelScript.instance && Ludo2.FortuneWheelScript.instance.selected_bet_amount == 10);
+            Ludo2.FortuneWheelScript.instance.OnClickOnButton("spin");
+            RunUntil(() => MessageText() == "Insufficient Coins!");
+            Assert.Equal("Add Money", Ludo2.MessageScript.instance.yesButtonText.text);
+            Assert.Equal(5, (int)Post("/standin/credit", new { userId })["result"]["mainWallet"]);
+        }
     }
 }
