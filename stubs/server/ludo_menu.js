@@ -161,8 +161,9 @@ app.post('/transferAmountBitweenUsers', (req, res) => {
   text(`Amount ${amount} transferred to ${to.userName}`);
 });
 
-// KYC (state.kyc, the lobby's record of a user). GetKycDetails {userId} reads data.*; SetKycDetails takes
-// AddKycData (JSON, images as base64 PNG) or the lobby's bank form. A submitted document or bank account is
+// KYC (state.kyc, the lobby's record of a user), for Ludo's KYC screens and the lobby's PlayerProfileManager.
+// GetKycDetails {userId} reads data.*; SetKycDetails takes AddKycData (JSON, images as base64 PNG) or the
+// lobby's bank form; bank details need an account number and IFSC. A submitted document or bank account is
 // "Pending" until the admin's review (POST /standin/kyc) sets it and kyc_status.
 const KYC_FIELDS = {
   adharCard_no: '', adharUserName: '', panCard_no: '', panUserName: '', adharFron_img: '', adharBack_img: '', pan_img: '',
@@ -201,6 +202,7 @@ app.post(/\/index\.php\/Kyc\/addKyc$/, (req, res) => {
     if (!/^[A-Za-z]{5}\d{4}[A-Za-z]$/.test(field(b, 'panNo')) || !kyc.pan_img) return no('Please submit the pan number and its image');
     Object.assign(kyc, { panCard_no: field(b, 'panNo'), panUserName: field(b, 'panUserName'), is_panVerified: 'Pending' });
   }
+  if (!field(b, 'aadharNo') && !field(b, 'panNo') && (!field(b, 'accno') || !field(b, 'ifsc'))) return no('Please enter bank details');
   if (field(b, 'accno')) {
     Object.assign(kyc, { accno: field(b, 'accno'), acc_holderName: field(b, 'accHolderName'), ifsc: field(b, 'ifsc'),
       bank_name: field(b, 'bankName'), bank_city: field(b, 'bankCity'), is_bankVerified: 'Pending' });
@@ -220,17 +222,6 @@ app.post('/getcountryandreferredby', (req, res) => {
   if (!u) return reply(res, { success: 0, status: false, message: 'Invalid User', data: { country_name: '', referred_by: '' } });
   const by = state.users[u.referredBy];
   reply(res, { success: 1, status: true, message: 'Success', data: { country_name: u.countryName || '', referred_by: by ? by.userName : '' } });
-});
-
-// ProfileManager.sendiageprofile / the lobby's avatar_controller (multipart file PNG, userid): the picture's
-// URL becomes the user's userProfile.
-app.post('/updateimage', (req, res) => {
-  const u = state.users[field(req.body, 'userid', 'userId')];
-  const file = (req.files || []).find((f) => f.fieldname === 'file');
-  if (!u) return reply(res, { msg: 'Invalid User', data: '' });
-  if (!file || !file.buffer.subarray(0, 4).equals(PNG)) return reply(res, { msg: 'Please upload a valid image', data: '' });
-  u.userProfile = `http://api.example:3001/uploads/profile/${u.userId}_${Date.now()}.png`;
-  reply(res, { msg: 'file saved successfully', data: u.userProfile });
 });
 
 // LeaderBoard (GET Ludo's GAME_URLS[20]?duration=day|week|month): each user's game winnings of that period

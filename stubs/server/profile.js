@@ -22,23 +22,7 @@ app.post('/updateimage', (req, res) => {
   reply(res, { msg: 'file saved successfully', data: user.userProfile });
 });
 
-// OnBankDetailsSubmit (form userId, mobile, accno, accHolderName, ifsc, bankName, bankCity): the details
-// wait for the admin's review.
-app.post(/\/index\.php\/Kyc\/addKyc$/, (req, res) => {
-  const b = req.body || {};
-  const kyc = kycOf(field(b, 'userId'));
-  if (!kyc) return refuse(res, 'Invalid User');
-  if (!field(b, 'accno') || !field(b, 'ifsc')) return refuse(res, 'Please enter bank details');
-  Object.assign(kyc, { accno: field(b, 'accno'), acc_holderName: field(b, 'accHolderName'), ifsc: field(b, 'ifsc'),
-    bank_name: field(b, 'bankName'), bank_city: field(b, 'bankCity'), is_bankVerified: 'Pending' });
-  reply(res, { success: 1, status: true, message: 'kyc added succesfully', result: {} });
-});
-
-app.post(/\/index\.php\/Kyc\/getKyc$/, (req, res) => {
-  const kyc = kycOf(field(req.body, 'userId'));
-  if (!kyc) return reply(res, { success: 0, status: false, message: 'Invalid User', data: {} });
-  reply(res, { success: 1, status: true, message: 'Success', data: kyc });
-});
+// Kyc/addKyc and Kyc/getKyc (OnBankDetailsSubmit's form, UpdateData) are served by ludo_menu.js with Ludo's.
 
 // A withdrawal: the winnings are held while it is pending.
 function withdraw(userId, amount, kind) {

@@ -434,7 +434,7 @@ namespace Games.Tests
             var avatar = Scenery.Placeholder("avatar3").GetComponent<Image>();
             avatar.sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
             profile.OnClickOnAvatar(avatar);
-            RunUntil(() => details.imageUrl.Contains("/uploads/profile/" + details.userId + "_"));
+            RunUntil(() => details.imageUrl.Contains("profile_" + details.userId + "_"));
 
             Press(() => profile.OnClickOnButton("back"));
             RunUntil(() => Ludo2.PlayerProfileMenuHandller.instance);
@@ -500,7 +500,7 @@ namespace Games.Tests
             Assert.Equal("50", wheel.allPrize[11].text);
 
             wheel.OnClickOnButton("spin");
-            RunUntil(() => wheel.message.activeSelf, 10f);
+            RunUntil(() => wheel.message.activeSelf, 30f); // a 6 s spin
             int won = wheel.amountWin;
             Assert.Equal(wheel.allPrize[wheel.columnIndex].text, won.ToString());
             Assert.Equal(won == 0 ? "Better Luck Next Time!" : "YOU WON " + won + " Coins!", wheel.message.transform.Find("popup/Text").GetComponent<Text>().text);
