@@ -2404,6 +2404,7 @@ public class MainMenuController : MonoBehaviour
         {
             hr = "0" + hr;
         }
+        currentTimeText.text = hr + ":" + min;
     }
     public void UpdateDeviceID(string mobile, string password)
     {

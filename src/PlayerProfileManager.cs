@@ -468,7 +468,6 @@ public class PlayerProfileManager : MonoBehaviour
                 form.AddBinaryData("profileImage", image);
             }
             Debug.LogError("form data "+ form.data);
-            WWW www = new WWW(GameConstants.GAME_URLS[9], form);
 
             MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true, true, "", false, true); ;
             StartCoroutine(WaitForFormData_image(form, RequestType.UpdateUserProfile));

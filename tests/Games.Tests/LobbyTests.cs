@@ -55,6 +55,7 @@ namespace Games.Tests
             Assert.Equal("Meera", Menu.userName.text);
             Assert.Equal("ID : " + userId, Menu.UserIDText.text);
             Assert.Equal(userId, GlobalGameManager.USER_ID);
+            Assert.Matches(@"^\d\d:\d\d$", Menu.currentTimeText.text);
             Assert.Empty(Player.Exceptions);
         }
     
@@ -208,7 +209,7 @@ namespace Games.Tests
             SceneManager.LoadScene(0);
             RunUntil(() => Menu && Menu.coinText.text == Utility.ConvertAmountText((main + win).ToString()) && !Menu.IsButtonLock());
             Menu.HandleUiEvents(button);
-            RunUntil(() => PlayerProfileManager.instance && PlayerProfileManager.instance.kycStatus.isKycVerified != null
+            RunUntil(() => PlayerProfileManager.instance && !string.IsNullOrEmpty(PlayerProfileManager.instance.kycStatus.isKycVerified)
                 && PlayerProfileManager.instance.withdrawableText_profile.text == win.ToString() && !Shown(ScreenType.LOADING));
             return PlayerProfileManager.instance;
         }
