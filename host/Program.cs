@@ -4,7 +4,8 @@
 //   tap <object>              tap the Button on the active object with that name or path
 //   type <object> <text>      type into its InputField (then ends the edit)
 //   call <Type.Method> [args] call a method of the live component of that type (a handler a button is wired to);
-//                             an argument is a value, an enum name, or the name or path of an object for a component
+//                             an argument is a value, an enum name, a point x,y,z, or the name or path of an object
+//                             for a component
 //   load <scene>              SceneManager.LoadScene
 //   wait <seconds>            let the game run
 //   screen                    print the active objects with their texts
@@ -85,8 +86,15 @@ static class Program
         // An enum by name; a component (a widget the scene wires to the handler) by its object's name or path.
         var converted = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, values[i])
             : typeof(Component).IsAssignableFrom(p.ParameterType) ? Find(values[i]).GetComponent(p.ParameterType)
-            : Convert.ChangeType(values[i], p.ParameterType)).ToArray();
+            : p.ParameterType == typeof(Vector3) ? ToVector(values[i]) : Convert.ChangeType(values[i], p.ParameterType)).ToArray();
         method.Invoke(component, converted);
+    }
+
+    // A world point "x,y,z", such as the place a touch lands on the table.
+    static object ToVector(string xyz)
+    {
+        var v = xyz.Split(',').Select(float.Parse).ToArray();
+        return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0);
     }
 
     static void Screen()

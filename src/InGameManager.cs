@@ -111,6 +111,8 @@ public class InGameManager : MonoBehaviour
         {
             GetMyPlayerObject().UnlockJokerCards();
         }
+        // The user is seated now: the cards may be touched unless a screen covers them.
+        InGameUiManager.instance.CheckCardsOnUI();
     }
 
     private void Discard(Player player, Card card)

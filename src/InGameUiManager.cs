@@ -127,6 +127,7 @@ public class InGameUiManager : MonoBehaviour
         }
 
         ToggleButtonLock(isLockButton);
+        CheckCardsOnUI();
     }
     public void DestroyOldScreen(UIScreenLayers uiLayer, bool isLockButton = false)
     {
@@ -136,6 +137,7 @@ public class InGameUiManager : MonoBehaviour
         }
 
         ToggleButtonLock(isLockButton);
+        CheckCardsOnUI();
     }
     /// <summary>
     /// Returns 0 when the request is finished here (target already shown, or hidden as asked), 1
@@ -147,6 +149,8 @@ public class InGameUiManager : MonoBehaviour
     {
         bool isSomeOtherScreenIsActive = false;
         ScreenScript targetScreenScript = null;
+        // Once the screens closed here have gone, the cards may be touched again if nothing covers them.
+        CheckCardsOnUI();
 
         for (int i = 0; i < screenLayers[(int)uiLayer].childCount; i++)
         {

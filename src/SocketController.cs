@@ -107,7 +107,6 @@ public class SocketController : MonoBehaviour
                     SetSocketState(SocketState.Game_Running);
                     InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
                     SetTableId(jsonData[0][0]["tableId"].ToString(), roundNo + 1);
-                    InGameUiManager.instance.ShowTableId(tableId);
 
                     List<PlayerData> playersData = new List<PlayerData>();
                     List<CardData> myCards = new List<CardData>();
@@ -134,6 +133,8 @@ public class SocketController : MonoBehaviour
                         }
                     }
                     InGameManager.instance.OnPlayersFound(playersData, myCards, dealerUserId);
+                    // The prize shown beside the table id counts the seated players.
+                    InGameUiManager.instance.ShowTableId(tableId);
                     break;
                 }
 

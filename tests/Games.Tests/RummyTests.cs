@@ -262,6 +262,7 @@ namespace Games.Tests
             Assert.Equal(2, players.Count);
             Assert.Equal(me, players[0].GetPlayerData().userId);
             Assert.StartsWith("2Pl.  T", InGameUiManager.instance.tableId.text);
+            Assert.Equal("1.80", InGameUiManager.instance.winAmountText.text); // 1 x 2 players less 10%
             Assert.Equal(13, Me.GetAllCards().Count);
             Assert.Equal(SocketState.Game_Running, SocketController.instance.GetSocketState());
 
@@ -379,6 +380,9 @@ namespace Games.Tests
             Assert.Equal(GlobalGameManager.instance.avatarSprites[2].texture, InGameManager.instance.playersUiParent[0].Find("Profile_Frame/Mask/Photo").GetComponent<RawImage>().texture);
             RunUntil(() => Me.GetAllCards().Count == 13 && friend.players != null);
             Assert.Equal(2, friend.players.Count);
+            Player.Run(2.5f); // the deal
+            DragHandller.instance.OnClickOnCard(Me.GetAllCards()[0]);
+            Assert.True(Me.GetAllCards()[0].IsSelected());
             friend.socket.Close();
         }
 
@@ -498,6 +502,41 @@ namespace Games.Tests
             Message().OnClickOnYes();
             Player.Frame();
             Assert.Equal("LOST Point : 40", Seat(0, "Message"));
+        }
+
+        [Fact]
+        public void A_joker_on_the_discard_pile_is_taken_by_neither_user_nor_bot_and_a_wrong_show_costs_80()
+        {
+            UnityEngine.Random.InitState(9);
+            SignedIn(0);
+            Table(Offline());
+            var discard = TableButton(InGameUiEvents.Discard);
+            var finish = TableButton(InGameUiEvents.Finish);
+            var joker = CardsManager.GetCardData(new ServerCardObject { cardId = 999, cardTitle = "Joker", cardType = "JOKER" });
+            RunUntil(MyTurn, 30f);
+            CardsManager.SetDiscardedCard(joker, false);
+            DragHandller.instance.OnClickOnTableCard(CardType.DiscardedCard);
+            RunUntil(() => Message() != null);
+            Assert.Equal("You cannot take a joker from the discard pile.", Message().descText.text);
+            Assert.Equal(13, Me.GetAllCards().Count);
+            Message().OnClickOnOk();
+
+            DragHandller.instance.OnClickOnTableCard(CardType.Stack);
+            DragHandller.instance.OnClickOnCard(Me.GetAllCards()[0]);
+            Tap(discard);
+            CardsManager.SetDiscardedCard(joker, false);
+            var bot = InGameManager.instance.GetMatchDetals().players[1].GetPlayerData().userId;
+            RunUntil(MyTurn, 30f);
+            var botsHistory = DiscardedCardHistoryManager.instance.GetDiscardedCardHistoryData().playerDiscardedCardHistory.Single(h => h.userId == bot).cards;
+            Assert.DoesNotContain(botsHistory, c => !c.isDiscarded && c.cardId == 999);
+
+            DragHandller.instance.OnClickOnTableCard(CardType.Stack);
+            Assert.NotEqual(0, AIBrainScript.CalculateHandPoints(Me.GetAllCardsGroup()));
+            DragHandller.instance.OnClickOnCard(Me.GetAllCards()[0]);
+            Tap(finish);
+            Assert.True(RoundOver());
+            Assert.Equal("LOST Point : 80", Seat(0, "Message"));
+            Assert.Equal("Bot 1 won this round", InGameUiManager.instance.tableMessage.text);
         }
 
         /// <summary>Cards for the rules, as ArrangeCard makes them: "10H", "AS", "JK" (the printed joker).</summary>

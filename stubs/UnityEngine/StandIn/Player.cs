@@ -85,9 +85,9 @@ namespace UnityEngine.StandIn
             OnFrame?.Invoke();
             foreach (var b in behaviours) if (b.isActiveAndEnabled && !b.destroyed) Lifecycle.Call(b, "LateUpdate");
             foreach (var t in timers.Where(t => t.at <= Time.time).ToList()) { timers.Remove(t); Lifecycle.Guard(t.act); }
+            DestroyMarked(); // as in Unity: objects go after LateUpdate, before the end of the frame
             Coroutines.Step(true);
-            foreach (var o in toDestroy.ToList()) DestroyNow(o);
-            toDestroy.Clear();
+            DestroyMarked();
             Time.frameCount++;
         }
 
@@ -96,6 +96,12 @@ namespace UnityEngine.StandIn
             if (toDestroy.Contains(c)) return true;
             for (var t = c.transform; t != null; t = t.parent) if (toDestroy.Contains(t.gameObject)) return true;
             return false;
+        }
+
+        static void DestroyMarked()
+        {
+            foreach (var o in toDestroy.ToList()) DestroyNow(o);
+            toDestroy.Clear();
         }
 
         static void RunInvokes()
