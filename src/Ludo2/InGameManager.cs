@@ -414,9 +414,17 @@ namespace Ludo2
         /// </summary>
         private WayPoint[] GetWayPointForQuickMode(int boardColorIndex)
         {
-            // Unlike GetWayPoint, the index is used as passed, without the 1/3 swap. The quick
-            // path covers every main point, has no home lane, and sets no colorindex or
-            // splash_dot.
+            // Seats 1 and 3 are swapped as in GetWayPoint, so the quick path starts where the
+            // seat's regular path and start offset do. The quick path covers every main point,
+            // has no home lane, and sets no colorindex or splash_dot.
+            if (boardColorIndex == 1)
+            {
+                boardColorIndex = 3;
+            }
+            else if (boardColorIndex == 3)
+            {
+                boardColorIndex = 1;
+            }
             int startPosIndex = 13 * boardColorIndex;
             int count = 0;
             int mainLength = mainWayPoints.childCount;

@@ -684,6 +684,11 @@ namespace Ludo2
             object jsonObject = Json.Decode(jsonData);
 
             SocketRequest socketRequestData = new SocketRequest();
+            socketRequestData.emitEvent = "approveJoinRequest";
+            socketRequestData.plainDataToBeSend = null;
+            socketRequestData.jsonDataToBeSend = jsonObject;
+            socketRequestData.requestDataStructure = jsonData;
+            socketRequest.Add(socketRequestData);
         }
         public void connect_send_userid_emit()
         {
@@ -724,6 +729,11 @@ namespace Ludo2
             object jsonObject = Json.Decode(jsonData);
 
             SocketRequest socketRequestData = new SocketRequest();
+            socketRequestData.emitEvent = "sendJoinRequest";
+            socketRequestData.plainDataToBeSend = null;
+            socketRequestData.jsonDataToBeSend = jsonObject;
+            socketRequestData.requestDataStructure = jsonData;
+            socketRequest.Add(socketRequestData);
         }
         /// <summary>
         /// Send Token Move Event to the server, which then broadcast that to all other players 

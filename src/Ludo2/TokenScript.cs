@@ -145,7 +145,7 @@ namespace Ludo2
                 if (GetParentScript().IsMe())
                 {
                     MovableTokensData t = AIManager.instance.GetTokenStats(GetParentScript(), GetParentScript().GetDiceResult());
-                    if (t == null)
+                    if (t != null)
                     {
                         AIManager.instance.LearnPlayerAction(t, this);
                     }

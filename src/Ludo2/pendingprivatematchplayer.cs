@@ -39,7 +39,7 @@ namespace Ludo2
 
                     float tblid = _data[i].tableId;
 
-                    g.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => send_request_btn(tblid, SocketController.instance.socket_id, GlobalGameManager.instance.GetPlayerPersonalDetails().userId, GlobalGameManager.instance.GetPlayerPersonalDetails().userName, Convert.ToInt32(_ddata.userId).ToString()));
+                    g.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() => send_request_btn(tblid, SocketController.instance.socket_id, GlobalGameManager.instance.GetPlayerPersonalDetails().userId, GlobalGameManager.instance.GetPlayerPersonalDetails().userName, _ddata.socketId));
                 }
             }
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.LoadingScreen);
