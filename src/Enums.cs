@@ -66,7 +66,8 @@ public enum RequestType
     AddBonus = 38,
     GetGameVersion = 39,
     GetMaintenance = 40,
-    ForgotPassword = 41
+    ForgotPassword = 41,
+    GetLudoRoomDetails = 42
 }
 
 /// <summary>

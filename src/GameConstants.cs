@@ -160,7 +160,8 @@ public class GameConstants : MonoBehaviour
         NORMAL_GAMES_URL + "bonusAdd",
         NORMAL_GAMES_URL + "getGameVersion",
         NORMAL_GAMES_URL + "getMaintainance",
-        NORMAL_GAMES_URL + "forgotPassword"
+        NORMAL_GAMES_URL + "forgotPassword",
+        NORMAL_GAMES_URL + "getRoomDetails"
     };
 
     internal static string whatsaap_url;

@@ -101,7 +101,7 @@ namespace Ludo2
                     InGameUiManager.instance.ShowScreen(InGameScreens.LoadingScreen);
                 }
 
-                WebServices.instance.SendRequest(RequestType.GetRoomDetails, "{}", true, true, OnServerResponseFound);
+                WebServices.instance.SendRequest(RequestType.GetLudoRoomDetails, "{}", true, true, OnServerResponseFound);
             }
             commission = GlobalGameManager.instance.commisionFriend;
 
@@ -436,7 +436,7 @@ namespace Ludo2
             {
                 if (serverResponse.Length > 0)
                 {
-                    if (requestType == RequestType.GetRoomDetails)
+                    if (requestType == RequestType.GetLudoRoomDetails)
                     {
                         bool isValidServerResponse = false;
                         JsonData data = JsonMapper.ToObject(serverResponse);

@@ -102,13 +102,13 @@ namespace Ludo2
                // object. The reply comes to OnServerResponseFound.
                if(GlobalGameManager.instance.istimer_game)
                {
-                WebServices.instance.SendRequest(RequestType.GetRoomDetails,"{\"timer\":1}",
+                WebServices.instance.SendRequest(RequestType.GetLudoRoomDetails,"{\"timer\":1}",
                 true,
                 true,
                 OnServerResponseFound);
                }
                else
-               {WebServices.instance.SendRequest(RequestType.GetRoomDetails,"{}",
+               {WebServices.instance.SendRequest(RequestType.GetLudoRoomDetails,"{}",
                 true,
                 true,
                 OnServerResponseFound);}
@@ -588,7 +588,7 @@ namespace Ludo2
                 return;
             }
 
-            if(requestType == RequestType.GetRoomDetails)
+            if(requestType == RequestType.GetLudoRoomDetails)
             {
                 JsonData jd = JsonMapper.ToObject(serverResponse);
                 // Tables are used only when "status" is true; any other value counts as an invalid

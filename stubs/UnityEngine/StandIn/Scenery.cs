@@ -58,14 +58,35 @@ namespace UnityEngine.StandIn
                 var typeName = entry.Substring(slash + 1);
                 var t = FindType(typeName);
                 if (t == null) Debug.LogWarning($"prefab {go.name}: component type {typeName} is not in the build");
-                else if ((slash < 0 ? go : go.transform.Find(entry.Substring(0, slash)).gameObject).AddComponent(t) is AudioSource audio) audio.clip = new AudioClip { name = go.name }; // its clip: a blank
+                else
+                {
+                    var component = (slash < 0 ? go : go.transform.Find(entry.Substring(0, slash)).gameObject).AddComponent(t);
+                    if (component is AudioSource audio) audio.clip = new AudioClip { name = go.name }; // its clip: a blank
+                    if (component is SpriteRenderer renderer) renderer.sprite = new Sprite { name = go.name }; // its sprite: a blank
+                }
             }
             return go;
         }
 
+        /// <summary>Child-object data on an object made for it: "active": false leaves it off (a panel the code shows
+        /// with SetActive), "components" are added, "inactive" lists paths under it that start off, "position"
+        /// [x, y, z] is its local position (where the code compares positions), "children" are child objects of the
+        /// same form (where the code counts or indexes them).</summary>
+        static GameObject Child(JObject data, GameObject made)
+        {
+            if (data["active"]?.Type == JTokenType.Boolean && !(bool)data["active"]) made.activeSelfFlag = false;
+            if (data["position"] is JArray p) made.transform.localPosition = new Vector3((float)p[0], (float)p[1], (float)p[2]);
+            AddComponents(made, data["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
+            foreach (var path in data["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
+            foreach (var child in data["children"]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                Child(child, Placeholder((string)child["name"], made.isAsset, made.transform));
+            return made;
+        }
+
         internal static readonly Dictionary<string, GameObject> namedPrefabs = new Dictionary<string, GameObject>();
 
-        /// <summary>The prefab asset named in prefabs.json's "prefabs" (one per name, built on first use), or null.</summary>
+        /// <summary>The prefab asset named in prefabs.json's "prefabs" (one per name, built on first use), or null; an item of
+        /// its list is a component type name or child-object data (see Child).</summary>
         public static GameObject NamedPrefab(string name)
         {
             if (namedPrefabs.TryGetValue(name, out var go) && !Object.IsNull(go)) return go;
@@ -75,16 +96,6 @@ namespace UnityEngine.StandIn
                 if (item is JObject child) Child(child, Placeholder((string)child["name"], true, go.transform));
                 else AddComponents(go, new[] { (string)item });
             return go;
-        }
-
-        /// <summary>A child object of data {"name", "components", "active"?, "inactive"?}: its components, off when
-        /// "active" is false, and the paths under it that "inactive" lists off.</summary>
-        static GameObject Child(JObject child, GameObject made)
-        {
-            if (child["active"]?.Type == JTokenType.Boolean && !(bool)child["active"]) made.activeSelfFlag = false;
-            AddComponents(made, child["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
-            foreach (var path in child["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
-            return made;
         }
 
         /// <summary>Unloads the scene (all but DontDestroyOnLoad objects) and builds the scene's objects from data.</summary>
@@ -130,9 +141,8 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>A field's value from data: a list fills an array or List; a name is a prefab of "prefabs"
-        /// (or its component) or else a blank of that name; {"name", "components"} is a blank child of that name
-        /// carrying those components ("active": false leaves it off, a panel the code shows with SetActive;
-        /// "inactive" lists paths under it that start off); null stays null; anything else is the value itself.</summary>
+        /// (or its component) or else a blank of that name; {"name", "components", ...} is a blank child of that
+        /// name made as Child says; null stays null; anything else is the value itself.</summary>
         static object FromData(JToken value, Type type, string name, Component owner, int depth)
         {
             if (value.Type == JTokenType.Null) return null;
