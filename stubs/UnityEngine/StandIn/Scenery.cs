@@ -62,22 +62,22 @@ namespace UnityEngine.StandIn
                 {
                     var component = (slash < 0 ? go : go.transform.Find(entry.Substring(0, slash)).gameObject).AddComponent(t);
                     if (component is AudioSource audio) audio.clip = new AudioClip { name = go.name }; // its clip: a blank
-                    if (component is SpriteRenderer renderer) renderer.sprite = new Sprite { name = go.name }; // its sprite: a blank
                 }
             }
             return go;
         }
 
         /// <summary>Child-object data on an object made for it: "active": false leaves it off (a panel the code shows
-        /// with SetActive), "components" are added, "inactive" lists paths under it that start off, "position"
-        /// [x, y, z] is its local position (where the code compares positions), "children" are child objects of the
-        /// same form (where the code counts or indexes them).</summary>
+        /// with SetActive), "components" are added, "inactive" lists paths under it that start off, "sprite" names
+        /// the blank sprite its SpriteRenderer shows, "position" [x, y, z] is its local position (where the code
+        /// compares positions), "children" are child objects of the same form (where the code counts or indexes them).</summary>
         static GameObject Child(JObject data, GameObject made)
         {
             if (data["active"]?.Type == JTokenType.Boolean && !(bool)data["active"]) made.activeSelfFlag = false;
             if (data["position"] is JArray p) made.transform.localPosition = new Vector3((float)p[0], (float)p[1], (float)p[2]);
             AddComponents(made, data["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
             foreach (var path in data["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
+            if (data["sprite"] != null) made.GetComponent<SpriteRenderer>().sprite = new Sprite { name = (string)data["sprite"] };
             foreach (var child in data["children"]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                 Child(child, Placeholder((string)child["name"], made.isAsset, made.transform));
             return made;
