@@ -300,10 +300,11 @@ function ludo(io) {
         matchValue: t.entry, players: seated(t), players1: seated(t),
       })));
     });
+    // The join request's table id goes as text: the client reads it (as BestHTTP hands it, a double) into an int.
     socket.on('sendJoinRequest', (b) => {
       b = b || {};
       io.to(String(b.receiverSocketId)).emit('receiveJoinRequest', {
-        senderUserName: b.senderUserName, tableIdTOJoin: Number(b.tableIdTOJoin), senderSocketId: b.senderSocketId,
+        senderUserName: b.senderUserName, tableIdTOJoin: String(b.tableIdTOJoin), senderSocketId: b.senderSocketId,
       });
     });
     socket.on('approveJoinRequest', (b) => {

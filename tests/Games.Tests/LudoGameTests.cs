@@ -27,7 +27,7 @@ namespace Games.Tests
             SceneManager.LoadScene(0);
             Player.Frame();
             var ludo = LudoMenuTests.EnterLudo();
-            RunUntil(() => MenuScreen(MainMenuScreens.MainMenu) != null && ludo.GetPlayerPersonalDetails().coins == money.ToString());
+            RunUntil(() => MenuScreen(MainMenuScreens.MainMenu) != null && ludo.GetPlayerPersonalDetails().coins == money.ToString(), 30);
             return ludo;
         }
 
@@ -76,7 +76,7 @@ namespace Games.Tests
             readonly SocketManager manager;
             readonly string userId;
             public int turns;
-            public string tableId, lastTableSeen;
+            public string tableId, lastTableSeen, lastTableSocket;
             public readonly List<Dictionary<string, object>> received = new List<Dictionary<string, object>>();
 
             public OtherPlayer(string userId, string joinEvent = null, Dictionary<string, object> join = null)
@@ -90,7 +90,12 @@ namespace Games.Tests
                 });
                 manager.Socket.On("playerObject", (s, p, a) => OnPlayers((List<object>)a[0]));
                 manager.Socket.On("getPrivateRoomDetails", (s, p, a) => tableId = ((Dictionary<string, object>)a[0])["tableId"].ToString());
-                manager.Socket.On("getPendingMatches", (s, p, a) => lastTableSeen = ((List<object>)a[0]).Cast<Dictionary<string, object>>().Last()["tableId"].ToString());
+                manager.Socket.On("getPendingMatches", (s, p, a) =>
+                {
+                    var table = ((List<object>)a[0]).Cast<Dictionary<string, object>>().Last();
+                    lastTableSocket = ((Dictionary<string, object>)((List<object>)table["players1"])[0])["socketId"].ToString();
+                    lastTableSeen = table["tableId"].ToString();
+                });
                 foreach (var e in new[] { "sendMessage", "approveJoinRequest" })
                     manager.Socket.On(e, (s, p, a) => received.Add(new Dictionary<string, object>((Dictionary<string, object>)a[0]) { ["event"] = e }));
                 manager.Open();
@@ -201,6 +206,239 @@ namespace Games.Tests
                 RunUntil(() => InGameManager.instance == null && MenuScreen(MainMenuScreens.LudoMenu) != null);
             }
             finally { other.Close(); }
+        }
+
+        /// <summary>Asha (this device) and Bilal (another client) at a running two-player table of 10.</summary>
+        static OtherPlayer OnlineMatch(out string asha, out string bilal)
+        {
+            bilal = LobbyUser.SignUp("Bilal", mainWallet: 100).ToString();
+            Menu("Asha", 100, out asha);
+            Tap(OnlineTables().GetChild(0));
+            RunUntil(() => SearchingScreenManager.instance != null && SearchingScreenManager.instance.messageField.text == "Waiting For Opponent");
+            var other = new OtherPlayer(bilal, "joinRoom", Room("1", "10.00"));
+            RunUntil(Running);
+            return other;
+        }
+
+        [Fact]
+        public void An_unfinished_match_resumes_when_the_app_opens_again()
+        {
+            var other = OnlineMatch(out string asha, out string bilal);
+            try
+            {
+                string table = LudoManager.instance.GetMatchDetails().tableId;
+                Assert.NotEqual("", table);
+                // The app is closed mid-match and opened again: the stored session and match stay.
+                var prefs = (Dictionary<string, object>)typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var kept = new Dictionary<string, object>(prefs);
+                Player.Reset();
+                foreach (var pair in kept) prefs[pair.Key] = pair.Value;
+                SceneManager.LoadScene(0);
+                Player.Frame();
+                LudoMenuTests.EnterLudo();
+                RunUntil(() => MessageScript.instance != null && MessageScript.instance.descText.text.StartsWith("Previous match is not ended yet"));
+                MessageScript.instance.OnClickOnYes();
+                RunUntil(Running);
+                Assert.Equal(table, LudoManager.instance.GetMatchDetails().tableId);
+                Assert.False(LudoManager.isPreviousMatchTableFound);
+                Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(bilal).GetPlayerData().userName);
+                Assert.Same(InGameManager.instance.GetMyPlayerObject(), InGameManager.instance.GetCurrentPlayer());
+            }
+            finally { other.Close(); }
+        }
+
+        /// <summary>Ludo's menu, play with friends: the colour-selection screen lists the tables a room can be made of.</summary>
+        static PlayerSelectionScript FriendsTables()
+        {
+            MenuHandller.instance.StartCoroutine(MenuHandller.instance.playwithcomputer_click_btn());
+            RunUntil(() => Rows("PrivateRooms") != null && Rows("PrivateRooms").childCount > 0);
+            return MenuScreen(MainMenuScreens.ColorSelection).GetComponent<PlayerSelectionScript>();
+        }
+
+        [Fact]
+        public void A_private_room_made_by_a_friend_is_joined_by_its_code()
+        {
+            string bilal = LobbyUser.SignUp("Bilal", mainWallet: 100).ToString();
+            Menu("Asha", 100, out string asha);
+            var other = new OtherPlayer(bilal, "createPrivateRoom", Room("5", "10"));
+            try
+            {
+                RunUntil(() => other.tableId != null);
+                other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = other.tableId });
+                var selection = FriendsTables();
+                Later(() => selection.OnClickOnButton("joinRoom"));
+                RunUntil(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[1].activeSelf);
+                var friends = PlayWithFriendsModeManager.instance;
+                friends.screens[1].transform.Find("RoomCode").GetComponent<InputField>().text = other.tableId;
+                Later(() => friends.OnClickOnButton("submit_room_code"));
+                RunUntil(() => friends.screens[2].activeSelf);
+                Assert.Equal("10", friends.screens[2].transform.Find("Entry/Text").GetComponent<Text>().text);
+                Assert.Equal("19.00", friends.screens[2].transform.Find("Winning/Text").GetComponent<Text>().text);
+
+                Later(() => friends.OnClickOnButton("play_details"));
+                RunUntil(Running);
+                Assert.Equal(other.tableId, LudoManager.instance.GetMatchDetails().tableId);
+                Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(bilal).GetPlayerData().userName);
+            }
+            finally { other.Close(); }
+        }
+
+        [Fact]
+        public void A_pending_private_table_gets_a_join_request_that_its_creator_accepts()
+        {
+            string bilal = LobbyUser.SignUp("Bilal", mainWallet: 100).ToString();
+            Menu("Asha", 100, out string asha);
+            var selection = FriendsTables();
+            Later(() => selection.OnClickOnButton("play"));
+            RunUntil(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[0].activeSelf);
+            var friends = PlayWithFriendsModeManager.instance;
+            string code = friends.screens[0].transform.Find("RoomCode/Text").GetComponent<Text>().text;
+            Assert.Equal("10", friends.screens[0].transform.Find("Entry/Text").GetComponent<Text>().text);
+            Later(() => friends.OnClickOnButton("play_room_code"));
+            RunUntil(() => SearchingScreenManager.instance != null);
+
+            var other = new OtherPlayer(bilal);
+            try
+            {
+                RunUntil(() => other.SocketId != null);
+                other.Emit("getPendingMatches", null);
+                RunUntil(() => other.lastTableSeen == code);
+                other.Emit("sendJoinRequest", new Dictionary<string, object>
+                {
+                    ["tableIdTOJoin"] = int.Parse(code), ["senderSocketId"] = other.SocketId, ["receiverSocketId"] = other.lastTableSocket, ["senderUserName"] = "Bilal",
+                });
+                RunUntil(() => MessageScript.instance != null && MessageScript.instance.descText.text == "Bilal want to join your table");
+                MessageScript.instance.OnClickOnYes();
+                RunUntil(() => other.received.Any(m => (string)m["event"] == "approveJoinRequest"));
+                Assert.Equal(code, other.received.First(m => (string)m["event"] == "approveJoinRequest")["tableId"].ToString());
+                other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = code });
+                RunUntil(Running);
+                Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(bilal).GetPlayerData().userName);
+            }
+            finally { other.Close(); }
+        }
+
+        /// <summary>Ludo's menu button for a game on this device, then the selection screen's play.</summary>
+        static void PlayOnThisDevice(string menuButton, MainMenuScreens selection)
+        {
+            MenuButton(menuButton);
+            RunUntil(() => MenuScreen(selection) != null);
+            Later(() => MenuScreen(selection).GetComponent<PlayerSelectionScript>().OnClickOnButton("play"));
+            RunUntil(() => InGameManager.instance != null && InGameManager.instance.GetCurrentPlayer() != null);
+        }
+
+        /// <summary>Plays every turn the given seats take on this device until the winner screen shows.</summary>
+        static void PlayToTheEnd(Func<PlayerScript> seatToPlay)
+        {
+            RunUntil(() =>
+            {
+                var seat = seatToPlay();
+                if (seat != null) PlayTurn(seat);
+                return InGameUiManager.instance.IsScreenActive(InGameScreens.WinnerScreen);
+            }, 120);
+        }
+
+        [Fact]
+        public void Offline_against_the_computer_plays_to_a_winner()
+        {
+            var ludo = Menu("Asha", 0, out string asha);
+            PlayOnThisDevice("offline", MainMenuScreens.OfflineColorSelection);
+            Assert.True(SocketController.instance == null);
+            var me = InGameManager.instance.GetMyPlayerObject();
+            var cpu = InGameManager.instance.GetPlayerObject("-99");
+            Assert.Equal(("You", "CPU_1"), (me.GetPlayerData().userName, cpu.GetPlayerData().userName));
+            Assert.Same(me, InGameManager.instance.GetCurrentPlayer());
+
+            PlayToTheEnd(() => me);
+            var winner = InGameManager.instance.GetPlayerObject(ludo.GetMatchDetails().winnersList[0]);
+            Assert.All(winner.GetAllTokens(), t => Assert.Equal(TokenScript.END_POS, t.GetCurrentPos()));
+            Assert.Contains(cpu.GetAllTokens(), t => t.GetCurrentPos() > 0);
+        }
+
+        [Fact]
+        public void Two_players_on_one_device_take_turns_to_a_winner()
+        {
+            var ludo = Menu("Asha", 100, out string asha);
+            PlayOnThisDevice("localplayer", MainMenuScreens.LocalPlayerSelection);
+            Assert.True(SocketController.instance == null);
+            var first = InGameManager.instance.GetCurrentPlayer();
+            var second = InGameManager.instance.GetPlayerObject("-99");
+            Assert.Equal(("Player 1", "Player 2"), (first.GetPlayerData().userName, second.GetPlayerData().userName));
+            Assert.True(first.IsMe() && second.IsMe());
+
+            PlayToTheEnd(() => InGameManager.instance.GetCurrentPlayer());
+            var winner = InGameManager.instance.GetPlayerObject(ludo.GetMatchDetails().winnersList[0]);
+            Assert.All(winner.GetAllTokens(), t => Assert.Equal(TokenScript.END_POS, t.GetCurrentPos()));
+            var loser = winner == first ? second : first;
+            Assert.Contains(loser.GetAllTokens(), t => t.GetCurrentPos() > 0);
+        }
+
+        [Fact]
+        public void Chat_messages_and_gifts_go_between_the_players_of_a_match()
+        {
+            var other = OnlineMatch(out string asha, out string bilal);
+            try
+            {
+                var me = InGameManager.instance.GetMyPlayerObject();
+                var opponent = InGameManager.instance.GetPlayerObject(bilal);
+                var chat = InGameManager.instance.playerBoardUI[0].Find("Chat").GetComponent<Button>();
+                Assert.False(chat.interactable);
+                Later(() => InGameUiManager.instance.ShowScreen(InGameScreens.Settings));
+                RunUntil(() => UnityEngine.Object.FindObjectOfType<SetingsInGame>() != null);
+                Player.Frame();
+                Tap(UnityEngine.Object.FindObjectOfType<SetingsInGame>().gameChatButton);
+                Assert.True(chat.interactable);
+                Later(() => Tap(chat));
+                RunUntil(() => InGameUiManager.instance.IsScreenActive(InGameScreens.Chat));
+                Assert.False(InGameUiManager.instance.IsScreenActive(InGameScreens.Settings));
+                SocketController.instance.SendMessage(bilal, "m", "Good luck");
+                Player.Run(0.5f);
+                Assert.Equal("Good luck", me.GetMessagePopUp().transform.GetChild(0).GetComponent<Text>().text);
+                Assert.True(me.GetMessagePopUp().activeSelf);
+                RunUntil(() => other.received.Any(m => (string)m["event"] == "sendMessage"));
+                var sent = other.received.First(m => (string)m["event"] == "sendMessage");
+                Assert.Equal((asha, bilal, "m", "Good luck"), (sent["from"].ToString(), sent["to"].ToString(), sent["title"].ToString(), sent["desc"].ToString()));
+
+                other.Emit("sendMessage", new Dictionary<string, object> { ["from"] = bilal, ["to"] = asha, ["title"] = "m", ["desc"] = "Thanks", ["tableId"] = LudoManager.instance.GetMatchDetails().tableId });
+                RunUntil(() => opponent.GetMessagePopUp().activeSelf);
+                Assert.Equal("Thanks", opponent.GetMessagePopUp().transform.GetChild(0).GetComponent<Text>().text);
+                RunUntil(() => !opponent.GetMessagePopUp().activeSelf);
+
+                other.Emit("sendMessage", new Dictionary<string, object> { ["from"] = bilal, ["to"] = asha, ["title"] = "c", ["desc"] = "rose", ["tableId"] = LudoManager.instance.GetMatchDetails().tableId });
+                var layer = InGameUiManager.instance.GetLayers()[1];
+                RunUntil(() => layer.Cast<Transform>().Any(t => t.name == "LudoGift(Clone)"));
+                RunUntil(() => !layer.Cast<Transform>().Any(t => t.name == "LudoGift(Clone)"));
+            }
+            finally { other.Close(); }
+        }
+
+        [Fact]
+        public void In_game_settings_switch_music_and_chat_and_the_back_key_closes_screens_then_leaves_the_results()
+        {
+            var ludo = Menu("Asha", 0, out string asha);
+            PlayOnThisDevice("offline", MainMenuScreens.OfflineColorSelection);
+            var backKey = typeof(BackButtonHandller).GetMethod("OnClickOnBackKey", BindingFlags.NonPublic | BindingFlags.Instance);
+            var back = UnityEngine.Object.FindObjectOfType<BackButtonHandller>();
+
+            Later(() => InGameUiManager.instance.ShowScreen(InGameScreens.Settings));
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<SetingsInGame>() != null);
+            var settings = UnityEngine.Object.FindObjectOfType<SetingsInGame>();
+            Player.Frame();
+            bool music = ludo.GetSettingsData().isMusicOn, chat = ludo.GetSettingsData().gameChat;
+            Tap(settings.musicButton);
+            Tap(settings.gameChatButton);
+            Assert.Equal((!music, !chat), (ludo.GetSettingsData().isMusicOn, ludo.GetSettingsData().gameChat));
+            Assert.Same(music ? settings.offSprite : settings.onSprite, settings.musicImage.sprite);
+            Assert.Contains("\"isMusicOn\":" + (!music).ToString().ToLower(), PlayerPrefs.GetString("SettingsData"));
+
+            Later(() => backKey.Invoke(back, null));
+            Player.Frame();
+            Assert.False(InGameUiManager.instance.IsScreenActive(InGameScreens.Settings));
+
+            Later(() => InGameManager.instance.ShowWinnerScreen());
+            RunUntil(() => InGameUiManager.instance.IsScreenActive(InGameScreens.WinnerScreen));
+            Later(() => backKey.Invoke(back, null));
+            RunUntil(() => InGameManager.instance == null && MenuScreen(MainMenuScreens.LudoMenu) != null);
         }
     }
 }
