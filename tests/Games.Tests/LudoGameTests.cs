@@ -440,5 +440,122 @@ namespace Games.Tests
             Later(() => backKey.Invoke(back, null));
             RunUntil(() => InGameManager.instance == null && MenuScreen(MainMenuScreens.LudoMenu) != null);
         }
+
+        /// <summary>An offline board against the computer (two players, or four with the selection's third
+        /// player button), entered from Ludo's menu; this device's seat is 0.</summary>
+        static PlayerScript OfflineBoard(int playersButton = 0, bool quick = false)
+        {
+            Menu("Asha", 0, out _);
+            MenuButton("offline");
+            RunUntil(() => MenuScreen(MainMenuScreens.OfflineColorSelection) != null);
+            var selection = MenuScreen(MainMenuScreens.OfflineColorSelection).GetComponent<PlayerSelectionScript>();
+            Player.Frame();
+            selection.OnSelectPlayer(playersButton);
+            LudoManager.instance.GetMatchDetails().isQuickMode = quick;
+            Later(() => selection.OnClickOnButton("play"));
+            RunUntil(() => InGameManager.instance != null && InGameManager.instance.GetCurrentPlayer() != null);
+            return InGameManager.instance.GetMyPlayerObject();
+        }
+
+        static bool Still() => InGameManager.instance.GetAllPlayers().Where(p => p != null).All(p => p.GetAllTokens().All(t => !t.IsTokenMoving()));
+
+        /// <summary>Waits for the seat's turn with every token at rest, then puts the tokens at those positions.</summary>
+        static void OnTurnWith(PlayerScript seat, params (TokenScript token, int pos)[] places)
+        {
+            RunUntil(() => InGameManager.instance.GetCurrentPlayer() == seat && Still(), 30);
+            foreach (var p in InGameManager.instance.GetAllPlayers().Where(p => p != null).SelectMany(p => p.GetAllTokens())) p.ValidatePos(0);
+            foreach (var (token, pos) in places) token.ValidatePos(pos);
+        }
+
+        /// <summary>The seat moves the token by the roll (as a roll and a tap would) and the move ends.</summary>
+        static void Move(PlayerScript seat, int token, DiceNumber roll)
+        {
+            seat.OnTokenMoveEventFound(token, roll);
+            RunUntil(() => !seat.GetAllTokens()[token].IsTokenMoving() && Still());
+            Player.Run(0.2f);
+        }
+
+        [Fact]
+        public void A_token_leaves_the_base_only_on_a_six_reaches_home_only_by_the_exact_roll_and_a_six_plays_again()
+        {
+            var me = OfflineBoard();
+            var t = me.GetAllTokens();
+            OnTurnWith(me, (t[1], 10), (t[2], 54), (t[3], 52));
+            Assert.Equal(new[] { false, true, false, true }, t.Select(x => x.CheckMovableToken(DiceNumber.FIVE)));
+            Assert.Equal(new[] { false, true, true, true }, t.Select(x => x.CheckMovableToken(DiceNumber.THREE)));
+            Assert.Equal(new[] { true, true, false, false }, t.Select(x => x.CheckMovableToken(DiceNumber.SIX)));
+
+            Move(me, 0, DiceNumber.SIX);
+            Assert.Equal(1, t[0].GetCurrentPos());
+            Assert.Same(me, InGameManager.instance.GetCurrentPlayer());
+            Move(me, 2, DiceNumber.THREE);
+            Assert.Equal(TokenScript.END_POS, t[2].GetCurrentPos());
+            Assert.Same(me, InGameManager.instance.GetCurrentPlayer());
+            Move(me, 1, DiceNumber.TWO);
+            Assert.Equal(12, t[1].GetCurrentPos());
+            Assert.NotSame(me, InGameManager.instance.GetCurrentPlayer());
+        }
+
+        [Fact]
+        public void A_landing_captures_one_three_or_four_tokens_two_make_a_block_and_star_cells_are_safe()
+        {
+            var me = OfflineBoard();
+            var cpu = InGameManager.instance.GetPlayerObject("-99");
+            Assert.Equal((0, 26), (me.GetGlobalValue(), cpu.GetGlobalValue()));
+            var t = me.GetAllTokens();
+            var c = cpu.GetAllTokens();
+            // My position 6 and the computer's 32 are one cell (6 = 32 + 26 - 52); 9 and 35 are a star cell.
+            foreach (int opponents in new[] { 1, 3, 4 })
+            {
+                OnTurnWith(me, new[] { (t[0], 3) }.Concat(c.Take(opponents).Select(x => (x, 32))).ToArray());
+                Move(me, 0, DiceNumber.THREE);
+                Assert.Equal(opponents == 3 ? 1 : opponents, c.Take(opponents).Count(x => x.GetCurrentPos() == 0));
+                Assert.Same(me, InGameManager.instance.GetCurrentPlayer());
+            }
+            OnTurnWith(me, (t[0], 6), (c[0], 35));
+            Move(me, 0, DiceNumber.THREE);
+            Assert.Equal((9, 35), (t[0].GetCurrentPos(), c[0].GetCurrentPos()));
+            Assert.Same(cpu, InGameManager.instance.GetCurrentPlayer());
+
+            OnTurnWith(me, (t[0], 3), (c[0], 32), (c[1], 32));
+            Move(me, 0, DiceNumber.THREE);
+            Assert.Equal((6, 32, 32), (t[0].GetCurrentPos(), c[0].GetCurrentPos(), c[1].GetCurrentPos()));
+            Assert.Same(cpu, InGameManager.instance.GetCurrentPlayer());
+        }
+
+        [Fact]
+        public void Turns_go_round_the_board_seat_0_3_2_1_with_the_computer_choosing_its_moves()
+        {
+            var me = OfflineBoard(2);
+            var seats = InGameManager.instance.GetAllPlayers().ToList();
+            Assert.Equal(4, seats.Count(p => p != null));
+            Assert.Equal(new[] { 0, 39, 26, 13 }, seats.Select(p => p.GetGlobalValue()));
+            var order = new List<int> { 0 };
+            RunUntil(() =>
+            {
+                PlayTurn(me);
+                int now = seats.IndexOf(InGameManager.instance.GetCurrentPlayer());
+                if (now != order.Last()) order.Add(now);
+                return order.Count >= 9;
+            }, 60);
+            for (int i = 1; i < order.Count; i++) Assert.Equal((order[i - 1] + 3) % 4, order[i]);
+        }
+
+        [Fact]
+        public void Quick_mode_keeps_a_seat_on_the_ring_until_its_first_capture_opens_the_gate()
+        {
+            OfflineBoard(2, quick: true);
+            foreach (var seat in InGameManager.instance.GetAllPlayers())
+            {
+                Assert.True(seat.IsStillOnQuickModePath());
+                Assert.Equal(52, seat.GetWayPoint().Length);
+                Assert.True(seat.transform.Find("Gate").gameObject.activeSelf);
+                seat.SetIsOneKill(true);
+                Assert.False(seat.transform.Find("Gate").gameObject.activeSelf);
+                Assert.Equal(57, seat.GetWayPoint().Length);
+                // The ring starts where the seat's own path does.
+                Assert.Equal(seat.GetWayPoint()[0].layer, seat.GetQickModeWayPoints()[0].layer);
+            }
+        }
     }
 }
