@@ -71,7 +71,8 @@ app.post('/api/auth', (req, res, next) => {
   next();
 });
 
-app.get('/api/auth/me', (req, res) => reply(res, registerData(userOf(req))));
+// Teen Patti's client asks the same path on its own port (teenpatti.js); the casino's comes to MyIP's.
+app.get('/api/auth/me', (req, res, next) => (req.socket.localPort === 5000 ? reply(res, registerData(userOf(req))) : next()));
 
 app.put('/api/auth/updatepassword', (req, res) => {
   const u = userOf(req);

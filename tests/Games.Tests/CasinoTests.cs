@@ -23,7 +23,7 @@ namespace Games.Tests
     /// <summary>Casino roulette (casino_roulette) entered from the lobby, its own home screen, and its rules.</summary>
     public class CasinoTests : StandInTest
     {
-        static readonly HttpClient http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:3000") };
+        static readonly HttpClient http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5000") };
 
         internal static JsonData Http(HttpMethod method, string path, object body = null, string bearer = null)
         {
@@ -33,7 +33,7 @@ namespace Games.Tests
             return JsonMapper.ToObject(http.SendAsync(request).Result.Content.ReadAsStringAsync().Result);
         }
 
-        /// <summary>The server's view of a user's balance (main + win), as the casino's /api/auth/me gives it.</summary>
+        /// <summary>The server's view of a user's balance (main + win), as the casino's /api/auth/me (its REST port, 5000) gives it.</summary>
         static int ServerAmount(string userId) => (int)Http(HttpMethod.Get, "/api/auth/me", null, userId)["data"]["amount"];
 
         /// <summary>The start with a lobby session holding the given wallets: the main menu shows the balance.</summary>
