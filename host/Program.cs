@@ -106,7 +106,8 @@ static class Program
     {
         var go = t.gameObject;
         if (!go.activeInHierarchy) return;
-        string text = go.GetComponent<Text>()?.text ?? go.GetComponent<InputField>()?.text ?? go.GetComponent<TMPro.TMP_Text>()?.text;
+        // GetComponents: a placeholder's GetComponent would add the component it looks for.
+        string text = go.GetComponents<Text>().FirstOrDefault()?.text ?? go.GetComponents<InputField>().FirstOrDefault()?.text ?? go.GetComponents<TMPro.TMP_Text>().FirstOrDefault()?.text;
         Console.WriteLine(new string(' ', depth * 2) + go.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
         foreach (Transform child in t) Print(child, depth + 1);
     }

@@ -49,7 +49,7 @@ namespace Games.Tests
         static string Text(GameObject go) => go.GetComponent<Text>().text;
         static string Text(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
 
-        /// <summary>A user signed up (and verified) on the stand-in server with that much in the main wallet,
+        /// <summary>A user signed up on the stand-in server with that much in the main wallet,
         /// who is not the lobby's session: the opponent. Answers the user id.</summary>
         static string Opponent(string name, int money)
         {
@@ -319,16 +319,6 @@ namespace Games.Tests
             login.verify_otp();
             RunUntil(() => Mainmenucontroller.instance.mainmenuscreen.activeSelf || login.error.text != "");
             return login;
-        }
-
-        static string Printed(System.Action action)
-        {
-            var was = Console.Out;
-            var printed = new System.IO.StringWriter();
-            Console.SetOut(printed);
-            try { action(); }
-            finally { Console.SetOut(was); }
-            return printed.ToString();
         }
 
         [Fact]

@@ -79,17 +79,6 @@ namespace Games.Tests
             Player.Frame();
         }
 
-        /// <summary>What the action printed (Debug.Log, toasts, Application.OpenURL).</summary>
-        static string Printed(Action action)
-        {
-            var was = Console.Out;
-            var printed = new System.IO.StringWriter();
-            Console.SetOut(printed);
-            try { action(); }
-            finally { Console.SetOut(was); }
-            return printed.ToString();
-        }
-
         static string ServerOtp(string mobile) => Post("/standin/otp", new { mobile })["otp"].ToString();
 
         /// <summary>Enters the OTP the server made for that mobile on the OTP screen and submits it.</summary>

@@ -37,6 +37,17 @@ namespace Games.Tests
         /// <summary>Pumps frames until the condition holds; fails the test after the timeout.</summary>
         protected static void RunUntil(Func<bool> condition, float timeoutSeconds = 10f)
             => Assert.True(Player.RunUntil(condition, timeoutSeconds), "timed out");
+
+        /// <summary>What the action printed (Debug.Log, toasts, Application.OpenURL).</summary>
+        protected static string Printed(Action action)
+        {
+            var was = Console.Out;
+            var printed = new System.IO.StringWriter();
+            Console.SetOut(printed);
+            try { action(); }
+            finally { Console.SetOut(was); }
+            return printed.ToString();
+        }
     }
 
     /// <summary>A lobby user for the tests of every area.</summary>
