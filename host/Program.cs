@@ -3,6 +3,7 @@
 // does the player's part from standard input, one command a line:
 //   tap <object>              tap the Button on the active object with that name or path
 //   type <object> <text>      type into its InputField (then ends the edit)
+//   show <object>             set that object active (a panel a button of the scene is wired to open with SetActive)
 //   call <Type.Method> [args] call a method of the live component of that type (a handler a button is wired to);
 //                             an argument is a value, an enum name, a point x,y,z, or the name or path of an object
 //                             for a component
@@ -58,6 +59,7 @@ static class Program
                         field.text = parts.Length > 2 ? parts[2] : "";
                         field.onEndEdit.Invoke(field.text);
                         break;
+                    case "show": Find(parts[1]).SetActive(true); break;
                     case "call": Call(parts[1], parts.Skip(2).FirstOrDefault()); break;
                     default: Console.WriteLine("unknown command: " + parts[0]); break;
                 }

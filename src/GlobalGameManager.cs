@@ -739,11 +739,8 @@ public class GlobalGameManager : MonoBehaviour
             {
                 WebServices.instance.DownloadImage_banner(r.banner_image, "facebook", (Sprite downloadedSprite, string imageName) =>
                 {
+                    // autoscroll_banner_ad starts showing them once the list is full.
                     instance.banner_imageList.Add(downloadedSprite);
-                    if (instance.banner_imageList.Count == instance.all_banner)
-                    {
-                        StartCoroutine(autoscroll_banner_ad.instance.change_target_start());
-                    }
                 });
             }
         }

@@ -2036,8 +2036,12 @@ public class MainMenuController : MonoBehaviour
             }, "Yes", "No");
         }
     }
+    /// <summary>
+    /// Shows the ambience chosen on the ambience screen (SelectedAmbienceIndex) on the menu's icon.
+    /// </summary>
     public void SetAmbienceIcon()
     {
+        AmbienceSelected.sprite = ambienceSprites[PlayerPrefsData.GetInt(PrefsKey.SelectedAmbienceIndex, 0)];
     }
     public void SetBackground(Sprite spriteToAssign)
     {
@@ -2045,6 +2049,7 @@ public class MainMenuController : MonoBehaviour
     }
     public void SetTableImageIcon()
     {
+        TableSelected.sprite = tableSprites[PlayerPrefsData.GetInt(PrefsKey.SelectedTableIndex, 0)];
     }
     /// <summary>
     /// Messages never lock the buttons. The OK text is passed in the yes-button text slot, which
@@ -2377,8 +2382,8 @@ public class MainMenuController : MonoBehaviour
             // pass.
             if (GlobalGameManager.isFirstTimeLoading_popup)
             {
-                var tppbannerimg = Instantiate(instance.popupbanner_image_prefab, instance.popupbanner_image_transform.transform).
-                    GetComponent<Image>().sprite = item;
+                var tppbannerimg = Instantiate(instance.popupbanner_image_prefab, instance.popupbanner_image_transform.transform);
+                tppbannerimg.GetComponent<Image>().sprite = item;
                 tppbannerimg.name = item.name;
                 Debug.LogError("banner image from mainmenu = " + tppbannerimg.name);
             }

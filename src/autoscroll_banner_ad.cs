@@ -42,13 +42,13 @@ public class autoscroll_banner_ad : MonoBehaviour
         this.transform.GetChild(0).GetComponent<AnimatableObject>().Animate(false);
       
             Destroy(this.transform.GetChild(0).gameObject, 0.1f);
-        if (currunt_index == 3)
+        if (currunt_index >= targets.Count)
         {
             currunt_index = 0;
         }
         yield return new WaitForSeconds(2);
         Debug.LogError(currunt_index);
-        if (currunt_index == 3)
+        if (currunt_index >= targets.Count)
         {
             currunt_index = 0;
         }

@@ -90,7 +90,7 @@ public class daily_bonus : MonoBehaviour
                     Debug.LogError("last day bonus calling = " + lastbonusday);
                     for (int i = 0; i < 7; i++)
                     {
-                        if (i > lastbonusday)
+                        if (i >= lastbonusday)
                         {
                             Buttons_days[i].gameObject.transform.Find("upcoming").gameObject.SetActive(true);
                             Buttons_days[i].interactable = false;

@@ -1,5 +1,7 @@
 // Stand-in for Firebase Cloud Messaging (Firebase.Messaging) as src/ uses it. Not Firebase's code.
-// There is no push service here: no token and no message is ever received, so the events never fire.
+// There is no push service here: the device's registration token (a fixed one: there is one device) is handed
+// to each TokenReceived handler in the frame after it is added, as the service does when the app starts; no
+// message is ever received.
 using System;
 
 namespace Firebase
@@ -29,7 +31,13 @@ namespace Firebase.Messaging
 
     public static partial class FirebaseMessaging
     {
-        public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
+        const string Token = "standin-push-token-0001";
+
+        public static event EventHandler<TokenReceivedEventArgs> TokenReceived
+        {
+            add { UnityEngine.StandIn.Player.Post(() => value(null, new TokenReceivedEventArgs(Token))); }
+            remove { }
+        }
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
     }
 }

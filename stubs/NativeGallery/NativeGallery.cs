@@ -1,6 +1,7 @@
 // Stand-in for the NativeGallery plug-in (pick an image from the device gallery). Not the plug-in's
-// code; only what src/ calls. There is no gallery here: a pick ends at once as if the player closed
-// the picker (the callback gets a null path). LoadImageAtPath reads a PNG/JPEG file from disk.
+// code; only what src/ calls. There is no gallery here: a pick gives at once the image file that the
+// setting GALLERY_IMAGE names (the picture the player picks), or, when it names none, ends as if the player
+// closed the picker (the callback gets a null path). LoadImageAtPath reads a PNG/JPEG file from disk.
 using System.IO;
 using UnityEngine;
 
@@ -12,7 +13,8 @@ public static partial class NativeGallery
 
     public static Permission GetImageFromGallery(MediaPickCallback callback, string title = "", string mime = "image/*")
     {
-        callback?.Invoke(null);
+        string picked = System.Environment.GetEnvironmentVariable("GALLERY_IMAGE");
+        callback?.Invoke(string.IsNullOrEmpty(picked) ? null : picked);
         return Permission.Granted;
     }
 

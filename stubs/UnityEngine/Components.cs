@@ -224,16 +224,18 @@ namespace UnityEngine
         public static string systemCopyBuffer { get; set; } = "";
     }
 
-    /// <summary>A plug-in's Java object on Android; no Java here, so calls do nothing.</summary>
+    /// <summary>A plug-in's Java object on Android; no Java here, so calls do nothing: one that returns a Java
+    /// object gives a blank one (an intent, the activity), any other value is empty.</summary>
     public partial class AndroidJavaObject : System.IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) => default;
-        public T Get<T>(string fieldName) => default;
-        public T GetStatic<T>(string fieldName) => default;
+        public T Call<T>(string methodName, params object[] args) => Java<T>(methodName);
+        public T Get<T>(string fieldName) => Java<T>(fieldName);
+        public T GetStatic<T>(string fieldName) => Java<T>(fieldName);
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) => default;
+        public T CallStatic<T>(string methodName, params object[] args) => Java<T>(methodName);
+        static T Java<T>(string name) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default;
         public void Dispose() { }
     }
 

@@ -15,14 +15,14 @@ namespace Games.Tests
         static MainMenuController Menu => MainMenuController.instance;
 
         /// <summary>The shown (not hiding) screen of that type in its layer, or null.</summary>
-        static GameObject Shown(ScreenType type)
+        internal static GameObject Shown(ScreenType type)
         {
             var layer = Menu.screenLayer[(int)Menu.GetScreenLayer(type)];
             return Enumerable.Range(0, layer.childCount).Select(i => layer.GetChild(i).GetComponent<ScreenScript>())
                 .FirstOrDefault(s => s && !s.IsHiding() && s.gameObject.activeSelf && s.GetScreenType() == (int)type)?.gameObject;
         }
 
-        static GameObject SubScreen(RegistrationScreens type)
+        internal static GameObject SubScreen(RegistrationScreens type)
             => RegistrationManager.instance ? Enumerable.Range(0, RegistrationManager.instance.transform.childCount)
                 .Select(i => RegistrationManager.instance.transform.GetChild(i).GetComponent<ScreenScript>())
                 .FirstOrDefault(s => s && !s.IsHiding() && s.GetScreenType() == (int)type)?.gameObject : null;
@@ -59,7 +59,7 @@ namespace Games.Tests
             Assert.Empty(Player.Exceptions);
         }
     
-        static void Tap(GameObject button) => button.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+        internal static void Tap(GameObject button) => button.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
 
         [Fact]
         public void A_game_icon_downloads_its_bundle_on_the_first_tap_and_replaces_the_lobby_on_the_second()
@@ -91,7 +91,7 @@ namespace Games.Tests
         }
     
         /// <summary>The session the lobby keeps in PlayerPrefs.</summary>
-        static PlayerPersonalDetails Stored() => JsonUtility.FromJson<PlayerPersonalDetails>(PlayerPrefsData.GetString(PrefsKey.PersonalDetails));
+        internal static PlayerPersonalDetails Stored() => JsonUtility.FromJson<PlayerPersonalDetails>(PlayerPrefsData.GetString(PrefsKey.PersonalDetails));
 
         [Fact]
         public void Session_refresh_moves_a_session_from_another_device_and_cashes_the_referral_bonus()
@@ -115,13 +115,13 @@ namespace Games.Tests
             Assert.True(PlayerPrefs.HasKey("assets_version")); // the app version matched: nothing was cleared
         }
     
-        static void Type(RegistrationScreens screen, string field, string text)
+        internal static void Type(RegistrationScreens screen, string field, string text)
             => SubScreen(screen).transform.Find(field).GetComponent<InputField>().text = text;
 
-        static void Submit(RegistrationScreens screen) => RegistrationManager.instance.HandleEvents(RegistrationButtonEvents.SUBMIT, screen);
+        internal static void Submit(RegistrationScreens screen) => RegistrationManager.instance.HandleEvents(RegistrationButtonEvents.SUBMIT, screen);
 
         /// <summary>Waits for the message popup with that text and closes it.</summary>
-        static void Dismiss(string text)
+        internal static void Dismiss(string text)
         {
             Assert.True(Player.RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains(text), 10f),
                 "no message " + text + (MessageScript.instance ? ", shown: " + MessageScript.instance.descText.text : "") + string.Join("; ", Player.Exceptions.Select(e => e.ToString())));
@@ -203,11 +203,11 @@ namespace Games.Tests
         }
     
         /// <summary>A signed-up user with that money in the main menu, then the profile opened by the lobby's button for that sub-screen.</summary>
-        static PlayerProfileManager Profile(MainMenuButtonEvent button, string name, float main, float win, float bonus = 0)
+        internal static PlayerProfileManager Profile(MainMenuButtonEvent button, string name, float main, float win, float bonus = 0)
         {
             LobbyUser.SignUp(name, main, win, bonus);
             SceneManager.LoadScene(0);
-            RunUntil(() => Menu && Menu.coinText.text == Utility.ConvertAmountText((main + win).ToString()) && !Menu.IsButtonLock());
+            RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU) && Menu.coinText.text == Utility.ConvertAmountText((main + win).ToString()) && !Menu.IsButtonLock());
             Menu.HandleUiEvents(button);
             RunUntil(() => PlayerProfileManager.instance && !string.IsNullOrEmpty(PlayerProfileManager.instance.kycStatus.isKycVerified)
                 && PlayerProfileManager.instance.withdrawableText_profile.text == win.ToString() && !Shown(ScreenType.LOADING));
