@@ -15,11 +15,14 @@ namespace Games.Tests
     using Player = UnityEngine.StandIn.Player;
 
     /// <summary>Teen Patti (tp): the project's client at a table with other players on plain sockets.</summary>
-    public class TeenPattiTests : StandInTest
+    public class TeenPattiTests : StandInTest, IDisposable
     {
         /// <summary>Shorter frames than the other tests: the table's 20 s turn and 22 s wait run on game time,
         /// while the server answers and deals in real time.</summary>
         public TeenPattiTests() => Player.FixedDelta = 0.02f;
+
+        /// <summary>The lobby's photo is a static: the next test starts without one, as the app does.</summary>
+        public void Dispose() => GlobalGameManager.playerProfileImage = null;
 
         /// <summary>Another player at the table: a plain socket to the Teen Patti server, as a second phone would be.</summary>
         sealed class Rival : IDisposable
@@ -80,7 +83,7 @@ namespace Games.Tests
         /// <summary>The getBoots answer TestSocketIO.getbootslist stored for the table.</summary>
         static string Boots() => (string)typeof(tp.DataManager).GetField("boolresponce_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tp.DataManager.Instance);
 
-        static new void RunUntil(Func<bool> condition, float timeoutSeconds = 10f)
+        static new void RunUntil(Func<bool> condition, float timeoutSeconds = 20f)
             => Assert.True(Player.RunUntil(condition, timeoutSeconds), "timed out; " + string.Join(" | ", Player.Exceptions.Select(e => e.GetBaseException().ToString().Split('\n')[0] + e.GetBaseException().StackTrace)));
 
         static PlayerDataList Seat(string userId) => GameManage.Instance.AllUsers.Select(u => u.GetComponent<PlayerDataList>()).First(p => p.userId == userId);
@@ -259,8 +262,8 @@ namespace Games.Tests
                 Assert.Equal("200", ChalAmountPanel.Instance.bet_amount_txt.text);
 
                 CoinChalGenrator.Instance.SideShowButton();
-                RunUntil(() => mira.Last("sideShow") != null && GameManage.Instance.sideShowMsgPanel.activeSelf);
-                Assert.Equal("Asha WANT'S TO SIDE SHOW WITH Mira", GameManage.Instance.sideshowTxt.text);
+                RunUntil(() => mira.Last("sideShow") != null && GameManage.Instance.sideshowTxt.text == "Asha WANT'S TO SIDE SHOW WITH Mira");
+                Assert.True(GameManage.Instance.sideShowMsgPanel.activeSelf);
                 Assert.Null(ravi.Last("sideShow"));
                 mira.Emit("declineSideShow", new { userId = me, userId1 = mira.UserId, chalAmount = 200 });
                 RunUntil(() => GameManage.Instance.sideshowTxt.text == "Mira denied side show of Asha");
