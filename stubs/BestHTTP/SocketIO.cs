@@ -64,7 +64,18 @@ namespace BestHTTP.SocketIO
             this.options = options ?? new SocketOptions();
             sending = connected.Task;
             Socket = new Socket(this);
+            lock (managers) managers.Add(this);
             if (this.options.AutoConnect) Open();
+        }
+
+        static readonly List<SocketManager> managers = new List<SocketManager>();
+
+        /// <summary>Closes every connection still open: a fresh start of the player, as when the app starts again.</summary>
+        internal static void CloseAll()
+        {
+            List<SocketManager> all;
+            lock (managers) { all = managers.ToList(); managers.Clear(); }
+            foreach (var m in all) m.Close();
         }
 
         /// <summary>The root namespace's socket.</summary>
@@ -112,6 +123,7 @@ namespace BestHTTP.SocketIO
         public void Close()
         {
             if (closed) return;
+            lock (managers) managers.Remove(this);
             if (Socket.IsOpen) Socket.Closed();
             closed = true;
             var c = client;

@@ -185,6 +185,12 @@ namespace Games.Tests
             Player.Run(1f);
             Assert.False(GameManager.instance.GameStarted);
             Assert.Equal(GameManager.GameMode.ClassicMultiplayer, GameManager.instance.gameMode);
+            var waiting = UiManager.instance.StartGamePanel.GetComponent<waitingfor_opponent_timer>();
+            Assert.InRange(int.Parse(waiting.timer.text.TrimEnd('s')), 1, 59);
+
+            // Nobody comes within the waiting panel's 60 s: back to the lobby.
+            RunUntil(() => !GameManager.instance && MainMenuController.instance, 20f);
+            Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         }
 
         [Fact]

@@ -165,9 +165,10 @@ namespace UnityEngine.StandIn
             else o.destroyed = true;
         }
 
-        /// <summary>Destroys every object, clears PlayerPrefs, timers and logs: a fresh start for a test.</summary>
+        /// <summary>Closes every socket, destroys every object, clears PlayerPrefs, timers and logs: a fresh start for a test.</summary>
         public static void Reset()
         {
+            BestHTTP.SocketIO.SocketManager.CloseAll();
             foreach (var go in objects.ToList()) DestroyNow(go);
             objects.Clear(); toDestroy.Clear(); timers.Clear(); invokes.Clear(); Exceptions.Clear();
             while (mainThread.TryDequeue(out _)) { }
