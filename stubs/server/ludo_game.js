@@ -9,12 +9,12 @@
 // block; a six, a capture or reaching home gives another roll; the turn passes seat n-1, ..., 1 of the
 // table's list (the way the tokens go round); four tokens home win the match.
 // Dice: the number the client sends with isTest "Yes", else one from the seeded generator.
-// Settings (environment): LUDO_WAIT_SECONDS (matchmaking wait, default 30), LUDO_TURN_SECONDS (default 20).
+// Settings (environment): LUDO_WAIT_SECONDS (matchmaking wait, default 10), LUDO_TURN_SECONDS (default 20).
 'use strict';
 const { app, game, state, seeded, reply } = require('./server');
 const { field } = require('./lobby');
 
-const WAIT_SECONDS = Number(process.env.LUDO_WAIT_SECONDS || 30);
+const WAIT_SECONDS = Number(process.env.LUDO_WAIT_SECONDS || 10);
 const TURN_SECONDS = Number(process.env.LUDO_TURN_SECONDS || 20);
 const LIFES = 3;
 const END_POS = 57;

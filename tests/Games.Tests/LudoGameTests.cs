@@ -162,7 +162,8 @@ namespace Games.Tests
             Assert.Equal(("1", "10.00", "18.00", GameMode.ONLINE), (match.roomId, match.entryAmount, match.winnigAmount, match.gameMode));
             Assert.Equal("CLASSIC > Entry Amount :10.00", SearchingScreenManager.instance.Entry_and_win_amount_txt.text);
 
-            Later(() => SearchingScreenManager.instance.OnClickOnBackButton());
+            // No one else comes: the server's wait runs out and the search goes back to the menu.
+            RunUntil(() => SearchingScreenManager.instance == null || SearchingScreenManager.instance.messageField.text == "Opponent waiting time out.", 30);
             RunUntil(() => InGameManager.instance == null && MenuScreen(MainMenuScreens.LudoMenu) != null);
             Assert.Equal(20, Balance(asha));
         }
