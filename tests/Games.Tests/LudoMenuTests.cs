@@ -169,6 +169,10 @@ namespace Games.Tests
             Type(form, "Bg/Name", "Ravi");
             Type(form, "Bg/Mobile", mobile);
             Tap(form, "Submit");
+            RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.OTP_Verification) != null);
+            var countdown = RegistrationScreen(Ludo2.RegistrationScreens.OTP_Verification).GetComponent<Ludo2.OtpManager>();
+            RunUntil(() => countdown.resend_time.text == "in 58 s");
+            Assert.False(countdown.resend_button.interactable);
             SubmitOtp(mobile);
             RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && Ludo2.MenuHandller.instance.userNameText.text == "Ravi");
             string userId = details.userId;

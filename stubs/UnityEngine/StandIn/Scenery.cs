@@ -69,8 +69,8 @@ namespace UnityEngine.StandIn
 
         /// <summary>Child-object data on an object made for it: "active": false leaves it off (a panel the code shows
         /// with SetActive), "components" are added, "inactive" lists paths under it that start off, "sprite" names
-        /// the blank sprite its SpriteRenderer shows, "position" [x, y, z] is its local position (where the code
-        /// compares positions), "children" are child objects of the same form (where the code counts or indexes them).</summary>
+        /// the blank sprite its SpriteRenderer shows, "text" the label its Text shows, "position" [x, y, z] is its
+        /// local position (where the code compares positions), "children" are child objects of the same form (where the code counts or indexes them).</summary>
         static GameObject Child(JObject data, GameObject made)
         {
             if (data["active"]?.Type == JTokenType.Boolean && !(bool)data["active"]) made.activeSelfFlag = false;
@@ -78,6 +78,7 @@ namespace UnityEngine.StandIn
             AddComponents(made, data["components"]?.Select(t => (string)t) ?? Enumerable.Empty<string>());
             foreach (var path in data["inactive"] ?? new JArray()) made.transform.Find((string)path).gameObject.activeSelfFlag = false;
             if (data["sprite"] != null) made.GetComponent<SpriteRenderer>().sprite = new Sprite { name = (string)data["sprite"] };
+            if (data["text"] != null) made.GetComponent<UI.Text>().text = (string)data["text"];
             foreach (var child in data["children"]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                 Child(child, Placeholder((string)child["name"], made.isAsset, made.transform));
             return made;
