@@ -156,7 +156,7 @@ public class GlobalGameManager : MonoBehaviour
 
     public string GetDeviceId()
     {
-        return "aabbccdd";
+        return SystemInfo.deviceUniqueIdentifier;
     }
 
     public string GetFacebookImageURL(string socialID)

@@ -110,7 +110,7 @@ namespace Games.Tests
             Assert.Equal("Dev", Menu.userName.text);
             Assert.Equal(code, Menu.ReferralCodeText.text);
             Assert.Equal(60f, float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().mainWallet));
-            var again = LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = password, LoginType = "phone", deviceId = "aabbccdd" });
+            var again = LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = password, LoginType = "phone", deviceId = SystemInfo.deviceUniqueIdentifier });
             Assert.Equal("0", again["result"]["referredAmt"].ToString());
             Assert.True(PlayerPrefs.HasKey("assets_version")); // the app version matched: nothing was cleared
         }
@@ -216,7 +216,7 @@ namespace Games.Tests
 
         /// <summary>A field of the stored player's record on the stand-in server (its login answer).</summary>
         static string OnServer(string key) => LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login],
-            new LoginData { email = Stored().mobileNo, password = Stored().password, LoginType = "phone", deviceId = "aabbccdd" })["result"][key].ToString();
+            new LoginData { email = Stored().mobileNo, password = Stored().password, LoginType = "phone", deviceId = SystemInfo.deviceUniqueIdentifier })["result"][key].ToString();
 
         [Fact]
         public void Profile_shows_wallets_bonus_and_kyc_state_then_saves_an_edit_and_an_avatar()

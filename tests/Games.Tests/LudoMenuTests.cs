@@ -338,11 +338,14 @@ namespace Games.Tests
             referred.amount_send_users.text = "500";
             referred.submit_button();
             Dismiss("Insufficient Balance");
+            Func<int, int> mainWallet = id => (int)Post("/standin/credit", new { userId = id })["result"]["mainWallet"];
+            int before = mainWallet(int.Parse(details.userId));
             referred.amount_send_users.text = "30";
             referred.submit_button();
             Dismiss("Amount 30 transferred to Ravi");
-            RunUntil(() => details.mainWallet == "70");
-            Assert.Equal(30, (int)Post("/standin/credit", new { userId = friendId })["result"]["mainWallet"]);
+            Assert.Equal(before - 30, mainWallet(int.Parse(details.userId)));
+            Assert.Equal(30, mainWallet(friendId));
+            RunUntil(() => details.mainWallet == (before - 30).ToString());
         }
 
         [Fact]
