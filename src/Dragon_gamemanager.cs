@@ -212,9 +212,9 @@ public class Dragon_gamemanager : MonoBehaviour
     {
         // The socket objects are destroyed first, then after 0.5 s the controller's socket is
         // disconnected and scene 0 is loaded.
-        Destroy(SocketIOComponent.instance.gameObject);
-        Destroy(TestSocketIO.Instance.gameObject);
-        Destroy(DataManager.Instance.gameObject);
+        if (SocketIOComponent.instance != null) Destroy(SocketIOComponent.instance.gameObject);
+        if (TestSocketIO.Instance != null) Destroy(TestSocketIO.Instance.gameObject);
+        if (DataManager.Instance != null) Destroy(DataManager.Instance.gameObject);
         yield return new WaitForSeconds(.5f);
         Dragon_socket_controller.instance.socketManager.Socket.Disconnect();
         SoundManager.instance.ToggleBgMusic(true);
@@ -303,10 +303,10 @@ public class Dragon_gamemanager : MonoBehaviour
         {
             foreach (Transform a in gm)
             {
-                if (a.name.Contains("andrbaharcoin"))
+                if (a.name.Contains("7updowncoin"))
                 {
                     // The chip value comes from the name between '@' and the next '_'. For example
-                    // "andrbaharcoin@100_x" gives 100. A name without '@', or with a non-numeric
+                    // "7updowncoin@100_x" gives 100. A name without '@', or with a non-numeric
                     // value, throws. Values other than 10, 50, 100, 1000 and 5000 are ignored.
                     int worthcoins = Convert.ToInt32(a.name.Split('@')[1].Split('_')[0]);
                     if (worthcoins == 10)
@@ -604,12 +604,12 @@ public class Dragon_gamemanager : MonoBehaviour
             SoundManager.instance.PlaychipSound();
 
             GameObject gm;
-            // Opponent ids are stored as strings and parsed on every lookup. A non-numeric id
-            // throws. Unknown bettors animate from users[1].
-            if (players_opppent_profile.Exists(x => int.Parse(x.userid) == userid))
+            // Unknown bettors animate from users[1].
+            if (players_opppent_profile.Exists(x => x.userid == userid.ToString()))
             {
 
                 gm = Instantiate(Coin_prefab, players_opppent_profile.Find(x => int.Parse(x.userid) == userid).gameObject.transform);
+                gm.name = "7updowncoin@" + betamount + "_b";
                 StartCoroutine(animateprofile(players_opppent_profile.Find(x => int.Parse(x.userid) == userid).gameObject.GetComponent<Animator>(), players_opppent_profile.Find(x => int.Parse(x.userid) == userid).gameObject.name));
                 {
                     gm.GetComponent<Image>().sprite = getcoinsprite(betamount);
@@ -632,6 +632,7 @@ public class Dragon_gamemanager : MonoBehaviour
             else
             {
                 gm = Instantiate(Coin_prefab, users[1].transform);
+                gm.name = "7updowncoin@" + betamount + "_b";
                 StartCoroutine(animateprofile(users[1].gameObject.GetComponent<Animator>(), users[1].gameObject.name));
 
                 {
@@ -690,6 +691,7 @@ public class Dragon_gamemanager : MonoBehaviour
             SoundManager.instance.PlaychipSound();
 
             GameObject gm = Instantiate(Coin_prefab, users[0]);
+            gm.name = "7updowncoin@" + num + "_b";
             // type is 1-based (1 dragon, 2 tie, 3 tiger) and indexes Total_mybet_Text and
             // type_bets_transform as type-1.
             Total_mybet_Text[type - 1].text = (Convert.ToInt32(Total_mybet_Text[type - 1].text) + num).ToString();
@@ -792,12 +794,10 @@ public class Dragon_gamemanager : MonoBehaviour
 
         }
 
-        // Values above 13 are folded with % 13 so only rank is compared. For example 27 becomes 1
-        // and 25 becomes 12. The raw value is still passed on as the sprite index.
-        int vs1 = Convert.ToInt32(list[0]) >13 ? Convert.ToInt32(list[0]) % 13:
-            Convert.ToInt32(list[0]);
-        int vs2= Convert.ToInt32(list[1]) > 13 ? Convert.ToInt32(list[1]) % 13 :
-            Convert.ToInt32(list[1]);
+        // Card numbers 1..52 are folded to their rank 1..13 so only rank is compared. For example 27
+        // becomes 1 and 26 becomes 13. The raw value is still passed on as the sprite index.
+        int vs1 = (Convert.ToInt32(list[0]) - 1) % 13 + 1;
+        int vs2 = (Convert.ToInt32(list[1]) - 1) % 13 + 1;
 
 
          // Cards[] is indexed with the raw value, so it must cover the largest value the server

@@ -361,7 +361,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
             int cardIndex =System.Convert.ToInt32( CardsHistory[0][CardsHistory[0].Count- 1].cardIndexNo.Split('.')[0]);
             int cardNo = System.Convert.ToInt32(CardsHistory[0][CardsHistory[0].Count - 1].cardNo.Split('.')[0]);
 
-            StartCoroutine(gamemanager_andebhr.instance.add_andar_card(cardIndex-1, cardNo));            
+            StartCoroutine(gamemanager_andebhr.instance.add_andar_card(cardIndex, cardNo));            
         }
     }
 
@@ -376,7 +376,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
             int cardIndex = System.Convert.ToInt32(CardsHistory[0][CardsHistory[0].Count - 1].cardIndexNo.Split('.')[0]);
             int cardNo = System.Convert.ToInt32(CardsHistory[0][CardsHistory[0].Count - 1].cardNo.Split('.')[0]);
 
-            StartCoroutine(gamemanager_andebhr.instance.add_bahat_card(cardIndex-1, cardNo));
+            StartCoroutine(gamemanager_andebhr.instance.add_bahat_card(cardIndex, cardNo));
         }
     }
 
@@ -563,7 +563,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
         if (GetSocketState() == SocketState.ReConnecting)
         {
             SetSocketState(SocketState.Game_Running);
-            InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
+            if (InGameUiManager.instance != null) InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
         }
 
         JsonData myresult1 = JsonMapper.ToObject(socketResponse.data);
@@ -635,7 +635,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
 
     private void ReConnect()
     {
-        socketManager = null;
+        socketManager?.Close();
 
         string hostURL = "http://game-server.example:3006/socket.io/";
         SocketOptions options = new SocketOptions();
@@ -725,7 +725,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
 
         JsonData resultttt = JsonMapper.ToObject(oldResponseStructure);        
         var result_test = JsonConvert.DeserializeObject<List<card_data_ab>>(oldResponseStructure);        
-        gamemanager_andebhr.instance.settrumpcard(System.Convert.ToInt32(result_test[0].cardIndexNo.Split('.')[0])-1, System.Convert.ToInt32(result_test[0].cardNo.Split('.')[0]));
+        gamemanager_andebhr.instance.settrumpcard(System.Convert.ToInt32(result_test[0].cardIndexNo.Split('.')[0]), System.Convert.ToInt32(result_test[0].cardNo.Split('.')[0]));
     }    
     private void onResetData(Socket socket, Packet packet, params object[] args)
     {
@@ -1345,9 +1345,8 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
         if (InGameUiManager.instance != null)
         {
             InGameUiManager.instance.ShowMessage("Poor Network connection, Please check your internet connection", null, "OK");
+            InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         }
-
-        InGameUiManager.instance.ShowSocketMessage("ReConnecting");
 
         SetSocketState(SocketState.ReConnecting);
 

@@ -54,8 +54,8 @@ public class gamemanager_7updown: MonoBehaviour
 	public Sprite loss_txt_sprite;
 	void Start()
 	{
-		dice1_mesh.materials[0] = GlobalGameManager.instance.sevenupdownmaterial;
-		dice2_mesh.materials[0] = GlobalGameManager.instance.sevenupdownmaterial;
+		dice1_mesh.material = GlobalGameManager.instance.sevenupdownmaterial;
+		dice2_mesh.material = GlobalGameManager.instance.sevenupdownmaterial;
 		referesh_usercoins();
 
 		// With int arguments, Range gives 100 to 499.
@@ -188,9 +188,9 @@ public class gamemanager_7updown: MonoBehaviour
 
 		// Destroy takes effect at the end of the frame. The 0.5s wait comes before the disconnect
 		// and the scene reload.
-		Destroy(SocketIOComponent.instance.gameObject);
-		Destroy(TestSocketIO.Instance.gameObject);
-		Destroy(DataManager.Instance.gameObject);
+		if (SocketIOComponent.instance != null) Destroy(SocketIOComponent.instance.gameObject);
+		if (TestSocketIO.Instance != null) Destroy(TestSocketIO.Instance.gameObject);
+		if (DataManager.Instance != null) Destroy(DataManager.Instance.gameObject);
 		yield return new WaitForSeconds(0.5f);
 		socket_controller_7updown.instance.socketManager.Socket.Disconnect();
 
@@ -342,10 +342,10 @@ public class gamemanager_7updown: MonoBehaviour
 		{
 			foreach(Transform coin in tc)
 			{
-				if (coin.name.Contains("andrbaharcoin"))
+				if (coin.name.Contains("7updowncoin@"))
 				{
 					// Chip names must hold the amount between '@' and the first '_', so
-					// "andrbaharcoin@100_b" gives 100. Other values are parsed but not collected.
+					// "7updowncoin@100_b" gives 100. Other values are parsed but not collected.
 					int amt=Convert.ToInt32(coin.name.Split('@')[1].Split('_')[0]);
 					if (amt==10)
 					{
@@ -522,8 +522,8 @@ public class gamemanager_7updown: MonoBehaviour
 
 
 
-			g.transform.SetParent(users[1]);
-			g.transform.DOMove(users[1].transform.position, 1f);
+			g.transform.SetParent(users[0]);
+			g.transform.DOMove(users[0].transform.position, 1f);
 			Destroy(g.gameObject, 1.2f);
 		}
 
@@ -650,9 +650,9 @@ public class gamemanager_7updown: MonoBehaviour
 
 
 	public void click_place_bet(int type)
-	{ if(!(Convert.ToInt32(selected_bet_amount) < float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0])))
+	{ if(!(selected_bet_amount * 10 < float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0])))
         {
-			if (!(Convert.ToInt32(selected_bet_amount)/10 < GlobalGameManager.instance.GetPlayerPersonalDetails().bonusCoins) || !(Convert.ToInt32(selected_bet_amount)-  Convert.ToInt32(selected_bet_amount) / 10 < float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0])))
+			if (!(selected_bet_amount < GlobalGameManager.instance.GetPlayerPersonalDetails().bonusCoins) || !(selected_bet_amount * 10 - selected_bet_amount < float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0])))
             {
 				message_pnl.SetActive(true);
 				message_txt.text = "insufficient balance.";
@@ -761,7 +761,7 @@ public class gamemanager_7updown: MonoBehaviour
 				Below7_total.text = (Convert.ToInt32(Below7_total.text) + betamount).ToString();
 			}
 			SoundManager.instance.PlaychipSound();
-			if (players_opppent_profile.Exists(x => int.Parse(x.userid) == userid))
+			if (players_opppent_profile.Exists(x => x.userid == userid.ToString()))
 
             {
 				Debug.LogError("on placebet responce found= ");

@@ -270,9 +270,9 @@ public class gamemanager_andebhr : MonoBehaviour
     /// </summary>
     public IEnumerator exit_couruntine()
     {
-        Destroy(SocketIOComponent.instance.gameObject);
-        Destroy(tp.TestSocketIO.Instance.gameObject);
-        Destroy(tp.DataManager.Instance.gameObject);
+        if (SocketIOComponent.instance != null) Destroy(SocketIOComponent.instance.gameObject);
+        if (tp.TestSocketIO.Instance != null) Destroy(tp.TestSocketIO.Instance.gameObject);
+        if (tp.DataManager.Instance != null) Destroy(tp.DataManager.Instance.gameObject);
         yield return new WaitForSeconds(0.5f);
         Socket_Controller_andar_bahar.instance.socketManager.Socket.Disconnect();
         SoundManager.instance.ToggleBgMusic(true);
@@ -304,8 +304,8 @@ public class gamemanager_andebhr : MonoBehaviour
         andar_Total.text = "0";
         bahar_my_Total.text = "0";
         bahar_Total.text = "0";
-        andarwin_gameobject.SetActive(false);
-        baharwin_gameobject.SetActive(false);
+        andarwin_gameobject.transform.Find("win").gameObject.SetActive(false);
+        baharwin_gameobject.transform.Find("win").gameObject.SetActive(false);
         cardcount = 0;
         Joker_card_count.text = cardcount.ToString();
 
@@ -682,8 +682,7 @@ public class gamemanager_andebhr : MonoBehaviour
         if (userid != GlobalGameManager.USER_ID)
         {
 
-            // int.Parse throws if any profile has a userid that is not numeric.
-            if (players_opppent_profile.Exists(x => int.Parse(x.userid) == userid))
+            if (players_opppent_profile.Exists(x => x.userid == userid.ToString()))
             {
                 if (type == 1)
                 {

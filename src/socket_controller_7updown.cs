@@ -584,7 +584,7 @@ public class socket_controller_7updown : MonoBehaviour
         if (GetSocketState() == SocketState.ReConnecting)
         {
             SetSocketState(SocketState.Game_Running);
-            InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
+            if (InGameUiManager.instance != null) InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
         }
 
         JsonData tableData = JsonMapper.ToObject(item.data);
@@ -645,7 +645,7 @@ public class socket_controller_7updown : MonoBehaviour
 
     void ReConnect()
     {
-        socketManager = null;
+        socketManager?.Close();
 
         SocketOptions options = new SocketOptions
         {
@@ -1292,9 +1292,8 @@ public class socket_controller_7updown : MonoBehaviour
         {
             InGameUiManager.instance.ShowMessage(
                 "Poor Network connection, Please check your internet connection", null);
+            InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         }
-        
-        InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         SetSocketState(SocketState.ReConnecting);
         ReConnect();
 

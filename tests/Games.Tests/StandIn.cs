@@ -18,7 +18,13 @@ namespace Games.Tests
 
     public sealed class ServerFixture : IDisposable
     {
-        public ServerFixture() => Server.EnsureRunning();
+        public ServerFixture()
+        {
+            // Short bet-game rounds for the whole run: 2 s of betting (the server's default is 10).
+            if (Environment.GetEnvironmentVariable("ROUND_SECONDS") == null) Environment.SetEnvironmentVariable("ROUND_SECONDS", "2");
+            Server.EnsureRunning();
+        }
+
         public void Dispose() => Server.Stop();
     }
 

@@ -1,0 +1,412 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using BestHTTP.SocketIO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Games.Tests
+{
+    using Player = UnityEngine.StandIn.Player;
+
+    /// <summary>Andar Bahar, Dragon vs Tiger and 7 up down against the stand-in server's bet tables.</summary>
+    public class BetGamesTests : StandInTest, IDisposable
+    {
+        const int AndarBaharPort = 3006, DragonTigerPort = 3005, SevenUpDownPort = 3007;
+        static int signUps;
+        readonly List<TablePlayer> others = new List<TablePlayer>();
+
+        public void Dispose()
+        {
+            foreach (var other in others) other.Dispose();
+            Socket_Controller_andar_bahar.instance?.socketManager?.Close();
+            Dragon_socket_controller.instance?.socketManager?.Close();
+            socket_controller_7updown.instance?.socketManager?.Close();
+        }
+
+        static JObject Post(string path, object body)
+        {
+            using var http = new HttpClient();
+            var content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
+            return JObject.Parse(http.PostAsync(StandInUrl.Map("http://game.example:3000" + path), content).Result.Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>A new user signed up through the lobby's route, with that money in the wallets.</summary>
+        static (int id, string name) SignUp(int main, int win = 0, int bonus = 0)
+        {
+            string mobile = "6" + ((DateTime.UtcNow.Ticks / 10 + ++signUps) % 1000000000).ToString("D9");
+            var user = Post("/signUp", new { userName = "Bettor" + signUps, mobile, password = "pw" })["result"];
+            int id = (int)user["userId"];
+            Post("/standin/credit", new { userId = id, mainWallet = main, winWallet = win, bonus });
+            return (id, (string)user["userName"]);
+        }
+
+        /// <summary>The wallets the server holds for a user.</summary>
+        static JToken Wallet(int userId) => Post("/standin/credit", new { userId })["result"];
+
+        /// <summary>Scene 0 with a signed-up user's session, as the lobby's login leaves it.</summary>
+        static PlayerPersonalDetails SignIn(int main, int win = 0, int bonus = 0)
+        {
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            var (id, name) = SignUp(main, win, bonus);
+            GlobalGameManager.USER_ID = id;
+            var details = GlobalGameManager.instance.GetPlayerPersonalDetails();
+            details.userName = name;
+            details.mainWallet = main.ToString();
+            details.winWallet = win.ToString();
+            details.bonusCoins = bonus;
+            details.gamePoints[0] = (main + win).ToString();
+            return details;
+        }
+
+        /// <summary>The lobby's icon: the first tap downloads the game's bundle into its slot, the next one instantiates it.</summary>
+        static T Enter<T>(string bundleUrl, string asset, gameassetsdownloadlist slot) where T : Component
+        {
+            var icon = Scenery.Placeholder(asset + "_icon");
+            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(bundleUrl, asset, icon, slot));
+            var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
+            RunUntil(() => slots[(int)slot] != null);
+            UnityEngine.Object.Instantiate(slots[(int)slot]);
+            Player.Frame();
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        TablePlayer Seat(int port, int main)
+        {
+            var (id, name) = SignUp(main);
+            var other = new TablePlayer(port, id, name);
+            others.Add(other);
+            return other;
+        }
+
+        /// <summary>Waits for the start of a betting window: the countdown label shows again after it was hidden.</summary>
+        static void NextBettingWindow(Text countdown)
+        {
+            RunUntil(() => !countdown.gameObject.activeSelf, 20f);
+            RunUntil(() => countdown.gameObject.activeSelf, 20f);
+        }
+
+        static IEnumerable<string> Names(Transform t) => t.Cast<Transform>().Select(c => c.name);
+
+        /// <summary>The sprite's name on a side's child at that index, if the child is there.</summary>
+        static string Face(Transform side, int index) => side.childCount > index ? side.GetChild(index).GetComponent<Image>().sprite?.name : null;
+
+        static bool Mine(JToken bet) => (int)bet["userId"] == GlobalGameManager.USER_ID;
+
+        static Text NetPopup(Transform seat) => seat.Cast<Transform>().Where(c => c.name.StartsWith("win_amount_animation")).Select(c => c.Find("Text").GetComponent<Text>()).FirstOrDefault();
+
+        [Fact]
+        public void Andar_bahar_seats_takes_bets_deals_to_the_trump_pays_shows_history_and_leaves()
+        {
+            var other = Seat(AndarBaharPort, 1000);
+            var me = SignIn(1000);
+            var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
+            RunUntil(() => gm.coins_user.text == "1000" && gm.andar_Total.text == "0");
+            Assert.Contains(gm.players_opppent_profile, s => s.userid == other.UserId.ToString() && s.name_txt.text == other.Name);
+
+            NextBettingWindow(gm.PlaceBet_time_txt);
+            other.Mark();
+            Assert.StartsWith("Place Bet : ", gm.PlaceBet_time_txt.text);
+            int trumpNo = gm.trumpcardno, trumpIndex = int.Parse(gm.Joker_img.sprite.name.Substring("card_".Length));
+            Assert.Equal((trumpIndex - 1) % 13 + 1, trumpNo);
+            gm.select_bet_amount(10);
+            gm.click_place_bet(1);
+            gm.click_place_bet(2);
+            gm.click_place_bet(2);
+            Assert.Equal(new[] { "100", "200", "100", "200" }, new[] { gm.andar_my_Total.text, gm.bahar_my_Total.text, gm.andar_Total.text, gm.bahar_Total.text });
+            Assert.Equal("700", me.mainWallet);
+            Assert.Contains("andrbaharcoin@100_b", Names(gm.type_bets_transform[0]));
+            other.Bet(50, 1);
+            RunUntil(() => gm.andar_Total.text == "150" && Names(gm.type_bets_transform[0]).Count(n => n == "andrbaharcoin@50_b") == 1);
+            Assert.Equal("100", gm.andar_my_Total.text);
+
+            bool andarWon = (string)other.After("lastWinnings")[0]["isAndar"] == "1";
+            var matched = other.After(andarWon ? "andarCard" : "baharCard", last: true).Last;
+            RunUntil(() => Face(andarWon ? gm.andarcard_new : gm.baharcard_new, 0) == "card_" + matched["cardIndexNo"]);
+            Assert.Equal(trumpNo, (int)matched["cardNo"]);
+            Assert.True((andarWon ? gm.andarwin_gameobject : gm.baharwin_gameobject).transform.Find("win").gameObject.activeInHierarchy);
+            Assert.False((andarWon ? gm.baharwin_gameobject : gm.andarwin_gameobject).transform.Find("win").gameObject.activeSelf);
+            int winAmt = andarWon ? 190 : 400;
+            Assert.Equal(winAmt, (int)other.After("updateWinning", Mine)["winAmt"]);
+            RunUntil(() => gm.winning_amount == winAmt);
+            Assert.Equal(new[] { 700, winAmt }, new[] { (int)Wallet(GlobalGameManager.USER_ID)["mainWallet"], (int)Wallet(GlobalGameManager.USER_ID)["winWallet"] });
+
+            int entries = ((JArray)other.After("lastWinnings")).Count;
+            RunUntil(() => gm.history_context.childCount == entries);
+            string[] labels = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
+            Assert.Equal(labels[trumpNo - 1], gm.Last_trumps_texts[0].text);
+
+            RunUntil(() => NetPopup(gm.users[0]) != null);
+            Assert.Equal(andarWon ? "-110" : "+100", NetPopup(gm.users[0]).text);
+            Assert.Contains(Names(gm.users[0]), n => n.StartsWith("andrbaharcoin@"));
+            Assert.Equal(new[] { "0", "0" }, new[] { gm.andar_Total.text, gm.bahar_my_Total.text });
+            Assert.False(gm.andarwin_gameobject.transform.Find("win").gameObject.activeSelf || gm.baharwin_gameobject.transform.Find("win").gameObject.activeSelf);
+
+            int myId = GlobalGameManager.USER_ID;
+            gm.exit();
+            RunUntil(() => gamemanager_andebhr.instance == null && GlobalGameManager.instance != null);
+            Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
+        }
+
+        [Fact]
+        public void Dragon_tiger_seats_takes_bets_shows_both_cards_and_the_winner_pays_and_keeps_history()
+        {
+            var other = Seat(DragonTigerPort, 1000);
+            var me = SignIn(1000);
+            var gm = Enter<Dragon_gamemanager>("https://game-assets.example/catalog2/dragonvstiger", "dragon_vs_tiger_gamescene", gameassetsdownloadlist.dragonvstiger);
+            RunUntil(() => gm.coins_user.text == "1000" && gm.total_tiger.text == "0");
+            Assert.Contains(gm.players_opppent_profile, s => s.userid == other.UserId.ToString() && s.name_txt.text == other.Name);
+
+            NextBettingWindow(gm.PlaceBet_time_txt);
+            other.Mark();
+            gm.select_bet_amount(100);
+            for (int type = 1; type <= 3; type++) gm.click_place_bet(type);
+            Assert.Equal(new[] { "100", "100", "100" }, gm.Total_mybet_Text.Select(t => t.text));
+            Assert.Equal("700", me.mainWallet);
+            other.Bet(50, 3);
+            RunUntil(() => gm.total_tiger.text == "150" && Names(gm.type_bets_transform[2]).Contains("7updowncoin@50_b"));
+            Assert.Equal(new[] { "100", "100" }, new[] { gm.total_dragon.text, gm.total_tia.text });
+
+            var cards = other.After("winCardNo");
+            int dragon = (int)cards[0], tiger = (int)cards[1];
+            int dragonRank = (dragon - 1) % 13, tigerRank = (tiger - 1) % 13;
+            var (winner, banner, winAmt) = dragonRank > tigerRank ? (gm.Dragon_Win_contaxt, "Dragon_Win", 200)
+                : dragonRank < tigerRank ? (gm.Tiger_Win_contaxt, "Tiger_Win", 200) : (gm.Tia_Win_contaxt, "Tia_Win", 900);
+            RunUntil(() => Face(gm.Dragon_side_card_transform, 1) == "card_" + dragon && Face(gm.Tiger_side_card_transform, 1) == "card_" + tiger);
+            Assert.Contains(banner, Names(winner));
+            Assert.Equal(winAmt, (int)other.After("updateWinning", Mine)["winAmt"]);
+            RunUntil(() => gm.winning_amount == winAmt);
+
+            var history = (JArray)other.After("lastCards");
+            Assert.Equal(new[] { dragonRank + 1, tigerRank + 1 }, history[0]["cardNo"].Select(v => (int)v));
+            string first = banner == "Dragon_Win" ? "dragon_history_prefav" : banner == "Tiger_Win" ? "Tiger_history_prefav" : "Tia_history_prefav";
+            RunUntil(() => gm.history_context.childCount == history.Count && gm.history_context.GetChild(0).name.StartsWith(first));
+
+            RunUntil(() => NetPopup(gm.users[0]) != null);
+            Assert.Equal(winAmt == 900 ? "+600" : "-100", NetPopup(gm.users[0]).text);
+            Assert.Contains(Names(gm.users[0]), n => n.StartsWith("7updowncoin@"));
+            RunUntil(() => !gm.type_bets_transform.SelectMany(Names).Any(n => n.StartsWith("7updowncoin")));
+
+            int myId = GlobalGameManager.USER_ID;
+            gm.exit();
+            RunUntil(() => Dragon_gamemanager.instance == null && GlobalGameManager.instance != null);
+            Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
+        }
+
+        [Fact]
+        public void Seven_up_down_seats_takes_bets_rolls_the_dice_shows_the_banner_pays_and_leaves()
+        {
+            var other = Seat(SevenUpDownPort, 1000);
+            var me = SignIn(1000);
+            var gm = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+            RunUntil(() => gm.coins_user.text == "1000" && gm.above7_total.text == "0");
+            Assert.Contains(gm.players_opppent_profile, s => s.userid == other.UserId.ToString() && s.name_txt.text == other.Name);
+            Assert.Same(GlobalGameManager.instance.sevenupdownmaterial, gm.dice1_mesh.material);
+
+            NextBettingWindow(gm.PlaceBet_time_txt);
+            other.Mark();
+            gm.select_bet_amount(10);
+            for (int type = 1; type <= 3; type++) gm.click_place_bet(type);
+            Assert.Equal(new[] { "100", "100", "100" }, gm.Total_mybet_Text.Select(t => t.text));
+            Assert.Equal("700", me.mainWallet);
+            other.Bet(50, 3);
+            RunUntil(() => gm.above7_total.text == "150");
+
+            var dice = other.After("winDiceNo");
+            int sum = (int)dice[0] + (int)dice[1];
+            var (area, banner, winAmt) = sum == 7 ? (gm.Exact_7_win, "Exact_7_Win", 500) : sum > 7 ? (gm.Above_7_win, "Above_7_Win", 200) : (gm.Below_7_win, "Below_7_Win", 200);
+            RunUntil(() => Names(area).Any(n => n.StartsWith(banner)));
+            Assert.True(gm.dice_1_animation.GetCurrentAnimatorStateInfo(0).IsName("Dice" + (int)dice[0]));
+            Assert.True(gm.dice_2_animation.GetCurrentAnimatorStateInfo(0).IsName("Dice" + (int)dice[1]));
+            Assert.Equal(winAmt, (int)other.After("updateWinning", Mine)["winAmt"]);
+            RunUntil(() => gm.winning_amount == winAmt);
+
+            RunUntil(() => NetPopup(gm.users[0]) != null);
+            Assert.Equal(winAmt == 500 ? "+200" : "-100", NetPopup(gm.users[0]).text);
+            Assert.Contains(Names(gm.users[0]), n => n.StartsWith("7updowncoin@"));
+            RunUntil(() => !Names(area).Any(n => n.StartsWith(banner)) && !gm.type_bets_transform.SelectMany(Names).Any(n => n.StartsWith("7updowncoin")));
+            Assert.Equal(new[] { 700, winAmt }, new[] { (int)Wallet(GlobalGameManager.USER_ID)["mainWallet"], (int)Wallet(GlobalGameManager.USER_ID)["winWallet"] });
+
+            int myId = GlobalGameManager.USER_ID;
+            gm.exit();
+            RunUntil(() => gamemanager_7updown.instance == null && GlobalGameManager.instance != null);
+            Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
+        }
+
+        [Theory]
+        [InlineData("andarbahar")]
+        [InlineData("7updown")]
+        public void A_lost_connection_reconnects_to_the_same_seat_and_bets_go_on(string game)
+        {
+            bool ab = game == "andarbahar";
+            var other = Seat(ab ? AndarBaharPort : SevenUpDownPort, 1000);
+            SignIn(1000);
+            Text countdown, coins;
+            Func<SocketManager> socket;
+            Func<SocketState> socketState;
+            Func<string> table;
+            Action bet;
+            if (ab)
+            {
+                var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
+                var sc = Socket_Controller_andar_bahar.instance;
+                (countdown, coins, bet) = (gm.PlaceBet_time_txt, gm.coins_user, () => gm.click_place_bet(2));
+                (socket, socketState, table) = (() => sc.socketManager, sc.GetSocketState, sc.GetTableId);
+            }
+            else
+            {
+                var gm = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+                var sc = socket_controller_7updown.instance;
+                (countdown, coins, bet) = (gm.PlaceBet_time_txt, gm.coins_user, () => gm.click_place_bet(2));
+                (socket, socketState, table) = (() => sc.socketManager, sc.GetSocketState, sc.GetTableId);
+            }
+            RunUntil(() => table() != "" && coins.text == "1000");
+            var lost = socket();
+            coins.text = "";
+            lost.Close();
+
+            Player.FixedDelta = 0; // the reconnect waits in real seconds
+            RunUntil(() => socketState() == SocketState.Game_Running && coins.text == "1000", 20f);
+            Assert.NotSame(lost, socket());
+            Assert.True(socket().Socket.IsOpen);
+
+            NextBettingWindow(countdown);
+            other.Mark();
+            bet();
+            Assert.Equal(100, (int)other.After("currentBet", Mine)["betAmt"]);
+            Assert.Equal(900, (int)Wallet(GlobalGameManager.USER_ID)["mainWallet"]);
+        }
+
+        [Fact]
+        public void Bets_need_the_betting_window_and_the_balance_and_the_bonus_covers_a_tenth()
+        {
+            var other = Seat(AndarBaharPort, 40);
+            var me = SignIn(95, 0, 20);
+            var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
+            RunUntil(() => gm.coins_user.text == "95" && gm.andar_my_Total.text == "0");
+
+            RunUntil(() => !gm.PlaceBet_time_txt.gameObject.activeSelf, 20f);
+            gm.click_place_bet(1);
+            Assert.Equal("0", gm.andar_my_Total.text);
+            Assert.Equal("95", me.mainWallet);
+
+            NextBettingWindow(gm.PlaceBet_time_txt);
+            other.Mark();
+            gm.select_bet_amount(20);
+            gm.click_place_bet(1);
+            Assert.True(gm.message_pnl.activeSelf);
+            Assert.Equal("insufficient balance.", gm.message_txt.text);
+            Assert.Equal("0", gm.andar_my_Total.text);
+
+            gm.select_bet_amount(10);
+            gm.click_place_bet(1);
+            Assert.Equal("100", gm.andar_my_Total.text);
+            other.Bet(50, 2);
+            other.Bet(40, 2);
+            Assert.Equal(100, (int)other.After("currentBet", Mine)["betAmt"]);
+            Assert.Equal(40, (int)other.After("currentBet", d => (int)d["userId"] == other.UserId)["betAmt"]);
+            var wallet = Wallet(GlobalGameManager.USER_ID);
+            Assert.Equal(new[] { 5, 0, 10 }, new[] { (int)wallet["mainWallet"], (int)wallet["winWallet"], (int)wallet["bonus"] });
+            Assert.Equal(0, (int)Wallet(other.UserId)["mainWallet"]);
+            gm.exit();
+            RunUntil(() => gamemanager_andebhr.instance == null && GlobalGameManager.instance != null);
+
+            var seven = SignIn(500);
+            var gm7 = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+            gm7.select_bet_amount(100);
+            gm7.click_place_bet(3);
+            Assert.Equal("insufficient balance.", gm7.message_txt.text);
+            Assert.Equal("500", seven.mainWallet);
+        }
+
+        [Fact]
+        public void Results_show_the_card_of_its_index_the_higher_rank_and_the_dice_sum()
+        {
+            SceneManager.LoadScene(0);
+            Player.Frame();
+            var ab = UnityEngine.Object.Instantiate(Scenery.Prefab("andarbahar", new[] { "gamemanager_andebhr" })).GetComponent<gamemanager_andebhr>();
+            var dt = UnityEngine.Object.Instantiate(Scenery.Prefab("dragon", new[] { "Dragon_gamemanager" })).GetComponent<Dragon_gamemanager>();
+            var seven = UnityEngine.Object.Instantiate(Scenery.Prefab("sevenupdown", new[] { "gamemanager_7updown" })).GetComponent<gamemanager_7updown>();
+            Player.Frame();
+
+            ab.ResetData();
+            ab.settrumpcard(1, 1);
+            Assert.Equal("card_1", ab.Joker_img.sprite.name);
+            ab.StartCoroutine(ab.add_bahat_card(52, 13));
+            ab.StartCoroutine(ab.add_andar_card(40, 1));
+            Player.Run(1f);
+            Assert.Equal("card_52", ab.baharcard_new.GetChild(0).GetComponent<Image>().sprite.name);
+            Assert.Equal("card_40", ab.andarcard_new.GetChild(0).GetComponent<Image>().sprite.name);
+            Assert.False(ab.baharwin_gameobject.transform.Find("win").gameObject.activeSelf);
+            Assert.True(ab.andarwin_gameobject.transform.Find("win").gameObject.activeSelf);
+
+            SetCardValue(dt, 26, 1);
+            Assert.Equal(new[] { "Dragon_Win" }, Names(dt.Dragon_Win_contaxt));
+            SetCardValue(dt, 13, 39);
+            Assert.Equal(new[] { "Tia_Win" }, Names(dt.Tia_Win_contaxt));
+            SetCardValue(dt, 14, 2);
+            Assert.Equal(new[] { "Tiger_Win" }, Names(dt.Tiger_Win_contaxt));
+            Player.Run(1f);
+            Assert.Equal("card_14", dt.Dragon_side_card_transform.GetChild(1).GetComponent<Image>().sprite.name);
+
+            foreach (var (dice, area) in new[] { (new float[] { 3, 4 }, seven.Exact_7_win), (new float[] { 6, 2 }, seven.Above_7_win), (new float[] { 1, 5 }, seven.Below_7_win) })
+            {
+                seven.oNDICE_RESULT(dice);
+                Player.Run(6f);
+                Assert.Equal(1, area.childCount);
+            }
+        }
+
+        /// <summary>The Dragon_socket_controller's winCardNo handler hands the two cards to set_card_value (internal).</summary>
+        static void SetCardValue(Dragon_gamemanager dt, float dragon, float tiger)
+            => typeof(Dragon_gamemanager).GetMethod("set_card_value", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dt, new object[] { new List<float> { dragon, tiger } });
+
+        /// <summary>Another player at a bet table, on a socket of its own (a second device): it joins, bets, and keeps what it hears.</summary>
+        sealed class TablePlayer : IDisposable
+        {
+            static readonly string[] Events = { "playerObject", "resetData", "waitingCountdown", "currentBet", "updateWinning", "leaveUser", "TrumpCard", "andarCard", "baharCard", "lastWinnings", "lastTrumpCards", "winCardNo", "lastCards", "winDiceNo" };
+            readonly SocketManager manager;
+            readonly List<(string name, JToken data)> heard = new List<(string, JToken)>();
+            int mark;
+            public readonly int UserId;
+            public readonly string Name;
+
+            public TablePlayer(int port, int userId, string name)
+            {
+                (UserId, Name) = (userId, name);
+                manager = new SocketManager(new Uri($"http://game-server.example:{port}/socket.io/"), new SocketOptions { AutoConnect = false, Reconnection = false });
+                manager.Socket.On(SocketIOEventTypes.Connect, (s, p, a) => s.Emit("joinRoom", new Dictionary<string, object> { ["userId"] = "" + userId }));
+                foreach (var e in Events) manager.Socket.On(e, (s, p, a) => heard.Add((e, a.Length > 0 ? JToken.Parse(BestHTTP.JSON.Json.Encode(a[0])) : null)));
+                manager.Open();
+                RunUntil(() => heard.Any(h => h.name == "playerObject"));
+            }
+
+            public void Bet(int amount, int type) => manager.Socket.Emit("placingBet", new Dictionary<string, object>
+                { ["tableId"] = "", ["betamt"] = "" + amount, ["bettype"] = "" + type, ["userId"] = "" + UserId });
+
+            public JToken Last(string name) => heard.Last(h => h.name == name).data;
+
+            /// <summary>From now on After looks at what is heard next.</summary>
+            public void Mark() => mark = heard.Count;
+
+            /// <summary>Waits for the first such event heard since the mark (that passes where); last: the latest, once the round's history is heard.</summary>
+            public JToken After(string name, Func<JToken, bool> where = null, bool last = false)
+            {
+                IEnumerable<JToken> Found() => heard.Skip(mark).Where(h => h.name == name && (where == null || where(h.data))).Select(h => h.data);
+                RunUntil(() => Found().Any() && (!last || heard.Skip(mark).Any(h => h.name == "lastWinnings")), 30f);
+                return last ? Found().Last() : Found().First();
+            }
+
+            public void Dispose() => manager.Close();
+        }
+    }
+}
