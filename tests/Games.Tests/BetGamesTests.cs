@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using BestHTTP.SocketIO;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -21,7 +17,6 @@ namespace Games.Tests
     public class BetGamesTests : StandInTest, IDisposable
     {
         const int AndarBaharPort = 3006, DragonTigerPort = 3005, SevenUpDownPort = 3007;
-        static int signUps;
         readonly List<TablePlayer> others = new List<TablePlayer>();
 
         public void Dispose()
@@ -32,40 +27,17 @@ namespace Games.Tests
             socket_controller_7updown.instance?.socketManager?.Close();
         }
 
-        static JObject Post(string path, object body)
-        {
-            using var http = new HttpClient();
-            var content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
-            return JObject.Parse(http.PostAsync(StandInUrl.Map("http://game.example:3000" + path), content).Result.Content.ReadAsStringAsync().Result);
-        }
+        /// <summary>What the server holds in a user's wallets.</summary>
+        static int Wallet(int userId, string wallet)
+            => int.Parse(LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/credit", new Dictionary<string, object> { ["userId"] = userId })["result"][wallet].ToString());
 
-        /// <summary>A new user signed up through the lobby's route, with that money in the wallets.</summary>
-        static (int id, string name) SignUp(int main, int win = 0, int bonus = 0)
+        /// <summary>A signed-up user with that money, logged in: scene 0 opens the main menu, which fetches the wallets.</summary>
+        static PlayerPersonalDetails SignIn(float main, float win = 0, float bonus = 0)
         {
-            string mobile = "6" + ((DateTime.UtcNow.Ticks / 10 + ++signUps) % 1000000000).ToString("D9");
-            var user = Post("/signUp", new { userName = "Bettor" + signUps, mobile, password = "pw" })["result"];
-            int id = (int)user["userId"];
-            Post("/standin/credit", new { userId = id, mainWallet = main, winWallet = win, bonus });
-            return (id, (string)user["userName"]);
-        }
-
-        /// <summary>The wallets the server holds for a user.</summary>
-        static JToken Wallet(int userId) => Post("/standin/credit", new { userId })["result"];
-
-        /// <summary>Scene 0 with a signed-up user's session, as the lobby's login leaves it.</summary>
-        static PlayerPersonalDetails SignIn(int main, int win = 0, int bonus = 0)
-        {
+            LobbyUser.SignUp("Bettor", main, win, bonus);
             SceneManager.LoadScene(0);
-            Player.Frame();
-            var (id, name) = SignUp(main, win, bonus);
-            GlobalGameManager.USER_ID = id;
-            var details = GlobalGameManager.instance.GetPlayerPersonalDetails();
-            details.userName = name;
-            details.mainWallet = main.ToString();
-            details.winWallet = win.ToString();
-            details.bonusCoins = bonus;
-            details.gamePoints[0] = (main + win).ToString();
-            return details;
+            RunUntil(() => MainMenuController.instance && GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0] == (main + win).ToString());
+            return GlobalGameManager.instance.GetPlayerPersonalDetails();
         }
 
         /// <summary>The lobby's icon: the first tap downloads the game's bundle into its slot, the next one instantiates it.</summary>
@@ -80,10 +52,11 @@ namespace Games.Tests
             return UnityEngine.Object.FindObjectOfType<T>();
         }
 
+        /// <summary>Another signed-up user at the table, seated first.</summary>
         TablePlayer Seat(int port, int main)
         {
-            var (id, name) = SignUp(main);
-            var other = new TablePlayer(port, id, name);
+            string name = "Rival" + others.Count;
+            var other = new TablePlayer(port, LobbyUser.SignUp(name, main), name);
             others.Add(other);
             return other;
         }
@@ -138,7 +111,7 @@ namespace Games.Tests
             int winAmt = andarWon ? 190 : 400;
             Assert.Equal(winAmt, (int)other.After("updateWinning", Mine)["winAmt"]);
             RunUntil(() => gm.winning_amount == winAmt);
-            Assert.Equal(new[] { 700, winAmt }, new[] { (int)Wallet(GlobalGameManager.USER_ID)["mainWallet"], (int)Wallet(GlobalGameManager.USER_ID)["winWallet"] });
+            Assert.Equal(new[] { 700, winAmt }, new[] { Wallet(GlobalGameManager.USER_ID, "mainWallet"), Wallet(GlobalGameManager.USER_ID, "winWallet") });
 
             int entries = ((JArray)other.After("lastWinnings")).Count;
             RunUntil(() => gm.history_context.childCount == entries);
@@ -234,7 +207,7 @@ namespace Games.Tests
             Assert.Equal(winAmt == 500 ? "+200" : "-100", NetPopup(gm.users[0]).text);
             Assert.Contains(Names(gm.users[0]), n => n.StartsWith("7updowncoin@"));
             RunUntil(() => !Names(area).Any(n => n.StartsWith(banner)) && !gm.type_bets_transform.SelectMany(Names).Any(n => n.StartsWith("7updowncoin")));
-            Assert.Equal(new[] { 700, winAmt }, new[] { (int)Wallet(GlobalGameManager.USER_ID)["mainWallet"], (int)Wallet(GlobalGameManager.USER_ID)["winWallet"] });
+            Assert.Equal(new[] { 700, winAmt }, new[] { Wallet(GlobalGameManager.USER_ID, "mainWallet"), Wallet(GlobalGameManager.USER_ID, "winWallet") });
 
             int myId = GlobalGameManager.USER_ID;
             gm.exit();
@@ -283,7 +256,7 @@ namespace Games.Tests
             other.Mark();
             bet();
             Assert.Equal(100, (int)other.After("currentBet", Mine)["betAmt"]);
-            Assert.Equal(900, (int)Wallet(GlobalGameManager.USER_ID)["mainWallet"]);
+            Assert.Equal(900, Wallet(GlobalGameManager.USER_ID, "mainWallet"));
         }
 
         [Fact]
@@ -314,18 +287,18 @@ namespace Games.Tests
             other.Bet(40, 2);
             Assert.Equal(100, (int)other.After("currentBet", Mine)["betAmt"]);
             Assert.Equal(40, (int)other.After("currentBet", d => (int)d["userId"] == other.UserId)["betAmt"]);
-            var wallet = Wallet(GlobalGameManager.USER_ID);
-            Assert.Equal(new[] { 5, 0, 10 }, new[] { (int)wallet["mainWallet"], (int)wallet["winWallet"], (int)wallet["bonus"] });
-            Assert.Equal(0, (int)Wallet(other.UserId)["mainWallet"]);
+            Assert.Equal(new[] { 5, 0, 10 }, new[] { "mainWallet", "winWallet", "bonus" }.Select(w => Wallet(GlobalGameManager.USER_ID, w)));
+            Assert.Equal(0, Wallet(other.UserId, "mainWallet"));
             gm.exit();
             RunUntil(() => gamemanager_andebhr.instance == null && GlobalGameManager.instance != null);
 
             var seven = SignIn(500);
             var gm7 = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+            string wallet = seven.mainWallet;
             gm7.select_bet_amount(100);
             gm7.click_place_bet(3);
             Assert.Equal("insufficient balance.", gm7.message_txt.text);
-            Assert.Equal("500", seven.mainWallet);
+            Assert.Equal(wallet, seven.mainWallet);
         }
 
         [Fact]
