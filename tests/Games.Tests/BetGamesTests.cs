@@ -61,12 +61,9 @@ namespace Games.Tests
             return other;
         }
 
-        /// <summary>Waits for the start of a betting window: the countdown label shows again after it was hidden.</summary>
+        /// <summary>Waits for the first second of a betting window: the countdown shows the round's seconds (ROUND_SECONDS).</summary>
         static void NextBettingWindow(Text countdown)
-        {
-            RunUntil(() => !countdown.gameObject.activeSelf, 20f);
-            RunUntil(() => countdown.gameObject.activeSelf, 20f);
-        }
+            => RunUntil(() => countdown.gameObject.activeSelf && countdown.text == "Place Bet : " + Environment.GetEnvironmentVariable("ROUND_SECONDS") + "s", 20f);
 
         static IEnumerable<string> Names(Transform t) => t.Cast<Transform>().Select(c => c.name);
 
@@ -223,7 +220,7 @@ namespace Games.Tests
             bool ab = game == "andarbahar";
             var other = Seat(ab ? AndarBaharPort : SevenUpDownPort, 1000);
             SignIn(1000);
-            Text countdown, coins;
+            Text countdown, coins, total;
             Func<SocketManager> socket;
             Func<SocketState> socketState;
             Func<string> table;
@@ -232,17 +229,17 @@ namespace Games.Tests
             {
                 var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
                 var sc = Socket_Controller_andar_bahar.instance;
-                (countdown, coins, bet) = (gm.PlaceBet_time_txt, gm.coins_user, () => gm.click_place_bet(2));
+                (countdown, coins, total, bet) = (gm.PlaceBet_time_txt, gm.coins_user, gm.bahar_Total, () => gm.click_place_bet(2));
                 (socket, socketState, table) = (() => sc.socketManager, sc.GetSocketState, sc.GetTableId);
             }
             else
             {
                 var gm = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
                 var sc = socket_controller_7updown.instance;
-                (countdown, coins, bet) = (gm.PlaceBet_time_txt, gm.coins_user, () => gm.click_place_bet(2));
+                (countdown, coins, total, bet) = (gm.PlaceBet_time_txt, gm.coins_user, gm.Exact7_total, () => gm.click_place_bet(2));
                 (socket, socketState, table) = (() => sc.socketManager, sc.GetSocketState, sc.GetTableId);
             }
-            RunUntil(() => table() != "" && coins.text == "1000");
+            RunUntil(() => table() != "" && coins.text == "1000" && total.text == "0");
             var lost = socket();
             coins.text = "";
             lost.Close();
