@@ -20,8 +20,8 @@ namespace Games.Tests
     {
         public ServerFixture()
         {
-            // Short bet-game rounds for the whole run: 2 s of betting (the server's default is 10).
-            if (Environment.GetEnvironmentVariable("ROUND_SECONDS") == null) Environment.SetEnvironmentVariable("ROUND_SECONDS", "2");
+            // Short rounds for the whole run (the bet games' and the casino table's; the server's default is 10 s).
+            if (Environment.GetEnvironmentVariable("ROUND_SECONDS") == null) Environment.SetEnvironmentVariable("ROUND_SECONDS", "3");
             Server.EnsureRunning();
         }
 
