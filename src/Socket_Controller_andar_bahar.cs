@@ -116,7 +116,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
                 break;
 
             case SocketEvetns_andrbhr.DISCONNECT:
-                StartReconnectProcedure();
+                if (socketState != SocketState.NULL) StartReconnectProcedure();
                 break;
             case SocketEvetns_andrbhr.PLAY_GAME:
                 if (GetSocketState() == SocketState.ReConnecting)

@@ -192,6 +192,7 @@ public class gamemanager_7updown: MonoBehaviour
 		if (TestSocketIO.Instance != null) Destroy(TestSocketIO.Instance.gameObject);
 		if (DataManager.Instance != null) Destroy(DataManager.Instance.gameObject);
 		yield return new WaitForSeconds(0.5f);
+		socket_controller_7updown.instance.SetSocketState(SocketState.NULL);
 		socket_controller_7updown.instance.socketManager.Socket.Disconnect();
 
 		SoundManager.instance.ToggleBgMusic(true);

@@ -274,6 +274,7 @@ public class gamemanager_andebhr : MonoBehaviour
         if (tp.TestSocketIO.Instance != null) Destroy(tp.TestSocketIO.Instance.gameObject);
         if (tp.DataManager.Instance != null) Destroy(tp.DataManager.Instance.gameObject);
         yield return new WaitForSeconds(0.5f);
+        Socket_Controller_andar_bahar.instance.SetSocketState(SocketState.NULL);
         Socket_Controller_andar_bahar.instance.socketManager.Socket.Disconnect();
         SoundManager.instance.ToggleBgMusic(true);
         SceneManager.LoadScene(0);

@@ -81,7 +81,7 @@ public class socket_controller_7updown : MonoBehaviour
                 break;
 
             case SocketEvetns_andrbhr.DISCONNECT:
-                StartReconnectProcedure();
+                if (socketState != SocketState.NULL) StartReconnectProcedure();
                 break;
 
             case SocketEvetns_andrbhr.PLAY_GAME:

@@ -19,8 +19,10 @@ namespace Games.Tests
         const int AndarBaharPort = 3006, DragonTigerPort = 3005, SevenUpDownPort = 3007;
         readonly List<TablePlayer> others = new List<TablePlayer>();
 
+        /// <summary>Closes what is still connected, once the games are gone (a live controller would reconnect).</summary>
         public void Dispose()
         {
+            Player.Reset();
             foreach (var other in others) other.Dispose();
             Socket_Controller_andar_bahar.instance?.socketManager?.Close();
             Dragon_socket_controller.instance?.socketManager?.Close();
@@ -122,9 +124,12 @@ namespace Games.Tests
             Assert.False(gm.andarwin_gameobject.transform.Find("win").gameObject.activeSelf || gm.baharwin_gameobject.transform.Find("win").gameObject.activeSelf);
 
             int myId = GlobalGameManager.USER_ID;
+            var left = Socket_Controller_andar_bahar.instance.socketManager;
             gm.exit();
             RunUntil(() => gamemanager_andebhr.instance == null && GlobalGameManager.instance != null);
             Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
+            Assert.Same(left, Socket_Controller_andar_bahar.instance?.socketManager);
+            Assert.False(left.Socket.IsOpen);
         }
 
         [Fact]
@@ -207,9 +212,12 @@ namespace Games.Tests
             Assert.Equal(new[] { 700, winAmt }, new[] { Wallet(GlobalGameManager.USER_ID, "mainWallet"), Wallet(GlobalGameManager.USER_ID, "winWallet") });
 
             int myId = GlobalGameManager.USER_ID;
+            var left = socket_controller_7updown.instance.socketManager;
             gm.exit();
             RunUntil(() => gamemanager_7updown.instance == null && GlobalGameManager.instance != null);
             Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
+            Assert.Same(left, socket_controller_7updown.instance?.socketManager);
+            Assert.False(left.Socket.IsOpen);
         }
 
         [Theory]
