@@ -14,20 +14,9 @@ namespace Games.Tests
     using Player = UnityEngine.StandIn.Player;
 
     /// <summary>Andar Bahar, Dragon vs Tiger and 7 up down against the stand-in server's bet tables.</summary>
-    public class BetGamesTests : StandInTest, IDisposable
+    public class BetGamesTests : StandInTest
     {
         const int AndarBaharPort = 3006, DragonTigerPort = 3005, SevenUpDownPort = 3007;
-        readonly List<TablePlayer> others = new List<TablePlayer>();
-
-        /// <summary>Closes what is still connected, once the games are gone (a live controller would reconnect).</summary>
-        public void Dispose()
-        {
-            Player.Reset();
-            foreach (var other in others) other.Dispose();
-            Socket_Controller_andar_bahar.instance?.socketManager?.Close();
-            Dragon_socket_controller.instance?.socketManager?.Close();
-            socket_controller_7updown.instance?.socketManager?.Close();
-        }
 
         /// <summary>What the server holds in a user's wallets.</summary>
         static int Wallet(int userId, string wallet)
@@ -55,13 +44,7 @@ namespace Games.Tests
         }
 
         /// <summary>Another signed-up user at the table, seated first.</summary>
-        TablePlayer Seat(int port, int main)
-        {
-            string name = "Rival" + others.Count;
-            var other = new TablePlayer(port, LobbyUser.SignUp(name, main), name);
-            others.Add(other);
-            return other;
-        }
+        static TablePlayer Seat(int port, int main) => new TablePlayer(port, LobbyUser.SignUp("Rival", main), "Rival");
 
         /// <summary>Waits for the first second of a betting window: the countdown shows the round's seconds (ROUND_SECONDS).</summary>
         static void NextBettingWindow(Text countdown)
@@ -349,7 +332,7 @@ namespace Games.Tests
             => typeof(Dragon_gamemanager).GetMethod("set_card_value", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dt, new object[] { new List<float> { dragon, tiger } });
 
         /// <summary>Another player at a bet table, on a socket of its own (a second device): it joins, bets, and keeps what it hears.</summary>
-        sealed class TablePlayer : IDisposable
+        sealed class TablePlayer
         {
             static readonly string[] Events = { "playerObject", "resetData", "waitingCountdown", "currentBet", "updateWinning", "leaveUser", "TrumpCard", "andarCard", "baharCard", "lastWinnings", "lastTrumpCards", "winCardNo", "lastCards", "winDiceNo" };
             readonly SocketManager manager;
@@ -383,8 +366,6 @@ namespace Games.Tests
                 RunUntil(() => Found().Any() && (!last || heard.Skip(mark).Any(h => h.name == "lastWinnings")), 30f);
                 return last ? Found().Last() : Found().First();
             }
-
-            public void Dispose() => manager.Close();
         }
     }
 }

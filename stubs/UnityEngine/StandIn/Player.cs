@@ -165,11 +165,12 @@ namespace UnityEngine.StandIn
             else o.destroyed = true;
         }
 
-        /// <summary>Closes every socket, destroys every object, clears PlayerPrefs, timers and logs: a fresh start for a test.</summary>
+        /// <summary>Destroys every object, then closes every socket (a live game would reconnect), clears PlayerPrefs,
+        /// timers and logs: a fresh start for a test.</summary>
         public static void Reset()
         {
-            BestHTTP.SocketIO.SocketManager.CloseAll();
             foreach (var go in objects.ToList()) DestroyNow(go);
+            BestHTTP.SocketIO.SocketManager.CloseAll();
             objects.Clear(); toDestroy.Clear(); timers.Clear(); invokes.Clear(); Exceptions.Clear();
             while (mainThread.TryDequeue(out _)) { }
             Coroutines.Clear();
