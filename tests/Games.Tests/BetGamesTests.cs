@@ -4,6 +4,7 @@ using System.Linq;
 using BestHTTP.SocketIO;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -27,18 +28,17 @@ namespace Games.Tests
         {
             LobbyUser.SignUp("Bettor", main, win, bonus);
             SceneManager.LoadScene(0);
-            RunUntil(() => MainMenuController.instance && GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0] == (main + win).ToString());
+            RunUntil(() => MainMenuController.instance && MainMenuRoomHandller.instance && GlobalGameManager.instance.GetPlayerPersonalDetails().gamePoints[0] == (main + win).ToString());
             return GlobalGameManager.instance.GetPlayerPersonalDetails();
         }
 
-        /// <summary>The lobby's icon: the first tap downloads the game's bundle into its slot, the next one instantiates it.</summary>
-        static T Enter<T>(string bundleUrl, string asset, gameassetsdownloadlist slot) where T : Component
+        /// <summary>The game's icon in the lobby (MainMenuController.HandleUiEvents): the first tap downloads its bundle, the next one opens it.</summary>
+        static T Enter<T>(Func<MainMenuRoomHandller, GameObject> icon, gameassetsdownloadlist slot) where T : Component
         {
-            var icon = Scenery.Placeholder(asset + "_icon");
-            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(bundleUrl, asset, icon, slot));
-            var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
-            RunUntil(() => slots[(int)slot] != null);
-            UnityEngine.Object.Instantiate(slots[(int)slot]);
+            void Tap() => icon(MainMenuRoomHandller.instance).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+            Tap();
+            RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[(int)slot] != null);
+            Tap();
             Player.Frame();
             return UnityEngine.Object.FindObjectOfType<T>();
         }
@@ -64,7 +64,7 @@ namespace Games.Tests
         {
             var other = Seat(AndarBaharPort, 1000);
             var me = SignIn(1000);
-            var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
+            var gm = Enter<gamemanager_andebhr>(m => m.andarbahar_gameicon, gameassetsdownloadlist.andarbahar);
             RunUntil(() => gm.coins_user.text == "1000" && gm.andar_Total.text == "0");
             Assert.Contains(gm.players_opppent_profile, s => s.userid == other.UserId.ToString() && s.name_txt.text == other.Name);
 
@@ -120,7 +120,7 @@ namespace Games.Tests
         {
             var other = Seat(DragonTigerPort, 1000);
             var me = SignIn(1000);
-            var gm = Enter<Dragon_gamemanager>("https://game-assets.example/catalog2/dragonvstiger", "dragon_vs_tiger_gamescene", gameassetsdownloadlist.dragonvstiger);
+            var gm = Enter<Dragon_gamemanager>(m => m.dragonvstiger_gameicon, gameassetsdownloadlist.dragonvstiger);
             RunUntil(() => gm.coins_user.text == "1000" && gm.total_tiger.text == "0");
             Assert.Contains(gm.players_opppent_profile, s => s.userid == other.UserId.ToString() && s.name_txt.text == other.Name);
 
@@ -165,7 +165,7 @@ namespace Games.Tests
         {
             var other = Seat(SevenUpDownPort, 1000);
             var me = SignIn(1000);
-            var gm = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+            var gm = Enter<gamemanager_7updown>(m => m.sevenupdown_gameicon, gameassetsdownloadlist.sevenupdown);
             RunUntil(() => gm.coins_user.text == "1000" && gm.above7_total.text == "0");
             Assert.Contains(gm.players_opppent_profile, s => s.userid == other.UserId.ToString() && s.name_txt.text == other.Name);
             Assert.Same(GlobalGameManager.instance.sevenupdownmaterial, gm.dice1_mesh.material);
@@ -218,14 +218,14 @@ namespace Games.Tests
             Action bet;
             if (ab)
             {
-                var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
+                var gm = Enter<gamemanager_andebhr>(m => m.andarbahar_gameicon, gameassetsdownloadlist.andarbahar);
                 var sc = Socket_Controller_andar_bahar.instance;
                 (countdown, coins, total, bet) = (gm.PlaceBet_time_txt, gm.coins_user, gm.bahar_Total, () => gm.click_place_bet(2));
                 (socket, socketState, table) = (() => sc.socketManager, sc.GetSocketState, sc.GetTableId);
             }
             else
             {
-                var gm = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+                var gm = Enter<gamemanager_7updown>(m => m.sevenupdown_gameicon, gameassetsdownloadlist.sevenupdown);
                 var sc = socket_controller_7updown.instance;
                 (countdown, coins, total, bet) = (gm.PlaceBet_time_txt, gm.coins_user, gm.Exact7_total, () => gm.click_place_bet(2));
                 (socket, socketState, table) = (() => sc.socketManager, sc.GetSocketState, sc.GetTableId);
@@ -252,7 +252,7 @@ namespace Games.Tests
         {
             var other = Seat(AndarBaharPort, 40);
             var me = SignIn(95, 0, 20);
-            var gm = Enter<gamemanager_andebhr>(Constants.ASSETS_BASE_PATH + "andarbahar", "andarbahar_gamescene", gameassetsdownloadlist.andarbahar);
+            var gm = Enter<gamemanager_andebhr>(m => m.andarbahar_gameicon, gameassetsdownloadlist.andarbahar);
             RunUntil(() => gm.coins_user.text == "95" && gm.andar_my_Total.text == "0");
 
             RunUntil(() => !gm.PlaceBet_time_txt.gameObject.activeSelf, 20f);
@@ -281,7 +281,7 @@ namespace Games.Tests
             RunUntil(() => gamemanager_andebhr.instance == null && GlobalGameManager.instance != null);
 
             var seven = SignIn(500);
-            var gm7 = Enter<gamemanager_7updown>(Constants.ASSETS_BASE_PATH + "7updown", "7updown_gamescene", gameassetsdownloadlist.sevenupdown);
+            var gm7 = Enter<gamemanager_7updown>(m => m.sevenupdown_gameicon, gameassetsdownloadlist.sevenupdown);
             string wallet = seven.mainWallet;
             gm7.select_bet_amount(100);
             gm7.click_place_bet(3);
