@@ -117,7 +117,7 @@ public class Dreamcatcher_gamemanager : MonoBehaviour
         {
             var instant = Instantiate(history_prefav, history_context);
             Debug.LogError("set history data2  " + item.winNo);
-            instant.GetComponent<Image>().color = Dream_Catcher_wheel_rotation.instance.colors[Convert.ToInt32(item.winNo)-1];
+            instant.GetComponent<Image>().color = Dream_Catcher_wheel_rotation.instance.colors[Convert.ToInt32(item.winNo)];
             // winNo 0–5 is labelled 1, 2, 5, 10, 20 and 40. Any other value keeps the prefab's
             // text.
             if (Convert.ToInt32(item.winNo) == 0)
@@ -490,8 +490,8 @@ public class Dreamcatcher_gamemanager : MonoBehaviour
         {
             foreach (Transform item2 in item)
             {
-                // Chips named "7updowncoin" fly to users[1] and are destroyed after one second.
-                if (item2.name.Contains("7updowncoin"))
+                // Chips left on the table fly to users[1] and are destroyed after one second.
+                if (item2.name.Contains("andrbaharcoin"))
                 {
                     item2.transform.DOMove(users[1].transform.position, 1);//move losers beti to losin dealer
                     Destroy(item2.gameObject, 1);
@@ -499,7 +499,7 @@ public class Dreamcatcher_gamemanager : MonoBehaviour
             }
             foreach (Transform item2 in item)
             {
-                if (item2.name.Contains("7updowncoin"))
+                if (item2.name.Contains("andrbaharcoin"))
                 {
                     var no = UnityEngine.Random.Range(0, 3);
                     item2.transform.SetParent(users[1]);//move coins after eaten by dealer
@@ -552,6 +552,7 @@ public class Dreamcatcher_gamemanager : MonoBehaviour
         {
             SoundManager.instance.PlaychipSound();
             GameObject gm = Instantiate(Coin_prefab, users[0]);
+            gm.name = "andrbaharcoin@" + betamount + "_b";
             // Here type is 1-based, so type 1 updates index 0. double_auto_place_bet indexes
             // type_bets_transform with type directly.
             total_MYbets[type - 1].text = (Convert.ToInt32(total_MYbets[type - 1].text) + betamount).ToString();
@@ -574,12 +575,13 @@ public class Dreamcatcher_gamemanager : MonoBehaviour
     }
     public IEnumerator onplacebet(int userid, int betamount, int type)
     {
-        // Chips from the local user are skipped because click_place_bet already drew them. Types 4
+        // Chips from the local user are skipped because click_place_bet already drew them. Types 7
         // and above draw nothing.
-        if (type < 4 && userid != GlobalGameManager.USER_ID)
+        if (type < 7 && userid != GlobalGameManager.USER_ID)
         {
             SoundManager.instance.PlaychipSound();
             GameObject gm = Instantiate(Coin_prefab, users[1]);
+            gm.name = "andrbaharcoin@" + betamount + "_b";
             total_bets[type - 1].text = (Convert.ToInt32(total_bets[type - 1].text) + betamount).ToString();
             StartCoroutine(animateprofile(users[1].gameObject.GetComponent<Animator>(), users[1].gameObject.name));
             gm.GetComponent<Image>().sprite = getcoinsprite(betamount);

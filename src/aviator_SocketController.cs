@@ -682,7 +682,7 @@ public class aviator_SocketController : MonoBehaviour
                 SendGameJoinRequest();
                 break;
             case SocketEvetns_andrbhr.DISCONNECT:
-                StartReconnectProcedure();
+                if (socketState != SocketState.NULL) StartReconnectProcedure();
                 break;
             case SocketEvetns_andrbhr.PLAY_GAME:   //just to check user own data
                 Debug.LogError("play game setting user data ");

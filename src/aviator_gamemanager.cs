@@ -156,6 +156,7 @@ public class aviator_gamemanager : MonoBehaviour
         Destroy(TestSocketIO.Instance.gameObject);
         Destroy(DataManager.Instance.gameObject);
         yield return new WaitForSeconds(.5f);
+        aviator_SocketController.instance.SetSocketState(SocketState.NULL);
         aviator_SocketController.instance.socketManager.Socket.Disconnect();
         SceneManager.LoadScene(0);
     }
@@ -290,7 +291,7 @@ public class aviator_gamemanager : MonoBehaviour
                 {
                     if (bets_placed[1] != null)
                     {
-                        click_place_bet1(bets_placed[1]);
+                        click_place_bet2(bets_placed[1]);
                     }
                     else
                     {

@@ -210,7 +210,7 @@ public class carroulette_Gamemanager : MonoBehaviour
             if (animation_carslogos[i].name.ToLower() == s)
             {
                 // Stored so that the first pass of the next spin starts from this index.
-                last_winningnumber = type;
+                last_winningnumber = i;
                 Debug.LogError("type winner number= " + type);
                 //resume on win type button
                 type_bets_transform[type - 1].Find("active").gameObject.SetActive(true);
@@ -340,9 +340,9 @@ public class carroulette_Gamemanager : MonoBehaviour
         {
             foreach (Transform go in g)
             {
-                if (go.name.Contains("andrbaharcoin")) {
+                if (go.name.Contains("7updowncoin")) {
                     // The face value is the text between '@' and the next '_', so a child named
-                    // "andrbaharcoin@50_x" yields 50. Chips with other values are left in place.
+                    // "7updowncoin@50_x" yields 50. Chips with other values are left in place.
                     int val = Convert.ToInt32(go.name.Split('@')[1].Split('_')[0]);
                     #region amount destribute players without bonus amount
                     if (val == 10)
@@ -562,6 +562,7 @@ public class carroulette_Gamemanager : MonoBehaviour
 
             // Created under the player's avatar so the chip starts its flight from there.
             GameObject gm = Instantiate(Coin_prefab, users[0]);
+            gm.name = "7updowncoin@" + amt + "_b";
             Total_mybet_Text[type - 1].text = (Convert.ToInt32(Total_mybet_Text[type - 1].text) + amt).ToString();
             
 
@@ -679,6 +680,7 @@ public class carroulette_Gamemanager : MonoBehaviour
 
             SoundManager.instance.PlaychipSound();
             GameObject gm = Instantiate(Coin_prefab, users[1]);
+            gm.name = "7updowncoin@" + betamount + "_b";
             StartCoroutine(animateprofile(users[1].gameObject.GetComponent<Animator>(), users[1].gameObject.name));
             gm.GetComponent<Image>().sprite = getcoinsprite(betamount);
 

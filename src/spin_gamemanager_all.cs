@@ -297,7 +297,7 @@ public class spin_gamemanager_all : MonoBehaviour
         }
         else
         {
-            foreach (bets_list_data items in bets_placed)
+            foreach (bets_list_data items in bets_placed.ToArray())
             {
                 double_auto_place_bet(items.type, items.amount);
             }

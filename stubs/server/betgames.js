@@ -10,7 +10,8 @@
 //        is set for the running round), the game's history and what the running round has shown.
 //      placingBet {tableId, betamt, bettype, userId} (strings): taken while betting is open, for a bet
 //        type of the game, when the wallet covers it (the bonus pays up to a tenth, then mainWallet, then
-//        winWallet); then currentBet {userId, betAmt, type} to the table. Anything else is dropped.
+//        winWallet); then currentBet {userId, betAmt, type, mainWallet, winWallet} to the table. Anything
+//        else is dropped.
 //      leftFromTable, disconnect: the seat is freed (leaveUser {userId}); bets placed stay in the round.
 // Out, each round: resetData; the game's opening (rules.open); waitingCountdown N..1, one a second
 //      (N = settings.roundSeconds, ROUND_SECONDS), then 0: betting closed; the game's result
@@ -39,6 +40,7 @@ function deck(rng) {
 // rules: {
 //   name            table id prefix
 //   types           the bet types the game takes
+//   typeKey         optional: the placingBet field that carries the bet type (default bettype)
 //   odds            {type: multiplier}: a winning bet returns stake x multiplier (stake included)
 //   open(table)     optional: at the round's start, before betting (may emit)
 //   result(table)   async: draws and emits the result; returns the outcome ({win: type} for the default payout)
@@ -100,29 +102,38 @@ function leave(table, socket) {
   table.emit('leaveUser', { userId });
 }
 
-// Takes a stake from a wallet: the bonus pays up to a tenth, then mainWallet, then winWallet.
+// Takes a stake from a wallet: the bonus pays up to a tenth, then mainWallet, then winWallet. Returns
+// what each paid (for a refund), or null when the wallets fall short.
 function take(w, amount) {
   const bonus = Math.min(w.bonus, Math.floor(amount / 10));
   const rest = amount - bonus;
-  if (w.mainWallet + w.winWallet < rest) return false;
+  if (w.mainWallet + w.winWallet < rest) return null;
   const main = Math.min(w.mainWallet, rest);
   w.bonus -= bonus;
   w.mainWallet -= main;
   w.winWallet -= rest - main;
-  return true;
+  return { bonus, mainWallet: main, winWallet: rest - main };
+}
+
+// Gives a bet's stake back to the wallets that paid it.
+function refund(bet) {
+  const w = state.wallets[bet.userId];
+  for (const k of ['bonus', 'mainWallet', 'winWallet']) w[k] += bet.paid[k];
 }
 
 function placeBet(table, socket, d) {
   const userId = whole(d && d.userId);
   const amount = whole(d && d.betamt);
-  const type = whole(d && d.bettype);
+  const key = table.rules.typeKey || 'bettype';
+  const type = whole(d && d[key]);
   const w = state.wallets[userId];
+  let paid = null;
   const refused = !table.open ? 'betting is closed' : !table.seats.has(userId) || socket.data.userId !== userId ? 'not seated'
-    : !table.rules.types.includes(type) ? `no bet type ${d && d.bettype}` : !(amount > 0) ? `no amount ${d && d.betamt}`
-      : !take(w, amount) ? 'insufficient balance' : '';
+    : !table.rules.types.includes(type) ? `no bet type ${d && d[key]}` : !(amount > 0) ? `no amount ${d && d.betamt}`
+      : !(paid = take(w, amount)) ? 'insufficient balance' : '';
   if (refused) return log(`${table.id}: bet of ${userId} refused: ${refused}`);
-  table.bets.push({ userId, type, amount });
-  table.emit('currentBet', { userId, betAmt: amount, type });
+  table.bets.push({ userId, type, amount, paid });
+  table.emit('currentBet', { userId, betAmt: amount, type, mainWallet: w.mainWallet, winWallet: w.winWallet });
 }
 
 async function rounds(table) {
@@ -217,4 +228,4 @@ betTable(3007, {
   history: (table) => [['lastWinnings', table.history]],
 });
 
-module.exports = { betTable, deck, rank, sleep, beat };
+module.exports = { betTable, playerEntry, refund, deck, rank, sleep, beat, log, whole };

@@ -20,11 +20,11 @@ namespace Games.Tests
         const int AndarBaharPort = 3006, DragonTigerPort = 3005, SevenUpDownPort = 3007;
 
         /// <summary>What the server holds in a user's wallets.</summary>
-        static int Wallet(int userId, string wallet)
+        internal static int Wallet(int userId, string wallet)
             => int.Parse(LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/credit", new Dictionary<string, object> { ["userId"] = userId })["result"][wallet].ToString());
 
         /// <summary>A signed-up user with that money, logged in: scene 0 opens the main menu, which fetches the wallets.</summary>
-        static PlayerPersonalDetails SignIn(float main, float win = 0, float bonus = 0)
+        internal static PlayerPersonalDetails SignIn(float main, float win = 0, float bonus = 0)
         {
             LobbyUser.SignUp("Bettor", main, win, bonus);
             SceneManager.LoadScene(0);
@@ -33,7 +33,7 @@ namespace Games.Tests
         }
 
         /// <summary>The game's icon in the lobby (MainMenuController.HandleUiEvents): the first tap downloads its bundle, the next one opens it.</summary>
-        static T Enter<T>(Func<MainMenuRoomHandller, GameObject> icon, gameassetsdownloadlist slot) where T : Component
+        internal static T Enter<T>(Func<MainMenuRoomHandller, GameObject> icon, gameassetsdownloadlist slot) where T : Component
         {
             void Tap() => icon(MainMenuRoomHandller.instance).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
             Tap();
@@ -44,20 +44,20 @@ namespace Games.Tests
         }
 
         /// <summary>Another signed-up user at the table, seated first.</summary>
-        static TablePlayer Seat(int port, int main) => new TablePlayer(port, LobbyUser.SignUp("Rival", main), "Rival");
+        internal static TablePlayer Seat(int port, int main) => new TablePlayer(port, LobbyUser.SignUp("Rival", main), "Rival");
 
-        /// <summary>Waits for the first second of a betting window: the countdown shows the round's seconds (ROUND_SECONDS).</summary>
-        static void NextBettingWindow(Text countdown)
-            => RunUntil(() => countdown.gameObject.activeSelf && countdown.text == "Place Bet : " + Environment.GetEnvironmentVariable("ROUND_SECONDS") + "s", 20f);
+        /// <summary>Waits for the first second of a betting window: the countdown shows the round's seconds (ROUND_SECONDS) in that format.</summary>
+        internal static void NextBettingWindow(Text countdown, string format = "Place Bet : {0}s")
+            => RunUntil(() => countdown.gameObject.activeSelf && countdown.text == string.Format(format, Environment.GetEnvironmentVariable("ROUND_SECONDS")), 20f);
 
-        static IEnumerable<string> Names(Transform t) => t.Cast<Transform>().Select(c => c.name);
+        internal static IEnumerable<string> Names(Transform t) => t.Cast<Transform>().Select(c => c.name);
 
         /// <summary>The sprite's name on a side's child at that index, if the child is there.</summary>
         static string Face(Transform side, int index) => side.childCount > index ? side.GetChild(index).GetComponent<Image>().sprite?.name : null;
 
-        static bool Mine(JToken bet) => (int)bet["userId"] == GlobalGameManager.USER_ID;
+        internal static bool Mine(JToken bet) => (int)bet["userId"] == GlobalGameManager.USER_ID;
 
-        static Text NetPopup(Transform seat) => seat.Cast<Transform>().Where(c => c.name.StartsWith("win_amount_animation")).Select(c => c.Find("Text").GetComponent<Text>()).FirstOrDefault();
+        internal static Text NetPopup(Transform seat) => seat.Cast<Transform>().Where(c => c.name.StartsWith("win_amount_animation")).Select(c => c.Find("Text").GetComponent<Text>()).FirstOrDefault();
 
         [Fact]
         public void Andar_bahar_seats_takes_bets_deals_to_the_trump_pays_shows_history_and_leaves()
@@ -332,9 +332,9 @@ namespace Games.Tests
             => typeof(Dragon_gamemanager).GetMethod("set_card_value", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dt, new object[] { new List<float> { dragon, tiger } });
 
         /// <summary>Another player at a bet table, on a socket of its own (a second device): it joins, bets, and keeps what it hears.</summary>
-        sealed class TablePlayer
+        internal sealed class TablePlayer
         {
-            static readonly string[] Events = { "playerObject", "resetData", "waitingCountdown", "currentBet", "updateWinning", "leaveUser", "TrumpCard", "andarCard", "baharCard", "lastWinnings", "lastTrumpCards", "winCardNo", "lastCards", "winDiceNo" };
+            static readonly string[] Events = { "playerObject", "resetData", "waitingCountdown", "currentBet", "updateWinning", "leaveUser", "TrumpCard", "andarCard", "baharCard", "lastWinnings", "lastTrumpCards", "winCardNo", "lastCards", "winDiceNo", "winningResult", "cashout_history", "winType", "winNo" };
             readonly SocketManager manager;
             readonly List<(string name, JToken data)> heard = new List<(string, JToken)>();
             int mark;
