@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class PlayerInnerMovement : MonoBehaviour
 {
@@ -57,9 +58,25 @@ public class PlayerInnerMovement : MonoBehaviour
         transform.position = lasttarnsform.position;
     }
 
-    // Update is called once per frame
+    // Once the wheel lets the ball go it runs to its slot; there it shows the number and, once a spin,
+    // starts the table's scroll-up, which settles the round.
     void Update()
     {
+        if (FindObjectOfType<PlayerMovement>().isInnerActive)
+        {
+            transform.position = Vector2.MoveTowards(transform.position, target[rano].transform.position, speed * Time.fixedDeltaTime);
+            if ((Vector2)transform.position == (Vector2)target[rano].transform.position && FindObjectOfType<TableScreenManager>().isShowed)
+            {
+                GameObject label = rano == 0 || rano == 37 ? numberGreenTXT : System.Array.IndexOf(new[] { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 }, rano) >= 0 ? numberRedTXT : numberBlueTXT;
+                label.SetActive(true);
+                label.transform.Find("Text").GetComponent<Text>().text = rano == 37 ? "00" : rano.ToString();
+                if (!FindObjectOfType<TableScreenManager>().isScrollUp)
+                {
+                    FindObjectOfType<TableScreenManager>().isScrollUp = true;
+                    FindObjectOfType<TableScreenManager>().InvokeingScrollUp();
+                }
+            }
+        }
     }
 
 

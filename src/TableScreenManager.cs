@@ -317,8 +317,8 @@ public class TableScreenManager : MonoBehaviour
        
 
 
-        // Runs once the wheel scale drops below 1.0. It stops the polling first so that the win
-        // check and wheel stop happen only once.
+        // Shrinks the wheel each poll; once its scale drops below 1.0 it stops the polling first so
+        // that the win check and wheel stop happen only once.
         if (Wheel_object.transform.localScale.x < 1.0f)
         {
             CancelInvoke("ScrollGOUP");
@@ -330,6 +330,10 @@ public class TableScreenManager : MonoBehaviour
             spin_gamemanager_all.Instance.start_wheel_rotaion =false;
             FindObjectOfType<WinnerWinManager>().WinCheck();
             FindObjectOfType<WheelRotation>().StopWheel();
+        }
+        else
+        {
+            Wheel_object.transform.localScale -= wheel_scale;
         }
 
 

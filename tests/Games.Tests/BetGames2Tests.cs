@@ -307,5 +307,34 @@ namespace Games.Tests
             Assert.Equal(new[] { "100" }, Names(gm.users[1]).Select(n => n.Split('@', '_')[1]));
             Assert.Equal("-25", NetPopup(gm.users[0]).text);
         }
+
+        /// <summary>Scene 8's practice spin (game_mode 1, which the casino's practice table sets): the ball runs to the
+        /// drawn slot, the wheel shrinks back and WinnerWinManager settles the chips against that number.</summary>
+        [Fact]
+        public void The_spin_scene_practice_spin_settles_the_round_where_the_ball_lands()
+        {
+            SignIn(0);
+            PlayerPrefs.SetInt("game_mode", 1);
+            PlayerPrefs.SetInt("silvercoin", 5000);
+            MainMenuController.instance.HandleUiEvents(MainMenuButtonEvent.Spin2win);
+            RunUntil(() => SceneManager.GetActiveScene().buildIndex == 8 && TableScreenManager.instance != null);
+            Player.Frame();
+            var table = TableScreenManager.instance;
+            var ball = PlayerInnerMovement.instance;
+            var chip = new GameObject("chip");
+            chip.transform.SetParent(Scenery.Placeholder("Red").transform);
+            MakeBet.instance.Addedlist.Add(chip);
+            MakeBet.instance.amountlist.Add(100);
+            PlayerPrefs.SetInt("totalbetamount", 100);
+
+            table.spinWinButton(1);
+            RunUntil(() => MakeBet.instance.Addedlist.Count == 0, 30f);
+            int number = PlayerPrefs.GetInt("casinoNo");
+            Assert.Same(ball.target[number].transform, ball.transform.parent);
+            bool red = new[] { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 }.Contains(number);
+            Assert.Equal(red ? 5100 : 5000, PlayerPrefs.GetInt("silvercoin"));
+            Assert.Equal((red ? 5100 : 5000).ToString(), table.CoinWindows[0].transform.Find("Text").GetComponent<Text>().text);
+            Assert.Equal(red ? new string[0] : new[] { "-100" }, table.losscoinGenrateTarget.GetComponentsInChildren<Text>().Select(t => t.text));
+        }
     }
 }
