@@ -68,9 +68,9 @@ namespace Games.Tests
             string userId = LobbyUser.SignUp(name, mainWallet: money).ToString();
             SceneManager.LoadScene(0);
             RunUntil(() => MainMenuController.instance && PlayerPrefs.HasKey("assets_version"));
-            // The lobby's photo for a user without one (MainMenuController.OnUserProfileDownloaded's default);
-            // a boot with a session and no photo URL leaves it unset, and the table's seat reads it.
-            GlobalGameManager.playerProfileImage = GlobalGameManager.instance.defaultUserProfileSprite.texture;
+            // The session's login has answered and its photo (the default, for a user without one) is set:
+            // the table's seat reads it.
+            RunUntil(() => GlobalGameManager.playerProfileImage != null);
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
             Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets_and_wait(
                 Constants.ASSETS_BASE_PATH + "teenpatti", "teenpatti_object", MainMenuRoomHandller.instance.teenpatti_gameicon, true, Teenpatti_Games.Classic, false));
