@@ -172,7 +172,7 @@ namespace Games.Tests
             int winNo = (int)other.After("winNo");
             RunUntil(() => !wheel.isSpin && wheel.text_anim.gameObject.activeSelf && wheel.text_anim.text == winNo.ToString(), 20f);
             float[] sectors = { -144f, -36f, -108f, -180f, -252f, -360f, -72f, -324f, -216f, -288f };
-            Assert.Equal(Mathf.Repeat(-(1800 + sectors[winNo]), 360), Mathf.Repeat(wheel.transform.eulerAngles.z, 360), 1);
+            Assert.Equal(0, Mathf.DeltaAngle(-(1800 + sectors[winNo]), wheel.transform.eulerAngles.z), 1);
             Assert.Equal(900, (int)other.After("updateWinning", Mine)["winAmt"]);
             var history = (JArray)other.After("lastWinnings");
             Assert.Equal(winNo, (int)history[0]["winNo"]);
@@ -212,7 +212,7 @@ namespace Games.Tests
             RunUntil(() => !wheel.isSpin && wheel.text_anim.activeSelf, 20f);
             Assert.Equal(labels[win - 1], wheel.text_anim.transform.Find("Text").GetComponent<Text>().text);
             float[] sectors = { 0, 6.42f, 19.84f, 99, 165.7f, 226.5f };
-            Assert.Equal(sectors[win - 1], Mathf.Repeat(wheel.transform.eulerAngles.z, 360), 1);
+            Assert.Equal(0, Mathf.DeltaAngle(sectors[win - 1], wheel.transform.eulerAngles.z), 1);
             int winAmt = 100 * (int.Parse(labels[win - 1]) + 1);
             Assert.Equal(winAmt, (int)other.After("updateWinning", Mine)["winAmt"]);
             var history = (JArray)other.After("lastWinnings");
