@@ -281,7 +281,7 @@ namespace Games.Tests
         {
             string me = FruitMenuWithLobbySession("Ravi");
             var lobbyManager = global::GlobalGameManager.instance;
-            Tournament(1);
+            Tournament(3);
             RunUntil(() => SocketController.instance);
             var controller = SocketController.instance;
             RunUntil(() => controller.Tournament_remTime.text == "Tournament Ending....");
