@@ -150,7 +150,7 @@ public class Spin_SocketController : MonoBehaviour
                 case SocketEvetns_andrbhr.RECONNECT_ATTEMPT:
                     break;
                 case SocketEvetns_andrbhr.DISCONNECT:
-                    StartReconnectProcedure();
+                    if (socketState != SocketState.NULL) StartReconnectProcedure();
                     break;
                 case SocketEvetns_andrbhr.PLAY_GAME:
                     if (GetSocketState() == SocketState.ReConnecting)

@@ -228,6 +228,7 @@ public class spin_gamemanager_all : MonoBehaviour
     public IEnumerator exit_couruntine()
     {
         yield return new WaitForSeconds(0.5f);
+        Spin_SocketController.instance.SetSocketState(SocketState.NULL);
         Spin_SocketController.instance.socketManager.Socket.Disconnect();
         SceneManager.LoadScene(0);
     }

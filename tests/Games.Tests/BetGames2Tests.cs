@@ -181,8 +181,11 @@ namespace Games.Tests
             RunUntil(() => gm.type_bets_transform.All(t => t.childCount == 0));
 
             int myId = GlobalGameManager.USER_ID;
+            int thrown = Player.Exceptions.Count;
             gm.exit();
             RunUntil(() => SceneManager.GetActiveScene().buildIndex == 0 && MainMenuController.instance != null);
+            Player.Run(1f);
+            Assert.Empty(Player.Exceptions.Skip(thrown));
             Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
         }
 
