@@ -1,12 +1,13 @@
 // The start: plays the Unity player's part. It launches the stand-in server if needed, loads scene 0
 // (the objects it holds come from stubs/server/prefabs.json), runs the frame pump in real time and
 // does the player's part from standard input, one command a line:
-//   tap <object>              tap the Button on the active object with that name or path
+//   tap <object>              tap the Button on the active object with that name or path (the rest of the line)
 //   type <object> <text>      type into its InputField (then ends the edit)
 //   show <object>             set that object active (a panel a button of the scene is wired to open with SetActive)
-//   call <Type.Method> [args] call a method of the live component of that type (a handler a button is wired to);
-//                             an argument is a value, an enum name, a point x,y,z, or the name or path of an object
-//                             for a component
+//   call [<object>/]<Type.Method> [args] call a method of the live component of that type, or of the one on that
+//                             object (a handler a button is wired to); an argument is a value, an enum name, a point
+//                             x,y,z, or the name or path of an object for an object or a component; optional ones may
+//                             be left out
 //   load <scene>              SceneManager.LoadScene
 //   wait <seconds>            let the game run
 //   screen                    print the active objects with their texts
@@ -53,13 +54,13 @@ static class Program
                     case "wait": waitUntil = Time.unscaledTime + float.Parse(parts[1]); break;
                     case "load": SceneManager.LoadScene(parts[1]); break;
                     case "screen": Screen(); break;
-                    case "tap": Find(parts[1]).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current)); break;
+                    case "tap": Find(line.Trim().Substring(4).Trim()).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current)); break;
                     case "type":
                         var field = Find(parts[1]).GetComponent<InputField>();
                         field.text = parts.Length > 2 ? parts[2] : "";
                         field.onEndEdit.Invoke(field.text);
                         break;
-                    case "show": Find(parts[1]).SetActive(true); break;
+                    case "show": Find(line.Trim().Substring(5).Trim()).SetActive(true); break;
                     case "call": Call(parts[1], parts.Skip(2).FirstOrDefault()); break;
                     default: Console.WriteLine("unknown command: " + parts[0]); break;
                 }
@@ -79,14 +80,16 @@ static class Program
 
     static void Call(string target, string args)
     {
-        int dot = target.LastIndexOf('.');
-        var type = Scenery.FindType(target.Substring(0, dot)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
-        var component = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + type.Name);
+        int dot = target.LastIndexOf('.'), slash = target.LastIndexOf('/');
+        var type = Scenery.FindType(target.Substring(slash + 1, dot - slash - 1)) ?? throw new ArgumentException("no type " + target.Substring(0, dot));
+        var component = (slash > 0 ? Find(target.Substring(0, slash)).GetComponent(type) : UnityEngine.Object.FindObjectOfType(type))
+            ?? throw new ArgumentException("no live " + type.Name);
         var values = args == null ? new string[0] : args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == values.Length);
-        // An enum by name; a component (a widget the scene wires to the handler) by its object's name or path.
-        var converted = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, values[i])
+            .First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Count(p => !p.IsOptional) <= values.Length && m.GetParameters().Length >= values.Length);
+        // An enum by name; an object or a component (a widget the scene wires to the handler) by its object's name or path.
+        var converted = method.GetParameters().Select((p, i) => i >= values.Length ? p.DefaultValue : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, values[i])
+            : p.ParameterType == typeof(GameObject) ? Find(values[i])
             : typeof(Component).IsAssignableFrom(p.ParameterType) ? Find(values[i]).GetComponent(p.ParameterType)
             : p.ParameterType == typeof(Vector3) ? ToVector(values[i]) : Convert.ChangeType(values[i], p.ParameterType)).ToArray();
         method.Invoke(component, converted);
