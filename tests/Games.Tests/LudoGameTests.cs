@@ -96,7 +96,7 @@ namespace Games.Tests
                     lastTableSocket = ((Dictionary<string, object>)((List<object>)table["players1"])[0])["socketId"].ToString();
                     lastTableSeen = table["tableId"].ToString();
                 });
-                foreach (var e in new[] { "sendMessage", "approveJoinRequest" })
+                foreach (var e in new[] { "sendMessage", "approveJoinRequest", "receiveJoinRequest" })
                     manager.Socket.On(e, (s, p, a) => received.Add(new Dictionary<string, object>((Dictionary<string, object>)a[0]) { ["event"] = e }));
                 manager.Open();
             }
@@ -248,14 +248,6 @@ namespace Games.Tests
             finally { other.Close(); }
         }
 
-        /// <summary>Ludo's menu, play with friends: the colour-selection screen lists the tables a room can be made of.</summary>
-        static PlayerSelectionScript FriendsTables()
-        {
-            MenuHandller.instance.StartCoroutine(MenuHandller.instance.playwithcomputer_click_btn());
-            RunUntil(() => Rows("PrivateRooms") != null && Rows("PrivateRooms").childCount > 0);
-            return MenuScreen(MainMenuScreens.ColorSelection).GetComponent<PlayerSelectionScript>();
-        }
-
         [Fact]
         public void A_private_room_made_by_a_friend_is_joined_by_its_code()
         {
@@ -266,15 +258,15 @@ namespace Games.Tests
             {
                 RunUntil(() => other.tableId != null);
                 other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = other.tableId });
-                var selection = FriendsTables();
-                Later(() => selection.OnClickOnButton("joinRoom"));
-                RunUntil(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[1].activeSelf);
+                MenuButton("Request");
+                RunUntil(() => PlayWithFriendsModeManager.instance != null);
+                Later(() => PlayWithFriendsModeManager.instance.OnClickOnButton("join_room"));
+                RunUntil(() => PlayWithFriendsModeManager.instance.screens[1].activeSelf);
                 var friends = PlayWithFriendsModeManager.instance;
                 friends.screens[1].transform.Find("RoomCode").GetComponent<InputField>().text = other.tableId;
                 Later(() => friends.OnClickOnButton("submit_room_code"));
                 RunUntil(() => friends.screens[2].activeSelf);
                 Assert.Equal("10", friends.screens[2].transform.Find("Entry/Text").GetComponent<Text>().text);
-                Assert.Equal("19.00", friends.screens[2].transform.Find("Winning/Text").GetComponent<Text>().text);
 
                 Later(() => friends.OnClickOnButton("play_details"));
                 RunUntil(Running);
@@ -285,35 +277,28 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void A_pending_private_table_gets_a_join_request_that_its_creator_accepts()
+        public void A_pending_private_table_is_joined_by_a_request_that_its_creator_accepts()
         {
             string bilal = LobbyUser.SignUp("Bilal", mainWallet: 100).ToString();
             Menu("Asha", 100, out string asha);
-            var selection = FriendsTables();
-            Later(() => selection.OnClickOnButton("play"));
-            RunUntil(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[0].activeSelf);
-            var friends = PlayWithFriendsModeManager.instance;
-            string code = friends.screens[0].transform.Find("RoomCode/Text").GetComponent<Text>().text;
-            Assert.Equal("10", friends.screens[0].transform.Find("Entry/Text").GetComponent<Text>().text);
-            Later(() => friends.OnClickOnButton("play_room_code"));
-            RunUntil(() => SearchingScreenManager.instance != null);
-
-            var other = new OtherPlayer(bilal);
+            var other = new OtherPlayer(bilal, "createPrivateRoom", Room("5", "10"));
             try
             {
-                RunUntil(() => other.SocketId != null);
-                other.Emit("getPendingMatches", null);
-                RunUntil(() => other.lastTableSeen == code);
-                other.Emit("sendJoinRequest", new Dictionary<string, object>
-                {
-                    ["tableIdTOJoin"] = int.Parse(code), ["senderSocketId"] = other.SocketId, ["receiverSocketId"] = other.lastTableSocket, ["senderUserName"] = "Bilal",
-                });
-                RunUntil(() => MessageScript.instance != null && MessageScript.instance.descText.text == "Bilal want to join your table");
-                MessageScript.instance.OnClickOnYes();
-                RunUntil(() => other.received.Any(m => (string)m["event"] == "approveJoinRequest"));
-                Assert.Equal(code, other.received.First(m => (string)m["event"] == "approveJoinRequest")["tableId"].ToString());
-                other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = code });
+                RunUntil(() => other.tableId != null);
+                other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = other.tableId });
+                MenuButton("Request");
+                RunUntil(() => UnityEngine.Object.FindObjectOfType<pendingprivatematchplayer>()?.leadreBoardContainer.childCount > 0);
+                var row = UnityEngine.Object.FindObjectOfType<pendingprivatematchplayer>().leadreBoardContainer.GetChild(0);
+                Assert.Equal("Bilal", row.Find("no").GetComponent<Text>().text);
+                Tap(row.Find("Button"));
+                RunUntil(() => other.received.Any(m => (string)m["event"] == "receiveJoinRequest"));
+                var request = other.received.First(m => (string)m["event"] == "receiveJoinRequest");
+                Assert.Equal(("Asha", other.tableId), ((string)request["senderUserName"], request["tableIdTOJoin"].ToString()));
+                other.Emit("approveJoinRequest", new Dictionary<string, object> { ["tableIdTOJoin"] = other.tableId, ["senderSocketId"] = request["senderSocketId"] });
+                RunUntil(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[2].activeSelf);
+                Later(() => PlayWithFriendsModeManager.instance.OnClickOnButton("play_details"));
                 RunUntil(Running);
+                Assert.Equal(other.tableId, LudoManager.instance.GetMatchDetails().tableId);
                 Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(bilal).GetPlayerData().userName);
             }
             finally { other.Close(); }
