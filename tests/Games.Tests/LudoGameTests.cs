@@ -185,6 +185,8 @@ namespace Games.Tests
                 Assert.Equal("Bilal", opponent.GetPlayerData().userName);
                 Assert.Equal(26, opponent.GetGlobalValue());
                 Assert.Same(me, InGameManager.instance.GetCurrentPlayer());
+                // The board refreshes the session from the server's login: the entry fee is gone from the main wallet.
+                RunUntil(() => ludo.GetPlayerPersonalDetails().mainWallet == Wallets(asha)["mainWallet"].ToString() && Balance(asha) == 50);
 
                 RunUntil(() =>
                 {
