@@ -46,6 +46,7 @@ static class Program
             if (Time.unscaledTime < waitUntil || !commands.TryTake(out var line)) continue;
             var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) continue;
+            string rest = line.Trim().Substring(parts[0].Length).Trim();
             try
             {
                 switch (parts[0])
@@ -54,13 +55,13 @@ static class Program
                     case "wait": waitUntil = Time.unscaledTime + float.Parse(parts[1]); break;
                     case "load": SceneManager.LoadScene(parts[1]); break;
                     case "screen": Screen(); break;
-                    case "tap": Find(line.Trim().Substring(4).Trim()).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current)); break;
+                    case "tap": Find(rest).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current)); break;
                     case "type":
                         var field = Find(parts[1]).GetComponent<InputField>();
                         field.text = parts.Length > 2 ? parts[2] : "";
                         field.onEndEdit.Invoke(field.text);
                         break;
-                    case "show": Find(line.Trim().Substring(5).Trim()).SetActive(true); break;
+                    case "show": Find(rest).SetActive(true); break;
                     case "call": Call(parts[1], parts.Skip(2).FirstOrDefault()); break;
                     default: Console.WriteLine("unknown command: " + parts[0]); break;
                 }

@@ -250,6 +250,23 @@ namespace Games.Tests
             finally { other.Close(); }
         }
 
+        /// <summary>The friend sits at the private room it made; the player opens the friends' tables with the menu's Request.</summary>
+        static void SitAndRequest(OtherPlayer other)
+        {
+            RunUntil(() => other.tableId != null);
+            other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = other.tableId });
+            MenuButton("Request");
+        }
+
+        /// <summary>The room details' play: the match starts at the friend's table, the friend seated.</summary>
+        static void PlayAtTheFriendsTable(OtherPlayer other, string friend)
+        {
+            Later(() => PlayWithFriendsModeManager.instance.OnClickOnButton("play_details"));
+            RunUntil(Running);
+            Assert.Equal(other.tableId, LudoManager.instance.GetMatchDetails().tableId);
+            Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(friend).GetPlayerData().userName);
+        }
+
         [Fact]
         public void A_private_room_made_by_a_friend_is_joined_by_its_code()
         {
@@ -258,9 +275,7 @@ namespace Games.Tests
             var other = new OtherPlayer(bilal, "createPrivateRoom", Room("5", "10"));
             try
             {
-                RunUntil(() => other.tableId != null);
-                other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = other.tableId });
-                MenuButton("Request");
+                SitAndRequest(other);
                 RunUntil(() => PlayWithFriendsModeManager.instance != null);
                 Later(() => PlayWithFriendsModeManager.instance.OnClickOnButton("join_room"));
                 RunUntil(() => PlayWithFriendsModeManager.instance.screens[1].activeSelf);
@@ -270,10 +285,7 @@ namespace Games.Tests
                 RunUntil(() => friends.screens[2].activeSelf);
                 Assert.Equal("10", friends.screens[2].transform.Find("Entry/Text").GetComponent<Text>().text);
 
-                Later(() => friends.OnClickOnButton("play_details"));
-                RunUntil(Running);
-                Assert.Equal(other.tableId, LudoManager.instance.GetMatchDetails().tableId);
-                Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(bilal).GetPlayerData().userName);
+                PlayAtTheFriendsTable(other, bilal);
             }
             finally { other.Close(); }
         }
@@ -286,9 +298,7 @@ namespace Games.Tests
             var other = new OtherPlayer(bilal, "createPrivateRoom", Room("5", "10"));
             try
             {
-                RunUntil(() => other.tableId != null);
-                other.Emit("joinPrivateRoom", new Dictionary<string, object> { ["tableId"] = other.tableId });
-                MenuButton("Request");
+                SitAndRequest(other);
                 RunUntil(() => UnityEngine.Object.FindObjectOfType<pendingprivatematchplayer>()?.leadreBoardContainer.childCount > 0);
                 var row = UnityEngine.Object.FindObjectOfType<pendingprivatematchplayer>().leadreBoardContainer.GetChild(0);
                 Assert.Equal("Bilal", row.Find("no").GetComponent<Text>().text);
@@ -298,10 +308,7 @@ namespace Games.Tests
                 Assert.Equal(("Asha", other.tableId), ((string)request["senderUserName"], request["tableIdTOJoin"].ToString()));
                 other.Emit("approveJoinRequest", new Dictionary<string, object> { ["tableIdTOJoin"] = other.tableId, ["senderSocketId"] = request["senderSocketId"] });
                 RunUntil(() => PlayWithFriendsModeManager.instance != null && PlayWithFriendsModeManager.instance.screens[2].activeSelf);
-                Later(() => PlayWithFriendsModeManager.instance.OnClickOnButton("play_details"));
-                RunUntil(Running);
-                Assert.Equal(other.tableId, LudoManager.instance.GetMatchDetails().tableId);
-                Assert.Equal("Bilal", InGameManager.instance.GetPlayerObject(bilal).GetPlayerData().userName);
+                PlayAtTheFriendsTable(other, bilal);
             }
             finally { other.Close(); }
         }
