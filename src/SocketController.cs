@@ -282,14 +282,15 @@ public class SocketController : MonoBehaviour
 
     public void ResetConnection(bool isReconnecting = false)
     {
-        if (socketManager != null && socketManager.Socket.IsOpen)
-        {
-            socketManager.Close();
-        }
-
+        // NULL before the close, so the disconnect it raises starts no reconnect.
         if (!isReconnecting)
         {
             SetSocketState(SocketState.NULL);
+        }
+
+        if (socketManager != null && socketManager.Socket.IsOpen)
+        {
+            socketManager.Close();
         }
     }
 

@@ -313,9 +313,13 @@ namespace Games.Tests
             Assert.False(OpenCardHistoryUIManager.instance.messageField.gameObject.activeSelf); // no "Response not found"
             OpenCardHistoryUIManager.instance.ClosePanel();
 
+            var socket = SocketController.instance;
             Tap(quit);
             Message().OnClickOnYes();
             RunUntil(() => GlobalGameManager.instance.GetSceneName() == GameScenes.MainMenu, 10f);
+            Player.Run(2f); // no reconnect after leaving: no "ReConnecting" in the lobby, the table's socket stays closed
+            Assert.Null(GameObject.Find("RummySocketMessage(Clone)"));
+            Assert.False(socket.socketManager.Socket.IsOpen);
         }
 
         /// <summary>A friend on another device: a plain socket.io client of the rummy server.</summary>
