@@ -43,11 +43,13 @@ namespace Games.Tests
             Player.Exceptions.Clear();
         }
 
-        /// <summary>Waits for a new table (the one left goes a second later).</summary>
+        /// <summary>Waits for a new table (the one left goes a second later) and for the lobby to go (a second later: a
+        /// lobby login still under way loads the table again).</summary>
         static void AtTheTable()
         {
             var left = InGameManager.instance;
             RunUntil(() => InGameManager.instance != null && !ReferenceEquals(InGameManager.instance, left));
+            RunUntil(() => MainMenuController.instance == null);
         }
 
         static void TapObject(GameObject go) => go.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
@@ -104,24 +106,14 @@ namespace Games.Tests
         static RoomData Online(GameMode mode = GameMode.ONLINE)
             => new RoomData { roomId = "1", gameMode = mode, gameType = GameType.POINT, playersCount = "2", values = "1", commission = "10", firstDrop = "20", middleDrop = "40", maxPointLimit = "80", isDropAvailable = true, requireAmountForEntry = "80" };
 
-        /// <summary>A table button as the GamePlay prefab holds it: ButtonScript binds it on Start.</summary>
-        static Button TableButton(InGameUiEvents uiEvent)
-        {
-            var go = new GameObject(uiEvent.ToString());
-            go.SetActive(false);
-            var button = go.AddComponent<Button>();
-            var script = go.AddComponent<ButtonScript>();
-            script.screenType = UIHandllerScreen.InGame;
-            script.inGameUiEvents = uiEvent;
-            go.SetActive(true);
-            Player.Frame();
-            return button;
-        }
+        /// <summary>A button of the table (the GamePlay prefab's HUD, ButtonScript binds it on Start) or of one of its screens.</summary>
+        static Button TableButton(string name, InGameScreens screen = InGameScreens.NULL)
+            => (screen == InGameScreens.NULL ? InGameUiManager.instance.transform : Screen(screen)).Find(name).GetComponent<Button>();
 
         static void Tap(Button button)
         {
             Player.Run(0.6f); // the table buttons lock for 0.5 s after a discard or a group
-            button.onClick.Invoke();
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
         }
 
         static global::Player Me => InGameManager.instance.GetMyPlayerObject();
@@ -166,9 +158,9 @@ namespace Games.Tests
             UnityEngine.Random.InitState(7);
             SignedIn(0);
             Table(Offline());
-            var discard = TableButton(InGameUiEvents.Discard);
-            var group = TableButton(InGameUiEvents.Group);
-            var finish = TableButton(InGameUiEvents.Finish);
+            var discard = TableButton("Discard");
+            var group = TableButton("Group");
+            var finish = TableButton("Finish");
             for (int turn = 0; turn < 80 && !RoundOver(); turn++)
             {
                 RunUntil(() => RoundOver() || MyTurn(), 30f);
@@ -194,13 +186,12 @@ namespace Games.Tests
             UnityEngine.Random.InitState(3);
             SignedIn(0);
             Table(Offline());
-            var sort = TableButton(InGameUiEvents.Sort);
-            var group = TableButton(InGameUiEvents.Group);
-            var discard = TableButton(InGameUiEvents.Discard);
-            var next = TableButton(InGameUiEvents.Next);
-            var drop = TableButton(InGameUiEvents.Drop);
-            var leave = TableButton(InGameUiEvents.Leave_Room);
-            var quit = TableButton(InGameUiEvents.QuitGame);
+            var sort = TableButton("sortButton");
+            var group = TableButton("Group");
+            var discard = TableButton("Discard");
+            var next = TableButton("Next");
+            var drop = TableButton("dropButton");
+            var leave = TableButton("Leave_Room");
             RunUntil(MyTurn, 30f);
             Assert.Equal("Ravi" + GlobalGameManager.USER_ID, Seat(0, "Name"));
 
@@ -242,7 +233,7 @@ namespace Games.Tests
 
             Tap(leave);
             Assert.NotNull(Screen(InGameScreens.LeavePopUp));
-            Tap(quit);
+            Tap(TableButton("QuitGame", InGameScreens.LeavePopUp));
             RunUntil(() => Message() != null);
             Assert.Equal("Are you sure you wants to Quit this game?", Message().descText.text);
             Message().OnClickOnYes();
@@ -255,8 +246,8 @@ namespace Games.Tests
         {
             int me = SignedIn(500);
             Table(Online());
-            var discard = TableButton(InGameUiEvents.Discard);
-            var drop = TableButton(InGameUiEvents.Drop);
+            var discard = TableButton("Discard");
+            var drop = TableButton("dropButton");
             RunUntil(MyTurn, 20f);
             var players = InGameManager.instance.GetMatchDetals().players;
             Assert.Equal(2, players.Count);
@@ -290,9 +281,8 @@ namespace Games.Tests
         {
             SignedIn(500);
             Table(Online());
-            var discard = TableButton(InGameUiEvents.Discard);
-            var next = TableButton(InGameUiEvents.Next);
-            var quit = TableButton(InGameUiEvents.QuitGame);
+            var discard = TableButton("Discard");
+            var next = TableButton("Next");
             RunUntil(MyTurn, 20f);
             DragHandller.instance.OnClickOnTableCard(CardType.Stack);
             RunUntil(() => Me.GetAllCards().Count == 14);
@@ -314,7 +304,9 @@ namespace Games.Tests
             OpenCardHistoryUIManager.instance.ClosePanel();
 
             var socket = SocketController.instance;
-            Tap(quit);
+            Tap(TableButton("Leave_Room"));
+            Tap(TableButton("QuitGame", InGameScreens.LeavePopUp));
+            RunUntil(() => Message() != null);
             Message().OnClickOnYes();
             RunUntil(() => GlobalGameManager.instance.GetSceneName() == GameScenes.MainMenu, 10f);
             Player.Run(2f); // no reconnect after leaving: no "ReConnecting" in the lobby, the table's socket stays closed
@@ -443,7 +435,7 @@ namespace Games.Tests
             resultScreen.Find("LastCardPos").position = new Vector3(6, -1, 0);
             SignedIn(0);
             Table(Offline());
-            var drop = TableButton(InGameUiEvents.Drop);
+            var drop = TableButton("dropButton");
             RunUntil(MyTurn, 30f);
             Tap(drop);
             Message().OnClickOnYes();
@@ -479,7 +471,7 @@ namespace Games.Tests
             UnityEngine.Random.InitState(5);
             SignedIn(0);
             Table(Offline(firstDrop: "25", middleDrop: ""));
-            var drop = TableButton(InGameUiEvents.Drop);
+            var drop = TableButton("dropButton");
             RunUntil(MyTurn, 30f);
             Assert.Equal(1, Me.GetMyTurnCount());
             Tap(drop);
@@ -493,8 +485,8 @@ namespace Games.Tests
             RunUntil(() => MainMenuController.instance != null);
 
             Table(Offline(firstDrop: "", middleDrop: "x"));
-            drop = TableButton(InGameUiEvents.Drop);
-            var discard = TableButton(InGameUiEvents.Discard);
+            drop = TableButton("dropButton");
+            var discard = TableButton("Discard");
             RunUntil(MyTurn, 30f);
             DragHandller.instance.OnClickOnTableCard(CardType.Stack);
             Tap(drop); // only before the draw
@@ -514,8 +506,8 @@ namespace Games.Tests
             UnityEngine.Random.InitState(9);
             SignedIn(0);
             Table(Offline());
-            var discard = TableButton(InGameUiEvents.Discard);
-            var finish = TableButton(InGameUiEvents.Finish);
+            var discard = TableButton("Discard");
+            var finish = TableButton("Finish");
             var joker = CardsManager.GetCardData(new ServerCardObject { cardId = 999, cardTitle = "Joker", cardType = "JOKER" });
             RunUntil(MyTurn, 30f);
             CardsManager.SetDiscardedCard(joker, false);
