@@ -430,9 +430,6 @@ namespace Games.Tests
         public void Result_screen_lays_out_the_winners_groups_in_two_rows_with_the_points_of_the_unmelded()
         {
             UnityEngine.Random.InitState(11);
-            var resultScreen = Scenery.NamedPrefab("RummyResultScreen").transform;
-            resultScreen.Find("FirstCardPos").position = new Vector3(-6, 1, 0);
-            resultScreen.Find("LastCardPos").position = new Vector3(6, -1, 0);
             SignedIn(0);
             Table(Offline());
             var drop = TableButton("dropButton");
@@ -453,8 +450,10 @@ namespace Games.Tests
                 Assert.Equal(data.cardNumber == CardNumber.JOKER ? CardsManager.instance.jokerCardSprite : data.cardsSprite, images[i].sprite);
                 Assert.Equal(CardsManager.IsJokerCard(data) && data.cardNumber != CardNumber.JOKER, screen.Find("Cards/" + i + "/Joker_Icon").gameObject.activeSelf);
             }
-            Assert.Equal(1f, images[0].transform.position.y);
-            Assert.True(images.Take(12).Zip(images.Skip(1)).All(p => p.Second.transform.position.x > p.First.transform.position.x || p.Second.transform.position.y == -1f));
+            Vector3 first = screen.Find("FirstCardPos").position, last = screen.Find("LastCardPos").position;
+            Assert.True(first.x < last.x && first.y > last.y);
+            Assert.Equal(first, images[0].transform.position);
+            Assert.True(images.Take(12).Zip(images.Skip(1)).All(p => p.Second.transform.position.x > p.First.transform.position.x || p.Second.transform.position.y == last.y));
             for (int i = 0; i < 6; i++)
             {
                 var text = screen.Find("Points/" + i).GetComponent<Text>();
