@@ -13,8 +13,8 @@
 // winAmount {winAmount, userId, roomId}, leaveRoom {userId, roomId}. Every answer goes out as "res"
 // {en, data}: join {users: {userId: {roomId, name, avtarId}}} to the table, lastfive "a,b,c,d,e"
 // (newest last), result n (0-36 and 00 as 37 on the 36 table, 0-12 on the 12 table), placeBet /
-// removeBet {position} to the others, totalamount (the player's stake this round), updatewallet
-// (main + win), disconnect (the user id that left).
+// removeBet {position} to the others (a number, as MakeBet reads it; undo sends it as text), totalamount
+// (the player's stake this round), updatewallet (main + win), disconnect (the user id that left).
 // Rounds: bets for ROUND_SECONDS, then the number, then ROUND_SECONDS more for the wheel.
 'use strict';
 const { app, game, state, seeded, settings, reply } = require('./server');
@@ -239,7 +239,7 @@ game(PORT, (io) => io.on('connection', (socket) => {
     w.bonus += Math.floor(chip / 10);
     w.mainWallet += chip - Math.floor(chip / 10);
     p.stake -= chip;
-    broadcast(room(), 'removeBet', { position: b.position }, socket);
+    broadcast(room(), 'removeBet', { position: Number(b.position) }, socket);
     send(socket, 'totalamount', p.stake);
   });
 

@@ -247,11 +247,13 @@ namespace Games.Tests
                 Assert.Contains(casino_roulette.GameManager.Instance.AllUsers, u => u.GetComponent<PlayerDataList>().userId == otherId && u.name == "Bina");
                 string room = DataManager.Instance.roomId;
 
-                socket.EmitAsync("placeBet", new object[] { new { userId = otherId, betAmount = -100, position = 5, roomId = room } }).Wait();
-                RunUntil(() => MakeBet.instance.coinInOther.Count == 1);
+                foreach (var position in new[] { 5, 7 })
+                    socket.EmitAsync("placeBet", new object[] { new { userId = otherId, betAmount = -100, position, roomId = room } }).Wait();
+                RunUntil(() => MakeBet.instance.coinInOther.Count == 2);
                 Assert.Same(MakeBet.instance.allimages[5].transform, MakeBet.instance.coinInOther[0].transform.parent);
-                socket.EmitAsync("removeBet", new object[] { new { userId = otherId, betAmount = 100, position = 5, roomId = room } }).Wait();
-                RunUntil(() => MakeBet.instance.coinInOther.Count == 0);
+                // As MakeBet.UndoButton sends it: the position as text.
+                socket.EmitAsync("removeBet", new object[] { new { userId = otherId, betAmount = 100, position = "7", roomId = room } }).Wait();
+                RunUntil(() => MakeBet.instance.coinInOther.Count == 1);
 
                 socket.EmitAsync("leaveRoom", new object[] { new { userId = otherId, roomId = room } }).Wait();
                 RunUntil(() => casino_roulette.GameManager.Instance.AllUsers.Count == 1);
