@@ -16,6 +16,10 @@ namespace casino_roulette
         /// </summary>
         public string MyIP = "http://game-api.example:5000";
         public bool IsSocketOpen = false;
+        /// <summary>
+        /// Set when SendData opens the connection itself: the home screen's join goes out on it.
+        /// </summary>
+        bool openedBySend;
 
         void Awake()
         {
@@ -33,13 +37,14 @@ namespace casino_roulette
         /// <summary>
         /// Entered from the lobby, DataManager.PlayButton_Click connects the socket. Once it is open
         /// the table of the chosen type is built and the player joins a room of that type. The
-        /// casino's own home screen joins and loads its table scene itself.
+        /// casino's own home screen joins and loads its table scene itself: its join opened the
+        /// socket, which opens after the home is gone.
         /// </summary>
         public void TestOpen()
         {
             IsSocketOpen = true;
             Debug.Log("[SocketIO] Open received: ");
-            if (HomeScreenManager.instance != null)
+            if (openedBySend)
             {
                 return;
             }
@@ -145,6 +150,7 @@ namespace casino_roulette
             // The home screen sends without a connection of its own: it opens one (emits wait for it).
             if (SocketIOComponent.instance.socketManager == null)
             {
+                openedBySend = true;
                 SocketIOComponent.instance.Connect(false);
             }
             // The JSONObject is re-encoded into plain objects, so Emit serializes the JSON value

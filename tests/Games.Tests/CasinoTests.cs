@@ -187,13 +187,23 @@ namespace Games.Tests
         [Fact]
         public void The_casinos_own_start_goes_from_splash_to_home_to_login_to_the_table()
         {
-            LobbySession(1000, 0);
+            string userId = LobbySession(1000, 0);
+            TapIcon(MainMenuRoomHandller.instance.Roulette36_gameicon); // the table's bundle downloaded once in the lobby
+            RunUntil(() => global_all_scene_manager.instance.assetsbundlelistgameobject[(int)gameassetsdownloadlist.Roulette36] != null);
             CasinoSwitch();
             SceneManager.LoadScene(GameConstants.roulette_scene_splace);
             RunUntil(() => HomeScreenManager.instance != null);
             RunUntil(() => SceneManager.GetActiveScene().buildIndex == 6 && TableScreenManager.instance != null && DataManager.Instance.roomId.StartsWith("casino36-"));
             Assert.Equal(1000, DataManager.Instance.amount);
             Assert.Equal(2, PlayerPrefs.GetInt("game_mode"));
+
+            // The home's join is the only one: one table, and its round settles.
+            NextRound();
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<TableScreenManager>());
+            MakeBet.instance.AllButton_Click(Spot("Red"));
+            RunUntil(() => MakeBet.instance.Addedlist.Count == 0, 40f);
+            Assert.Contains(DataManager.Instance.amount, new[] { 900, 1100 });
+            RunUntil(() => ServerAmount(userId) == DataManager.Instance.amount);
         }
 
         [Fact]
