@@ -122,12 +122,15 @@ namespace Games.Tests
             EnterFromLobby(false);
             AtTable();
             NextRound();
-            var chips = new GameObject("chips").AddComponent<set_bet_coin_buttons>();
-            var chip200 = new GameObject("200");
-            chip200.transform.SetParent(chips.transform);
-            new GameObject("highlight").transform.SetParent(chip200.transform);
-            EventSystem.current.SetSelectedGameObject(chip200);
-            chips.SetCoinButton("200");
+            TableScreenManager.instance.BetSelectionWinClick(1); // the table's chip window
+            var stepper = UnityEngine.Object.FindObjectOfType<BetCoin>();
+            stepper.Increase_BetAmount_BTN();
+            Assert.Equal("20", stepper.bet_amount_txt.text);
+            var chips = UnityEngine.Object.FindObjectOfType<set_bet_coin_buttons>();
+            TapIcon(chips.transform.Find("200").gameObject);
+            chips.SetCoinButton("200"); // what the chip's tap calls
+            Assert.False(TableScreenManager.instance.selectBetAMTWin.activeSelf);
+            Assert.Equal(new[] { "200" }, chips.transform.Cast<Transform>().Where(c => c.GetChild(0).gameObject.activeSelf).Select(c => c.name));
             Assert.Equal(200, PlayerPrefs.GetInt("mybetamount"));
             Assert.Equal("200", TableScreenManager.instance.coinTxt.text);
 
@@ -184,6 +187,19 @@ namespace Games.Tests
         }
     
 
+        /// <summary>The casino's home (Home_screen_casino) with a lobby session that has no coins: its login finds too
+        /// few coins for the online table.</summary>
+        static HomeScreenManager HomeWithoutCoins()
+        {
+            LobbySession(0, 0);
+            CasinoSwitch();
+            SceneManager.LoadScene("Home_screen_casino");
+            RunUntil(() => HomeScreenManager.instance != null && HomeScreenManager.instance.errorMsg.text == "Not Enough Coins!");
+            Assert.True(HomeScreenManager.instance.errorwin.activeSelf);
+            HomeScreenManager.instance.closeErrorPanel();
+            return HomeScreenManager.instance;
+        }
+
         [Fact]
         public void The_casinos_own_start_goes_from_splash_to_home_to_login_to_the_table()
         {
@@ -209,12 +225,7 @@ namespace Games.Tests
         [Fact]
         public void Offline_practice_spins_with_silver_coins_and_checks_the_number_the_ball_lands_on()
         {
-            LobbySession(0, 0);
-            CasinoSwitch();
-            PlayerPrefs.SetInt("silvercoin", 5000);
-            var home = new GameObject("home").AddComponent<HomeScreenManager>();
-            home.enabled = false;
-            home.PlayButton_Click(1);
+            HomeWithoutCoins().PlayButton_Click(1);
             RunUntil(() => TableScreenManager.instance != null && SceneManager.GetActiveScene().buildIndex == 6);
             Player.Frame();
             var table = TableScreenManager.instance;
@@ -301,10 +312,10 @@ namespace Games.Tests
         [Fact]
         public void Account_sign_up_sign_in_profile_withdraw_private_code_and_music()
         {
-            SceneManager.LoadScene(0);
-            Player.Frame();
+            var home = HomeWithoutCoins();
             string email = "p" + DateTime.UtcNow.Ticks % 1000000000 + "@example.com";
-            var login = new GameObject("login").AddComponent<Login_Screen_Management>();
+            home.FirstTimeLogin_Screen_BtnClick(1); // sign up
+            var login = UnityEngine.Object.FindObjectOfType<Login_Screen_Management>();
             login.name_txt.text = "Ravi";
             login.email_txt.text = email;
             login.mobile_txt.text = "12345";
@@ -319,6 +330,7 @@ namespace Games.Tests
             Http(HttpMethod.Post, "/standin/credit", new { userId = int.Parse(userId), mainWallet = 1000 });
             PlayerPrefs.SetInt("isLogin", 0);
 
+            home.FirstTimeLogin_Screen_BtnClick(2); // sign in
             login.email_login_txt.text = email;
             login.password_login_txt.text = "secre";
             login.signIn_Btn_Click();
@@ -335,9 +347,9 @@ namespace Games.Tests
             Assert.Equal("Ravi", DataManager.Instance.userName);
             Assert.Equal(1000, DataManager.Instance.amount);
 
-            var home = new GameObject("home").AddComponent<HomeScreenManager>();
-            home.enabled = false;
-            var profile = new GameObject("profile").AddComponent<ProfileUpdate>();
+            home.Profile_Btn();
+            var profile = UnityEngine.Object.FindObjectOfType<ProfileUpdate>();
+            Assert.Equal("1000", profile.totalAmount.text);
             profile.ChnageAvtarButtons(3);
             RunUntil(() => (int)Http(HttpMethod.Get, "/api/auth/me", null, userId)["data"]["avtarId"] == 3);
             profile.oldpass_txt.text = "secret1";
@@ -356,12 +368,11 @@ namespace Games.Tests
             Assert.Equal(400, DataManager.Instance.amount);
             Assert.Equal(400, ServerAmount(userId));
 
-            var code = new GameObject("private").AddComponent<PrivateTabel>();
+            var code = UnityEngine.Object.FindObjectOfType<PrivateTabel>();
             code.PrivateRoom_Buttons(1);
             Assert.Matches("^[1-9][0-9]{7}$", code.roomCode_txt.text);
 
-            PlayerPrefs.SetInt("is_BG_Music_On", 0);
-            var music = new GameObject("music").AddComponent<casino_roulette.ToggleSwitch>();
+            var music = UnityEngine.Object.FindObjectOfType<casino_roulette.ToggleSwitch>();
             music.OnPointerDown(null);
             Assert.Equal(1, PlayerPrefs.GetInt("is_BG_Music_On"));
         }
