@@ -1180,7 +1180,6 @@ namespace Ludo2
             {
                 loginData.email = playerPersonalDetails.socialId;
             }
-            loginData.password = playerPersonalDetails.password;
             loginData.deviceId = SystemInfo.deviceUniqueIdentifier;
             loginData.LoginType = "phone";
 

@@ -167,8 +167,9 @@ app.post('/login', (req, res) => {
     ? u.socialId === id
     : u.mobile === id || sameText(u.email, id)));
   if (!user) return refuse(res, 'Data not found');
-  // A user who signed up with a password must give it; phone/OTP and social users have none.
-  if (!social && user.password && field(b, 'password') !== user.password) {
+  // A user who signed up with a password must give it; phone/OTP and social users have none. Ludo's phone
+  // login sends none (null): the OTP it asks for next (sendotp, OtpVerify) guards that login.
+  if (!social && user.password && b.password != null && field(b, 'password') !== user.password) {
     return refuse(res, 'Incorrect email or password');
   }
   if (!user.verified) return refuse(res, 'User Not Verified');

@@ -155,9 +155,10 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void Ludo_registration_and_phone_login_go_through_the_otp_to_the_menu()
+        public void Ludo_registration_and_a_lobby_users_phone_login_go_through_the_otp_to_the_menu()
         {
             var details = LudoMenu();
+            string lobbyMobile = details.mobileNo, lobbyUserId = details.userId;
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("logout"));
             RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.Login) != null);
             Assert.Equal("", details.userId);
@@ -175,17 +176,16 @@ namespace Games.Tests
             Assert.False(countdown.resend_button.interactable);
             SubmitOtp(mobile);
             RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && Ludo2.MenuHandller.instance.userNameText.text == "Ravi");
-            string userId = details.userId;
-            Assert.NotEqual("", userId);
+            Assert.NotEqual("", details.userId);
 
+            // The lobby's user (signed up with a password) logs in with the mobile number and the OTP alone.
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("logout"));
             RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.Login) != null);
             var login = RegistrationScreen(Ludo2.RegistrationScreens.Login);
-            Type(login, "Bg/Mobile", mobile);
+            Type(login, "Bg/Mobile", lobbyMobile);
             Tap(login, "Submit");
-            SubmitOtp(mobile);
-            RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && details.userId == userId);
-            Assert.Equal(mobile, details.mobileNo);
+            SubmitOtp(lobbyMobile);
+            RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && details.userId == lobbyUserId && Ludo2.MenuHandller.instance.userNameText.text == "Asha");
             Assert.Null(Screen(Ludo2.MainMenuScreens.Registration));
         }
 
