@@ -173,7 +173,7 @@ namespace Games.Tests
             RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.OTP_Verification) != null);
             var countdown = RegistrationScreen(Ludo2.RegistrationScreens.OTP_Verification).GetComponent<Ludo2.OtpManager>();
             RunUntil(() => countdown.resend_time.text == "in 58 s");
-            Assert.False(countdown.resend_button.interactable);
+            Assert.False(countdown.transform.Find("Resend").GetComponent<Button>().interactable);
             SubmitOtp(mobile);
             RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && Ludo2.MenuHandller.instance.userNameText.text == "Ravi");
             Assert.NotEqual("", details.userId);
