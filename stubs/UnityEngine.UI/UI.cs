@@ -168,7 +168,14 @@ namespace UnityEngine.UI
             get => placeholderGraphic ??= gameObject.isPlaceholder ? transform.Find("Placeholder").GetComponent<Text>() : null;
             set => placeholderGraphic = value;
         }
-        public Text textComponent { get; set; }
+        Text typed;
+        /// <summary>The label that shows the typed text; scene content (a placeholder object) has its child Text other than
+        /// "Placeholder" wired, as Unity's default field holds one (a scene may name it otherwise).</summary>
+        public Text textComponent
+        {
+            get => typed ??= gameObject.isPlaceholder ? transform.Cast<Transform>().Where(c => c.name != "Placeholder").Select(c => c.GetComponents<Text>().FirstOrDefault()).FirstOrDefault(t => t != null) : null;
+            set => typed = value;
+        }
         public bool readOnly { get; set; }
         public bool isFocused { get; private set; }
         public int caretPosition { get; set; }

@@ -283,12 +283,12 @@ namespace Games.Tests
             RunUntil(() => details.winWallet == "50");
 
             Press(() => payout.OnClickOnButton("addMoney"));
-            var coupon = Scenery.Placeholder("coupon");
-            coupon.transform.Find("code").GetComponent<Text>().text = "LUDO50";
-            wallet.checkCoupan(coupon);
+            var coupon = wallet.screens[(int)Ludo2.WalletScreens.AddMoney].transform.Find("Coupon").GetComponent<InputField>();
+            coupon.text = "LUDO50";
+            wallet.checkCoupan(coupon.gameObject); // its apply button's handler
             Dismiss("You got 50 rupees coupon. Check your main wallet.");
             RunUntil(() => details.mainWallet == "150");
-            wallet.checkCoupan(coupon);
+            wallet.checkCoupan(coupon.gameObject);
             Dismiss("Plz Enter Valid Coupon Code");
             Assert.Equal("150", details.mainWallet);
         }
