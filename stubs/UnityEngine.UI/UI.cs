@@ -12,7 +12,10 @@ namespace UnityEngine.UI
     public abstract partial class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public virtual Material material { get; set; }
+        Material assigned;
+        /// <summary>Its material; without one the default material, as in Unity (never null).</summary>
+        public virtual Material material { get => assigned ?? defaultGraphicMaterial; set => assigned = value; }
+        public static Material defaultGraphicMaterial { get; } = new Material();
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
         public Canvas canvas => GetComponentInParent<Canvas>();

@@ -152,14 +152,14 @@ namespace UnityEngine
         public bool isFrontFacing { get; set; }
     }
 
-    /// <summary>No camera here: a blank picture of the asked size that never updates.</summary>
+    /// <summary>One stand-in camera: a blank picture of the asked size that never updates.</summary>
     public sealed partial class WebCamTexture : Texture
     {
         public WebCamTexture() { width = 640; height = 480; }
         public WebCamTexture(string deviceName) : this() { this.deviceName = deviceName; }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName) { width = requestedWidth; height = requestedHeight; }
         public WebCamTexture(int requestedWidth, int requestedHeight) : this(null, requestedWidth, requestedHeight) { }
-        public static WebCamDevice[] devices => new WebCamDevice[0];
+        public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "Camera" } };
         public string deviceName { get; set; }
         public bool isPlaying { get; private set; }
         public bool isReadable => true;

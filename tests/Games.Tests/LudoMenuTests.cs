@@ -413,6 +413,37 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void Ludo_kyc_takes_both_aadhaar_sides_with_the_camera()
+        {
+            var details = LudoMenu();
+            int userId = int.Parse(details.userId);
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
+            RunUntil(() => Ludo2.PayoutManagementScript.instance);
+            Press(() => Ludo2.PayoutManagementScript.instance.OnClickOnButton("kyc"));
+            RunUntil(() => Ludo2.KYCScreenScript.instance && Ludo2.KYCScreenScript.instance.kycScreens[(int)Ludo2.KYCScreens.Details].transform.Find("MobileNo/TextBg/Text").GetComponent<Text>().text == details.mobileNo);
+            Ludo2.KYCScreenScript.instance.OnClickOnButton("edit_aadhar");
+            var documents = Ludo2.KYCVerification.instance;
+            documents.fieldInput.text = "123412341234";
+            documents.OnFieldSubmit();
+            documents.fieldInput.text = "Asha Kumari";
+            documents.OnFieldSubmit();
+            documents.OnSelectCaptureType(true);
+            foreach (var side in new[] { "front", "back" })
+            {
+                Assert.Equal("Capture " + side + " side of your Aadhaar Card", documents.captureHeading.text);
+                documents.OnClickOnCapture();
+                Assert.True(documents.continueButton.interactable);
+                Assert.Equal((640, 480), (documents.capturedImage.texture.width, documents.capturedImage.texture.height));
+                documents.OnClickOnContinue();
+            }
+            documents.OnSubmitDetails();
+            Dismiss("kyc added succesfully");
+            var record = Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"];
+            Assert.Equal(("123412341234", "Pending"), (record["adharCard_no"].ToString(), record["is_aadharVerified"].ToString()));
+            Assert.EndsWith("adharBack_img.png", record["adharBack_img"].ToString());
+        }
+
+        [Fact]
         public void Ludo_profile_shows_the_players_stats_uploads_an_avatar_and_changes_the_password()
         {
             var details = LudoMenu(mainWallet: 40, winWallet: 60);
