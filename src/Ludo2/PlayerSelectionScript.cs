@@ -421,7 +421,7 @@ namespace Ludo2
         MainMenuController.instance.ToggleButtonLock(true);
             switch(eventName){
                 case "play":
-                    if(matchDetails.gameMode != GameMode.OffLine)
+                    if(matchDetails.gameMode != GameMode.OffLine && matchDetails.gameMode != GameMode.LOCAL_PLAYER)
                     {
                         matchDetails = GlobalGameManager.instance.GetMatchDetails();
                         Debug.LogError("before parsing");

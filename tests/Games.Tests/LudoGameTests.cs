@@ -351,9 +351,9 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void Two_players_on_one_device_take_turns_to_a_winner()
+        public void Two_players_on_one_device_take_turns_to_a_winner_with_no_stake()
         {
-            var ludo = Menu("Asha", 100, out string asha);
+            var ludo = Menu("Asha", 0, out string asha);
             PlayOnThisDevice("localplayer", MainMenuScreens.LocalPlayerSelection);
             Assert.True(SocketController.instance == null);
             var first = InGameManager.instance.GetCurrentPlayer();
@@ -366,6 +366,9 @@ namespace Games.Tests
             Assert.All(winner.GetAllTokens(), t => Assert.Equal(TokenScript.END_POS, t.GetCurrentPos()));
             var loser = winner == first ? second : first;
             Assert.Contains(loser.GetAllTokens(), t => t.GetCurrentPos() > 0);
+            var rows = UnityEngine.Object.FindObjectOfType<WinnerScreenManager>().Container;
+            RunUntil(() => rows.childCount == 2);
+            Assert.Equal("0", rows.GetChild(0).Find("Coins").GetComponent<Text>().text);
         }
 
         [Fact]
