@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -28,15 +29,17 @@ namespace Games.Tests
             return JsonMapper.ToObject(http.PostAsync("http://127.0.0.1:3001" + path, content).Result.Content.ReadAsStringAsync().Result);
         }
 
-        /// <summary>The lobby's Ludo icon, tapped twice: the bundle downloads into slot 5, then its prefab is made.</summary>
+        /// <summary>The lobby's Ludo icon, tapped as the player does: the first tap downloads the bundle into slot 5 (unless
+        /// the lobby's start is loading it already), the next one makes its prefab.</summary>
         internal static Ludo2.GlobalGameManager EnterLudo()
         {
-            var icon = Scenery.Placeholder("ludo_gameicon");
-            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(
-                Constants.ASSETS_BASE_PATH + "ludo", "GlobalGameManager", icon, gameassetsdownloadlist.ludo));
+            Assert.True(Player.RunUntil(() => MainMenuRoomHandller.instance, 10f), "no lobby");
+            Player.Frame(); // the icons' Start wires their taps
+            void Tap() => MainMenuRoomHandller.instance.ludo_gameicon.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
+            if (slots[(int)gameassetsdownloadlist.ludo] == null) Tap();
             Assert.True(Player.RunUntil(() => slots[(int)gameassetsdownloadlist.ludo] != null, 10f), "no ludo bundle");
-            UnityEngine.Object.Instantiate(slots[(int)gameassetsdownloadlist.ludo]);
+            Tap();
             return Ludo2.GlobalGameManager.instance;
         }
 
