@@ -351,16 +351,24 @@ namespace Games.Tests
             RunUntil(() => details.mainWallet == (before - 30).ToString());
         }
 
-        [Fact]
-        public void Ludo_kyc_shows_the_details_and_takes_bank_details_documents_and_a_new_verified_mobile()
+        static Text KycLabel(Ludo2.KYCScreens panel, string path) => Ludo2.KYCScreenScript.instance.kycScreens[(int)panel].transform.Find(path).GetComponent<Text>();
+
+        /// <summary>A lobby user in Ludo's KYC screen (the wallet's KYC button), once it shows the user's mobile; the user's id.</summary>
+        static int KycScreen()
         {
-            var details = LudoMenu();
-            int userId = int.Parse(details.userId);
+            var user = LudoMenu();
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
             RunUntil(() => Ludo2.PayoutManagementScript.instance);
             Press(() => Ludo2.PayoutManagementScript.instance.OnClickOnButton("kyc"));
-            Func<Ludo2.KYCScreens, string, Text> label = (panel, path) => Ludo2.KYCScreenScript.instance.kycScreens[(int)panel].transform.Find(path).GetComponent<Text>();
-            RunUntil(() => Ludo2.KYCScreenScript.instance && label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text == details.mobileNo);
+            RunUntil(() => Ludo2.KYCScreenScript.instance && KycLabel(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text == user.mobileNo);
+            return int.Parse(user.userId);
+        }
+
+        [Fact]
+        public void Ludo_kyc_shows_the_details_and_takes_bank_details_documents_and_a_new_verified_mobile()
+        {
+            int userId = KycScreen();
+            Func<Ludo2.KYCScreens, string, Text> label = KycLabel;
             var kyc = Ludo2.KYCScreenScript.instance;
             Assert.Equal("Verified", label(Ludo2.KYCScreens.Details, "MobileNo/Status").text);
 
@@ -418,12 +426,7 @@ namespace Games.Tests
         [Fact]
         public void Ludo_kyc_takes_both_aadhaar_sides_with_the_camera()
         {
-            var details = LudoMenu();
-            int userId = int.Parse(details.userId);
-            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
-            RunUntil(() => Ludo2.PayoutManagementScript.instance);
-            Press(() => Ludo2.PayoutManagementScript.instance.OnClickOnButton("kyc"));
-            RunUntil(() => Ludo2.KYCScreenScript.instance && Ludo2.KYCScreenScript.instance.kycScreens[(int)Ludo2.KYCScreens.Details].transform.Find("MobileNo/TextBg/Text").GetComponent<Text>().text == details.mobileNo);
+            int userId = KycScreen();
             Ludo2.KYCScreenScript.instance.OnClickOnButton("edit_aadhar");
             var documents = Ludo2.KYCVerification.instance;
             documents.fieldInput.text = "123412341234";
