@@ -12,7 +12,10 @@ namespace UnityEngine.UI
     public abstract partial class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public virtual Material material { get; set; }
+        Material assigned;
+        /// <summary>Its material; without one the default material, as in Unity (never null).</summary>
+        public virtual Material material { get => assigned ?? defaultGraphicMaterial; set => assigned = value; }
+        public static Material defaultGraphicMaterial { get; } = new Material();
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
         public Canvas canvas => GetComponentInParent<Canvas>();
@@ -168,7 +171,14 @@ namespace UnityEngine.UI
             get => placeholderGraphic ??= gameObject.isPlaceholder ? transform.Find("Placeholder").GetComponent<Text>() : null;
             set => placeholderGraphic = value;
         }
-        public Text textComponent { get; set; }
+        Text typed;
+        /// <summary>The label that shows the typed text; scene content (a placeholder object) has its child Text other than
+        /// "Placeholder" wired, as Unity's default field holds one (a scene may name it otherwise).</summary>
+        public Text textComponent
+        {
+            get => typed ??= gameObject.isPlaceholder ? transform.Cast<Transform>().Where(c => c.name != "Placeholder").Select(c => c.GetComponents<Text>().FirstOrDefault()).FirstOrDefault(t => t != null) : null;
+            set => typed = value;
+        }
         public bool readOnly { get; set; }
         public bool isFocused { get; private set; }
         public int caretPosition { get; set; }

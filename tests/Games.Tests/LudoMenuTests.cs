@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -28,15 +29,17 @@ namespace Games.Tests
             return JsonMapper.ToObject(http.PostAsync("http://127.0.0.1:3001" + path, content).Result.Content.ReadAsStringAsync().Result);
         }
 
-        /// <summary>The lobby's Ludo icon, tapped twice: the bundle downloads into slot 5, then its prefab is made.</summary>
+        /// <summary>The lobby's Ludo icon, tapped as the player does: the first tap downloads the bundle into slot 5 (unless
+        /// the lobby's start is loading it already), the next one makes its prefab.</summary>
         internal static Ludo2.GlobalGameManager EnterLudo()
         {
-            var icon = Scenery.Placeholder("ludo_gameicon");
-            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets(
-                Constants.ASSETS_BASE_PATH + "ludo", "GlobalGameManager", icon, gameassetsdownloadlist.ludo));
+            Assert.True(Player.RunUntil(() => MainMenuRoomHandller.instance, 10f), "no lobby");
+            Player.Frame(); // the icons' Start wires their taps
+            void Tap() => MainMenuRoomHandller.instance.ludo_gameicon.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
+            if (slots[(int)gameassetsdownloadlist.ludo] == null) Tap();
             Assert.True(Player.RunUntil(() => slots[(int)gameassetsdownloadlist.ludo] != null, 10f), "no ludo bundle");
-            UnityEngine.Object.Instantiate(slots[(int)gameassetsdownloadlist.ludo]);
+            Tap();
             return Ludo2.GlobalGameManager.instance;
         }
 
@@ -155,9 +158,10 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void Ludo_registration_and_phone_login_go_through_the_otp_to_the_menu()
+        public void Ludo_registration_and_a_lobby_users_phone_login_go_through_the_otp_to_the_menu()
         {
             var details = LudoMenu();
+            string lobbyMobile = details.mobileNo, lobbyUserId = details.userId;
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("logout"));
             RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.Login) != null);
             Assert.Equal("", details.userId);
@@ -172,20 +176,19 @@ namespace Games.Tests
             RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.OTP_Verification) != null);
             var countdown = RegistrationScreen(Ludo2.RegistrationScreens.OTP_Verification).GetComponent<Ludo2.OtpManager>();
             RunUntil(() => countdown.resend_time.text == "in 58 s");
-            Assert.False(countdown.resend_button.interactable);
+            Assert.False(countdown.transform.Find("Resend").GetComponent<Button>().interactable);
             SubmitOtp(mobile);
             RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && Ludo2.MenuHandller.instance.userNameText.text == "Ravi");
-            string userId = details.userId;
-            Assert.NotEqual("", userId);
+            Assert.NotEqual("", details.userId);
 
+            // The lobby's user (signed up with a password) logs in with the mobile number and the OTP alone.
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("logout"));
             RunUntil(() => RegistrationScreen(Ludo2.RegistrationScreens.Login) != null);
             var login = RegistrationScreen(Ludo2.RegistrationScreens.Login);
-            Type(login, "Bg/Mobile", mobile);
+            Type(login, "Bg/Mobile", lobbyMobile);
             Tap(login, "Submit");
-            SubmitOtp(mobile);
-            RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && details.userId == userId);
-            Assert.Equal(mobile, details.mobileNo);
+            SubmitOtp(lobbyMobile);
+            RunUntil(() => Screen(Ludo2.MainMenuScreens.MainMenu) != null && details.userId == lobbyUserId && Ludo2.MenuHandller.instance.userNameText.text == "Asha");
             Assert.Null(Screen(Ludo2.MainMenuScreens.Registration));
         }
 
@@ -283,12 +286,12 @@ namespace Games.Tests
             RunUntil(() => details.winWallet == "50");
 
             Press(() => payout.OnClickOnButton("addMoney"));
-            var coupon = Scenery.Placeholder("coupon");
-            coupon.transform.Find("code").GetComponent<Text>().text = "LUDO50";
-            wallet.checkCoupan(coupon);
+            var coupon = wallet.screens[(int)Ludo2.WalletScreens.AddMoney].transform.Find("Coupon").GetComponent<InputField>();
+            coupon.text = "LUDO50";
+            wallet.checkCoupan(coupon.gameObject); // its apply button's handler
             Dismiss("You got 50 rupees coupon. Check your main wallet.");
             RunUntil(() => details.mainWallet == "150");
-            wallet.checkCoupan(coupon);
+            wallet.checkCoupan(coupon.gameObject);
             Dismiss("Plz Enter Valid Coupon Code");
             Assert.Equal("150", details.mainWallet);
         }
@@ -348,16 +351,24 @@ namespace Games.Tests
             RunUntil(() => details.mainWallet == (before - 30).ToString());
         }
 
-        [Fact]
-        public void Ludo_kyc_shows_the_details_and_takes_bank_details_documents_and_a_new_verified_mobile()
+        static Text KycLabel(Ludo2.KYCScreens panel, string path) => Ludo2.KYCScreenScript.instance.kycScreens[(int)panel].transform.Find(path).GetComponent<Text>();
+
+        /// <summary>A lobby user in Ludo's KYC screen (the wallet's KYC button), once it shows the user's mobile; the user's id.</summary>
+        static int KycScreen()
         {
-            var details = LudoMenu();
-            int userId = int.Parse(details.userId);
+            var user = LudoMenu();
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
             RunUntil(() => Ludo2.PayoutManagementScript.instance);
             Press(() => Ludo2.PayoutManagementScript.instance.OnClickOnButton("kyc"));
-            Func<Ludo2.KYCScreens, string, Text> label = (panel, path) => Ludo2.KYCScreenScript.instance.kycScreens[(int)panel].transform.Find(path).GetComponent<Text>();
-            RunUntil(() => Ludo2.KYCScreenScript.instance && label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text == details.mobileNo);
+            RunUntil(() => Ludo2.KYCScreenScript.instance && KycLabel(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text == user.mobileNo);
+            return int.Parse(user.userId);
+        }
+
+        [Fact]
+        public void Ludo_kyc_shows_the_details_and_takes_bank_details_documents_and_a_new_verified_mobile()
+        {
+            int userId = KycScreen();
+            Func<Ludo2.KYCScreens, string, Text> label = KycLabel;
             var kyc = Ludo2.KYCScreenScript.instance;
             Assert.Equal("Verified", label(Ludo2.KYCScreens.Details, "MobileNo/Status").text);
 
@@ -410,6 +421,32 @@ namespace Games.Tests
             RunUntil(() => kyc.kycScreens[(int)Ludo2.KYCScreens.Details].activeSelf && label(Ludo2.KYCScreens.Details, "MobileNo/Status").text == "Verified");
             Assert.Equal(newMobile, label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text);
             Assert.Equal("Yes", Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"]["is_mobileVerified"].ToString());
+        }
+
+        [Fact]
+        public void Ludo_kyc_takes_both_aadhaar_sides_with_the_camera()
+        {
+            int userId = KycScreen();
+            Ludo2.KYCScreenScript.instance.OnClickOnButton("edit_aadhar");
+            var documents = Ludo2.KYCVerification.instance;
+            documents.fieldInput.text = "123412341234";
+            documents.OnFieldSubmit();
+            documents.fieldInput.text = "Asha Kumari";
+            documents.OnFieldSubmit();
+            documents.OnSelectCaptureType(true);
+            foreach (var side in new[] { "front", "back" })
+            {
+                Assert.Equal("Capture " + side + " side of your Aadhaar Card", documents.captureHeading.text);
+                documents.OnClickOnCapture();
+                Assert.True(documents.continueButton.interactable);
+                Assert.Equal((640, 480), (documents.capturedImage.texture.width, documents.capturedImage.texture.height));
+                documents.OnClickOnContinue();
+            }
+            documents.OnSubmitDetails();
+            Dismiss("kyc added succesfully");
+            var record = Post("/PhpApis/index.php/Kyc/getKyc", new { userId })["data"];
+            Assert.Equal(("123412341234", "Pending"), (record["adharCard_no"].ToString(), record["is_aadharVerified"].ToString()));
+            Assert.EndsWith("adharBack_img.png", record["adharBack_img"].ToString());
         }
 
         [Fact]
