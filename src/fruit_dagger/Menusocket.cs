@@ -29,6 +29,172 @@ namespace fruit_dagger
        public Text Opponent_score;
         public static Menusocket instance;
 
+        #region Event Classes
+
+        public enum SocketEvetns
+        {
+            CONNECT,
+            DISCONNECT,
+            RECONNECT_ATTEMPT,
+            PLAY_GAME,
+            SINGLE_PLAYER_OBJECT,
+            MATCH_MAKING_COUNT_DOWN,
+            ROLL_DICE_COUNT_DOWN,
+            ON_DICE_RESULT_FOUND,
+            ON_TOKEN_MOVE_EVENT_FOUND,
+            TOKEN_MOVE_DELAY,
+            ON_RECONNECTED,
+            ON_MESSAGE_FOUND,
+            ON_ROOM_DETAILS_FOUND,
+            IS_BOT_WINNER,
+            ONLINE_PLAYER_COUNT,
+            SESSION_MESSAGE,
+            RES,
+            NULL
+        }
+
+        [Serializable]
+        public enum SocketState
+        {
+            Connecting,
+            WaitingForOpponent,
+            Game_Running,
+            InitializingCards,
+            ReConnecting,
+            NULL
+        }
+        public class scoreUpdate_emit
+        {
+            public string userid;
+            public string roomId;
+            public int isBom;
+            public int Totalscore;
+        }
+        public class getscore_emit
+        {
+            public string userid;
+            public string roomId;
+        }
+        [Serializable]
+        public class SocketRequest
+        {
+            public object jsonDataToBeSend;
+            public string plainDataToBeSend;
+            public string emitEvent;
+            public string requestDataStructure;
+        }
+        [Serializable]
+        public class connect_userdata
+        {
+            public string userId;
+            public string socketId;
+        }
+
+        [Serializable]
+        public class SocketResponse
+        {
+            public SocketEvetns eventType;
+            public string data;
+        }
+
+        private class responce_revent_on
+        {
+            public object data;
+            public string status;
+            public string en;
+        }
+
+        [Serializable]
+        public class JoiningRequestData
+        {
+            public string userId;
+            public string roomId;
+            public string players;
+            public string color;
+            public string type;
+            public string gameMode;
+            public string value;
+            public string isFree;
+            public string playerType;
+            public string tournamentId;
+            public string currentRound;
+            public string remainingTable;
+        }
+
+        [Serializable]
+        public class PrivateRoomJoinRequest
+        {
+            public string userId;
+            public string roomId;
+            public string players;
+            public string color;
+            public string type;
+            public string gameMode;
+            public string value;
+            public string tableId;
+            public string isFree;
+            public string playerType;
+        }
+
+        [Serializable]
+        public class RoomCreateRequestData
+        {
+            public string players;
+            public string gameMode;
+            public string betValue;
+            public string roomId;
+            public string isFree;
+            public string playerType;
+        }
+
+        [Serializable]
+        public class DiceRequest
+        {
+            public string isTest;
+            public int diceNumber;
+            public string tableId;
+            public string userId;
+            public string playerType;
+        }
+
+        [Serializable]
+        public class TokenMoveRequest
+        {
+            public string status;
+            public int tokenIndex;
+            public string tableId;
+            public string userId;
+            public string playerType;
+        }
+
+        [Serializable]
+        public class ReconnectData
+        {
+            public string userId;
+            public string tableId;
+            public string playerType;
+        }
+
+        [Serializable]
+        public class Join_game_Data
+        {
+            public string userid;
+            public string betid;
+        }
+
+        [Serializable]
+        public class SendMessageData
+        {
+            public string from;
+            public string to;
+            public string title;
+            public string desc;
+            public string tableId;
+            public string userId;
+            public string playerType;
+        }
+
+        #endregion
 
 
         private const float RESPONSE_READ_DELAY = 0.2f;
@@ -140,7 +306,7 @@ namespace fruit_dagger
         public void updatescore(int smashed,int boom=0)
         {
 
-            SocketController.scoreUpdate_emit j = new SocketController.scoreUpdate_emit();
+            scoreUpdate_emit j = new scoreUpdate_emit();
             Debug.Log("GlobalGameManager.instance.GetPlayerPersonalDetails().userId = " + GlobalGameManager.instance.GetPlayerPersonalDetails().userId);
             j.userid = GlobalGameManager.instance.GetPlayerPersonalDetails().userId;
             j.Totalscore = smashed;

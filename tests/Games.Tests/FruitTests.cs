@@ -241,7 +241,7 @@ namespace Games.Tests
             RunUntil(() => MainMenuController.instance);
             fruit_dagger.GlobalGameManager.instance.Init();
             SceneManager.LoadScene(1);
-            RunUntil(() => Menusocket.instance && Menusocket.instance.GetSocketState() == SocketState.WaitingForOpponent);
+            RunUntil(() => Menusocket.instance && Menusocket.instance.GetSocketState() == Menusocket.SocketState.WaitingForOpponent);
             Player.Run(0.5f);
             System.Threading.Thread.Sleep(300);
             return userId;
