@@ -251,18 +251,12 @@ namespace Games.Tests
         static string Tournament(int seconds) => LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/fruitTournament", new Dictionary<string, object> { ["seconds"] = seconds, ["prize"] = 40 })["result"]["TournaId"].ToString();
 
         [Fact]
-        public void A_tournament_announced_to_the_menu_counts_down_and_starts_the_players_match()
+        public void A_tournament_announced_to_the_menu_plays_the_multiplayer_game_and_pays_on_the_score_the_player_sees()
         {
             string me = FruitMenuWithLobbySession("Ravi");
             string rival = Opponent("Meera", 0);
             string tournament = Tournament(2);
             var opponent = new SocketManager(new Uri("http://game-server.example:3011/socket.io/"));
-            var scores = new List<Dictionary<string, object>>();
-            opponent.Socket.On("res", (s, p, args) =>
-            {
-                var res = (Dictionary<string, object>)args[0];
-                if ((string)res["en"] == "getplayerscore") scores.Add((Dictionary<string, object>)((Dictionary<string, object>)res["data"])["allusers"]);
-            });
             opponent.Socket.Emit("jointourna", new Dictionary<string, object> { ["userid"] = rival, ["tournaid"] = tournament });
 
             RunUntil(() => SocketController.instance);
@@ -270,9 +264,21 @@ namespace Games.Tests
             Assert.Equal(tournament, fruit_dagger.GlobalGameManager.instance.GetMatchdetails().roomId);
             var controller = SocketController.instance;
             RunUntil(() => controller.Tournament_remTime.text.StartsWith("Game Start in "));
-            RunUntil(() => GameManager.instance.GameStarted);
-            Slice(GameManager.instance.Spawners[0], "Fruit");
-            RunUntil(() => scores.Any(s => s.ContainsKey(me) && (double)((Dictionary<string, object>)s[me])["totalScore"] == 1));
+            var game = GameManager.instance;
+            RunUntil(() => game.GameStarted);
+            Assert.Equal(GameManager.GameMode.ClassicMultiplayer, game.gameMode);
+            Slice(game.Spawners[0], "Fruit");
+            Slice(game.Spawners[0], "Bomb");
+            Assert.True(game.GameOver);
+            Assert.Equal("Your Score : 1\n Waiting For Opponent....", UiManager.instance.GameOverStatusText.text);
+
+            // The rival never scores: the server ends the match when its time is up and pays the prize.
+            RunUntil(() => controller.winner_games_pnl.activeSelf);
+            var cards = controller.winner_games_pnl.GetComponent<winner_mamagment>().context.Cast<Transform>().ToList();
+            Assert.Equal(new[] { "Ravi", "Meera" }, cards.Select(c => Text(c, "name")));
+            Assert.Equal("Total score\n" + Text(UiManager.instance.NumberOfFruitsText), Text(cards[0], "score"));
+            Assert.Equal(("Congratulations..", "40"), (controller.winner_msg.text, Text(cards[0], "winamt")));
+            Assert.Equal(40, (int)Wallet(me)["winWallet"]);
             opponent.Socket.Disconnect();
         }
 
