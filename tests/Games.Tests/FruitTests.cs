@@ -416,10 +416,10 @@ namespace Games.Tests
         public void Store_selects_the_white_trail_offers_locked_trails_to_buy_and_the_volume_button_mutes()
         {
             OpenFruitMenu();
-            var white = UnityEngine.Object.FindObjectOfType<StoreItemButton>();
-            var red = UnityEngine.StandIn.Scenery.Placeholder("RedTrail").AddComponent<StoreItemButton>();
-            red.itemType = StoreItemButton.ItemType.RedTrail;
+            MenuManager.instance.OpenStorePanel(true);
             Player.Frame();
+            var white = MenuManager.instance.StorePanel.transform.Find("WhiteTrail").GetComponent<StoreItemButton>();
+            var red = MenuManager.instance.StorePanel.transform.Find("RedTrail").GetComponent<StoreItemButton>();
             Assert.Equal("Select", white.ButtonText.text);
             Tap(white.transform);
             Tap(red.transform);
