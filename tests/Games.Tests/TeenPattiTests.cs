@@ -59,9 +59,9 @@ namespace Games.Tests
         }
 
         /// <summary>
-        /// The lobby with a signed-up user's session (scene 0, the main menu); the Teen Patti bundle in slot 1,
-        /// then the main menu's Teen Patti entry turns on its lobby screen (screens[25]), which fetches the
-        /// account and the boots.
+        /// The lobby with a signed-up user's session (scene 0, the main menu), then the lobby's Teen Patti icon: the
+        /// first tap downloads the Teen Patti bundle (slot 1), the second turns on its lobby screen (screens[25]),
+        /// which fetches the account and the boots.
         /// </summary>
         static string Lobby(string name, int money)
         {
@@ -72,10 +72,10 @@ namespace Games.Tests
             // the table's seat reads it.
             RunUntil(() => GlobalGameManager.playerProfileImage != null);
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
-            Loadassetsbundle.instance.StartCoroutine(Loadassetsbundle.instance.loadassets_and_wait(
-                Constants.ASSETS_BASE_PATH + "teenpatti", "teenpatti_object", MainMenuRoomHandller.instance.teenpatti_gameicon, true, Teenpatti_Games.Classic, false));
+            var icon = MainMenuRoomHandller.instance.teenpatti_gameicon;
+            LobbyTests.Tap(icon);
             RunUntil(() => slots[1] != null);
-            MainMenuController.instance.screens[25].SetActive(true);
+            LobbyTests.Tap(icon);
             RunUntil(() => tp.DataManager.Instance.userId == userId && Boots() != null);
             return userId;
         }
