@@ -308,6 +308,25 @@ public class RegistrationManager : MonoBehaviour
                     ShowScreen(RegistrationScreens.REGISTRATION_SCREEN_2);
                     SendOtp();
                 }
+                else if (message.Contains("Device Id not matched"))
+                {
+                    // Yes moves the session to this device and logs in again; No stays on the login screen.
+                    MainMenuController.instance.ShowMessage("This account is already used on a different device. Do you want to close another session of your device and start with this app?", () =>
+                    {
+                        UpdateDeviceIdData data = new UpdateDeviceIdData();
+                        data.email = playerPersonalDetails.mobileNo;
+                        data.password = playerPersonalDetails.password;
+                        data.LoginType = "phone";
+                        data.deviceId = GlobalGameManager.instance.GetDeviceId();
+                        data.deviceName = SystemInfo.deviceName;
+                        data.deviceOs = SystemInfo.operatingSystem;
+                        data.deviceRam = SystemInfo.systemMemorySize.ToString();
+                        data.deviceModel = SystemInfo.deviceModel;
+                        data.deviceProcessor = SystemInfo.processorType;
+                        MainMenuController.instance.ToggleScreen(ScreenType.LOADING, true);
+                        WebServices.instance.SendRequest(RequestType.UpdateDeviceId, JsonMapper.ToJson(data), true, true, OnServerResponseFound);
+                    }, () => { }, "Yes", "No");
+                }
                 else
                 {
                     MainMenuController.instance.ShowMessage(message);
@@ -315,6 +334,17 @@ public class RegistrationManager : MonoBehaviour
                 break;
 
             case RequestType.OtpVerification:
+                if (isSuccess)
+                {
+                    SendLogin();
+                }
+                else
+                {
+                    MainMenuController.instance.ShowMessage(message);
+                }
+                break;
+
+            case RequestType.UpdateDeviceId:
                 if (isSuccess)
                 {
                     SendLogin();

@@ -202,6 +202,26 @@ namespace Games.Tests
             Assert.False((bool)LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = "om-pass", LoginType = "phone" })["status"]);
         }
     
+        [Fact]
+        public void Login_on_a_phone_that_is_not_the_accounts_device_takes_the_session_over_after_yes()
+        {
+            LobbyUser.SignUp("Moti", mainWallet: 40);
+            string mobile = Stored().mobileNo, password = Stored().password;
+            LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = password, LoginType = "phone", deviceId = "other-phone" });
+            SceneManager.LoadScene(0);
+            RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("different device"));
+            var refresh = MessageScript.instance;
+            refresh.OnClickOnNo();
+            RunUntil(() => SubScreen(RegistrationScreens.LOGIN_SCREEN));
+            Type(RegistrationScreens.LOGIN_SCREEN, "Mobile", mobile);
+            Type(RegistrationScreens.LOGIN_SCREEN, "Password", password);
+            Submit(RegistrationScreens.LOGIN_SCREEN);
+            RunUntil(() => MessageScript.instance && MessageScript.instance != refresh && MessageScript.instance.descText.text.Contains("different device"));
+            MessageScript.instance.OnClickOnYes();
+            RunUntil(() => Shown(ScreenType.MAIN_MENU) && Menu.coinText.text == Utility.ConvertAmountText("40") && !Shown(ScreenType.REGISTRATION));
+            Assert.Equal("Moti", Menu.userName.text);
+        }
+    
         /// <summary>A signed-up user with that money in the main menu, then the profile opened by the lobby's button for that sub-screen.</summary>
         internal static PlayerProfileManager Profile(MainMenuButtonEvent button, string name, float main, float win, float bonus = 0)
         {
