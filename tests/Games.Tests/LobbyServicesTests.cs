@@ -339,7 +339,7 @@ namespace Games.Tests
         }
 
         [Fact]
-        public void Ambience_and_card_styles_are_chosen_and_kept()
+        public void Ambience_and_card_styles_are_chosen_and_kept_and_the_table_screen_opens_and_closes()
         {
             InMainMenu("Neha");
             Assert.Equal(("Table0", "Ambience0"), (Menu.TableSelected.sprite.name, Menu.AmbienceSelected.sprite.name));
@@ -368,6 +368,13 @@ namespace Games.Tests
             cards["Front1"].OnClickCard();
             Player.Frame();
             Assert.Equal(new[] { false, true, false, true }, new[] { "Back0", "Back1", "Front0", "Front1" }.Select(n => cards[n].CardIcon.activeSelf));
+
+            // The table button opens the table screen and closes it again.
+            RunUntil(() => !Menu.IsButtonLock());
+            Menu.HandleUiEvents(MainMenuButtonEvent.SELECT_TABLE);
+            RunUntil(() => Shown(ScreenType.TABLE_SELECTION) && !Menu.IsButtonLock());
+            Menu.HandleUiEvents(MainMenuButtonEvent.SELECT_TABLE);
+            RunUntil(() => !Shown(ScreenType.TABLE_SELECTION));
 
             SceneManager.LoadScene(0); // back from a game: the lobby again
             RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU));
