@@ -15,10 +15,12 @@
 //      leftFromTable, disconnect: the seat is freed (leaveUser {userId}); bets placed stay in the round.
 // Out, each round: resetData; the game's opening (rules.open); waitingCountdown N..1, one a second
 //      (N = settings.roundSeconds, ROUND_SECONDS), then 0: betting closed; the game's result
-//      (rules.result); updateWinning {userId, winAmt} for each winner, winAmt paid into winWallet; the
-//      game's history events; a pause for the result to show; then the next round.
+//      (rules.result); updateWinning {userId, winAmt} for each winner, winAmt paid into winWallet; each
+//      bettor's game recorded (lobby_services.js recordGame); the game's history events; a pause for the
+//      result to show; then the next round.
 'use strict';
 const { game, state, seeded, settings } = require('./server');
+const { recordGame } = require('./lobby_services');
 
 const sleep = (ms) => new Promise((resolve) => setTimeout(resolve, ms));
 const log = (...args) => { if (settings.log) console.log(...args); };
@@ -39,6 +41,7 @@ function deck(rng) {
 
 // rules: {
 //   name            table id prefix
+//   gameName        the game's name in the lobby's history lists (recordGame's gameType)
 //   types           the bet types the game takes
 //   typeKey         optional: the placingBet field that carries the bet type (default bettype)
 //   odds            {type: multiplier}: a winning bet returns stake x multiplier (stake included)
@@ -152,15 +155,17 @@ async function rounds(table) {
     table.emit('waitingCountdown', 0);
     const outcome = await r.result(table);
     const won = new Map();
+    const staked = new Map();
     for (const bet of table.bets) {
       const amount = r.payout ? r.payout(bet, outcome) : bet.type === outcome.win ? Math.floor(bet.amount * r.odds[bet.type] + 1e-9) : 0;
-      state.bets.push({ game: r.name, tableId: table.id, round: table.round, ...bet, winAmt: amount });
+      staked.set(bet.userId, (staked.get(bet.userId) || 0) + bet.amount);
       if (amount > 0) won.set(bet.userId, (won.get(bet.userId) || 0) + amount);
     }
     for (const [userId, winAmt] of won) {
       state.wallets[userId].winWallet += winAmt;
       table.emit('updateWinning', { userId, winAmt });
     }
+    for (const [userId, stake] of staked) recordGame(userId, r.gameName, stake, won.get(userId) || 0);
     table.history.unshift(r.record(outcome));
     table.history.length = Math.min(table.history.length, 20);
     for (const [event, payload] of r.history(table)) table.emit(event, payload);
@@ -172,6 +177,7 @@ async function rounds(table) {
 // side's dealt list sent whole, until one matches the trump's rank: that side wins.
 betTable(3006, {
   name: 'andarbahar',
+  gameName: 'ANDARBAHAR',
   types: [1, 2],
   odds: { 1: 1.9, 2: 2 },
   open(table) {
@@ -202,6 +208,7 @@ betTable(3006, {
 // lastCards carries the two ranks of each round.
 betTable(3005, {
   name: 'dragontiger',
+  gameName: 'DVST',
   types: [1, 2, 3],
   odds: { 1: 2, 2: 9, 3: 2 },
   async result(table) {
@@ -216,6 +223,7 @@ betTable(3005, {
 // 7 up down: two dice; a sum below 7 wins type 1, exactly 7 type 2, above 7 type 3.
 betTable(3007, {
   name: 'sevenupdown',
+  gameName: '7UPDOWN',
   types: [1, 2, 3],
   odds: { 1: 2, 2: 5, 3: 2 },
   async result(table) {

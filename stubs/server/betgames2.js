@@ -57,6 +57,7 @@ function weighted(rng, weights) {
 
 betTable(3009, {
   name: 'aviator',
+  gameName: 'Aviator',
   types: [0],
   payout: (bet) => (bet.cashout ? Math.floor(bet.amount * bet.cashout + 1e-9) : 0),
   async result(table) {
@@ -98,6 +99,7 @@ betTable(3009, {
 const carOdds = { 1: 20, 2: 40, 3: 30, 4: 10, 5: 5, 6: 5, 7: 5, 8: 5 };
 betTable(3010, {
   name: 'carroulette',
+  gameName: 'carroulette',
   types: [1, 2, 3, 4, 5, 6, 7, 8],
   odds: carOdds,
   async result(table) {
@@ -111,6 +113,7 @@ betTable(3010, {
 
 const spin = betTable(3011, {
   name: 'spin',
+  gameName: 'SPIN2WIN',
   types: [0, 1, 2, 3, 4, 5, 6, 7, 8, 9],
   typeKey: 'pos',
   odds: Object.fromEntries([0, 1, 2, 3, 4, 5, 6, 7, 8, 9].map((n) => [n, 9])),
@@ -133,6 +136,7 @@ for (let i = 0; i < 10; i++) spin.history.push({ winNo: spin.rng.int(0, 9) });
 const dreamWeights = [23, 15, 7, 4, 2, 1];
 betTable(3008, {
   name: 'dreamcatcher',
+  gameName: 'DreamCatcher',
   types: [1, 2, 3, 4, 5, 6],
   odds: { 1: 2, 2: 3, 3: 6, 4: 11, 5: 21, 6: 41 },
   async result(table) {

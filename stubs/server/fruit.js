@@ -26,6 +26,7 @@
 //   {seconds?, prize?} announces a tournament starting in that many seconds (default 10); answers it.
 'use strict';
 const { app, game, ios, state, settings, reply } = require('./server');
+const { recordGame } = require('./lobby_services');
 
 const fruit = {
   rooms: [
@@ -96,10 +97,7 @@ function finish(match) {
     const amount = won ? match.winning : 0;
     if (won) state.wallets[p.userid].winWallet += amount;
     if (!winner) state.wallets[p.userid].mainWallet += match.entry;
-    state.bets.push({
-      game: 'FRUITCUTTER', gameName: 'FRUITCUTTER', userId: u.userId, tableId: match.roomId, betValue: match.entry,
-      coins: won ? amount : match.entry, Iswin: won ? 'Win' : 'Loss', date: new Date().toISOString(),
-    });
+    recordGame(u.userId, 'FRUITCUTTER', match.entry, amount);
     delete fruit.playing[p.userid];
     return { userid: p.userid, isWin: won ? 1 : 0, name: u.userName, totalScore: p.score, WinningAmt: amount, avatar: avatar(u) };
   });

@@ -101,14 +101,31 @@ app.post('/addSpinWheel', (req, res) => {
   reply(res, { success: 1, status: true, message: coins > 0 ? `Congratulations! ${coins} coins are added to your wallet` : 'Better luck next time!', result: {} });
 });
 
-// The boards: each game's winnings per user from state.bets, whose rows each game server writes in its own
-// shape ({gameType, isWin, winOrLossAmount}, {game, Iswin, coins}, {game, bet, win}).
+// A finished game of a user, written where each stand-in table settles one (betgames.js for each round with
+// the user's bets, fruit.js, ludo_game.js, teenpatti.js, POST /standin/game): stake betValue, winAmt paid (0 is a
+// loss, which loses the stake). Its row in state.bets is what the boards, GetGameHistory and Ludo's
+// GameHistory read {userId, tableId, gameType, betValue, isWin, winOrLossAmount, dateAndTime}; its wallet row
+// what both transaction lists read (the lobby's gameName/game, amount and type "1" for a loss; Ludo's isWin,
+// betvalue and coins, whole numbers). gameType is the name the lobby's list knows ("7UPDOWN", "DVST"...).
+function recordGame(userId, gameType, betValue, winAmt) {
+  if (!state.users[userId]) return null;
+  const win = winAmt > 0;
+  const game = { userId: Number(userId), tableId: state.bets.length + 1, gameType, betValue, isWin: win ? 'Win' : 'Loss',
+    winOrLossAmount: win ? winAmt : betValue, dateAndTime: new Date().toISOString() };
+  state.bets.push(game);
+  record(userId, { game: gameType.toLowerCase(), gameName: gameType, type: win ? '2' : '1', tableId: game.tableId, isWin: game.isWin,
+    betvalue: Math.round(betValue), coins: win ? Math.round(winAmt) : 0, amount: game.winOrLossAmount, subusers: [] });
+  return game;
+}
+module.exports = { recordGame };
+
+// The boards: each game's winnings per user from state.bets (the rows of recordGame; the casino's own
+// {game, bet, win}).
 const BOARDS = [['dvst', /dragon|dvst|dvt/], ['andarbahar', /andar/], ['sevenupdown', /7up|seven/], ['rummy', /rummy/],
   ['teenpatti', /teen/], ['ludo', /ludo/], ['aviator', /aviator/], ['car_roulette', /car/], ['roulette', /roulette/],
   ['fruit_cutter', /fruit/], ['dreamcatcher', /dream/]];
 const boardOf = (g) => (BOARDS.find(([, re]) => re.test(String(g.gameType || g.game || g.gameName || '').toLowerCase())) || [])[0];
-const won = (g) => ('win' in g ? Number(g.win) || 0
-  : /^win$/i.test(g.isWin || g.Iswin || '') ? Number(g.winOrLossAmount !== undefined ? g.winOrLossAmount : g.coins) || 0 : 0);
+const won = (g) => ('win' in g ? Number(g.win) || 0 : g.isWin === 'Win' ? Number(g.winOrLossAmount) || 0 : 0);
 
 // Users by their winnings among the rows, highest first: [{userId, name, amount}].
 function ranking(rows) {

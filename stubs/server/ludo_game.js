@@ -13,6 +13,7 @@
 'use strict';
 const { app, game, state, seeded, reply } = require('./server');
 const { field } = require('./lobby');
+const { recordGame } = require('./lobby_services');
 
 const WAIT_SECONDS = Number(process.env.LUDO_WAIT_SECONDS || 10);
 const TURN_SECONDS = Number(process.env.LUDO_TURN_SECONDS || 20);
@@ -101,8 +102,10 @@ function finish(t, winner) {
   if (winner) {
     winner.isWin = true;
     const pot = t.entry * t.size;
-    wallet(winner.userId).winWallet += Math.round(pot * (1 - t.commission / 100) * 100) / 100;
+    winner.prize = Math.round(pot * (1 - t.commission / 100) * 100) / 100;
+    wallet(winner.userId).winWallet += winner.prize;
   }
+  for (const p of t.players) recordGame(p.userId, 'Ludo', t.entry, p.prize || 0);
   sendPlayers(t);
   closeTable(t);
 }

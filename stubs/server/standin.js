@@ -4,9 +4,11 @@
 //   POST /standin/otp {mobile}  the OTP the server made for that user
 //   POST /standin/settings {version?, maintainance?, maintainanceMsg?, spinWheelTimer?}  what the admin sets
 //   POST /standin/kyc {userId, kyc_status?, is_aadharVerified?, ...}  the admin's KYC review
-//   POST /standin/game {userId, gameType, betValue, isWin, winOrLossAmount}  a finished game and its wallet row, as a game server records them
+//   POST /standin/game {userId, gameType, betValue, isWin, winOrLossAmount}  a finished game and its wallet row, as a game server
+//     records them (lobby_services.js recordGame; a loss loses betValue)
 'use strict';
 const { app, state, reply } = require('./server');
+const { recordGame } = require('./lobby_services');
 
 app.post('/standin/credit', (req, res) => {
   const b = req.body || {};
@@ -39,11 +41,7 @@ app.post('/standin/kyc', (req, res) => {
 });
 app.post('/standin/game', (req, res) => {
   const b = req.body || {};
-  if (!state.users[b.userId]) return reply(res, { success: 0, status: false, message: 'no such user' });
-  const game = { tableId: state.bets.length + 1, dateAndTime: new Date().toISOString(), ...b };
-  state.bets.push(game);
-  const win = game.isWin === 'Win';
-  state.transactions.push({ userId: Number(b.userId), created: game.dateAndTime, time: game.dateAndTime, status: 'Success',
-    type: game.gameType, tableId: game.tableId, isWin: game.isWin, betvalue: Number(game.betValue), coins: win ? Number(game.winOrLossAmount) : 0, subusers: [] });
+  const game = recordGame(b.userId, String(b.gameType), Number(b.betValue), b.isWin === 'Win' ? Number(b.winOrLossAmount) : 0);
+  if (!game) return reply(res, { success: 0, status: false, message: 'no such user' });
   reply(res, { success: 1, status: true, result: game });
 });

@@ -18,6 +18,7 @@
 // Settings: TP_START_SECONDS (wait before a deal, default 0.3), TP_NEXT_SECONDS (after a result, default 6).
 'use strict';
 const { app, game, state, seeded, reply } = require('./server');
+const { recordGame } = require('./lobby_services');
 
 const START = Number(process.env.TP_START_SECONDS || 0.3) * 1000;
 const NEXT = Number(process.env.TP_NEXT_SECONDS || 6) * 1000;
@@ -137,6 +138,7 @@ game(3003, (io) => {
       p.cards = deck.splice(0, size);
       p.newCards = size === 2 ? p.cards.concat(deck.splice(0, 1)) : p.cards;
       debit(p.userId, t.boot);
+      p.staked = t.boot;
     }
     t.pot = round2(t.boot * ready.length);
     t.stake = t.boot;
@@ -166,6 +168,7 @@ game(3003, (io) => {
     }
     const share = round2(t.pot / winners.length);
     for (const w of winners) wallet(w.userId).winWallet = round2(wallet(w.userId).winWallet + share);
+    for (const p of seated(t).filter((x) => x.inRound)) recordGame(p.userId, 'TEENPATTI', p.staked, winners.includes(p) ? share : 0);
     for (const p of seated(t).filter((x) => x.inRound)) {
       const u = state.users[p.userId];
       if (u) { u.tpPlayed = (u.tpPlayed || 0) + 1; if (winners.includes(p)) u.tpWon = (u.tpWon || 0) + 1; else u.tpLost = (u.tpLost || 0) + 1; }
@@ -182,6 +185,7 @@ game(3003, (io) => {
     const cap = (p.seen ? 128 : 64) * t.boot;
     if (!(amount >= low - 1e-9 && amount <= low * 2 + 1e-9 && amount <= cap + 1e-9 && balance(p.userId) >= amount)) return false;
     debit(p.userId, amount);
+    p.staked = round2(p.staked + amount);
     t.pot = round2(t.pot + amount);
     t.stake = p.seen ? amount / 2 : amount;
     toTable(t, 'move', { userId: String(p.userId), chalAmount: amount, isPack: false, tableAmount: t.pot, currentSeatNo: p.seatNo });

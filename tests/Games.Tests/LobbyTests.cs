@@ -358,6 +358,7 @@ namespace Games.Tests
             Assert.Equal("300", rows.GetChild(0).Find("amount").GetComponent<Text>().text);
             Assert.Equal("Pending", rows.GetChild(0).Find("status").GetComponent<Text>().text);
             Assert.Equal("13", rows.GetChild(0).name);
+            Assert.Equal(("ANDARBAHAR", "190", "Win"), (rows.GetChild(1).Find("type").GetComponent<Text>().text, rows.GetChild(1).Find("amount").GetComponent<Text>().text, rows.GetChild(1).Find("status").GetComponent<Text>().text));
 
             RunUntil(() => !Shown(ScreenType.LOADING) && !profile.loadingScreen.activeSelf);
             profile.OnClickOnArrowButtons(false);
