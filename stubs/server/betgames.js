@@ -16,8 +16,8 @@
 // Out, each round: resetData; the game's opening (rules.open); waitingCountdown N..1, one a second
 //      (N = settings.roundSeconds, ROUND_SECONDS), then 0: betting closed; the game's result
 //      (rules.result); updateWinning {userId, winAmt} for each winner, winAmt paid into winWallet; each
-//      bettor's game recorded (lobby_services.js recordGame); the game's history events; a pause for the
-//      result to show; then the next round.
+//      bettor's game recorded (lobby_services.js recordGame); the game's history events (with the seated
+//      players' playerObject, the wallets after the payout); a pause for the result to show; the next round.
 'use strict';
 const { game, state, seeded, settings } = require('./server');
 const { recordGame } = require('./lobby_services');
@@ -49,7 +49,7 @@ function deck(rng) {
 //   result(table)   async: draws and emits the result; returns the outcome ({win: type} for the default payout)
 //   payout(bet, outcome)   optional: what a bet {userId, type, amount} returns; default by odds and win
 //   record(outcome) the history entry of a round (newest first in table.history, 20 kept)
-//   history(table)  [[event, payload], ...] sent to a joiner and to the table after each round
+//   history(table)  [[event, payload], ...] sent to a joiner (but its playerObject) and to the table after each round
 //   current(table)  optional: [[event, payload], ...] of the running round, for a joiner
 //   connection(table, socket)  optional: more events of the game's own
 // }
@@ -93,8 +93,11 @@ function join(table, socket, d, fresh) {
   socket.emit('playerObject', [...table.seats.keys()].map((id) => playerEntry(table, id)));
   if (fresh) socket.emit('resetData'); // a new player's table is set for the running round
   const r = table.rules;
-  for (const [event, payload] of [...r.history(table), ...(r.current ? r.current(table) : [])]) socket.emit(event, payload);
+  for (const [event, payload] of [...r.history(table), ...(r.current ? r.current(table) : [])]) if (event !== 'playerObject') socket.emit(event, payload);
 }
+
+// After a round, with its history: the seated players' wallets as they stand (playerObject).
+const seated = (table) => (table.seats.size ? [['playerObject', [...table.seats.keys()].map((id) => playerEntry(table, id))]] : []);
 
 function leave(table, socket) {
   const userId = socket.data.userId;
@@ -201,6 +204,7 @@ betTable(3006, {
   history: (table) => [
     ['lastWinnings', table.history.map((h) => ({ isAndar: h.isAndar }))],
     ['lastTrumpCards', table.history.slice(0, 10).map((h) => ({ lastTrump: h.lastTrump }))],
+    ...seated(table),
   ],
 });
 
@@ -217,7 +221,7 @@ betTable(3005, {
     return { win: rank(d) > rank(t) ? 1 : rank(d) < rank(t) ? 3 : 2, cardNo: [rank(d), rank(t)] };
   },
   record: (o) => ({ cardNo: o.cardNo }),
-  history: (table) => [['lastCards', table.history]],
+  history: (table) => [['lastCards', table.history], ...seated(table)],
 });
 
 // 7 up down: two dice; a sum below 7 wins type 1, exactly 7 type 2, above 7 type 3.
@@ -233,7 +237,7 @@ betTable(3007, {
     return { win: sum < 7 ? 1 : sum === 7 ? 2 : 3 };
   },
   record: (o) => ({ isAndar: String(o.win) }),
-  history: (table) => [['lastWinnings', table.history]],
+  history: (table) => [['lastWinnings', table.history], ...seated(table)],
 });
 
-module.exports = { betTable, playerEntry, refund, deck, rank, sleep, beat, log, whole };
+module.exports = { betTable, playerEntry, seated, refund, deck, rank, sleep, beat, log, whole };

@@ -27,7 +27,7 @@
 //   nobody; lastWinnings [{winNo: 0-5}...] newest first.
 'use strict';
 const { state } = require('./server');
-const { betTable, playerEntry, refund, sleep, beat, log, whole } = require('./betgames');
+const { betTable, seated, refund, sleep, beat, log, whole } = require('./betgames');
 
 // Takes back bets of a seated user while betting is open, each refunded to the wallets that paid it:
 // which(the user's bets, oldest first) picks them. Returns them.
@@ -45,9 +45,6 @@ function undoAndClear(socket, table, tell) {
   socket.on('removeLastBet', (d) => withdraw(table, socket, d, (mine) => mine.slice(-1)).forEach(tell));
   socket.on('clearBet', (d) => withdraw(table, socket, d, (mine) => mine).forEach(tell));
 }
-
-// After a round, with its history: the seated players' wallets as they stand (playerObject).
-const seated = (table) => (table.seats.size ? [['playerObject', [...table.seats.keys()].map((id) => playerEntry(table, id))]] : []);
 
 // A pick by weight: the index of weights.
 function weighted(rng, weights) {

@@ -60,7 +60,7 @@ namespace Games.Tests
         internal static Text NetPopup(Transform seat) => seat.Cast<Transform>().Where(c => c.name.StartsWith("win_amount_animation")).Select(c => c.Find("Text").GetComponent<Text>()).FirstOrDefault();
 
         [Fact]
-        public void Andar_bahar_seats_takes_bets_deals_to_the_trump_pays_shows_history_and_leaves()
+        public void Andar_bahar_seats_takes_bets_deals_to_the_trump_pays_shows_history_and_leaves_the_round_on_the_lobbys_board_and_history()
         {
             var other = Seat(AndarBaharPort, 1000);
             var me = SignIn(1000);
@@ -97,6 +97,7 @@ namespace Games.Tests
 
             int entries = ((JArray)other.After("lastWinnings")).Count;
             RunUntil(() => gm.history_context.childCount == entries);
+            RunUntil(() => gm.coins_user.text == (700 + winAmt).ToString());
             string[] labels = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
             Assert.Equal(labels[trumpNo - 1], gm.Last_trumps_texts[0].text);
 
@@ -113,6 +114,25 @@ namespace Games.Tests
             Assert.Equal(myId, (int)other.After("leaveUser")["userId"]);
             Assert.Same(left, Socket_Controller_andar_bahar.instance?.socketManager);
             Assert.False(left.Socket.IsOpen);
+
+            // Back in the lobby: the round on Andar Bahar's board and in the game history.
+            var menu = MainMenuController.instance;
+            RunUntil(() => LobbyTests.Shown(ScreenType.MAIN_MENU) && !menu.IsButtonLock());
+            menu.HandleUiEvents(MainMenuButtonEvent.LEADERBOARD);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<LeaderboardScreen>() is LeaderboardScreen b && b.global_data != null);
+            var board = UnityEngine.Object.FindObjectOfType<LeaderboardScreen>();
+            board.filter(2);
+            Player.Frame();
+            Assert.Equal(winAmt.ToString(), board.container.Cast<Transform>().Single(r => r.GetComponent<Outline>().enabled).Find("winnings").GetComponent<Text>().text);
+            RunUntil(() => !menu.IsButtonLock());
+            menu.HandleUiEvents(MainMenuButtonEvent.Transaction);
+            RunUntil(() => PlayerProfileManager.instance && PlayerProfileManager.instance.transactionDataContainer.childCount == 1 && !LobbyTests.Shown(ScreenType.LOADING));
+            var profile = PlayerProfileManager.instance;
+            RunUntil(() => !profile.loadingScreen.activeSelf);
+            profile.OnClickOnArrowButtons(false);
+            RunUntil(() => profile.gameHistoryContainer.childCount == 1);
+            Assert.Equal(("ANDARBAHAR", "300", $"Win\n(+{winAmt})"), (profile.gameHistoryContainer.GetChild(0).Find("gametype").GetComponent<Text>().text,
+                profile.gameHistoryContainer.GetChild(0).Find("betvalue").GetComponent<Text>().text, profile.gameHistoryContainer.GetChild(0).Find("winloss").GetComponent<Text>().text));
         }
 
         [Fact]
