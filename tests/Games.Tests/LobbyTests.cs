@@ -292,11 +292,18 @@ namespace Games.Tests
         {
             var profile = Profile(MainMenuButtonEvent.Withdrawl, "Ravi", 100, 1500);
             Assert.True(profile.subScreens[4].activeSelf);
-            profile.selected_withdraw_amount = 200;
+            void Pick(int amount) // a tap on the amount's button, which the scene wires to select_withdraw_amount(amount)
+            {
+                var button = profile.all_withdraw_amount_button.Single(b => b.name == "Withdraw" + amount);
+                EventSystem.current.SetSelectedGameObject(button.gameObject);
+                profile.select_withdraw_amount(amount);
+                Assert.Same(profile.active_tick, button.transform.Find("active").GetComponent<Image>().sprite);
+            }
+            Pick(200);
             profile.OnClickRedeemAmount();
             Dismiss("not have enough redeemable balance");
 
-            profile.selected_withdraw_amount = 100;
+            Pick(100);
             profile.OnClickRedeemAmount();
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
             MessageScript.instance.OnClickOnYes();
@@ -309,7 +316,7 @@ namespace Games.Tests
             Dismiss("WithDraw Request is send Successfully");
             RunUntil(() => profile.withdrawableText_profile.text == "500" && !Shown(ScreenType.LOADING));
 
-            profile.selected_withdraw_amount = 20;
+            Pick(20);
             profile.OnClickRedeemAmount();
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
             MessageScript.instance.OnClickOnNo();
@@ -323,11 +330,10 @@ namespace Games.Tests
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("KYC is not updated"));
             MessageScript.instance.OnClickOnNo();
             RunUntil(() => Shown(ScreenType.MAIN_MENU) && !PlayerProfileManager.instance);
-            redeem.gameObject.SetActive(false);
             LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/kyc", new System.Collections.Generic.Dictionary<string, object> { ["userId"] = GlobalGameManager.USER_ID, ["kyc_status"] = "Verified" });
-            Object.Destroy(redeem);
-            Player.Frame();
-            redeem = Menu.transform.Find("RedeemScreen").gameObject.AddComponent<ReedemManager>();
+            SceneManager.LoadScene(0); // the lobby again, its redeem screen not yet opened
+            RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU) && !Menu.IsButtonLock());
+            redeem = Menu.transform.Find("RedeemScreen").GetComponent<ReedemManager>();
             redeem.gameObject.SetActive(true);
             RunUntil(() => redeem.withdrawbleAmountinString == "500");
             foreach (var (amount, answer) in new[] { ("20", "Minimum withdraw amount"), ("900", "not have enough redeemable"), ("120", "Redeem request sent successfully") })
