@@ -334,16 +334,6 @@ public class RegistrationManager : MonoBehaviour
                 break;
 
             case RequestType.OtpVerification:
-                if (isSuccess)
-                {
-                    SendLogin();
-                }
-                else
-                {
-                    MainMenuController.instance.ShowMessage(message);
-                }
-                break;
-
             case RequestType.UpdateDeviceId:
                 if (isSuccess)
                 {
