@@ -27,7 +27,7 @@
 //   nobody; lastWinnings [{winNo: 0-5}...] newest first.
 'use strict';
 const { state } = require('./server');
-const { betTable, playerEntry, refund, sleep, beat, log, whole } = require('./betgames');
+const { betTable, seated, refund, sleep, beat, log, whole } = require('./betgames');
 
 // Takes back bets of a seated user while betting is open, each refunded to the wallets that paid it:
 // which(the user's bets, oldest first) picks them. Returns them.
@@ -46,9 +46,6 @@ function undoAndClear(socket, table, tell) {
   socket.on('clearBet', (d) => withdraw(table, socket, d, (mine) => mine).forEach(tell));
 }
 
-// After a round, with its history: the seated players' wallets as they stand (playerObject).
-const seated = (table) => (table.seats.size ? [['playerObject', [...table.seats.keys()].map((id) => playerEntry(table, id))]] : []);
-
 // A pick by weight: the index of weights.
 function weighted(rng, weights) {
   let r = rng() * weights.reduce((a, b) => a + b, 0);
@@ -57,6 +54,7 @@ function weighted(rng, weights) {
 
 betTable(3009, {
   name: 'aviator',
+  gameName: 'Aviator',
   types: [0],
   payout: (bet) => (bet.cashout ? Math.floor(bet.amount * bet.cashout + 1e-9) : 0),
   async result(table) {
@@ -98,6 +96,7 @@ betTable(3009, {
 const carOdds = { 1: 20, 2: 40, 3: 30, 4: 10, 5: 5, 6: 5, 7: 5, 8: 5 };
 betTable(3010, {
   name: 'carroulette',
+  gameName: 'carroulette',
   types: [1, 2, 3, 4, 5, 6, 7, 8],
   odds: carOdds,
   async result(table) {
@@ -111,6 +110,7 @@ betTable(3010, {
 
 const spin = betTable(3011, {
   name: 'spin',
+  gameName: 'SPIN2WIN',
   types: [0, 1, 2, 3, 4, 5, 6, 7, 8, 9],
   typeKey: 'pos',
   odds: Object.fromEntries([0, 1, 2, 3, 4, 5, 6, 7, 8, 9].map((n) => [n, 9])),
@@ -133,6 +133,7 @@ for (let i = 0; i < 10; i++) spin.history.push({ winNo: spin.rng.int(0, 9) });
 const dreamWeights = [23, 15, 7, 4, 2, 1];
 betTable(3008, {
   name: 'dreamcatcher',
+  gameName: 'DreamCatcher',
   types: [1, 2, 3, 4, 5, 6],
   odds: { 1: 2, 2: 3, 3: 6, 4: 11, 5: 21, 6: 41 },
   async result(table) {

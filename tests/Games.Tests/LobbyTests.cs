@@ -202,6 +202,26 @@ namespace Games.Tests
             Assert.False((bool)LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = "om-pass", LoginType = "phone" })["status"]);
         }
     
+        [Fact]
+        public void Login_on_a_phone_that_is_not_the_accounts_device_takes_the_session_over_after_yes()
+        {
+            LobbyUser.SignUp("Moti", mainWallet: 40);
+            string mobile = Stored().mobileNo, password = Stored().password;
+            LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new LoginData { email = mobile, password = password, LoginType = "phone", deviceId = "other-phone" });
+            SceneManager.LoadScene(0);
+            RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("different device"));
+            var refresh = MessageScript.instance;
+            refresh.OnClickOnNo();
+            RunUntil(() => SubScreen(RegistrationScreens.LOGIN_SCREEN));
+            Type(RegistrationScreens.LOGIN_SCREEN, "Mobile", mobile);
+            Type(RegistrationScreens.LOGIN_SCREEN, "Password", password);
+            Submit(RegistrationScreens.LOGIN_SCREEN);
+            RunUntil(() => MessageScript.instance && MessageScript.instance != refresh && MessageScript.instance.descText.text.Contains("different device"));
+            MessageScript.instance.OnClickOnYes();
+            RunUntil(() => Shown(ScreenType.MAIN_MENU) && Menu.coinText.text == Utility.ConvertAmountText("40") && !Shown(ScreenType.REGISTRATION));
+            Assert.Equal("Moti", Menu.userName.text);
+        }
+    
         /// <summary>A signed-up user with that money in the main menu, then the profile opened by the lobby's button for that sub-screen.</summary>
         internal static PlayerProfileManager Profile(MainMenuButtonEvent button, string name, float main, float win, float bonus = 0)
         {
@@ -272,11 +292,18 @@ namespace Games.Tests
         {
             var profile = Profile(MainMenuButtonEvent.Withdrawl, "Ravi", 100, 1500);
             Assert.True(profile.subScreens[4].activeSelf);
-            profile.selected_withdraw_amount = 200;
+            void Pick(int amount) // a tap on the amount's button, which the scene wires to select_withdraw_amount(amount)
+            {
+                var button = profile.all_withdraw_amount_button.Single(b => b.name == "Withdraw" + amount);
+                EventSystem.current.SetSelectedGameObject(button.gameObject);
+                profile.select_withdraw_amount(amount);
+                Assert.Same(profile.active_tick, button.transform.Find("active").GetComponent<Image>().sprite);
+            }
+            Pick(200);
             profile.OnClickRedeemAmount();
             Dismiss("not have enough redeemable balance");
 
-            profile.selected_withdraw_amount = 100;
+            Pick(100);
             profile.OnClickRedeemAmount();
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
             MessageScript.instance.OnClickOnYes();
@@ -289,7 +316,7 @@ namespace Games.Tests
             Dismiss("WithDraw Request is send Successfully");
             RunUntil(() => profile.withdrawableText_profile.text == "500" && !Shown(ScreenType.LOADING));
 
-            profile.selected_withdraw_amount = 20;
+            Pick(20);
             profile.OnClickRedeemAmount();
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("withdraw method"));
             MessageScript.instance.OnClickOnNo();
@@ -303,11 +330,10 @@ namespace Games.Tests
             RunUntil(() => MessageScript.instance && MessageScript.instance.descText.text.Contains("KYC is not updated"));
             MessageScript.instance.OnClickOnNo();
             RunUntil(() => Shown(ScreenType.MAIN_MENU) && !PlayerProfileManager.instance);
-            redeem.gameObject.SetActive(false);
             LobbyUser.Post(GameConstants.NORMAL_GAMES_URL + "standin/kyc", new System.Collections.Generic.Dictionary<string, object> { ["userId"] = GlobalGameManager.USER_ID, ["kyc_status"] = "Verified" });
-            Object.Destroy(redeem);
-            Player.Frame();
-            redeem = Menu.transform.Find("RedeemScreen").gameObject.AddComponent<ReedemManager>();
+            SceneManager.LoadScene(0); // the lobby again, its redeem screen not yet opened
+            RunUntil(() => Menu && Shown(ScreenType.MAIN_MENU) && !Menu.IsButtonLock());
+            redeem = Menu.transform.Find("RedeemScreen").GetComponent<ReedemManager>();
             redeem.gameObject.SetActive(true);
             RunUntil(() => redeem.withdrawbleAmountinString == "500");
             foreach (var (amount, answer) in new[] { ("20", "Minimum withdraw amount"), ("900", "not have enough redeemable"), ("120", "Redeem request sent successfully") })
@@ -338,6 +364,7 @@ namespace Games.Tests
             Assert.Equal("300", rows.GetChild(0).Find("amount").GetComponent<Text>().text);
             Assert.Equal("Pending", rows.GetChild(0).Find("status").GetComponent<Text>().text);
             Assert.Equal("13", rows.GetChild(0).name);
+            Assert.Equal(("ANDARBAHAR", "190", "Win"), (rows.GetChild(1).Find("type").GetComponent<Text>().text, rows.GetChild(1).Find("amount").GetComponent<Text>().text, rows.GetChild(1).Find("status").GetComponent<Text>().text));
 
             RunUntil(() => !Shown(ScreenType.LOADING) && !profile.loadingScreen.activeSelf);
             profile.OnClickOnArrowButtons(false);
