@@ -56,8 +56,9 @@ app.post('/api/auth/login', (req, res) => {
   reply(res, registerData(u));
 });
 
-// Sign-up through the lobby's own route, so the user has the lobby's wallet and KYC records.
-app.post('/api/auth', (req, res, next) => {
+// Sign-up through the lobby's own route, so the user has the lobby's wallet and KYC records (routed anew:
+// lobby.js may have been loaded first).
+app.post('/api/auth', (req, res) => {
   const b = req.body || {};
   if (!b.name || !b.email || !b.password) return reply(res, { success: false, token: '', data: null });
   req.url = '/signUp';
@@ -68,7 +69,7 @@ app.post('/api/auth', (req, res, next) => {
     res.send = send;
     return reply(res, answer.status ? registerData(state.users[answer.result.userId]) : { success: false, token: '', data: null });
   };
-  next();
+  app.handle(req, res);
 });
 
 // Teen Patti's client asks the same path on its own port (teenpatti.js); the casino's comes to MyIP's.

@@ -71,6 +71,7 @@ function parseBody(raw) {
   return Object.fromEntries(new URLSearchParams(text));
 }
 app.use((req, res, next) => {
+  if (req.body) return next(); // routed anew (app.handle): read already
   if (req.is('multipart/form-data')) return upload(req, res, next);
   let raw = '';
   req.setEncoding('utf8');
