@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -35,7 +34,7 @@ namespace Games.Tests
         {
             Assert.True(Player.RunUntil(() => MainMenuRoomHandller.instance, 10f), "no lobby");
             Player.Frame(); // the icons' Start wires their taps
-            void Tap() => MainMenuRoomHandller.instance.ludo_gameicon.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+            void Tap() => LobbyTests.Tap(MainMenuRoomHandller.instance.ludo_gameicon);
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
             if (slots[(int)gameassetsdownloadlist.ludo] == null) Tap();
             Assert.True(Player.RunUntil(() => slots[(int)gameassetsdownloadlist.ludo] != null, 10f), "no ludo bundle");

@@ -113,7 +113,7 @@ namespace Games.Tests
         static void Tap(Button button)
         {
             Player.Run(0.6f); // the table buttons lock for 0.5 s after a discard or a group
-            button.OnPointerClick(new PointerEventData(EventSystem.current));
+            TapObject(button.gameObject);
         }
 
         static global::Player Me => InGameManager.instance.GetMyPlayerObject();
