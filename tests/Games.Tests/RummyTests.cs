@@ -207,8 +207,9 @@ namespace Games.Tests
             Assert.Equal(CardsManager.SortCard(picked.ToList()), Me.GetAllCardsGroup()[0]);
             Assert.False(picked[0].IsSelected());
 
-            var thrown = Me.GetAllCards()[5];
-            DragHandller.instance.OnClickOnCard(thrown);
+            Player.Run(0.6f);
+            DragHandller.instance.OnTouch(Vector3.zero); // the hand's middle card, not the stack above it
+            var thrown = Me.GetAllCards().Single(c => c.IsSelected());
             Tap(discard);
             Assert.Equal(13, Me.GetAllCards().Count);
             Assert.DoesNotContain(thrown, Me.GetAllCards());
