@@ -210,6 +210,7 @@ namespace Games.Tests
             var controller = SocketController.instance;
             RunUntil(() => controller.remTime_text.text != "");
             Assert.Equal(20, (int)Wallet(me)["mainWallet"]);
+            Assert.DoesNotContain(UiManager.instance.LivesImages, life => life.gameObject.activeInHierarchy);
 
             Slice(game.Spawners[0], "Fruit");
             Slice(game.Spawners[1], "Fruit");
