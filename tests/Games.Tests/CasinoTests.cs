@@ -147,6 +147,7 @@ namespace Games.Tests
             Assert.Equal("200", TableScreenManager.instance.TotalBetAmtTxt.text);
             RunUntil(() => ServerAmount(userId) == 820);
 
+            Assert.False(MakeBet.instance.ErrorWin.activeSelf);
             PlayerPrefs.SetInt("mybetamount", 5000);
             MakeBet.instance.AllButton_Click(Spot("Black"));
             Assert.True(MakeBet.instance.ErrorWin.activeSelf);
