@@ -106,7 +106,7 @@ app.post('/addSpinWheel', (req, res) => {
 // loss, which loses the stake). Its row in state.bets is what the boards, GetGameHistory and Ludo's
 // GameHistory read {userId, tableId, gameType, betValue, isWin, winOrLossAmount, dateAndTime}; its wallet row
 // what both transaction lists read (the lobby's gameName/game, amount and type "1" for a loss; Ludo's isWin,
-// betvalue and coins, whole numbers). gameType is the name the lobby's list knows ("7UPDOWN", "DVST"...).
+// betvalue and coins, the net win, whole numbers). gameType is the name the lobby's list knows ("7UPDOWN", "DVST"...).
 function recordGame(userId, gameType, betValue, winAmt) {
   if (!state.users[userId]) return null;
   const win = winAmt > 0;
@@ -114,7 +114,7 @@ function recordGame(userId, gameType, betValue, winAmt) {
     winOrLossAmount: win ? winAmt : betValue, dateAndTime: new Date().toISOString() };
   state.bets.push(game);
   record(userId, { game: gameType.toLowerCase(), gameName: gameType, type: win ? '2' : '1', tableId: game.tableId, isWin: game.isWin,
-    betvalue: Math.round(betValue), coins: win ? Math.round(winAmt) : 0, amount: game.winOrLossAmount, subusers: [] });
+    betvalue: Math.round(betValue), coins: win ? Math.round(winAmt) - Math.round(betValue) : 0, amount: game.winOrLossAmount, subusers: [] });
   return game;
 }
 module.exports = { recordGame };

@@ -310,7 +310,7 @@ namespace Games.Tests
                 && Screen(Ludo2.MainMenuScreens.FetchingData) == null);
             var rows = UnityEngine.Object.FindObjectOfType<Ludo2.TransactionRecord>().historyContainer.Cast<Transform>()
                 .Select(r => r.Find("Header_small").GetComponent<Text>().text + " " + r.Find("Amount").GetComponent<Text>().text).ToList();
-            Assert.Equal(new[] { "Game Withdrawal -120", "Game Win +130", "Game Lost -20" }.OrderBy(x => x), rows.OrderBy(x => x));
+            Assert.Equal(new[] { "Game Withdrawal -120", "Game Win +80", "Game Lost -20" }.OrderBy(x => x), rows.OrderBy(x => x));
 
             Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("history"));
             RunUntil(() => UnityEngine.Object.FindObjectOfType<Ludo2.GameHistory>() is Ludo2.GameHistory g && g.historyContainer.childCount == 2);
