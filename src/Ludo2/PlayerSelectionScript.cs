@@ -95,7 +95,7 @@ namespace Ludo2
             // and shows no tables.
             LoadData();
             
-            if(matchDetails.gameMode != GameMode.OffLine)
+            if(matchDetails.gameMode != GameMode.OffLine && matchDetails.gameMode != GameMode.LOCAL_PLAYER)
             {
                 MainMenuController.instance.ShowScreen(MainMenuScreens.LoadingScreen);
                // Timer games ask for timer tables with {"timer":1}; all others send an empty
@@ -480,7 +480,7 @@ namespace Ludo2
             currentRoomIndex = index;
              Debug.Log("play index = "+index+" currunt index  = "+ currentRoomIndex);
 
-             if(matchDetails.gameMode != GameMode.OffLine)
+             if(matchDetails.gameMode != GameMode.OffLine && matchDetails.gameMode != GameMode.LOCAL_PLAYER)
                     {
                         matchDetails = GlobalGameManager.instance.GetMatchDetails();
                         Debug.LogError("before parsing");

@@ -318,6 +318,8 @@ namespace Games.Tests
         {
             MenuButton(menuButton);
             RunUntil(() => MenuScreen(selection) != null);
+            // No online table is listed: a row's tap would check the balance against its entry and copy its prize.
+            Assert.False(Player.RunUntil(() => MenuScreen(selection).transform.Find("OnlineRooms/Viewport/Content").childCount > 0, 1f));
             Later(() => MenuScreen(selection).GetComponent<PlayerSelectionScript>().OnClickOnButton("play"));
             RunUntil(() => InGameManager.instance != null && InGameManager.instance.GetCurrentPlayer() != null);
         }
