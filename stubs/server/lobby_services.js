@@ -105,8 +105,8 @@ app.post('/addSpinWheel', (req, res) => {
 // the user's bets, fruit.js, ludo_game.js, teenpatti.js, POST /standin/game): stake betValue, winAmt paid (0 is a
 // loss, which loses the stake). Its row in state.bets is what the boards, GetGameHistory and Ludo's
 // GameHistory read {userId, tableId, gameType, betValue, isWin, winOrLossAmount, dateAndTime}; its wallet row
-// what both transaction lists read (the lobby's gameName/game, amount and type "1" for a loss; Ludo's isWin,
-// betvalue and coins, the net win, whole numbers). gameType is the name the lobby's list knows ("7UPDOWN", "DVST"...).
+// what both transaction lists read (the lobby's gameName/game, amount, coins on a ludo or FRUITCUTTER row, and
+// type "1" for a loss; Ludo's isWin, betvalue and coins; coins is the net win, both in whole numbers). gameType is the name the lobby's list knows ("7UPDOWN", "DVST"...).
 function recordGame(userId, gameType, betValue, winAmt) {
   if (!state.users[userId]) return null;
   const win = winAmt > 0;
