@@ -450,8 +450,8 @@ public class Card : MonoBehaviour
 
         if (isAnimate)
         {
-            // Only a card raised above its stored position is animated back down.
-            if (transform.position.y > cardInitialPos.y)
+            // Only a card raised above the card row is animated back down.
+            if (transform.position.y > InGameManager.instance.GetMyPlayerObject().GetCardPos().y)
             {
                 Vector3 initialpos = transform.position;
                 initialpos.y = InGameManager.instance.GetMyPlayerObject().GetCardPos().y;
