@@ -640,6 +640,7 @@ public class Dragon_socket_controller : MonoBehaviour
 
         JsonData data = JsonMapper.ToObject(newSocketResponseItem.data);
         SetTableId(data[0][0]["tableId"].ToString(), 0);
+        j = 0;
 
         for (int i = 0; i < data[0].Count; i++)
         {
@@ -1197,6 +1198,7 @@ public class Dragon_socket_controller : MonoBehaviour
                     {
                         socketManager.Close();
                     }
+                    StartReconnectProcedure();
                 }
             }
         }

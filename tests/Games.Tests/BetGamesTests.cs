@@ -168,6 +168,9 @@ namespace Games.Tests
             Assert.Equal(new[] { dragonRank + 1, tigerRank + 1 }, history[0]["cardNo"].Select(v => (int)v));
             string first = banner == "Dragon_Win" ? "dragon_history_prefav" : banner == "Tiger_Win" ? "Tiger_history_prefav" : "Tia_history_prefav";
             RunUntil(() => gm.history_context.childCount == history.Count && gm.history_context.GetChild(0).name.StartsWith(first));
+            // The players' list that closes the round fills the seats from the first again.
+            Player.Run(0.5f);
+            Assert.Single(gm.players_opppent_profile, s => s.userid == other.UserId.ToString());
 
             RunUntil(() => NetPopup(gm.users[0]) != null);
             Assert.Equal(winAmt == 900 ? "+600" : "-100", NetPopup(gm.users[0]).text);
