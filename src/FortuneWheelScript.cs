@@ -102,6 +102,7 @@ public class FortuneWheelScript : MonoBehaviour
     }
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
         {
             Debug.LogError(remainigTime);
@@ -110,6 +111,7 @@ public class FortuneWheelScript : MonoBehaviour
             ToggleCountDown(true);
             PlayerPrefs.SetString(PREFS_KEY, remainigTime.ToString());
         }
+#endif
     }
 
     #endregion
