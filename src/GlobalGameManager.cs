@@ -187,7 +187,7 @@ public class GlobalGameManager : MonoBehaviour
 
     public string GetPortalURL()
     {
-        if (string.IsNullOrEmpty(social_link_.website))
+        if (social_link_ == null || string.IsNullOrEmpty(social_link_.website))
         {
             return GameConstants.GAME_PORTAL_URL;
         }
@@ -453,6 +453,7 @@ public class GlobalGameManager : MonoBehaviour
             playerDetails.gamePoints = new string[gamePointLength];
         }
 
+        playerPersonalDetails = playerDetails;
         PlayerPrefsData.SaveData(PrefsKey.PersonalDetails, JsonUtility.ToJson(playerPersonalDetails));
     }
 
