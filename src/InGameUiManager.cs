@@ -571,15 +571,14 @@ public class InGameUiManager : MonoBehaviour
         {
             // Spawning the socket message screen sets socketMessageText, but only when
             // DestroyOldScreen returns 2. After a delayed spawn the field is still null here, so
-            // the text is not set on this call.
-            ToggleScreen(InGameScreens.SocketMessage, true);
+            // the text is passed along and set when the screen spawns.
+            ToggleScreen(InGameScreens.SocketMessage, true, messageOptions: new object[] { message });
             if (socketMessageText != null)
             {
                 socketMessageText.text = message;
             }
             else
             {
-                ToggleScreen(InGameScreens.SocketMessage, true);
                 Debug.LogError("Null Reference Exception found socketMessageText is null ");
             }
         }
@@ -695,6 +694,10 @@ public class InGameUiManager : MonoBehaviour
             // The reference is cached so later socket messages update the existing screen in
             // place.
             socketMessageText = screenToPop.transform.Find("Text").gameObject.GetComponent<Text>();
+            if (messageOptions != null && messageOptions.Length > 0 && messageOptions[0] is string message)
+            {
+                socketMessageText.text = message;
+            }
         }
         else if (screenName == InGameScreens.MessageScreen)
         {
