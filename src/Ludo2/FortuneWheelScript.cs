@@ -65,17 +65,17 @@ namespace Ludo2
             string res = request.downloadHandler.text;
             print("getspinner responce = " + res);
 
-            chip_value_reponce data = JsonConvert.DeserializeObject<chip_value_reponce>(res);
+            chip_value_reponce data = string.IsNullOrEmpty(request.error) ? JsonConvert.DeserializeObject<chip_value_reponce>(res) : null;
 
 
-            if (data.status)
+            if (data != null && data.status)
             {
                 chip_values = data.result;
             }
             else
             {
                 MainMenuController.instance.DestroyScreen(MainMenuScreens.FetchingData);
-                MainMenuController.instance.ShowMessage(data.message,
+                MainMenuController.instance.ShowMessage(data != null ? data.message : "Server response not found.",
                 () => { MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu); }, "OK");
             }
             MainMenuController.instance.DestroyScreen(MainMenuScreens.FetchingData);
@@ -140,16 +140,19 @@ namespace Ludo2
             });
         }
         int chip_amt;
+        private bool betPlaced;
         private void Spin_bet()
         {
             if (isSpinning)
                 return;
-            if (selected_bet_amount != 0)
+            if (selected_bet_amount != 0 && !betPlaced)
             {
                 if (float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().mainWallet) +
                     float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().winWallet) >= selected_bet_amount)
                 {
+                    isSpinning = true;
                     StartCoroutine(place_bet(selected_bet_amount));
+                    return;
                 }
                 else
                 {
@@ -159,6 +162,7 @@ namespace Ludo2
                     return;
                 }
             }
+            betPlaced = false;
             foreach (Transform chip_ in chip_context)
             {
                 Button button;
@@ -179,7 +183,7 @@ namespace Ludo2
                 amountWin = 0;
             }
             else
-                amountWin = int.Parse(winPrize);
+                amountWin = Mathf.RoundToInt(float.Parse(winPrize));
 
             wheel.rotation = inititalWheelRotation;
             Debug.LogError("Column Index = " + columnIndex);
@@ -340,10 +344,20 @@ namespace Ludo2
             UnityWebRequest req = UnityWebRequest.Post("http://game-server.example:3001/spin_place_bet", form);
             yield return req.SendWebRequest();
             print("responce place bet spin= " + req.downloadHandler.text);
+            if (!string.IsNullOrEmpty(req.error) || !JsonMapper.ToObject(req.downloadHandler.text)["status"].Equals(true))
+            {
+                isSpinning = false;
+                MainMenuController.instance.DestroyScreen(MainMenuScreens.LoadingScreen);
+                MainMenuController.instance.ShowMessage("Could not place bet.", null, "OK");
+                yield break;
+            }
             GlobalGameManager.instance.GetPlayerPersonalDetails().mainWallet = ((float.Parse(GlobalGameManager.instance.GetPlayerPersonalDetails().mainWallet) - coins).ToString());
 
             MainMenuController.instance.FetchUserData();
             MainMenuController.instance.DestroyScreen(MainMenuScreens.LoadingScreen);
+            isSpinning = false;
+            betPlaced = true;
+            Spin_bet();
         }
 
         public void ToggleSpinAvailable(bool isShow)

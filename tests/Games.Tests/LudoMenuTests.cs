@@ -531,6 +531,14 @@ namespace Games.Tests
             Assert.Equal(2, wheel.chip_context.childCount);
             Assert.Equal("50", wheel.allPrize[11].text);
 
+            // Spent on another device: the server refuses the bet and the wheel does not turn.
+            int userId = int.Parse(details.userId);
+            Post("/standin/credit", new { userId, mainWallet = -25 });
+            wheel.OnClickOnButton("spin");
+            Dismiss("Could not place bet.");
+            Assert.True(wheel.chip_context.GetChild(0).GetComponent<Button>().interactable);
+            Post("/standin/credit", new { userId, mainWallet = 25 });
+
             wheel.OnClickOnButton("spin");
             RunUntil(() => wheel.message.activeSelf, 30f); // a 6 s spin
             int won = wheel.amountWin;
