@@ -157,6 +157,7 @@ namespace Ludo2
             if (useCamera)
             {
                 captureBtText.text = "Capture New Image";
+                screens[(int)KYCScreen.CaptureScreen].transform.Find("Camera/Preview").gameObject.SetActive(true);
 
                 if(adharImgIndex == 0)
                 {
