@@ -73,7 +73,7 @@ namespace Ludo2
                 OnCLickOnBack();
             });
 
-            // Brings the music and notification sprites and the three ticks in line with the
+            // Brings the toggle sprites and the three ticks in line with the
             // loaded values before any click.
             UpdateData();
         }
@@ -136,6 +136,24 @@ namespace Ludo2
             else
             {
                 notification.sprite = offSprite;
+            }
+
+            if (settingsData.vibration)
+            {
+                vibration.sprite = onSprite;
+            }
+            else
+            {
+                vibration.sprite = offSprite;
+            }
+
+            if (settingsData.gameChat)
+            {
+                gameChat.sprite = onSprite;
+            }
+            else
+            {
+                gameChat.sprite = offSprite;
             }
 
             // These three options use a tick that is shown or hidden instead of a sprite swap.
