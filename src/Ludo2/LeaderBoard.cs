@@ -33,9 +33,23 @@ namespace Ludo2
             var request = UnityWebRequest.Get("http://admin.ludo-app.example:3001/leaderboardreferal?duration=" + duration);
             yield return request.SendWebRequest();
             Debug.Log("transaction responce = " + request.downloadHandler.text);
-            // The request result is not checked. An empty or non-JSON body leaves the deserialized
-            // object or its data null, which throws on the next lines, and the overlay stays.
-            LeaderBoardData_income_refer playerTransaction = Newtonsoft.Json.JsonConvert.DeserializeObject<LeaderBoardData_income_refer>(request.downloadHandler.text);
+            // A failed request, or an empty or non-JSON body, removes the overlay and shows a
+            // message instead of reading the data.
+            LeaderBoardData_income_refer playerTransaction = null;
+            try
+            {
+                playerTransaction = Newtonsoft.Json.JsonConvert.DeserializeObject<LeaderBoardData_income_refer>(request.downloadHandler.text);
+            }
+            catch (Newtonsoft.Json.JsonException) { }
+            if (!string.IsNullOrEmpty(request.error) || playerTransaction == null || playerTransaction.data == null)
+            {
+                MainMenuController.instance.DestroyScreen(MainMenuScreens.FetchingData);
+                MainMenuController.instance.ShowMessage("Server response not found.", () =>
+                {
+                    MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu);
+                });
+                yield break;
+            }
             Debug.Log("success 1 " + playerTransaction.success);
             Debug.Log("datacount  1 " + playerTransaction.data.Count);
             // A success value of 1 means a valid answer. Any other value shows a message and
@@ -72,6 +86,15 @@ namespace Ludo2
             yield return request.SendWebRequest();
             Debug.Log("transaction responce = " + request.downloadHandler.text);
             LeaderBoardData_income_level playerTransaction = Newtonsoft.Json.JsonConvert.DeserializeObject<LeaderBoardData_income_level>(request.downloadHandler.text);
+            if (playerTransaction == null || playerTransaction.result == null)
+            {
+                MainMenuController.instance.DestroyScreen(MainMenuScreens.FetchingData);
+                MainMenuController.instance.ShowMessage("No record found.", () =>
+                {
+                    MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu);
+                });
+                yield break;
+            }
 
            
             // This response reports its outcome in the bool status, not in success.
@@ -295,6 +318,15 @@ namespace Ludo2
             yield return request.SendWebRequest();
             Debug.Log("transaction responce = " + request.downloadHandler.text);
             LeaderBoardData playerTransaction = Newtonsoft.Json.JsonConvert.DeserializeObject<LeaderBoardData>(request.downloadHandler.text);
+            if (playerTransaction == null || playerTransaction.data == null)
+            {
+                MainMenuController.instance.DestroyScreen(MainMenuScreens.FetchingData);
+                MainMenuController.instance.ShowMessage("Server response not found.", () =>
+                {
+                    MainMenuController.instance.ShowScreen(MainMenuScreens.MainMenu);
+                });
+                yield break;
+            }
             if (playerTransaction.success == 1)
             {
                 if (playerTransaction.data.Count > 0)
