@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using LitJson;
 using UnityEngine.UI;
@@ -599,7 +600,7 @@ namespace Ludo2
                     
                     // The total balance is the float sum of both wallets; for example "150.5" and
                     // "20" give "170.5".
-                    playerGameDetails.coins = "" + (float.Parse(playerGameDetails.mainWallet) + float.Parse(playerGameDetails.winWallet));
+                    playerGameDetails.coins = "" + (float.Parse(playerGameDetails.mainWallet, CultureInfo.InvariantCulture) + float.Parse(playerGameDetails.winWallet, CultureInfo.InvariantCulture));
                     // Listeners receive only the main wallet, not the combined total.
                     UpdateBalanceEvent?.Invoke(playerGameDetails.mainWallet);
                     // The callback runs only for coin-only refreshes, and only after a successful
@@ -693,6 +694,11 @@ namespace Ludo2
                 // wallet fields as login but leaves KYC, win/loss totals, image, spin time and the
                 // balance event untouched.
                 DestroyScreen(MainMenuScreens.LoadingScreen);
+                if (errorMessage.Length > 0 || serverResponse.Length <= 0)
+                {
+                    ShowMessage(errorMessage.Length > 0 ? errorMessage : "Server response not found.");
+                    return;
+                }
                 JsonData jsonData = JsonMapper.ToObject(serverResponse);
                 string message = jsonData["message"].ToString();
                 if (message.Contains("Device Id updated successfully"))
