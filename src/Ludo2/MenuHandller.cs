@@ -426,16 +426,19 @@ namespace Ludo2
 
         public void whatsapp_btn()
         {
+            if (social_link_ == null) return;
             Application.OpenURL(social_link_.facebook_url);
         }
 
         public void telegram_btn()
         {
+            if (social_link_ == null) return;
             Application.OpenURL(social_link_.instagram_url);
         }
 
         public void youtube_btn()
         {
+            if (social_link_ == null) return;
             Application.OpenURL(social_link_.youtube_url);
         }
 
