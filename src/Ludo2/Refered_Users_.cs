@@ -91,7 +91,15 @@ namespace Ludo2
 
             Debug.Log("transaction responce = " + requist.downloadHandler.text);
 
-            List<user_details_refered> user_details_referedData = JsonConvert.DeserializeObject<List<user_details_refered>>(requist.downloadHandler.text);
+            List<user_details_refered> user_details_referedData = null;
+            try
+            {
+                user_details_referedData = JsonConvert.DeserializeObject<List<user_details_refered>>(requist.downloadHandler.text);
+            }
+            catch (Newtonsoft.Json.JsonException e)
+            {
+                Debug.LogError("transaction responce parse error = " + e.Message);
+            }
 
 
             MainMenuController.instance.DestroyScreen(MainMenuScreens.FetchingData);
