@@ -210,6 +210,11 @@ namespace Ludo2
                 playersDetailsInMatch[i] = playerDetails;
             }
 
+            for (int i = data[0].Count; i < playersDetailsInMatch.Length; i++)
+            {
+                playersDetailsInMatch[i] = null;
+            }
+
             ShowUserDetails();
         }
 
