@@ -75,6 +75,8 @@ namespace Ludo2
         public void ReConnect()
         {
             Debug.Log("callingreconnect");
+            if (this.socketManager != null)
+                this.socketManager.Close();
             this.socketManager = null;
             SocketOptions options = new SocketOptions();
             options.Timeout = new TimeSpan(0, 0, 4);
@@ -412,9 +414,9 @@ namespace Ludo2
             jsonFormattedData = jsonFormattedData.Remove(jsonFormattedData.Length - 1, 1);
             Debug.Log("OnreceiveJoinRequest = " + jsonFormattedData + "  Time = " + System.DateTime.Now);
             Join_request_msg_data joinrequest_data = Newtonsoft.Json.JsonConvert.DeserializeObject<Join_request_msg_data>(jsonFormattedData);
-            Debug.Log(InGameManager.instance.gameObject);
+            Debug.Log(InGameManager.instance != null ? InGameManager.instance.gameObject : null);
             Debug.Log(InGameManager.instance);
-            if (InGameManager.instance.gameObject != null)
+            if (InGameManager.instance != null)
             {
                 InGameUiManager.instance.Show_JoinRequest_Message(joinrequest_data.senderUserName + " want to join your table", () =>
                 {
