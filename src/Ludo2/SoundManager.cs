@@ -39,7 +39,7 @@ namespace Ludo2
             {
                 soundLength[i] = sounds[i].GetComponent<AudioSource>().clip.length;
             }
-            if (GlobalGameManager.instance.GetSettingsData().isMusicOn)
+            if (!GlobalGameManager.instance.GetSettingsData().isMusicOn)
             {
                 bgMusic.Stop();
             }
