@@ -101,7 +101,15 @@ namespace Ludo2
             UnityEngine.Networking.UnityWebRequest requist = UnityEngine.Networking.UnityWebRequest.Post(GameConstant.GAME_URLS[10], form);
             yield return requist.SendWebRequest();
             Debug.Log("transaction responce = " + requist.downloadHandler.text);
-            Transaction_data data = Newtonsoft.Json.JsonConvert.DeserializeObject<Transaction_data>(requist.downloadHandler.text);
+            Transaction_data data = null;
+            try
+            {
+                data = Newtonsoft.Json.JsonConvert.DeserializeObject<Transaction_data>(requist.downloadHandler.text);
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                data = null;
+            }
             if ((data != null && data.success == 1))
             {
                 // An empty outer list hides the history and sends the player back to
@@ -269,8 +277,7 @@ namespace Ludo2
                 }
                 else if (data.category == "levelincome")
                 {
-                    // Only level income entries that are neither Pending nor Failed have their
-                    // texts set.
+                    // Only level income entries that are neither Pending nor Failed are listed.
                     if (data.status != "Pending" && data.status != "Failed")
                     {
                         spawnedHistory.transform.Find("Amount").GetComponent<Text>().text = "+" + data.amount;
@@ -279,6 +286,10 @@ namespace Ludo2
                         spawnedHistory.transform.Find("Header_small").GetComponent<Text>().text = "Referral Level Income";
                         spawnedHistory.transform.Find("status").GetComponent<Image>().sprite = Resources.Load<Sprite>("win");
                         spawnedHistory.transform.Find("Date").GetComponent<Text>().text = data.created_.ToString("MM/dd/yyyy HH:mm");
+                    }
+                    else
+                    {
+                        Destroy(spawnedHistory);
                     }
                 }
                 else if (data.fromUserId != null)
@@ -378,6 +389,10 @@ namespace Ludo2
                         spawnedHistory.transform.Find("status").GetComponent<Image>().sprite = Resources.Load<Sprite>("win");
                         spawnedHistory.transform.Find("Date").GetComponent<Text>().text = data.created_.ToString("MM/dd/yyyy HH:mm");
                     }
+                    else
+                    {
+                        Destroy(spawnedHistory);
+                    }
                 }
                 else
                 {
@@ -430,13 +445,13 @@ namespace Ludo2
             viewTransactionScreen.transform.Find("RechargeHistoryElement/status").GetComponent<Image>().sprite = coin_sprite;
             viewTransactionScreen.transform.Find("RechargeHistoryElement_profile/status/profile").GetComponent<Image>().sprite = GlobalGameManager.userProfileSprite;
             viewTransactionScreen.transform.Find("RechargeHistoryElement_profile/Header_").GetComponent<Text>().text = GlobalGameManager.instance.GetPlayerPersonalDetails().userName;
+            // Old opponent rows are removed before the new ones are added.
+            foreach (Transform item in transaction_profile_context)
+            {
+                Destroy(item.gameObject);
+            }
             if (subusers != null && subusers.Count > 0)
             {
-                // Old opponent rows are removed before the new ones are added.
-                foreach (Transform item in transaction_profile_context)
-                {
-                    Destroy(item.gameObject);
-                }
                 foreach (var item in subusers)
                 {
                     var playerSection = Instantiate(transaction_profile_win_loss, transaction_profile_context);
