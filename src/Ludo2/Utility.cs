@@ -421,7 +421,7 @@ namespace Ludo2
             int charCountToAdd = charLimit - orderCode.Length;
             //Check if orderId length is exceeding the char limit
 
-            if (charCountToAdd < -1)
+            if (charLimit >= 0 && charCountToAdd < -1 && orderCode.Length >= 7)
             {
                 // Keeps the six characters before the last one: "OD12345678" becomes "234567".
                 // Needs a length of at least 7.
