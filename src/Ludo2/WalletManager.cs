@@ -392,6 +392,11 @@ namespace Ludo2 {
 
             // Written back so other screens read the updated balances.
             GlobalGameManager.instance.SetPlayerPersonalDetails(playerData);
+            // The balances are redrawn; what the user has typed stays.
+            string addMoneyText = addMoneyInputField.text, withdrawMoneyText = withdrawMoneyInputField.text;
+            UpdateScreenGraphics(GetActiveScreen());
+            addMoneyInputField.text = addMoneyText;
+            withdrawMoneyInputField.text = withdrawMoneyText;
           }
         } else if (requestType == RequestType.WithdrawBank) {
           JsonData serverData = JsonMapper.ToObject(serverResponse);

@@ -287,9 +287,12 @@ namespace Games.Tests
             Press(() => payout.OnClickOnButton("addMoney"));
             var coupon = wallet.screens[(int)Ludo2.WalletScreens.AddMoney].transform.Find("Coupon").GetComponent<InputField>();
             coupon.text = "LUDO50";
+            wallet.addMoneyInputField.text = "60";
             wallet.checkCoupan(coupon.gameObject); // its apply button's handler
             Dismiss("You got 50 rupees coupon. Check your main wallet.");
             RunUntil(() => details.mainWallet == "150");
+            Player.Frame();
+            Assert.Equal(new[] { "150", "60" }, new[] { wallet.mainWallet.text, wallet.addMoneyInputField.text });
             wallet.checkCoupan(coupon.gameObject);
             Dismiss("Plz Enter Valid Coupon Code");
             Assert.Equal("150", details.mainWallet);
