@@ -65,6 +65,7 @@ namespace Ludo2
             {
                 CameraIndex = 0;
             }
+            if (webcamTexture != null) { webcamTexture.Stop(); Destroy(webcamTexture); }
             string deviceName = devices[CameraIndex].name;
             webcamTexture = new WebCamTexture(deviceName);
             rawimage.texture = webcamTexture;
