@@ -72,7 +72,7 @@ public class banner_slider : MonoBehaviour
 
                 WebServices.instance.DownloadImage_banner(item.banner_image, "facebook", (downloadedSprite, imageName) =>
                           {
-                              banner_image.sprite = downloadedSprite;
+                              addbanner(downloadedSprite);
                           });
             }
         }
