@@ -1734,7 +1734,7 @@ public class MainMenuController : MonoBehaviour
                     }
                     else
                     {
-                        details.userProfileImageUrl = obj["result"]["userProfile"].ToString();
+                        details.userProfileImageUrl = "";
                     }
 
                     if (obj["result"]["referalCode"] != null && obj["result"]["referalCode"].ToString().Length > 0)
