@@ -112,16 +112,19 @@ public class MakeBet : MonoBehaviour
     {
         if (Addedlist.Count >= 1 && PlayerPrefs.GetInt("game_mode", 1) == 1)
         {
-            GameObject go = Addedlist[Addedlist.Count - 1];
-
-            Addedlist.RemoveAt(Addedlist.Count - 1);
-            coinPosition.RemoveAt(coinPosition.Count - 1);
-            Destroy(go);
-            int amt = amountlist[amountlist.Count - 1];
+            int count = Addedlist.Count;
             int totalbetamt = PlayerPrefs.GetInt("totalbetamount");
 
-            PlayerPrefs.SetInt("totalbetamount", totalbetamt - amt);
-            amountlist.RemoveAt(amountlist.Count - 1);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject go = Instantiate(Addedlist[i], Addedlist[i].transform.parent);
+                Addedlist.Add(go);
+                coinPosition.Add(coinPosition[i]);
+                amountlist.Add(amountlist[i]);
+                totalbetamt += amountlist[i];
+            }
+
+            PlayerPrefs.SetInt("totalbetamount", totalbetamt);
 
             TableScreenManager.instance.TotalBetAmtTxt.text = PlayerPrefs.GetInt("totalbetamount").ToString();
         }
