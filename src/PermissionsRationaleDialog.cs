@@ -10,10 +10,10 @@ public class PermissionsRationaleDialog : MonoBehaviour
     void DoMyWindow(int windowID)
     {
         GUI.Label(new Rect(10, 20, kDialogWidth - 20, kDialogHeight - 50), "Please let me use the microphone.");
-        GUI.Button(new Rect(10, 70, 100, 20), "No");
+        if (GUI.Button(new Rect(10, 70, 100, 20), "No")) windowOpen = false;
         if (GUI.Button(new Rect(kDialogWidth - 110, kDialogHeight - 30, 100, 20), "Yes"))
         {
-            Permission.RequestUserPermission(Permission.Camera);
+            Permission.RequestUserPermission(Permission.Microphone);
             windowOpen = false;
         }
     }
