@@ -19,9 +19,11 @@ public class PlayerInnerMovement : MonoBehaviour
     public bool isone = true;
 
     public Transform lasttarnsform;
+    private Vector3 startPosition;
     private void Awake()
     {
         lasttarnsform = transform;
+        startPosition = transform.position;
         instance = this;
     }
 
@@ -55,7 +57,7 @@ public class PlayerInnerMovement : MonoBehaviour
         transform.SetParent(PlayerMovement.instance.transform);
 
         Debug.Log("transform parent ball =  " + transform.parent.name);
-        transform.position = lasttarnsform.position;
+        transform.position = startPosition;
     }
 
     // Once the wheel lets the ball go it runs to its slot; there it shows the number and, once a spin,
