@@ -658,6 +658,9 @@ public void OnImageLoadedFromGallary(string imagePath)
     {
         Debug.LogError("0");
         Sprite image = null;
+        Texture2D loadedTexture = new Texture2D(2, 2);
+        loadedTexture.LoadImage(System.IO.File.ReadAllBytes(imagePath));
+        image = Sprite.Create(loadedTexture, new Rect(0, 0, loadedTexture.width, loadedTexture.height), new Vector2(0.5f, 0.5f));
 
         Debug.LogError("1");
         switch (imageName)
@@ -1235,7 +1238,7 @@ public void OnImageLoadedFromGallary(string imagePath)
                         }
                         else if (result["result"]["socialId"] != null && result["result"]["socialId"].ToString().Length > 0)
                         {
-                            playerPersonalDetails.userProfileImageUrl = result["result"]["userProfile"].ToString();
+                            playerPersonalDetails.userProfileImageUrl = result["result"]["userProfile"] == null ? "" : result["result"]["userProfile"].ToString();
                         }
                         if (result["result"]["referalCode"] != null && result["result"]["referalCode"].ToString().Length > 0)
                         {
@@ -1266,9 +1269,9 @@ public void OnImageLoadedFromGallary(string imagePath)
 
 
                         Debug.LogError("bonus coins = ");
-                        Debug.LogError(result["result"]["bonus2"].ToString());
                         if (serverResponse.Contains("bonus2"))
                         {
+                            Debug.LogError(result["result"]["bonus2"] == null ? "" : result["result"]["bonus2"].ToString());
                             if (result["result"]["bonus2"] == null || result["result"]["bonus2"].ToString().Length <= 0)
                             {
                                 BonusText_profile.text = "0";
