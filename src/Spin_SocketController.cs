@@ -213,8 +213,8 @@ public class Spin_SocketController : MonoBehaviour
         string requestData = LitJson.JsonMapper.ToJson(new ReconnectData { userId = "" + GlobalGameManager.USER_ID, tableId = tableId });
         object data = Json.Decode(requestData);
         SocketRequest request = new SocketRequest { emitEvent = "leftFromTable", plainDataToBeSend = null, jsonDataToBeSend = data, requestDataStructure = requestData };
+        socketManager.Socket.Emit(request.emitEvent, request.jsonDataToBeSend);
         socketManager.Close();
-        socketRequest.Add(request);
     }
 
     void MatchCountDown(Socket socket, Packet packet, params object[] args)
@@ -569,6 +569,11 @@ public class Spin_SocketController : MonoBehaviour
 
     private void ReConnect()
     {
+        if (socketManager != null)
+        {
+            socketManager.Socket.Off();
+            socketManager.Close();
+        }
         socketManager = null;
         SocketOptions options = new SocketOptions();
         options.Timeout = TimeSpan.FromSeconds(4);
@@ -999,8 +1004,8 @@ public class Spin_SocketController : MonoBehaviour
         if (InGameUiManager.instance != null)
         {
             InGameUiManager.instance.ShowMessage("Poor Network connection, Please check your internet connection");
+            InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         }
-        InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         SetSocketState(SocketState.ReConnecting);
         ReConnect();
         int totalcount = 30;
@@ -1017,7 +1022,7 @@ public class Spin_SocketController : MonoBehaviour
                 ReConnect();
             }
         }
-        if (!socketManager.Socket.IsOpen)
+        if (!socketManager.Socket.IsOpen && InGameUiManager.instance != null)
         {
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage, false);
             InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection", () => { StartCoroutine(WaitForReconnect()); }, () => { InGameUiManager.instance.GoToMainMenu(false); }, "Retry", "Cancel"); ;

@@ -181,6 +181,9 @@ namespace BestHTTP.SocketIO
 
         public void On(SocketIOEventTypes type, SocketIOCallback callback) => On(type.ToString().ToLowerInvariant(), callback);
 
+        /// <summary>Removes every handler, so the socket hears nothing more.</summary>
+        public void Off() => handlers.Clear();
+
         /// <summary>Each arg is sent as its JSON value (a Dictionary as an object, a List as an array, a string as a string).</summary>
         public Socket Emit(string eventName, params object[] args)
         {
