@@ -34,7 +34,7 @@ public class WebCamera : MonoBehaviour {
     /// </summary>
     void SaveImage(out Texture2D tex)
     {
-        if (rawimage == null)
+        if (rawimage == null || rawimage.texture == null || webcamTexture == null)
         {
             tex = null;
             return;
@@ -56,7 +56,7 @@ public class WebCamera : MonoBehaviour {
         StartCoroutine(startcamear());
     }
     /// <summary>
-    /// Waits three seconds, asks for camera permission, waits three more seconds, then starts the
+    /// Waits three seconds, asks for camera permission, waits until it is granted, then starts the
     /// camera.
     /// </summary>
     public IEnumerator startcamear()
@@ -65,7 +65,7 @@ public class WebCamera : MonoBehaviour {
 
         yield return new WaitForSeconds(3f);
             Permission.RequestUserPermission(Permission.Camera);
-         yield return new WaitForSeconds(3f);
+         yield return new WaitUntil(() => Permission.HasUserAuthorizedPermission(Permission.Camera));
            StartCamera();
     }
 
@@ -117,6 +117,7 @@ public class WebCamera : MonoBehaviour {
             CameraIndex = 0;
         String frontcamera = (devices[CameraIndex].name);
         Debug.LogError("cameras selected = " + frontcamera);
+        StopCamera();
         webcamTexture = new WebCamTexture(frontcamera);
         rawimage.texture = webcamTexture;
         rawimage.material.mainTexture = webcamTexture;
