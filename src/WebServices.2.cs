@@ -49,11 +49,13 @@ public class WebServices : MonoBehaviour {
         Debug.Log("download profile image " + imageUrl);
         WWW www = new WWW(imageUrl);
         yield return www;
-        if (www.texture != null)
+        Texture2D downloaded = www.texture;
+        if (downloaded != null)
         {
-            Debug.LogError("banner_size w = " + www.texture.width);
-            Debug.LogError("banner_size h = " + www.texture.height);
-            Texture2D texture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.RGBA32, false);
+            Debug.LogError("banner_size w = " + downloaded.width);
+            Debug.LogError("banner_size h = " + downloaded.height);
+            Texture2D texture = new Texture2D(downloaded.width, downloaded.height, TextureFormat.RGBA32, false);
+            Destroy(downloaded);
                 www.LoadImageIntoTexture(texture);
                 Rect rec = new Rect(0, 0, texture.width, texture.height);
                 Sprite spriteToUse = Sprite.Create(texture, rec, new Vector2(0.5f, 0.5f), 100);
@@ -72,6 +74,7 @@ public class WebServices : MonoBehaviour {
                 {
                     callBackMathod(null, imageName);
                 }
+                www.Dispose();
             }
     }
     public  string GetHeaderToken() {
