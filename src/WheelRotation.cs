@@ -63,12 +63,14 @@ public class WheelRotation : MonoBehaviour
         _currentLerpRotationTime = 0f;
         // A backstop in case the per-frame time check has not already ended the spin after four
         // seconds.
+        CancelInvoke("setIsSpin");
         Invoke("setIsSpin", 4f);
     }
 
     public void setIsSpin()
     {
-        isSpin = false;
+        // Pushes the spin to its end so the next Update runs the normal finish.
+        _currentLerpRotationTime = 4f;
     }
     void Update()
     {
