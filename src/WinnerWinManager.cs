@@ -28,8 +28,8 @@ public class WinnerWinManager : MonoBehaviour
 
     /// <summary>
     /// Payout multipliers applied to a chip's amount. They are public serialized fields, so values
-    /// saved on the component in the scene or prefab override these initializers. The stake is not
-    /// added back: a 10 chip on a single number adds 10 * 35 = 350 to the gain.
+    /// saved on the component in the scene or prefab override these initializers. The stake is
+    /// added back separately: a 10 chip on a single number adds 10 * 35 = 350 plus its 10 to the gain.
     /// </summary>
     public int forsingleno = 35;
     /// <summary>
@@ -80,7 +80,7 @@ public class WinnerWinManager : MonoBehaviour
         // 0.
         int totalAddedObject = MakeBet.instance.Addedlist.Count;
         Debug.Log(" win no checkk = " + randomGeneratedWinno);
-        // Sum of multiplier times amount over the winning chips, stake excluded. C# int arithmetic
+        // Sum of multiplier times amount over the winning chips, plus their stakes. C# int arithmetic
         // is unchecked by default, so a total above int.MaxValue wraps to a negative value rather
         // than throwing.
         int totalGainAmnt = 0;
@@ -2239,9 +2239,16 @@ public class WinnerWinManager : MonoBehaviour
             }
         }
         // Net loss for the round: total stake minus gross gain. Example: 10 on "7" and 10 on
-        // Black, with 7 winning, gives a stake of 20 and a gain of 350, so this is -330. With no
+        // Black, with 7 winning, gives a stake of 20 and a gain of 360, so this is -340. With no
         // winning chip it equals the full stake, and with no chips and no stored stake it is 0. It
         // must be computed before totalbetamount is reset at the end.
+        for (int i = 0; i < totalAddedObject; i++)
+        {
+            if (WinGOBJ.Contains(MakeBet.instance.Addedlist[i]))
+            {
+                totalGainAmnt = totalGainAmnt + MakeBet.instance.amountlist[i];
+            }
+        }
         totalpenaltyAmnt = PlayerPrefs.GetInt("totalbetamount") - totalGainAmnt;
 
         //minus objects
@@ -2261,7 +2268,7 @@ public class WinnerWinManager : MonoBehaviour
         if (totalGainAmnt > PlayerPrefs.GetInt("totalbetamount"))
         {
             // totalbetamount has not changed since the penalty line, so this equals
-            // -totalpenaltyAmnt. In the example above it is 330. When the gain equals the stake
+            // -totalpenaltyAmnt. In the example above it is 340. When the gain equals the stake
             // exactly, neither label appears.
             int PlayerGainedWinnning = totalGainAmnt - PlayerPrefs.GetInt("totalbetamount");
             GameObject WinningAmountGameObj = Instantiate(LossPrefab, TableScreenManager.instance.losscoinGenrateTarget.transform);
@@ -2290,7 +2297,7 @@ public class WinnerWinManager : MonoBehaviour
 
         // The stored balance changes only in SILVER_COINS mode. In other modes the gain is
         // computed and animated, but no stored balance is touched here. The gross gain is
-        // credited: the 10-on-"7" example adds 350.
+        // credited: the 10-on-"7" example adds 360.
         if (PlayerPrefs.GetInt("game_mode") == (int)eGameMode.SILVER_COINS)
         {
             // GetInt without a default returns 0 for a missing key, so the first credit stores the

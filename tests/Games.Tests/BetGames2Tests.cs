@@ -335,9 +335,9 @@ namespace Games.Tests
             int number = PlayerPrefs.GetInt("casinoNo");
             Assert.Same(ball.target[number].transform, ball.transform.parent);
             bool red = new[] { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 }.Contains(number);
-            Assert.Equal(red ? 5100 : 5000, PlayerPrefs.GetInt("silvercoin"));
-            Assert.Equal((red ? 5100 : 5000).ToString(), table.CoinWindows[0].transform.Find("Text").GetComponent<Text>().text);
-            Assert.Equal(red ? new string[0] : new[] { "-100" }, table.losscoinGenrateTarget.GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Equal(red ? 5200 : 5000, PlayerPrefs.GetInt("silvercoin"));
+            Assert.Equal((red ? 5200 : 5000).ToString(), table.CoinWindows[0].transform.Find("Text").GetComponent<Text>().text);
+            Assert.Equal(new[] { red ? "+100" : "-100" }, table.losscoinGenrateTarget.GetComponentsInChildren<Text>().Select(t => t.text));
         }
     }
 }

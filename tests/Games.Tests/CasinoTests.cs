@@ -444,11 +444,11 @@ namespace Games.Tests
 
         /// <summary>The root copy (net multipliers), its chips as its inspector holds them.</summary>
         [Theory]
-        [InlineData("17", 17, 3500)]
-        [InlineData("2to1Middle", 20, 200)]
-        [InlineData("00", 37, 3500)]
+        [InlineData("17", 17, 3600)]
+        [InlineData("2to1Middle", 20, 300)]
+        [InlineData("00", 37, 3600)]
         [InlineData("Red", 0, 0)]
-        public void The_root_copy_pays_each_bet_kind_net_of_the_stake(string spot, int number, int paid)
+        public void The_root_copy_pays_each_bet_kind_with_the_stake(string spot, int number, int paid)
         {
             SceneManager.LoadScene(0);
             Player.Frame();
