@@ -362,7 +362,7 @@ public class aviator_SocketController : MonoBehaviour
         JsonData data = JsonMapper.ToObject(Response);
         int user_id = System.Convert.ToInt32(data[0]["userId"].ToString());
         Debug.Log("userid = " + user_id);
-        int betamt = System.Convert.ToInt32(data[0]["winAmt"].ToString());
+        int betamt = System.Convert.ToInt32(float.Parse(data[0]["winAmt"].ToString()));
        
 
         aviator_gamemanager.instance.onWinner_Update(user_id, betamt);
