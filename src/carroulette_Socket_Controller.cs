@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using BestHTTP;
 using BestHTTP.JSON;
 using BestHTTP.SocketIO;
@@ -101,6 +102,10 @@ public class carroulette_Socket_Controller : MonoBehaviour
 
 	void ReConnect()
 	{
+		if (socketManager != null)
+		{
+			socketManager.Close();
+		}
 		socketManager = null;
 
 		SocketOptions options = new SocketOptions();
@@ -369,8 +374,8 @@ public class carroulette_Socket_Controller : MonoBehaviour
 					PlayerPersonalDetails playerInfo = GlobalGameManager.instance.GetPlayerPersonalDetails();
 					playerInfo.mainWallet = matchingActivePlayerData[0][i]["mainWallet"].ToString();
 					playerInfo.winWallet = matchingActivePlayerData[0][i]["winWallet"].ToString();
-					playerInfo.bonusCoins = float.Parse(matchingActivePlayerData[0][i]["bonus2"].ToString());
-					playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet) + float.Parse(playerInfo.winWallet)).ToString();
+					playerInfo.bonusCoins = float.Parse(matchingActivePlayerData[0][i]["bonus2"].ToString(), CultureInfo.InvariantCulture);
+					playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet, CultureInfo.InvariantCulture) + float.Parse(playerInfo.winWallet, CultureInfo.InvariantCulture)).ToString();
 					GlobalGameManager.instance.SetPlayerPersonalDetails(playerInfo);
 					carroulette_Gamemanager.instance.onupdate_wallet_amount(float.Parse(playerInfo.gamePoints[0]));
 				}
@@ -381,7 +386,7 @@ public class carroulette_Socket_Controller : MonoBehaviour
 				PlayerPersonalDetails playerInfo = GlobalGameManager.instance.GetPlayerPersonalDetails();
 				playerInfo.mainWallet = matchingActivePlayerData[0][i]["mainWallet"].ToString();
 				playerInfo.winWallet = matchingActivePlayerData[0][i]["winWallet"].ToString();
-				playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet) + float.Parse(playerInfo.winWallet)).ToString();
+				playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet, CultureInfo.InvariantCulture) + float.Parse(playerInfo.winWallet, CultureInfo.InvariantCulture)).ToString();
 				GlobalGameManager.instance.SetPlayerPersonalDetails(playerInfo);
 				carroulette_Gamemanager.instance.onupdate_wallet_amount(float.Parse(playerInfo.gamePoints[0]));
 			}
