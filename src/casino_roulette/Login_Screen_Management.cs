@@ -128,7 +128,7 @@ namespace casino_roulette
             Debug.Log("login = = " + www.text);
             LoadingPanel.SetActive(false);
             RegisterData registerData = JsonUtility.FromJson<RegisterData>(www.text);
-            if (registerData.success == true)
+            if (registerData != null && registerData.success == true)
             {
                 PlayerPrefs.SetInt("isLogin", 1);
                 DataManager.Instance.registerData = registerData;
