@@ -505,7 +505,7 @@ namespace casino_roulette
         {
             if (i == 1)
             {
-                if (PlayerPrefs.GetInt("game_mode") == 1)
+                if (PlayerPrefs.GetInt("game_mode", 1) == 1)
                 {
                     isScrollUp = false;
                     InvokeRepeating("ScrollGODown", 0f, 0.04f);
