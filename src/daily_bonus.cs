@@ -47,7 +47,7 @@ public class daily_bonus : MonoBehaviour
 
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
 
-        if (userdata.status)
+        if (userdata != null && userdata.status)
         {
             Debug.Log(userdata.data[0].last_daily_bonus_date);
             if (userdata.data[0].last_daily_bonus_date != null)
@@ -179,6 +179,12 @@ public class daily_bonus : MonoBehaviour
         yield return Loginrequest.SendWebRequest();
         Debug.Log("dailybonus responce= " + Loginrequest.downloadHandler.text);
         MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false, true, "", false, true, null, null, null, "", "");
+
+        if (!string.IsNullOrEmpty(Loginrequest.error) || !JsonConvert.DeserializeObject<daily_bonus_date_reponce>(Loginrequest.downloadHandler.text).status)
+        {
+            MainMenuController.instance.ShowMessage("Something Went Wrong", null, "OK");
+            yield break;
+        }
 
         MainMenuController.instance.ShowMessage("Bonus Added successfully", delegate
         {
