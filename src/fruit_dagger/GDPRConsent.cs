@@ -16,14 +16,14 @@ namespace fruit_dagger
         {
             StartCoroutine(splash());
 
-            SceneManager.LoadScene(1);
-
         }
 
         IEnumerator splash()
         {     
 
             yield return new WaitForSeconds(2f);
+
+            InitializationGDPR();
         }
         void InitializationGDPR()
         {
