@@ -2,6 +2,7 @@ using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -133,7 +134,9 @@ namespace fruit_dagger
                 playerPersonalDetails.mainWallet = details.gamePoints[0];
                 playerPersonalDetails.isKycApproved = playerPersonalDetails.isMobileVerified = true;
                 playerPersonalDetails.loginType = LoginType.phone;
+                playerPersonalDetails.password = "";
                 PlayerPrefsData.SaveData(PrefsKey.PlayerPersonalDetails, JsonMapper.ToJson(playerPersonalDetails));
+                playerPersonalDetails.password = details.password;
             }
             catch (Exception e)
             {
@@ -299,7 +302,7 @@ namespace fruit_dagger
                         instance.currentSpinDatatime = DateTime.Now;
                     }
 
-                    personalDetails.coins = "" + (float.Parse(personalDetails.mainWallet) + float.Parse(personalDetails.winWallet));
+                    personalDetails.coins = "" + (float.Parse(personalDetails.mainWallet, CultureInfo.InvariantCulture) + float.Parse(personalDetails.winWallet, CultureInfo.InvariantCulture));
                     instance.SetPlayerPersonalDetails(personalDetails);
                 }
             }
