@@ -257,6 +257,11 @@ namespace fruit_dagger
             
 
             Debug.LogError("callingreconnect");
+
+            if (socketManager != null)
+            {
+                socketManager.Close();
+            }
             
             socketManager = null; 
             
