@@ -107,6 +107,11 @@ public class SocketController : MonoBehaviour
     public void ReConnect()
     {
 		Debug.Log("callingreconnect");
+		if (socketManager != null)
+		{
+			socketManager.Socket.Off();
+			socketManager.Close();
+		}
 		socketManager = null;
         SocketOptions options = new SocketOptions();
 		options.Timeout = new System.TimeSpan(0, 0, 4);
@@ -548,6 +553,12 @@ public class SocketController : MonoBehaviour
 
     private void OnError(Socket socket, Packet packet, params object[] args)
     {
+        if (!socket.IsOpen)
+        {
+            SocketResponse socketResponse = new SocketResponse();
+            socketResponse.eventType = SocketEvetns.DISCONNECT;
+            this.socketResponse.Add(socketResponse);
+        }
     }
 
     private void OnReconnect(Socket socket, Packet packet, params object[] args)
@@ -592,7 +603,6 @@ public class SocketController : MonoBehaviour
     {
         isPreocedureRunning = true;
         SetSocketState(SocketState.ReConnecting);
-        socketManager = null;
         ReConnect();
         int counter = 0;
         int maxCount = 30;
