@@ -204,6 +204,7 @@ namespace fruit_dagger
                 {
                     GameOverStatusText.text = "DRAW " + "\n Both Scores are " + player1Score;
                 }
+                GameOverPanel.SetActive(true);
             }
             else
             {
