@@ -44,6 +44,11 @@ namespace fruit_dagger
                 form);
 
             yield return request.SendWebRequest();
+            if (!string.IsNullOrEmpty(request.error))
+            {
+                Debug.LogError("room list request failed = " + request.error);
+                yield break;
+            }
             Debug.Log("room list responce = " + request.downloadHandler.text);
 
             JsonData JSONResult = JsonMapper.ToObject(request.downloadHandler.text);
