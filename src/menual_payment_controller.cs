@@ -86,6 +86,11 @@ public class menual_payment_controller : MonoBehaviour
             MainMenuController.instance.ToggleScreen(ScreenType.LOADING, false);
             Debug.LogError("payment request respionce = " + request.downloadHandler.text);
             responce_paymentrequest responce = Newtonsoft.Json.JsonConvert.DeserializeObject<responce_paymentrequest>(request.downloadHandler.text);
+            if (responce == null)
+            {
+                MainMenuController.instance.ShowMessage("Payment request failed. Please try again!");
+                yield break;
+            }
             if(responce.success == 1)
             {
                 MainMenuController.instance.ShowMessage("Payment request send successfully!",()=> {
