@@ -1308,9 +1308,8 @@ public class Dragon_socket_controller : MonoBehaviour
         if (InGameUiManager.instance != null)
         {
             InGameUiManager.instance.ShowMessage("Poor Network connection, Please check your internet connection");
+            InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         }
-
-        InGameUiManager.instance.ShowSocketMessage("ReConnecting");
 
         SetSocketState(SocketState.ReConnecting);
         ReConnect();
@@ -1335,7 +1334,7 @@ public class Dragon_socket_controller : MonoBehaviour
             }
         }
 
-        if (!socketManager.Socket.IsOpen)
+        if (!socketManager.Socket.IsOpen && InGameUiManager.instance != null)
         {
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
 

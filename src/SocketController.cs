@@ -455,7 +455,8 @@ public class SocketController : MonoBehaviour
     private IEnumerator WaitForReconnect()
     {
         isProcedureRunning = true;
-        InGameUiManager.instance.ShowSocketMessage("ReConnecting");
+        if (InGameUiManager.instance != null)
+            InGameUiManager.instance.ShowSocketMessage("ReConnecting");
         Connect(true);
 
         for (int i = 0; i < 30 && !socketManager.Socket.IsOpen; i++)
@@ -467,7 +468,7 @@ public class SocketController : MonoBehaviour
             }
         }
 
-        if (!socketManager.Socket.IsOpen)
+        if (!socketManager.Socket.IsOpen && InGameUiManager.instance != null)
         {
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
             InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection", () =>

@@ -1364,7 +1364,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
             }
         }
 
-        if (!socketManager.Socket.IsOpen)
+        if (!socketManager.Socket.IsOpen && InGameUiManager.instance != null)
         {
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
             InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection", () =>

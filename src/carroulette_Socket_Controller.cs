@@ -213,9 +213,8 @@ public class carroulette_Socket_Controller : MonoBehaviour
 		if (InGameUiManager.instance != null)
 		{
 			InGameUiManager.instance.ShowMessage("Poor Network connection, Please check your internet connection", null, "OK");
+			InGameUiManager.instance.ShowSocketMessage("ReConnecting");
 		}
-
-		InGameUiManager.instance.ShowSocketMessage("ReConnecting");
 		SetSocketState(SocketState.ReConnecting);
 		ReConnect();
 
@@ -235,7 +234,7 @@ public class carroulette_Socket_Controller : MonoBehaviour
 			}
 		}
 
-		if (!socketManager.Socket.IsOpen)
+		if (!socketManager.Socket.IsOpen && InGameUiManager.instance != null)
 		{
 			InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
 			InGameUiManager.instance.ShowMessage("ReConnect Attempt failed, please check your network connection",

@@ -1314,7 +1314,7 @@ public class socket_controller_7updown : MonoBehaviour
             }
         }
 
-        if (!socketManager.Socket.IsOpen)
+        if (!socketManager.Socket.IsOpen && InGameUiManager.instance != null)
         {
             InGameUiManager.instance.DestroyOldScreen(InGameScreens.SocketMessage);
             InGameUiManager.instance.ShowMessage(
