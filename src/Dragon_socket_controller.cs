@@ -696,6 +696,7 @@ public class Dragon_socket_controller : MonoBehaviour
     }
     private void ReConnect()
     {
+        socketManager?.Close();
         socketManager = null;
 
         SocketOptions options = new SocketOptions()

@@ -126,6 +126,7 @@ public class Dreamcatcher_SocketController : MonoBehaviour
 
     private void ReConnect()
     {
+        socketManager?.Close();
         socketManager = null;
         SocketOptions options = new SocketOptions();
         options.Timeout = TimeSpan.FromSeconds(4);

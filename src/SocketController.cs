@@ -226,6 +226,7 @@ public class SocketController : MonoBehaviour
 
     private void ReConnect()
     {
+        socketManager?.Close();
         socketManager = null;
 
         string hostURL = GameConstants.Rummy_socket_url + "/socket.io/";

@@ -619,6 +619,7 @@ public class aviator_SocketController : MonoBehaviour
     /// </summary>
     private void ReConnect()
     {
+        socketManager?.Close();
         socketManager = null;
         SocketOptions options = new SocketOptions();
         options.Timeout = TimeSpan.FromSeconds(4);                      // SET TIME OUT
