@@ -40,12 +40,14 @@ public class sharecode : MonoBehaviour
 
     public void sharefacebook_msg()
     {
+        if (GlobalGameManager.social_link_ == null) return;
         shareMessage= GlobalGameManager.social_link_.shareText + GlobalGameManager.instance.GetPlayerPersonalDetails().referralCode;
        // Only the message is URI-escaped. The website value is appended as it is.
        Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + GlobalGameManager.social_link_.website + "&quote=" + Uri.EscapeUriString(shareMessage));
 }
 
     public void copy_referral_msg_msg() {
+        if (GlobalGameManager.social_link_ == null) return;
 
         shareMessage = GlobalGameManager.social_link_.shareText + GlobalGameManager.instance.GetPlayerPersonalDetails().referralCode;
        CopyText(shareMessage);
@@ -53,6 +55,7 @@ public class sharecode : MonoBehaviour
 
     public void sharemessage_to_whatsapp()
     {
+        if (GlobalGameManager.social_link_ == null) return;
         
         StartCoroutine(TakeScreenshotAndShare_whatsaap());
     }
@@ -87,6 +90,7 @@ public class sharecode : MonoBehaviour
     /// </summary>
     public void TakeSSAndShare()
     {
+        if (GlobalGameManager.social_link_ == null) return;
         shareMessage = GlobalGameManager.social_link_.shareText +GlobalGameManager.instance.GetPlayerPersonalDetails().referralCode;
         Debug.Log("refferal Code = "+shareMessage);
         if (!isProcessing)

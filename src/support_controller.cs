@@ -12,6 +12,7 @@ public class support_controller : MonoBehaviour
     public void onclickonwhatsaap()
     {
         // Contact links come from GlobalGameManager.social_link_.
+        if (GlobalGameManager.social_link_ == null) return;
         Application.OpenURL(GlobalGameManager.social_link_.whatsaap_url);
     }
     public void onclickmail()
@@ -21,10 +22,12 @@ public class support_controller : MonoBehaviour
     }
     public void onclickonYoutube()
     {
+        if (GlobalGameManager.social_link_ == null) return;
         Application.OpenURL(GlobalGameManager.social_link_.youtube_url);
     }
     public void onclickTelegram()
     {
+        if (GlobalGameManager.social_link_ == null) return;
         Application.OpenURL(GlobalGameManager.social_link_.telegram_url);
     }
 
