@@ -115,6 +115,8 @@ public class GlobalGameManager : MonoBehaviour
         {
             instance = this;
             DontDestroyOnLoad(gameObject);
+            // The servers write numbers with a decimal point, whatever the device's language.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         }
         else
         {
