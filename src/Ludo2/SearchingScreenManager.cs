@@ -228,15 +228,15 @@ namespace Ludo2
             Debug.Log("number of player count = " + GlobalGameManager.instance.GetMatchDetails().numberOfPlayers);
 
             Debug.Log("number of player count = " + playersDetailsInMatch.Length);
-            int sfsge = 0;
+            int filledSeats = 0;
             foreach (PlayerDetails p in playersDetailsInMatch)
             {
                 if (p != null)
                 {
-                    sfsge = sfsge + 1;
+                    filledSeats = filledSeats + 1;
                 }
             }
-            if (sfsge == GlobalGameManager.instance.GetMatchDetails().numberOfPlayers)
+            if (filledSeats == GlobalGameManager.instance.GetMatchDetails().numberOfPlayers)
             {
                 if (playone)
                 {

@@ -263,8 +263,8 @@ public class SocketController : MonoBehaviour
 						JsonData userData = JsonMapper.ToObject(re[0].data.ToString()); // You deserialize your json text into a JSonData Object
 						print("userdata====" + userData["gameStarted"].ToString());
 
-						JsonData kes = userData["users"][0];
-						roomId = kes["roomId"].ToString();
+						JsonData firstUser = userData["users"][0];
+						roomId = firstUser["roomId"].ToString();
 						Debug.Log(userData["gameStarted"].ToString());
 						if (userData["gameStarted"].ToString() == "1")
 						{
@@ -328,8 +328,8 @@ public class SocketController : MonoBehaviour
 						JsonData userData = JsonMapper.ToObject(re[0].data.ToString()); // You deserialize your json text into a JSonData Object
 						print("userdata====" + userData);
 
-						JsonData kes = userData["users"][0];
-						roomId = kes["roomId"].ToString();
+						JsonData firstUser = userData["users"][0];
+						roomId = firstUser["roomId"].ToString();
 						Debug.Log(re[0].status.ToString());
 						if (re[0].status.ToString() == "1.0")
                         {
