@@ -339,11 +339,11 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
     }
     private void OnPlacebetresponcefound(Socket socket, Packet packet, params object[] args)
     {
-        JsonData resultttt = JsonMapper.ToObject(JsonMapper.ToJson(args));
-        int userid = System.Convert.ToInt32(resultttt[0]["userId"].ToString());
+        JsonData placedBet = JsonMapper.ToObject(JsonMapper.ToJson(args));
+        int userid = System.Convert.ToInt32(placedBet[0]["userId"].ToString());
         Debug.Log("userid = " + userid);
-        int betamount = System.Convert.ToInt32(resultttt[0]["betAmt"].ToString());
-        int bettype = System.Convert.ToInt32(resultttt[0]["type"].ToString());
+        int betamount = System.Convert.ToInt32(placedBet[0]["betAmt"].ToString());
+        int bettype = System.Convert.ToInt32(placedBet[0]["type"].ToString());
         StartCoroutine(gamemanager_andebhr.instance.onplacebet(userid, betamount, bettype));
         
     }
@@ -710,12 +710,10 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
     {
         string oldResponseStructure = JsonMapper.ToJson(args);
         Debug.Log("onleaveUser = " + oldResponseStructure + "  Time = " + System.DateTime.Now);
-        JsonData resultttt = JsonMapper.ToObject(oldResponseStructure);
     }
 
     private void onupdateWinning(Socket socket, Packet packet, params object[] args)
     {
-        JsonData resultttt = JsonMapper.ToObject(JsonMapper.ToJson(args));        
     }
        
     private void onupdateTrumpCard(Socket socket, Packet packet, params object[] args)
@@ -723,7 +721,6 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
         string oldResponseStructure = JsonMapper.ToJson(args);
         Debug.Log("onupdateTrumpCard = " + oldResponseStructure + "  Time = " + System.DateTime.Now);
 
-        JsonData resultttt = JsonMapper.ToObject(oldResponseStructure);        
         var result_test = JsonConvert.DeserializeObject<List<card_data_ab>>(oldResponseStructure);        
         gamemanager_andebhr.instance.settrumpcard(System.Convert.ToInt32(result_test[0].cardIndexNo.Split('.')[0]), System.Convert.ToInt32(result_test[0].cardNo.Split('.')[0]));
     }    
@@ -736,7 +733,6 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
     private void onlastWinnings(Socket socket, Packet packet, params object[] args)
     {
         string oldResponseStructure = JsonMapper.ToJson(args);
-        JsonData resultttt = JsonMapper.ToObject(oldResponseStructure);
 
         var CardsHistory = JsonConvert.DeserializeObject<List<List<last_history>>>(oldResponseStructure);
         Debug.Log("data count = " + CardsHistory[0].Count);
