@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using BestHTTP;
 using BestHTTP.JSON;
 using BestHTTP.SocketIO;
@@ -373,8 +372,8 @@ public class carroulette_Socket_Controller : MonoBehaviour
 					PlayerPersonalDetails playerInfo = GlobalGameManager.instance.GetPlayerPersonalDetails();
 					playerInfo.mainWallet = matchingActivePlayerData[0][i]["mainWallet"].ToString();
 					playerInfo.winWallet = matchingActivePlayerData[0][i]["winWallet"].ToString();
-					playerInfo.bonusCoins = float.Parse(matchingActivePlayerData[0][i]["bonus2"].ToString(), CultureInfo.InvariantCulture);
-					playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet, CultureInfo.InvariantCulture) + float.Parse(playerInfo.winWallet, CultureInfo.InvariantCulture)).ToString();
+					playerInfo.bonusCoins = float.Parse(matchingActivePlayerData[0][i]["bonus2"].ToString());
+					playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet) + float.Parse(playerInfo.winWallet)).ToString();
 					GlobalGameManager.instance.SetPlayerPersonalDetails(playerInfo);
 					carroulette_Gamemanager.instance.onupdate_wallet_amount(float.Parse(playerInfo.gamePoints[0]));
 				}
@@ -385,7 +384,7 @@ public class carroulette_Socket_Controller : MonoBehaviour
 				PlayerPersonalDetails playerInfo = GlobalGameManager.instance.GetPlayerPersonalDetails();
 				playerInfo.mainWallet = matchingActivePlayerData[0][i]["mainWallet"].ToString();
 				playerInfo.winWallet = matchingActivePlayerData[0][i]["winWallet"].ToString();
-				playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet, CultureInfo.InvariantCulture) + float.Parse(playerInfo.winWallet, CultureInfo.InvariantCulture)).ToString();
+				playerInfo.gamePoints[0] = (float.Parse(playerInfo.mainWallet) + float.Parse(playerInfo.winWallet)).ToString();
 				GlobalGameManager.instance.SetPlayerPersonalDetails(playerInfo);
 				carroulette_Gamemanager.instance.onupdate_wallet_amount(float.Parse(playerInfo.gamePoints[0]));
 			}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using LitJson;
 using UnityEngine.UI;
@@ -600,7 +599,7 @@ namespace Ludo2
                     
                     // The total balance is the float sum of both wallets; for example "150.5" and
                     // "20" give "170.5".
-                    playerGameDetails.coins = "" + (float.Parse(playerGameDetails.mainWallet, CultureInfo.InvariantCulture) + float.Parse(playerGameDetails.winWallet, CultureInfo.InvariantCulture));
+                    playerGameDetails.coins = "" + (float.Parse(playerGameDetails.mainWallet) + float.Parse(playerGameDetails.winWallet));
                     // Listeners receive only the main wallet, not the combined total.
                     UpdateBalanceEvent?.Invoke(playerGameDetails.mainWallet);
                     // The callback runs only for coin-only refreshes, and only after a successful

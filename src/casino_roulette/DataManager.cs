@@ -73,7 +73,7 @@ namespace casino_roulette
             Instance.sound = 1;
             Instance.vibration = 0;
             Debug.LogError(get_details.gamePoints[0]);
-            Instance.amount = Convert.ToInt32(float.Parse(get_details.gamePoints[0], System.Globalization.CultureInfo.InvariantCulture));
+            Instance.amount = Convert.ToInt32(float.Parse(get_details.gamePoints[0]));
         }
         public void PlayButton_Click(int i)
         {

@@ -2,7 +2,6 @@ using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -302,7 +301,7 @@ namespace fruit_dagger
                         instance.currentSpinDatatime = DateTime.Now;
                     }
 
-                    personalDetails.coins = "" + (float.Parse(personalDetails.mainWallet, CultureInfo.InvariantCulture) + float.Parse(personalDetails.winWallet, CultureInfo.InvariantCulture));
+                    personalDetails.coins = "" + (float.Parse(personalDetails.mainWallet) + float.Parse(personalDetails.winWallet));
                     instance.SetPlayerPersonalDetails(personalDetails);
                 }
             }
