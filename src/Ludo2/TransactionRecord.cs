@@ -106,10 +106,7 @@ namespace Ludo2
             {
                 data = Newtonsoft.Json.JsonConvert.DeserializeObject<Transaction_data>(requist.downloadHandler.text);
             }
-            catch (Newtonsoft.Json.JsonException)
-            {
-                data = null;
-            }
+            catch (Newtonsoft.Json.JsonException) { }
             if ((data != null && data.success == 1))
             {
                 // An empty outer list hides the history and sends the player back to
