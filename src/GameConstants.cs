@@ -57,9 +57,9 @@ public class GameConstants : MonoBehaviour
 
     internal const string FRUIT_Dagger_socket_url = "http://games.example:3011";
 
-    public const string NORMAL_GAMES_URL = "http://games.example:3001/";
+    public const string NORMAL_GAMES_URL = "https://games.example:3001/";
 
-    public const string NORMAL_GAMES_URL_2 = "http://games.example:3001";
+    public const string NORMAL_GAMES_URL_2 = "https://games.example:3001";
 
 
     public const string TOURNAMAMENT_URL = "http://203.0.113.10:3032/";
