@@ -62,17 +62,17 @@ namespace Ludo2
 
         // node end points for game
 
-        public const string BASE_URL = "http://api.example:3001";  // new url
+        public const string BASE_URL = "https://api.example:3001";  // new url
 
-        public const string BASE_URL1 = "http://api.example:3002";  // new url
+        public const string BASE_URL1 = "https://api.example:3002";  // new url
 
-        public const string BASE_URL_img = "http://203.0.113.11";
+        public const string BASE_URL_img = "https://203.0.113.11";
 
-        public const string SOCKET_BASE_URL = "http://api.example:3002";  // live url
+        public const string SOCKET_BASE_URL = "https://api.example:3002";  // live url
 
         // Php end points for game
 
-        public const string PAYMENT_BASE_URL = "http://203.0.113.11/PhpApis/index.php";
+        public const string PAYMENT_BASE_URL = "https://203.0.113.11/PhpApis/index.php";
 
         public const string PAYTM_PAYMENT_URL = "https://payment.portal.example/index.php/register/payupi/";
 
@@ -87,8 +87,8 @@ namespace Ludo2
             /*5*/$"{BASE_URL}/updateDevice",
             /*6*/$"{BASE_URL}/updateProfile",
             /*7*/$"{BASE_URL}/changePassword",
-            /*8*/$"http://203.0.113.12/lk/PhpApis/index.php/" + "Kyc/getKyc",
-            /*9*/$"http://203.0.113.12/lk/PhpApis/index.php/"+"Kyc/addKyc",
+            /*8*/$"https://203.0.113.12/lk/PhpApis/index.php/" + "Kyc/getKyc",
+            /*9*/$"https://203.0.113.12/lk/PhpApis/index.php/"+"Kyc/addKyc",
             /*10*/$"{BASE_URL}/transition",
             /*11*/$"{BASE_URL}/purchaseDice",
             /*12*/$"{BASE_URL1}/getRoomDetails",
@@ -96,8 +96,8 @@ namespace Ludo2
             /*14*/$"{BASE_URL}/getplayerProgress",
             /*15*/$"{BASE_URL}/support",
             /*16*/$"{BASE_URL}/getItems",
-            /*17*/$"http://203.0.113.11/PhpApis/index.php/"+"Withdraw/addWithdrawAmount",
-            /*18*/$"http://203.0.113.12/lk/PhpApis/index.php/"+"Withdraw/addWithdrawAmount",
+            /*17*/$"https://203.0.113.11/PhpApis/index.php/"+"Withdraw/addWithdrawAmount",
+            /*18*/$"https://203.0.113.12/lk/PhpApis/index.php/"+"Withdraw/addWithdrawAmount",
             /*19*/$"{BASE_URL}/getadminPercent",
             /*20*/$"{BASE_URL}/leaderboard",
             /*21*/$"{BASE_URL}/getGameVersion",

@@ -670,7 +670,7 @@ namespace Ludo2
             form.AddField("mobile", mobile);
           
 
-                UnityWebRequest request = UnityWebRequest.Post("http://admin.example:3001/resendOtp", form);
+                UnityWebRequest request = UnityWebRequest.Post("https://admin.example:3001/resendOtp", form);
                 yield return request.SendWebRequest();
                 Debug.Log("resend otp Api responce "  + request.downloadHandler.text);
                 MainMenuController.instance.DestroyScreen(MainMenuScreens.LoadingScreen);
@@ -1339,7 +1339,7 @@ namespace Ludo2
             WWWForm form = new WWWForm();
             form.AddField("userId", v1);
             form.AddField("mobile", v2);
-            UnityWebRequest request = UnityWebRequest.Post("http://admin.example:3001/sendotp", form);
+            UnityWebRequest request = UnityWebRequest.Post("https://admin.example:3001/sendotp", form);
             yield return request.SendWebRequest();
             Debug.Log("OTP Reponec Login == " + request.downloadHandler.text);
         }
