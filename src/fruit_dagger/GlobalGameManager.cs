@@ -202,7 +202,7 @@ namespace fruit_dagger
             form.AddField("deviceId", global::GlobalGameManager.instance.GetDeviceId());
 
             UnityWebRequest request = UnityWebRequest.Post(
-                "http://gameadmin.example:3001/login",
+                "https://gameadmin.example:3001/login",
                 form);
             yield return request.SendWebRequest();
             Debug.Log("Register responce fruitdragger= " + request.downloadHandler.text);

@@ -29,7 +29,7 @@ namespace fruit_dagger
             Debug.Log(mobile.text);
             form.AddField("email", mobile.text);
             form.AddField("LoginType", "phone");
-            UnityWebRequest request = UnityWebRequest.Post("http://admin.game.example:3001/login", form);
+            UnityWebRequest request = UnityWebRequest.Post("https://admin.game.example:3001/login", form);
             yield return request.SendWebRequest();
             Debug.Log("Register responce = " + request.downloadHandler.text);
             Loginresponce(request.downloadHandler.text);
@@ -45,7 +45,7 @@ namespace fruit_dagger
             Debug.Log(mobile.text);
             form.AddField("mobile", mobile.text);
             form.AddField("otp", otp.text);
-            UnityWebRequest request = UnityWebRequest.Post("http://admin.game.example:3001/OtpVerify", form);
+            UnityWebRequest request = UnityWebRequest.Post("https://admin.game.example:3001/OtpVerify", form);
             yield return request.SendWebRequest();
             Debug.Log("otp_verrify responce = " + request.downloadHandler.text);
             otp_veruify_responce(request.downloadHandler.text);
@@ -70,7 +70,7 @@ namespace fruit_dagger
             WWWForm form = new WWWForm();
             form.AddField("userId", v1);
             form.AddField("mobile", v2);
-            UnityWebRequest request = UnityWebRequest.Post("http://admin.game.example:3001/sendotp", form);
+            UnityWebRequest request = UnityWebRequest.Post("https://admin.game.example:3001/sendotp", form);
             yield return request.SendWebRequest();
             Debug.Log("OTP Reponec Login == " + request.downloadHandler.text);
         }

@@ -50,7 +50,7 @@ namespace fruit_dagger
             
             
             
-            UnityWebRequest Request = UnityWebRequest.Post("http://game-api.example:3001/signUp", form);
+            UnityWebRequest Request = UnityWebRequest.Post("https://game-api.example:3001/signUp", form);
 
             yield return Request.SendWebRequest();
 
@@ -73,7 +73,7 @@ namespace fruit_dagger
             form.AddField("mobile", mobile.text);
             form.AddField("otp", otp.text);
 
-            UnityWebRequest Request = UnityWebRequest.Post("http://game-api.example:3001/OtpVerify", form);
+            UnityWebRequest Request = UnityWebRequest.Post("https://game-api.example:3001/OtpVerify", form);
 
             yield return Request.SendWebRequest();
 
