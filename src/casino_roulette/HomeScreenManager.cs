@@ -151,7 +151,7 @@ namespace casino_roulette
             wWWForm.AddField("password", global_game_casino_switch.instance.password);
             wWWForm.AddField("deviceId", SystemInfo.deviceUniqueIdentifier);
             wWWForm.AddField("LoginType", "Phone");
-            UnityEngine.Networking.UnityWebRequest unityWebRequest = UnityEngine.Networking.UnityWebRequest.Post("http://game-admin.example:3001/login", wWWForm);
+            UnityEngine.Networking.UnityWebRequest unityWebRequest = UnityEngine.Networking.UnityWebRequest.Post("https://game-admin.example:3001/login", wWWForm);
             
             yield return unityWebRequest.SendWebRequest();
             Debug.Log("login responce =  " + unityWebRequest.downloadHandler.text);
