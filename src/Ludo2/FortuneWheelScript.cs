@@ -302,7 +302,7 @@ namespace Ludo2
             print("mu username  adddeddd=  " + GlobalGameManager.instance.GetPlayerPersonalDetails().userName);
             form.AddField("name", GlobalGameManager.instance.GetPlayerPersonalDetails().userName);
 
-            UnityWebRequest req = UnityWebRequest.Post("http://game-server.example:3001/transferamount", form);
+            UnityWebRequest req = UnityWebRequest.Post("https://game-server.example:3001/transferamount", form);
             yield return req.SendWebRequest();
             print("responce add coins spin= " + req.downloadHandler.text);
 
@@ -320,7 +320,7 @@ namespace Ludo2
             print("mu username  adddeddd=  " + GlobalGameManager.instance.GetPlayerPersonalDetails().userName);
             form.AddField("name", GlobalGameManager.instance.GetPlayerPersonalDetails().userName);
 
-            UnityWebRequest req = UnityWebRequest.Post("http://game-server.example:3001/transferamount_spin_bet", form);
+            UnityWebRequest req = UnityWebRequest.Post("https://game-server.example:3001/transferamount_spin_bet", form);
             yield return req.SendWebRequest();
             print("responce add coins spin= " + req.downloadHandler.text);
 
