@@ -41,7 +41,7 @@ public class avatar_controller : MonoBehaviour
         from.AddField("userid", GlobalGameManager.USER_ID);
 
 
-        UnityWebRequest www = UnityWebRequest.Post("http://admin-server.example:3001/updateimage", from);
+        UnityWebRequest www = UnityWebRequest.Post("https://admin-server.example:3001/updateimage", from);
         yield return www.SendWebRequest();
         Debug.Log("profile downloadd sended  = " + www.downloadHandler.text);
         profilerespone profile_respon = JsonConvert.DeserializeObject<profilerespone>(www.downloadHandler.text);

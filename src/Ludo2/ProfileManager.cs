@@ -173,7 +173,7 @@ namespace Ludo2
 
             form.AddBinaryData("file", texture2D.EncodeToPNG());
             form.AddField("userid", GlobalGameManager.instance.GetPlayerPersonalDetails().userId);
-            UnityWebRequest www = UnityWebRequest.Post("http://game-server.example:3001/updateimage", form);
+            UnityWebRequest www = UnityWebRequest.Post("https://game-server.example:3001/updateimage", form);
             yield return www.SendWebRequest();
             Debug.Log("profile downloadd sended  = " + www.downloadHandler.text);
             var root = JsonConvert.DeserializeObject<profilerespone>(www.downloadHandler.text);

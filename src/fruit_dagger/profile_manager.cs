@@ -55,7 +55,7 @@ namespace fruit_dagger
             form.AddBinaryData("file", readableText.EncodeToPNG());
             form.AddField("userid", GlobalGameManager.instance.GetPlayerPersonalDetails().userId);
 
-            UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Post("http://game-server.example:3001/updateimage", form);
+            UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Post("https://game-server.example:3001/updateimage", form);
             yield return www.SendWebRequest();
             Debug.Log("profile downloadd sended  = " + www.downloadHandler.text);
         }
