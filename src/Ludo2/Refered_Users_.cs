@@ -214,7 +214,7 @@ namespace Ludo2
             wWWForm.AddField("recieverId", user_id_);
             wWWForm.AddField("amount", amount_send_users.text);
 
-            UnityWebRequest requist = UnityWebRequest.Post("http://game-admin.example:3001/transferAmountBitweenUsers", wWWForm);
+            UnityWebRequest requist = UnityWebRequest.Post("https://game-admin.example:3001/transferAmountBitweenUsers", wWWForm);
 
             yield return requist.SendWebRequest();
 
