@@ -637,7 +637,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
     {
         socketManager?.Close();
 
-        string hostURL = "http://game-server.example:3006/socket.io/";
+        string hostURL = "https://game-server.example:3006/socket.io/";
         SocketOptions options = new SocketOptions();
         options.Timeout = new TimeSpan(0, 0, 4);
         options.Reconnection = false;
