@@ -222,7 +222,7 @@ public class GlobalGameManager : MonoBehaviour
 
     public IEnumerator Getpaymentgateways()
     {
-        UnityWebRequest request = UnityWebRequest.Post("http://portal.example:3001/getpaymentGatewayes", new WWWForm());
+        UnityWebRequest request = UnityWebRequest.Post("https://portal.example:3001/getpaymentGatewayes", new WWWForm());
         yield return request.SendWebRequest();
         Debug.Log("paymentgateways URLs = " + request.downloadHandler.text);
         paymentgatewayes_responce _result = JsonConvert.DeserializeObject<paymentgatewayes_responce>(request.downloadHandler.text);

@@ -308,7 +308,7 @@ public class PaymentManager : MonoBehaviour
     {
         UnityWebRequest request;
 
-        request = UnityWebRequest.Post("http://admin.example:3001" + "/getpaymentGatewayes", new WWWForm());
+        request = UnityWebRequest.Post("https://admin.example:3001" + "/getpaymentGatewayes", new WWWForm());
 
         yield return request.SendWebRequest();
         Debug.Log("paymentgateways URLs = " + request.downloadHandler.text);
