@@ -43,6 +43,7 @@ namespace tp
             Debug.LogError(vtype);
             Debug.LogError(DataManager.Instance.roomId);
             roomData.AddField("variationtype", vtype);
+            TestSocketIO.Instance.SendData("selectVariation", roomData, "");
             // Invoke finds the method by its name string, so renaming FalseVariation stops the
             // canvas from hiding one second later.
             Invoke("FalseVariation", 1);
