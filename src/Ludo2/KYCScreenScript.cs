@@ -349,7 +349,7 @@ namespace Ludo2
                         MainMenuController.instance.ShowMessage("Please enter valid account holder name.");
                         return;
                     }
-                    if(kycDetails.aadharUserName == null && kycDetails.panUserName == null)
+                    if(!string.IsNullOrEmpty(kycDetails.aadharUserName) || !string.IsNullOrEmpty(kycDetails.panUserName))
                     if (kycDetails.accountHolderName != kycDetails.aadharUserName && kycDetails.accountHolderName != kycDetails.panUserName)
                     {
                         MainMenuController.instance.ShowMessage("Your account name is not matching with aadhar name or pan name");

@@ -410,6 +410,11 @@ namespace Games.Tests
             Dismiss("kyc added succesfully");
             RunUntil(() => label(Ludo2.KYCScreens.Details, "Document/Adhar/TextBg/Text").text == "123412341234");
             Assert.Equal("Pending", label(Ludo2.KYCScreens.Details, "Document/Status").text);
+            kyc.OnClickOnButton("edit_account_holder_name");
+            kyc.fieldPopUpInputField.text = "Ravi Kumar";
+            kyc.OnClickOnButton("submit_field");
+            kyc.OnClickOnButton("submit_bank_details");
+            Dismiss("Your account name is not matching with aadhar name or pan name");
 
             string newMobile = NewMobile();
             kyc.OnClickOnButton("kyc_add_mobile");
