@@ -53,10 +53,10 @@ namespace Ludo2
 
         private void GetTransaction()
         {
-            new GetTransactionHistoryData
+            WebServices.instance.SendRequest(RequestType.GetTransactionHistoryData, JsonMapper.ToJson(new GetTransactionHistoryData
             {
                 userId = GlobalGameManager.instance.GetPlayerPersonalDetails().userId ?? ""
-            };
+            }), true, true, OnServerResponseFound);
             MainMenuController.instance.ShowScreen(MainMenuScreens.LoadingScreen, null);
             MainMenuController.instance.DestroyScreen(MainMenuScreens.LoadingScreen);
         }

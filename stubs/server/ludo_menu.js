@@ -121,10 +121,13 @@ app.post('/getCoupons', (req, res) => {
 });
 
 // TransactionRecord (form userId, Ludo's GAME_URLS[10]): data is a list of lists of rows, newest last.
+// PayoutManagementScript (GetTransactionHistoryData {userId}): result is the same rows as TransactionData, newest first.
 app.post('/transition', (req, res) => {
   const userId = Number(field(req.body, 'userId'));
   const rows = state.transactions.filter((t) => t.userId === userId).map((t, i) => ({ srno: i + 1, ...t }));
-  reply(res, { success: 1, status: true, message: 'Success', data: [rows] });
+  const result = rows.map((t) => ({ orderId: t.orderId, transactionType: t.type, transactionAmount: Math.round(Number(t.amount ?? t.referalAmount) || 0),
+    transactionStatus: t.status, transactionDate: t.created })).reverse();
+  reply(res, { success: 1, status: true, message: 'Success', data: [rows], result });
 });
 
 // Finished games of a user (state.bets rows {userId, tableId, gameType, betValue, isWin, winOrLossAmount,

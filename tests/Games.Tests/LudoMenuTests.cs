@@ -296,6 +296,11 @@ namespace Games.Tests
             wallet.checkCoupan(coupon.gameObject);
             Dismiss("Plz Enter Valid Coupon Code");
             Assert.Equal("150", details.mainWallet);
+
+            Press(() => payout.OnClickOnButton("back"));
+            Press(() => Ludo2.MenuHandller.instance.OnClickOnButton("wallet"));
+            RunUntil(() => Ludo2.PayoutManagementScript.instance != payout && Ludo2.PayoutManagementScript.instance.texts[1].amount.text != "");
+            Assert.Equal(new[] { " 50", " 150" }, Ludo2.PayoutManagementScript.instance.texts.Select(t => t.amount.text));
         }
 
         [Fact]

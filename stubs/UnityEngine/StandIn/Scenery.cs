@@ -142,8 +142,9 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>A field's value from data: a list fills an array or List; a name is a prefab of "prefabs"
-        /// (or its component) or else a blank of that name; {"name", "components", ...} is a blank child of that
-        /// name made as Child says; null stays null; anything else is the value itself.</summary>
+        /// (or its component) or else a blank of that name (of a [Serializable] class: blank fields under that name);
+        /// {"name", "components", ...} is a blank child of that name made as Child says; null stays null; anything
+        /// else is the value itself.</summary>
         static object FromData(JToken value, Type type, string name, Component owner, int depth)
         {
             if (value.Type == JTokenType.Null) return null;
@@ -156,7 +157,8 @@ namespace UnityEngine.StandIn
                     if (result is Array a) a.SetValue(items[i], i); else result.Add(items[i]);
                 return result;
             }
-            if (!typeof(Object).IsAssignableFrom(type)) return value.ToObject(type);
+            if (!typeof(Object).IsAssignableFrom(type))
+                return value.Type == JTokenType.String && type != typeof(string) && Blank(type, (string)value, owner, depth, false) is object row ? row : value.ToObject(type);
             if (value is JObject child && Blank(typeof(GameObject), (string)child["name"], owner, depth, false) is GameObject made)
                 return type == typeof(GameObject) ? Child(child, made) : (object)Child(child, made).GetComponent(type);
             var prefab = NamedPrefab((string)value);
@@ -205,8 +207,8 @@ namespace UnityEngine.StandIn
             {
                 var value = Activator.CreateInstance(type);
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(Serialized))
-                    if (f.GetValue(value) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
-                        f.SetValue(value, Blank(f.FieldType, f.Name, owner, depth + 1));
+                    if (f.GetValue(value) == null && (!live || !typeof(Object).IsAssignableFrom(f.FieldType)))
+                        f.SetValue(value, Blank(f.FieldType, live ? f.Name : name + "/" + f.Name, owner, depth + 1, live));
                 return value;
             }
             return null;
