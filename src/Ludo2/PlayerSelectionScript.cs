@@ -76,7 +76,10 @@ namespace Ludo2
             {
                 selectedTokenSprite = GlobalGameManager.instance.tokenType3;
             }
-            selectedTokenSprite = GlobalGameManager.instance.tokenType4;
+            else
+            {
+                selectedTokenSprite = GlobalGameManager.instance.tokenType4;
+            }
 
             // selectedTokenSprite must have at least as many entries as tokensSprite.
             for (int i = 0; i < tokensSprite.Length; i++)

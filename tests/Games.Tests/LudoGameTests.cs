@@ -145,6 +145,7 @@ namespace Games.Tests
         {
             Menu("Asha", 20, out string asha);
             var tables = OnlineTables();
+            Assert.Equal("Blue1", MenuScreen(MainMenuScreens.ColorSelection).GetComponent<PlayerSelectionScript>().tokensSprite[0].sprite.name); // no token set chosen: the first
             Assert.Equal("10", tables.GetChild(0).Find("Entry").GetComponent<Text>().text);
             Assert.Equal("50", tables.GetChild(1).Find("Entry").GetComponent<Text>().text);
             Assert.Equal("18", tables.GetChild(0).Find("winamt").GetComponent<Text>().text);
