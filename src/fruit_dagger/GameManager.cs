@@ -91,12 +91,14 @@ namespace fruit_dagger
                     }
                     break;
                 case GameMode.Classic:
-                    // The speed-up is unbounded, +0.01 per real second. Starting from 1, timeScale
-                    // reaches 2 after 100 s.
-                    Time.timeScale += Time.unscaledDeltaTime *0.01f;
+                    // While the match runs, the speed-up is unbounded, +0.01 per real second.
+                    // Starting from 1, timeScale reaches 2 after 100 s.
+                    if (GameStarted && !GameOver && !UIM.Paused)
+                        Time.timeScale += Time.unscaledDeltaTime *0.01f;
                     break;
                 case GameMode.ClassicMultiplayer:
-                    Time.timeScale += Time.unscaledDeltaTime * 0.01f;
+                    if (GameStarted && !GameOver && !UIM.Paused)
+                        Time.timeScale += Time.unscaledDeltaTime * 0.01f;
                     break;
                 case GameMode.MultiplayerSplitScreen:
                     if (GameStarted && !GameOver)

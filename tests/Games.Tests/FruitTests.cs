@@ -112,6 +112,8 @@ namespace Games.Tests
             RunUntil(() => game.GameOver, 30f);
             Assert.Equal(3, game.Droped);
             Assert.All(UiManager.instance.LivesImages, life => Assert.Equal(Color.black, life.color));
+            Player.Run(1f);
+            Assert.Equal(1f, Time.timeScale);
 
             UiManager.instance.Restart();
             PlayerPrefs.SetInt("PlayerHiScore", 50);
