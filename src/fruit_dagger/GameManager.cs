@@ -41,14 +41,14 @@ namespace fruit_dagger
             GameStarted = false;
             ArcadeTime = 60f;// Arcade time
             UIM = GetComponent<UiManager>();
-            // 1 is arcade, 2 classic, 3 split screen and 4 classic multiplayer. Any other value,
-            // including 0 when the key is unset, runs no setup and leaves gameMode at its
-            // serialized value.
+            // 1 is arcade, 2 classic, 3 split screen, 4 classic multiplayer and 5 the tournament,
+            // which plays classic multiplayer. Any other value, including 0 when the key is unset,
+            // runs no setup and leaves gameMode at its serialized value.
             if (PlayerPrefs.GetInt("PlayMode") == 1)
                 PlayArcade();
             else if (PlayerPrefs.GetInt("PlayMode") == 2)
                 PlayClassic();
-            else if (PlayerPrefs.GetInt("PlayMode") == 4)
+            else if (PlayerPrefs.GetInt("PlayMode") == 4 || PlayerPrefs.GetInt("PlayMode") == 5)
             {
                 Debug.LogError("play multiplayer");
                 PlayClassicMultiplayer();

@@ -64,8 +64,8 @@ namespace fruit_dagger
         public void PlayeClassicTournament()
         {
 
-            // Loads the same scene as classic multiplayer. The value 5 matches none of the
-            // branches in GameManager.Start.
+            // Loads the same scene as classic multiplayer, and GameManager.Start sets it up for 5
+            // as for 4.
             PlayerPrefs.SetInt("PlayMode", 5);
             SceneManager.LoadScene(4);
         }
