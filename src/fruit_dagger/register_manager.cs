@@ -104,6 +104,7 @@ namespace fruit_dagger
             if (int.Parse(responce["success"].ToString()) == 1)
             {
                 GlobalGameManager.instance.SetUserId(responce["result"]["userId"].ToString());
+                playerDetails.userId = responce["result"]["userId"].ToString();
                 
 
                 playerDetails.isMobileVerified = true;
@@ -172,6 +173,7 @@ namespace fruit_dagger
                 {
                     playerDetails.isMobileVerified = false;
                 }
+                GlobalGameManager.instance.SetPlayerPersonalDetails(playerDetails);
                
                 
             }

@@ -345,6 +345,8 @@ namespace Games.Tests
             Assert.Equal("", register.error.text);
             var login = LobbyUser.Post(GameConstants.GAME_URLS[(int)RequestType.Login], new Dictionary<string, string> { ["email"] = mobile, ["LoginType"] = "phone" });
             Assert.Equal("Kavya", login["result"]["userName"].ToString());
+            var details = fruit_dagger.GlobalGameManager.instance.GetPlayerPersonalDetails();
+            Assert.Equal(("Kavya", mobile, "0", login["result"]["userId"].ToString()), (details.userName, details.mobileNo, details.coins, details.userId));
 
             register.otp.text = "0000";
             register.verify_otp();
