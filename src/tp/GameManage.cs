@@ -785,7 +785,7 @@ namespace tp
                         // On the first turn, an unaffordable chal always packs the player after
                         // 2.5 s.
                         ErrorMsgPanel.SetActive(true);
-                        Invoke("HideErrorMsgandPackUser", 2.5f);
+                        Invoke("LetsPack", 2.5f);
                         Debug.Log("124444");
                     }
                 }

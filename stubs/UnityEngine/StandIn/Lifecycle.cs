@@ -44,9 +44,10 @@ namespace UnityEngine.StandIn
             catch (Exception e) { Report(e); return null; }
         }
 
-        internal static object CallByName(MonoBehaviour b, string name, object arg)
+        internal static object CallByName(MonoBehaviour b, string name, object arg, bool invoke = false)
         {
-            var m = arg != null ? Find(b.GetType(), name, true) ?? Find(b.GetType(), name, false) : Find(b.GetType(), name, false) ?? Find(b.GetType(), name, true);
+            // Invoke/InvokeRepeating call only a method without parameters.
+            var m = invoke ? Find(b.GetType(), name, false) : arg != null ? Find(b.GetType(), name, true) ?? Find(b.GetType(), name, false) : Find(b.GetType(), name, false) ?? Find(b.GetType(), name, true);
             if (m == null) { Debug.LogError($"Trying to Invoke method: {b.GetType().Name}.{name} couldn't be called."); return null; }
             try { return m.Invoke(b, m.GetParameters().Length == 1 ? new[] { arg } : null); }
             catch (Exception e) { Report(e); return null; }

@@ -110,7 +110,7 @@ namespace UnityEngine.StandIn
             {
                 if (Object.IsNull(i.owner)) { invokes.Remove(i); continue; }
                 if (i.rate > 0) i.at += Math.Max(i.rate, 0.0001f); else invokes.Remove(i);
-                Lifecycle.CallByName(i.owner, i.method, null);
+                Lifecycle.CallByName(i.owner, i.method, null, true);
             }
         }
 
