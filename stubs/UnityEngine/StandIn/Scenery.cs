@@ -274,7 +274,7 @@ namespace UnityEngine.StandIn
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+            if (value is Array a && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || IsSerializableClass(a.GetType().GetElementType())))
             {
                 var copy = (Array)a.Clone();
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
@@ -286,8 +286,19 @@ namespace UnityEngine.StandIn
                 foreach (var item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            if (value != null && IsSerializableClass(value.GetType()))
+            {
+                // A [Serializable] class instance is copied by value, as Unity copies it, with its references remapped.
+                var copy = Activator.CreateInstance(value.GetType(), true);
+                foreach (var f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                return copy;
+            }
             return value;
         }
+
+        static bool IsSerializableClass(Type type) => type.IsClass && type.IsDefined(typeof(SerializableAttribute), false)
+            && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Object).Assembly && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 
         static Object CloneAsset(Object original)
         {
