@@ -256,7 +256,7 @@ public class aviator_gamemanager : MonoBehaviour
         xvalues.text = "0.00x";
         xvalues.gameObject.SetActive(false);
         // A slot whose cancel button is still visible has a stake waiting. That stake is sent
-        // again through click_place_bet1.
+        // again through its own slot's click_place_bet1 or click_place_bet2.
         for (int i = 0; i < 2; i++)
         {
             if (cancelbuttons[i].gameObject.active)
