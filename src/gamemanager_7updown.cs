@@ -569,7 +569,7 @@ public class gamemanager_7updown: MonoBehaviour
 						}
 						else if (temp != 0)
 						{
-							int temp2 = temp;
+							int temp2 = -temp;
 
 
 							GameObject gm2 = Instantiate(win_amount_animation, players_opppent_profile[selecetd].transform);

@@ -527,7 +527,7 @@ public class gamemanager_andebhr : MonoBehaviour
 
                         }else if (lossamount != 0)
                         {
-                            int res_total = (lossamount);
+                            int res_total = (-lossamount);
                             GameObject go = Instantiate(win_amount_animation, players_opppent_profile[randomusr].transform);
                             go.GetComponent<Image>().sprite = loss_txt_sprite;
                             go.transform.Find("Text").GetComponent<Text>().color = Color.red;

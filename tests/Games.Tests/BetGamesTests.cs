@@ -348,6 +348,17 @@ namespace Games.Tests
                 Player.Run(6f);
                 Assert.Equal(1, area.childCount);
             }
+
+            // Others' chips still on the table fly to the seats, some with a random loss popup (this seed gives some on both tables): "-" and the amount.
+            seven.ResetData();
+            UnityEngine.Random.InitState(1);
+            for (int i = 0; i < 20; i++) { ab.StartCoroutine(ab.onplacebet(1, 10, 1)); seven.StartCoroutine(seven.onplacebet(1, 10, 1)); }
+            Player.Run(1f);
+            ab.ResetData();
+            seven.ResetData();
+            var losses = ab.players_opppent_profile.Concat(seven.players_opppent_profile).SelectMany(s => s.transform.Cast<Transform>())
+                .Where(c => c.name.StartsWith("win_amount_animation") && c.Find("Text").GetComponent<Text>().color == Color.red).Select(c => c.Find("Text").GetComponent<Text>().text);
+            Assert.Equal(new[] { true, false }, new[] { losses.Any(), losses.Any(t => t.StartsWith("--")) });
         }
 
         /// <summary>The Dragon_socket_controller's winCardNo handler hands the two cards to set_card_value (internal).</summary>
