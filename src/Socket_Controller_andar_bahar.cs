@@ -569,6 +569,7 @@ public class Socket_Controller_andar_bahar : MonoBehaviour
         JsonData myresult1 = JsonMapper.ToObject(socketResponse.data);
 
         SetTableId((myresult1[0][0]["tableId"].ToString()), 0);
+        j = 0;
         
         for (int i = 0; i < myresult1[0].Count; i++)
         {

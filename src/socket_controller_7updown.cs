@@ -589,6 +589,7 @@ public class socket_controller_7updown : MonoBehaviour
 
         JsonData tableData = JsonMapper.ToObject(item.data);
         SetTableId(tableData[0][0]["tableId"].ToString(), 0);
+        j = 0;
 
         for (int i = 0; i < tableData[0].Count; i++)
         {

@@ -98,6 +98,7 @@ namespace Games.Tests
             int entries = ((JArray)other.After("lastWinnings")).Count;
             RunUntil(() => gm.history_context.childCount == entries);
             RunUntil(() => gm.coins_user.text == (700 + winAmt).ToString());
+            Assert.Single(gm.players_opppent_profile, s => s.userid == other.UserId.ToString()); // the round's players' list fills the seats from the first again
             string[] labels = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
             Assert.Equal(labels[trumpNo - 1], gm.Last_trumps_texts[0].text);
 
@@ -210,6 +211,8 @@ namespace Games.Tests
             Assert.True(gm.dice_2_animation.GetCurrentAnimatorStateInfo(0).IsName("Dice" + (int)dice[1]));
             Assert.Equal(winAmt, (int)other.After("updateWinning", Mine)["winAmt"]);
             RunUntil(() => gm.winning_amount == winAmt);
+            RunUntil(() => gm.coins_user.text == (700 + winAmt).ToString());
+            Assert.Single(gm.players_opppent_profile, s => s.userid == other.UserId.ToString()); // the round's players' list fills the seats from the first again
 
             RunUntil(() => NetPopup(gm.users[0]) != null);
             Assert.Equal(winAmt == 500 ? "+200" : "-100", NetPopup(gm.users[0]).text);
