@@ -300,7 +300,7 @@ public class Dreamcatcher_gamemanager : MonoBehaviour
             message_txt.text = "insufficient balance.";
             return;
         }
-        foreach (var item in bets_placed)
+        foreach (var item in bets_placed.ToArray())
         {
             double_auto_place_bet(item.type, item.amount);
         }
