@@ -158,7 +158,7 @@ namespace UnityEngine.StandIn
                 return result;
             }
             if (!typeof(Object).IsAssignableFrom(type))
-                return value.Type == JTokenType.String && type != typeof(string) && Blank(type, (string)value, owner, depth, false) is object row ? row : value.ToObject(type);
+                return value.Type == JTokenType.String && IsSerializableClass(type) ? Blank(type, (string)value, owner, depth, false) : value.ToObject(type);
             if (value is JObject child && Blank(typeof(GameObject), (string)child["name"], owner, depth, false) is GameObject made)
                 return type == typeof(GameObject) ? Child(child, made) : (object)Child(child, made).GetComponent(type);
             var prefab = NamedPrefab((string)value);
@@ -167,6 +167,10 @@ namespace UnityEngine.StandIn
             if (typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type) ?? prefab.AddComponent(type);
             return null;
         }
+
+        /// <summary>A project class the inspector serializes by value: [Serializable], with a parameterless constructor.</summary>
+        internal static bool IsSerializableClass(Type type) => type.IsClass && type.IsDefined(typeof(SerializableAttribute), false)
+            && type.Assembly != typeof(object).Assembly && type.GetConstructor(Type.EmptyTypes) != null;
 
         static object Blank(Type type, string name, Component owner, int depth, bool live = true)
         {
@@ -202,8 +206,7 @@ namespace UnityEngine.StandIn
                 asset.name = name;
                 return asset;
             }
-            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly
-                && type.GetConstructor(Type.EmptyTypes) != null && depth < 3)
+            if (IsSerializableClass(type) && depth < 3)
             {
                 var value = Activator.CreateInstance(type);
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(Serialized))
@@ -274,7 +277,7 @@ namespace UnityEngine.StandIn
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (value is Array a && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || IsSerializableClass(a.GetType().GetElementType())))
+            if (value is Array a && (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()) || Scenery.IsSerializableClass(a.GetType().GetElementType())))
             {
                 var copy = (Array)a.Clone();
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
@@ -286,19 +289,16 @@ namespace UnityEngine.StandIn
                 foreach (var item in list) copy.Add(Remap(item, map));
                 return copy;
             }
-            if (value != null && IsSerializableClass(value.GetType()))
+            if (value != null && Scenery.IsSerializableClass(value.GetType()))
             {
                 // A [Serializable] class instance is copied by value, as Unity copies it, with its references remapped.
-                var copy = Activator.CreateInstance(value.GetType(), true);
+                var copy = Activator.CreateInstance(value.GetType());
                 foreach (var f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     f.SetValue(copy, Remap(f.GetValue(value), map));
                 return copy;
             }
             return value;
         }
-
-        static bool IsSerializableClass(Type type) => type.IsClass && type.IsDefined(typeof(SerializableAttribute), false)
-            && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Object).Assembly && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 
         static Object CloneAsset(Object original)
         {
