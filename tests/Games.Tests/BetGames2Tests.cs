@@ -61,6 +61,7 @@ namespace Games.Tests
                 Assert.Equal(new[] { "100", "50" }, gm.history_context.Cast<Transform>().Select(r => r.Find("bet/Text").GetComponent<Text>().text).Where(t => t != "").Take(2));
 
                 float crash = (float)other.After("winningResult");
+                var previousFirst = gm.smallhistory_context.childCount > 0 ? gm.smallhistory_context.GetChild(0) : null;
                 RunUntil(() => gm.cashout[0].gameObject.activeSelf && gm.xvalues.gameObject.activeSelf, 20f);
                 if (crash < 1.2f)
                 {
@@ -86,7 +87,8 @@ namespace Games.Tests
                 RunUntil(() => gm.winning_amount == paid);
                 Assert.Equal(before - 150 + paid, Wallet(me, "mainWallet") + Wallet(me, "winWallet"));
                 var history = (JArray)other.After("lastWinnings");
-                RunUntil(() => gm.smallhistory_context.childCount == Math.Min(20, history.Count));
+                // With 20 rounds or more behind, the strip already held 20 entries before this round's list came.
+                RunUntil(() => gm.smallhistory_context.childCount == Math.Min(20, history.Count) && gm.smallhistory_context.GetChild(0) != previousFirst);
                 Assert.Equal(crash.ToString("F2", CultureInfo.InvariantCulture) + "x", gm.smallhistory_context.GetChild(0).Find("Text").GetComponent<Text>().text);
                 break;
             }
@@ -224,9 +226,13 @@ namespace Games.Tests
             Assert.Equal(labels[win - 1], gm.history_context.GetChild(0).Find("Text").GetComponent<Text>().text);
             Assert.Equal(wheel.colors[win - 1], gm.history_context.GetChild(0).GetComponent<Image>().color);
 
-            RunUntil(() => NetPopup(gm.users[0]) != null, 20f);
-            Assert.Equal((winAmt > 600 ? "+" : "-") + Math.Abs(winAmt - 600), NetPopup(gm.users[0]).text);
+            if (winAmt != 600) // a win equal to the stake (the 5) shows no net popup
+            {
+                RunUntil(() => NetPopup(gm.users[0]) != null, 20f);
+                Assert.Equal((winAmt > 600 ? "+" : "-") + Math.Abs(winAmt - 600), NetPopup(gm.users[0]).text);
+            }
             RunUntil(() => !gm.type_bets_transform.SelectMany(Names).Any(n => n.StartsWith("andrbaharcoin")));
+            if (winAmt == 600) Assert.Null(NetPopup(gm.users[0]));
 
             int myId = GlobalGameManager.USER_ID;
             gm.exit();
