@@ -59,14 +59,14 @@ namespace Games.Tests
 
         static bool Running() => SocketController.instance && SocketController.instance.GetSocketState() == SocketState.Game_Running && InGameManager.instance.GetCurrentPlayer() != null;
 
-        /// <summary>The local player's part on its turn: roll when the dice is offered, then move the first token offered.</summary>
+        /// <summary>The local player's part on its turn: once its tokens stand still (a captured one walks home first),
+        /// roll when the dice is offered, then move the first token offered.</summary>
         static void PlayTurn(PlayerScript me)
         {
-            if (InGameManager.instance.GetCurrentPlayer() != me) return;
+            if (InGameManager.instance.GetCurrentPlayer() != me || me.GetAllTokens().Any(t => t.IsTokenMoving())) return;
             var dice = me.GetDice().GetComponent<Button>();
             if (dice.interactable) Tap(dice);
-            var token = me.GetAllTokens().FirstOrDefault(t => t.IsActive());
-            if (token != null && !me.GetAllTokens().Any(t => t.IsTokenMoving())) token.OnClickOnToken();
+            me.GetAllTokens().FirstOrDefault(t => t.IsActive())?.OnClickOnToken();
         }
 
         /// <summary>Another player on its own socket. On each of its turns it rolls what brings its first

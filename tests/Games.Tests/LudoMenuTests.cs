@@ -37,7 +37,9 @@ namespace Games.Tests
             void Tap() => LobbyTests.Tap(MainMenuRoomHandller.instance.ludo_gameicon);
             var slots = global_all_scene_manager.instance.assetsbundlelistgameobject;
             if (slots[(int)gameassetsdownloadlist.ludo] == null) Tap();
-            Assert.True(Player.RunUntil(() => slots[(int)gameassetsdownloadlist.ludo] != null, 10f), "no ludo bundle");
+            // The icon takes the second tap once no download of it runs (a stored bundle key starts one at the lobby's start).
+            var downloading = MainMenuRoomHandller.instance.ludo_gameicon.transform.Find("download/downloading").gameObject;
+            Assert.True(Player.RunUntil(() => slots[(int)gameassetsdownloadlist.ludo] != null && !downloading.activeInHierarchy, 10f), "no ludo bundle");
             Tap();
             return Ludo2.GlobalGameManager.instance;
         }
