@@ -203,7 +203,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
 
                                 // A missing field gets a default and an error log rather than
                                 // throwing: commission "0", value type "Points", empty title.
-                                if (jsonData["result"][i]["RUMMYROOM_ADMINCOMM"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_ADMINCOMM") || jsonData["result"][i]["RUMMYROOM_ADMINCOMM"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room adminCommission is null");
                                     roomData.commission = "0";
@@ -213,7 +213,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                     roomData.commission = jsonData["result"][i]["RUMMYROOM_ADMINCOMM"].ToString();
                                 }
 
-                                if (jsonData["result"][i]["RUMMYROOM_POINTVALUE"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_POINTVALUE") || jsonData["result"][i]["RUMMYROOM_POINTVALUE"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room value is null");
                                     roomData.valueType = "Points";
@@ -223,7 +223,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                     roomData.valueType = jsonData["result"][i]["RUMMYROOM_POINTVALUE"].ToString();
                                 }
 
-                                if (jsonData["result"][i]["RUMMYROOM_TITLE"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_TITLE") || jsonData["result"][i]["RUMMYROOM_TITLE"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room title is null");
                                     roomData.title = "";
@@ -233,7 +233,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                     roomData.title = jsonData["result"][i]["RUMMYROOM_TITLE"].ToString();
                                 }
 
-                                if (jsonData["result"][i]["RUMMYROOM_TITLE"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_TITLE") || jsonData["result"][i]["RUMMYROOM_TITLE"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room subtitle is null ");
                                     roomData.subtitle = "";
@@ -245,7 +245,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
 
                                 // Drop is allowed only when the field exists and its text contains
                                 // "1".
-                                if (jsonData["result"][i]["RUMMYROOM_CANDROP"] != null)
+                                if (jsonData["result"][i].ContainsKey("RUMMYROOM_CANDROP") && jsonData["result"][i]["RUMMYROOM_CANDROP"] != null)
                                 {
                                     if (!jsonData["result"][i]["RUMMYROOM_CANDROP"].ToString().Contains("1"))
                                     {
@@ -265,7 +265,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                 // point tables.
                                 roomData.maxPointLimit = $"{80}";
 
-                                if (jsonData["result"][i]["RUMMYROOM_SUBTYPE"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_SUBTYPE") || jsonData["result"][i]["RUMMYROOM_SUBTYPE"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room gameOrPoint is null");
                                     roomData.gameOrPoint = 0;
@@ -279,7 +279,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                 Debug.Log("game or point value = " + roomData.gameOrPoint);
 
 
-                                if (jsonData["result"][i]["RUMMYROOM_FIRSTDROPPOINT"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_FIRSTDROPPOINT") || jsonData["result"][i]["RUMMYROOM_FIRSTDROPPOINT"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room firstDropPoint is null");
                                     roomData.firstDrop = "0";
@@ -289,7 +289,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                     roomData.firstDrop = jsonData["result"][i]["RUMMYROOM_FIRSTDROPPOINT"].ToString();
                                 }
 
-                                if (jsonData["result"][i]["RUMMYROOM_MIDDLEDROPPOINT"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_MIDDLEDROPPOINT") || jsonData["result"][i]["RUMMYROOM_MIDDLEDROPPOINT"] == null)
                                 {
                                     Debug.LogError("Null Reference Exception found ... room middleDropPoint is null");
                                     roomData.middleDrop = "0";
@@ -306,7 +306,7 @@ public class PlayWithFriendsModeManager : MonoBehaviour
                                 roomData.sortingOrder = 0;
 
                                 //game type
-                                if (jsonData["result"][i]["RUMMYROOM_TYPE"] == null)
+                                if (!jsonData["result"][i].ContainsKey("RUMMYROOM_TYPE") || jsonData["result"][i]["RUMMYROOM_TYPE"] == null)
                                 {
                                     roomData.isDropAvailable = false;
                                 }
