@@ -221,7 +221,7 @@ namespace Games.Tests
             Assert.Equal(1, GameManage.Instance.blindCount);
 
             // Ravi does not move: the turn timer runs out and packs him, so the pot of 200 is the client's.
-            RunUntil(() => rival.Last("potLimitOver") != null, 20f);
+            RunUntil(() => rival.Last("potLimitOver") != null && Seat(me).animationImg.activeSelf, 20f);
             Assert.True(Seat(rival.UserId).pack.activeSelf);
             Assert.Equal("[\"" + me + "\"]", rival.Last("potLimitOver").GetField("users").ToString());
             Assert.Equal(100000f + 80, tp.DataManager.Instance.amount);
