@@ -57,14 +57,15 @@ public class Loadassetsbundle : MonoBehaviour
             Debug.LogError("isfile saved in local = " + File.Exists(Application.persistentDataPath + "/" + "bundle" + "/" + assetsname));
             Debug.LogError("downloaded assets path = " + File.Exists(Application.persistentDataPath)); 
             Debug.LogError("request responced");
-            PlayerPrefs.SetInt(assetsname, 1);
             AssetBundle bundle = web.assetBundle;
             Debug.LogError("request responced 2");
             if (bundle == null)
             {
                 Debug.LogError("Failed to download AssetBundle!");
+                loadingparent.transform.Find("download/downloading").gameObject.SetActive(false);
                 yield break;
             }
+            PlayerPrefs.SetInt(assetsname, 1);
             Debug.LogError("request responced");
             Debug.LogError("instanciated request responced 2");
 
