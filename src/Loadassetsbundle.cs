@@ -112,14 +112,15 @@ public class Loadassetsbundle : MonoBehaviour
         {
             Debug.LogError("downloaded assets");
             Debug.LogError("request responced");
-            PlayerPrefs.SetInt(assetsname, 1);
             AssetBundle bundle = web.assetBundle;
             Debug.LogError("request responced 2");
             if (bundle == null)
             {
                 Debug.LogError("Failed to download AssetBundle!");
+                loadingparent.transform.Find("download/downloading").gameObject.SetActive(false);
                 yield break;
             }
+            PlayerPrefs.SetInt(assetsname, 1);
             Debug.LogError("request responced");
             Debug.LogError("instanciated request responced 2");
 

@@ -76,20 +76,27 @@ namespace Games.Tests
             Assert.False(icon.transform.Find("download").gameObject.activeSelf);
             Assert.False(Object.FindObjectOfType<gamemanager_andebhr>());
 
-            // With the server out of reach a download records no bundle, and a second tap downloads it again.
+            // With the server out of reach a download records no bundle, and a second tap downloads it again
+            // (Dragon's icon through loadassets, Teen Patti's through loadassets_and_wait).
             var dragon = MainMenuRoomHandller.instance.dragonvstiger_gameicon;
+            var teenpatti = MainMenuRoomHandller.instance.teenpatti_gameicon;
             var server = System.Environment.GetEnvironmentVariable("GAME_SERVER");
             try
             {
                 System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9"); // nothing listens there
                 Tap(dragon);
+                Tap(teenpatti);
             }
             finally { System.Environment.SetEnvironmentVariable("GAME_SERVER", server); }
-            RunUntil(() => PlayerPrefs.HasKey("dragon_vs_tiger_gamescene") || !dragon.transform.Find("download/downloading").gameObject.activeSelf);
-            Assert.False(PlayerPrefs.HasKey("dragon_vs_tiger_gamescene"), "dragon_vs_tiger_gamescene is recorded as downloaded after a failed download");
+            foreach (var (failed, key) in new[] { (dragon, "dragon_vs_tiger_gamescene"), (teenpatti, "teenpatti_object") })
+            {
+                RunUntil(() => PlayerPrefs.HasKey(key) || !failed.transform.Find("download/downloading").gameObject.activeSelf);
+                Assert.False(PlayerPrefs.HasKey(key), key + " is recorded as downloaded after a failed download");
+            }
             Tap(dragon);
-            RunUntil(() => slots[(int)gameassetsdownloadlist.dragonvstiger] != null);
-            Assert.True(PlayerPrefs.HasKey("dragon_vs_tiger_gamescene"));
+            Tap(teenpatti);
+            RunUntil(() => slots[(int)gameassetsdownloadlist.dragonvstiger] != null && slots[(int)gameassetsdownloadlist.TEENPATTI_DATA] != null);
+            Assert.True(PlayerPrefs.HasKey("dragon_vs_tiger_gamescene") && PlayerPrefs.HasKey("teenpatti_object"));
 
             Tap(icon);
             Assert.NotNull(Object.FindObjectOfType<gamemanager_andebhr>());
