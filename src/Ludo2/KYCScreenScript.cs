@@ -34,7 +34,8 @@ namespace Ludo2
         List<IEnumerator> listOfImageDownloadCorotines = new List<IEnumerator>();
         PlayerPersonalDetails playerPersonalDetails;
         /// <summary>
-        /// Read when SetKycDetails answers with an OTP request. This class never writes it.
+        /// The number typed for a mobile change, held here until the server accepts it. Read when
+        /// ChangeMobile succeeds and when SetKycDetails answers with an OTP request.
         /// </summary>
         public string changedMobileNumber ="";
 
@@ -215,10 +216,10 @@ namespace Ludo2
                     playerPersonalDetails.userName = updateProfileData.name;
                     playerPersonalDetails.emailId = updateProfileData.email;
                     // The ChangeMobile success handler reads the number back from
-                    // playerPersonalDetails to request the OTP, so it must be stored here before
-                    // the request goes out. It reaches GlobalGameManager only once the server
-                    // reports success.
-                    playerPersonalDetails.mobileNo = updateProfileData.mobile;
+                    // changedMobileNumber to request the OTP, so it must be stored here before
+                    // the request goes out. It reaches playerPersonalDetails and GlobalGameManager
+                    // only once the server reports success.
+                    changedMobileNumber = updateProfileData.mobile;
                     MainMenuController.instance.ShowScreen(MainMenuScreens.LoadingScreen);
                     WebServices.instance.SendRequest(RequestType.ChangeMobile, LitJson.JsonMapper.ToJson(updateProfileData), true, true, OnServerResponseFound);
                     break;
@@ -681,11 +682,13 @@ namespace Ludo2
                     LitJson.JsonData changeMobileResponse = LitJson.JsonMapper.ToObject(serverResponse);
                     string message = changeMobileResponse["message"].ToString();
                     // On success the OTP is requested at once, and that response opens the OTP
-                    // panel. The new number is committed globally before that request is sent.
+                    // panel. The new number is committed globally before that request is sent. A
+                    // refused number is dropped and the held one stays.
                     if (int.Parse(changeMobileResponse["success"].ToString()) == 1)
                     {
                         MainMenuController.instance.ShowMessage("OTP is sent on your mobile number, Please verify OTP");
 
+                        playerPersonalDetails.mobileNo = changedMobileNumber;
                         string mobile = playerPersonalDetails.mobileNo;
                         string toJSON = "{\"mobile\":\"" + mobile + "\"}";
                         GlobalGameManager.instance.SetPlayerPersonalDetails(playerPersonalDetails);
@@ -695,6 +698,7 @@ namespace Ludo2
                     {
                         MainMenuController.instance.DestroyScreen(MainMenuScreens.LoadingScreen);
                         MainMenuController.instance.ShowMessage(changeMobileResponse["message"].ToString());
+                        changedMobileNumber = playerPersonalDetails.mobileNo;
                         kycScreens[(int)KYCScreens.EnterMobile].transform.Find("Mobile").GetComponent<InputField>().text = "";
                     }
                     break;

@@ -423,6 +423,16 @@ namespace Games.Tests
             kyc.OnClickOnButton("submit_bank_details");
             Dismiss("Your account name is not matching with aadhar name or pan name");
 
+            // A mobile another user holds is refused, and the held one stays.
+            string held = Ludo2.GlobalGameManager.instance.GetPlayerPersonalDetails().mobileNo, taken = NewMobile();
+            Post("/signUp", new { name = "Ravi", mobile = taken });
+            kyc.OnClickOnButton("kyc_add_mobile");
+            kyc.kycScreens[(int)Ludo2.KYCScreens.EnterMobile].transform.Find("Mobile").GetComponent<InputField>().text = taken;
+            kyc.OnClickOnButton("kyc_submit_mobile");
+            Dismiss("Mobile already exist");
+            kyc.OnClickOnButton("kyc_details");
+            Assert.Equal((held, held), (label(Ludo2.KYCScreens.Details, "MobileNo/TextBg/Text").text, Ludo2.GlobalGameManager.instance.GetPlayerPersonalDetails().mobileNo));
+
             string newMobile = NewMobile();
             kyc.OnClickOnButton("kyc_add_mobile");
             kyc.kycScreens[(int)Ludo2.KYCScreens.EnterMobile].transform.Find("Mobile").GetComponent<InputField>().text = newMobile;
