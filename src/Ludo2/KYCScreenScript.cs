@@ -528,7 +528,8 @@ namespace Ludo2
 
                     // A sprite in kycDetails is shown directly. With only a URL the loading
                     // indicator is turned on, and with neither the indicator is hidden. The
-                    // kycDetails sprites are set only after a successful SetKycDetails.
+                    // kycDetails sprites are set by the image downloads after a fetch and after a
+                    // successful SetKycDetails.
                     if (kycDetails.adharFrontImage != null)
                     {
                         kycScreens[(int)KYCScreens.Adhar].transform.Find("AdharFront/Mask/Photo").GetComponent<Image>().sprite = kycDetails.adharFrontImage;
@@ -1007,21 +1008,21 @@ namespace Ludo2
                             kycDetails.bankRejectionMessage = "";
                         }
                         // A download starts only for a non-empty URL. Each callback stores the
-                        // sprite in a downloaded* field and neither sets the kycDetails images nor
-                        // refreshes a panel.
+                        // sprite in a downloaded* field and in the matching kycDetails image, which
+                        // the Adhar or Pan panel shows when next opened; it refreshes no panel.
                         if (kycDetails.adharFrontImageURL.Length > 0)
                         {
                             Debug.Log("Sending imae download request = "+ kycDetails.adharFrontImageURL);
-                            WebServices.instance.DownloadImage_banner(kycDetails.adharFrontImageURL, "aadhar_front", (Sprite downloadedSprite, string imageName) => { downloadedAadharFront = downloadedSprite; });
+                            WebServices.instance.DownloadImage_banner(kycDetails.adharFrontImageURL, "aadhar_front", (Sprite downloadedSprite, string imageName) => { downloadedAadharFront = kycDetails.adharFrontImage = downloadedSprite; });
                         }
                         if (kycDetails.adharBackImageURL.Length > 0)
                         {
                             Debug.Log("Sending imae download request = " + kycDetails.adharBackImageURL);
-                            WebServices.instance.DownloadImage_banner(kycDetails.adharBackImageURL, "aadhar_back", (Sprite downloadedSprite, string imageName) => { downloadedAadharBack = downloadedSprite; });
+                            WebServices.instance.DownloadImage_banner(kycDetails.adharBackImageURL, "aadhar_back", (Sprite downloadedSprite, string imageName) => { downloadedAadharBack = kycDetails.adharBackImage = downloadedSprite; });
                         }
                         if (kycDetails.panImageURL.Length > 0)
                         {
-                            WebServices.instance.DownloadImage_banner(kycDetails.panImageURL, "panImageURL", (Sprite downloadedSprite, string imageName) => { downloadedPan= downloadedSprite; });
+                            WebServices.instance.DownloadImage_banner(kycDetails.panImageURL, "panImageURL", (Sprite downloadedSprite, string imageName) => { downloadedPan= kycDetails.panImage = downloadedSprite; });
                         }
                         GlobalGameManager.instance.SetPlayerPersonalDetails(playerPersonalDetails);
                         ShowKYCScreen(KYCScreens.Details);

@@ -417,6 +417,12 @@ namespace Games.Tests
             Dismiss("kyc added succesfully");
             RunUntil(() => label(Ludo2.KYCScreens.Details, "Document/Adhar/TextBg/Text").text == "123412341234");
             Assert.Equal("Pending", label(Ludo2.KYCScreens.Details, "Document/Status").text);
+            // The Aadhaar panel shows the photos the refetch downloaded (each named after its side).
+            RunUntil(() => kyc.downloadedAadharFront.name == "aadhar_front" && kyc.downloadedAadharBack.name == "aadhar_back");
+            kyc.OnClickOnButton("kyc_adhar");
+            var front = kyc.kycScreens[(int)Ludo2.KYCScreens.Adhar].transform.Find("AdharFront/Mask");
+            Assert.Same(kyc.downloadedAadharFront, front.Find("Photo").GetComponent<Image>().sprite);
+            Assert.False(front.Find("Loading").gameObject.activeSelf, "the Aadhaar photo is still loading");
             kyc.OnClickOnButton("edit_account_holder_name");
             kyc.fieldPopUpInputField.text = "Ravi Kumar";
             kyc.OnClickOnButton("submit_field");
