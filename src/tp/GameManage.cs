@@ -426,6 +426,7 @@ namespace tp
                 AllUsers[i].GetComponent<PlayerDataList>().myCardNo.Clear();
                 AllUsers[i].GetComponent<PlayerDataList>().myExtraCardNo.Clear();
                 AllUsers[i].GetComponent<PlayerDataList>().myCard2PattiNo.Clear();
+                AllUsers[i].GetComponent<PlayerDataList>().myExtra2PattiNo.Clear();
                 AllUsers[i].GetComponent<PlayerDataList>().frame.SetActive(false);
                 // The per-seat trigger counter must be reset along with the card lists, or the
                 // next deal would start from a stale count.
