@@ -289,7 +289,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                             // Optional fields fall back to defaults: commission "0", valueType
                             // "Points", title and subtitle "", maxPointLimit "80", gameOrPoint 0,
                             // first and middle drop "0".
-                            if (parseObject["userObject"][i]["adminCommission"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("adminCommission") || parseObject["userObject"][i]["adminCommission"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room adminCommission is null");
                                 currentRoomData.commission = "0";
@@ -299,7 +299,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                                 currentRoomData.commission = parseObject["userObject"][i]["adminCommission"].ToString();
                             }
 
-                            if (parseObject["userObject"][i]["valueType"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("valueType") || parseObject["userObject"][i]["valueType"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room value is null");
                                 currentRoomData.valueType = "Points";
@@ -309,7 +309,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                                 currentRoomData.valueType = parseObject["userObject"][i]["valueType"].ToString();
                             }
 
-                            if (parseObject["userObject"][i]["roomTitle"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("roomTitle") || parseObject["userObject"][i]["roomTitle"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room title is null");
                                 currentRoomData.title = "";
@@ -319,7 +319,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                                 currentRoomData.title = parseObject["userObject"][i]["roomTitle"].ToString();
                             }
 
-                            if (parseObject["userObject"][i]["roomSubTitle"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("roomSubTitle") || parseObject["userObject"][i]["roomSubTitle"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room subtitle is null ");
                                 currentRoomData.subtitle = "";
@@ -331,7 +331,7 @@ public class MainMenuRoomHandller : MonoBehaviour
 
                             // This is a substring test. Any value containing "Yes" enables drops,
                             // and a missing value or anything else disables them.
-                            if (parseObject["userObject"][i]["isDropPoint"] == null || parseObject["userObject"][i]["isDropPoint"].ToString().Contains("Yes") == false)
+                            if (!parseObject["userObject"][i].ContainsKey("isDropPoint") || parseObject["userObject"][i]["isDropPoint"] == null || parseObject["userObject"][i]["isDropPoint"].ToString().Contains("Yes") == false)
                             {
                                 currentRoomData.isDropAvailable = false;
                             }
@@ -339,7 +339,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                             {
                                 currentRoomData.isDropAvailable = true;
                             }
-                            if (parseObject["userObject"][i]["maxPointLimit"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("maxPointLimit") || parseObject["userObject"][i]["maxPointLimit"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room maxPointLimit is null ");
                                 currentRoomData.maxPointLimit = 80 + "";
@@ -348,7 +348,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                             {
                                 currentRoomData.maxPointLimit = parseObject["userObject"][i]["maxPointLimit"].ToString();
                             }
-                            if (parseObject["userObject"][i]["gameOrpoint"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("gameOrpoint") || parseObject["userObject"][i]["gameOrpoint"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room gameOrPoint is null");
                                 currentRoomData.gameOrPoint = 0;
@@ -360,7 +360,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                                 // list is sorted or shown.
                                 currentRoomData.gameOrPoint = int.Parse(parseObject["userObject"][i]["gameOrpoint"].ToString());
                             }
-                            if (parseObject["userObject"][i]["firstDropPoint"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("firstDropPoint") || parseObject["userObject"][i]["firstDropPoint"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room firstDropPoint is null");
                                 currentRoomData.firstDrop = 0 + "";
@@ -369,7 +369,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                             {
                                 currentRoomData.firstDrop = parseObject["userObject"][i]["firstDropPoint"].ToString();
                             }
-                            if (parseObject["userObject"][i]["middleDropPoint"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("middleDropPoint") || parseObject["userObject"][i]["middleDropPoint"] == null)
                             {
                                 Debug.LogError("Null Reference Exception found ... room middleDropPoint is null");
                                 currentRoomData.middleDrop = 0 + "";
@@ -380,7 +380,7 @@ public class MainMenuRoomHandller : MonoBehaviour
                             }
                             // A missing gameType forces drops off, even when isDropPoint enabled
                             // them, and leaves gameType at its default.
-                            if (parseObject["userObject"][i]["gameType"] == null)
+                            if (!parseObject["userObject"][i].ContainsKey("gameType") || parseObject["userObject"][i]["gameType"] == null)
                             {
                                 currentRoomData.isDropAvailable = false;
                             }
