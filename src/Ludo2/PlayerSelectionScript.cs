@@ -305,13 +305,17 @@ namespace Ludo2
             //=============Runtime rooms change=======================
             int i =0;
 
-            // Old rows are cleared before rebuilding. Destroy takes effect at the end of the
-            // frame, so the old rows are still children until then.
+            // Old rows of all three lists are cleared before rebuilding. Destroy takes effect at
+            // the end of the frame, so the old rows are still children until then.
             foreach (Transform t in context_bets_private)
             {
                 Destroy(t.gameObject);
             }
             foreach (Transform t in context_bets_online)
+            {
+                Destroy(t.gameObject);
+            }
+            foreach (Transform t in timer_context_bets_online)
             {
                 Destroy(t.gameObject);
             }

@@ -167,6 +167,15 @@ namespace Games.Tests
             RunUntil(() => SearchingScreenManager.instance == null || SearchingScreenManager.instance.messageField.text == "Opponent waiting time out.", 30);
             RunUntil(() => InGameManager.instance == null && MenuScreen(MainMenuScreens.LudoMenu) != null);
             Assert.Equal(20, Balance(asha));
+
+            // A timer game's list keeps one row a table when the player count changes and back.
+            MenuButton("timer_game2");
+            RunUntil(() => Rows("TimerRooms") != null && Rows("TimerRooms").childCount == 1);
+            var selection = MenuScreen(MainMenuScreens.ColorSelection).GetComponent<PlayerSelectionScript>();
+            selection.OnSelectPlayer(2);
+            selection.OnSelectPlayer(0);
+            Player.Frame();
+            Assert.Equal(1, Rows("TimerRooms").childCount);
         }
 
         [Fact]
