@@ -552,11 +552,11 @@ namespace Ludo2
                 {
                     t.commission = double.Parse(data["result"][i]["commision"].ToString());
                 }
-                // This uses the currently selected player count. UpdateRoomDetails recomputes the
-                // prize for whichever table is shown.
-                double totalContribute = t.entryAmount*matchDetails.numberOfPlayers;
-                 t.winningAmount = totalContribute - (totalContribute * (t.commission / 100));
                 int index = int.Parse( data["result"][i]["players"].ToString());
+                // This uses the table's own player count, as UpdateRoomDetails does for the table
+                // shown.
+                double totalContribute = t.entryAmount*index;
+                 t.winningAmount = totalContribute - (totalContribute * (t.commission / 100));
                 // "players" must be 2 to 4, or the group index is out of range.
                 roomsList[index-2].Add(t);
                 k++;

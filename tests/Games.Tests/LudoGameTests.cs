@@ -176,6 +176,14 @@ namespace Games.Tests
             selection.OnSelectPlayer(0);
             Player.Frame();
             Assert.Equal(1, Rows("TimerRooms").childCount);
+
+            // Four players' tables first, then two: each two-player row shows its prize for two players.
+            Later(() => selection.OnClickOnButton("back"));
+            MenuButton("online4");
+            RunUntil(() => Rows("OnlineRooms") != null && Rows("OnlineRooms").childCount == 1);
+            MenuScreen(MainMenuScreens.ColorSelection).GetComponent<PlayerSelectionScript>().OnSelectPlayer(0);
+            RunUntil(() => Rows("OnlineRooms").childCount == 2);
+            Assert.Equal(new[] { "18", "90" }, Rows("OnlineRooms").Cast<Transform>().Select(r => r.Find("winamt").GetComponent<Text>().text));
         }
 
         [Fact]
