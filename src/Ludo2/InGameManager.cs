@@ -1123,8 +1123,10 @@ namespace Ludo2
                 if (title == "m")
                 {
                     GameObject messagePopUp = playerScript.GetMessagePopUp();
-                    // The popup's scale is saved and restored after hiding, so the next message
-                    // grows back to the same size.
+                    // A message waits while the sender's popup shows an earlier one; the popup's
+                    // scale is then saved and restored after hiding, so the next message grows back
+                    // to the same size.
+                    yield return new WaitWhile(() => messagePopUp.activeSelf);
                     Vector3 size = messagePopUp.transform.localScale;
                     messagePopUp.transform.GetChild(0).GetComponent<Text>().text = desc;
                     messagePopUp.transform.localScale = Vector3.zero;

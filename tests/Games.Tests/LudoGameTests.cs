@@ -421,6 +421,15 @@ namespace Games.Tests
                 RunUntil(() => opponent.GetMessagePopUp().activeSelf);
                 Assert.Equal("Thanks", opponent.GetMessagePopUp().transform.GetChild(0).GetComponent<Text>().text);
                 RunUntil(() => !opponent.GetMessagePopUp().activeSelf);
+                // Two messages close together show one after the other, and the popup keeps its full size.
+                var popup = opponent.GetMessagePopUp();
+                var size = popup.transform.localScale;
+                foreach (var desc in new[] { "Well played", "Again" })
+                    other.Emit("sendMessage", new Dictionary<string, object> { ["from"] = bilal, ["to"] = asha, ["title"] = "m", ["desc"] = desc, ["tableId"] = LudoManager.instance.GetMatchDetails().tableId });
+                RunUntil(() => popup.activeSelf && popup.transform.GetChild(0).GetComponent<Text>().text == "Again");
+                RunUntil(() => !popup.activeSelf);
+                Player.Run(1f);
+                Assert.Equal(size, popup.transform.localScale);
 
                 other.Emit("sendMessage", new Dictionary<string, object> { ["from"] = bilal, ["to"] = asha, ["title"] = "c", ["desc"] = "rose", ["tableId"] = LudoManager.instance.GetMatchDetails().tableId });
                 var layer = InGameUiManager.instance.GetLayers()[1];
